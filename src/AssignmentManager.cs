@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Cyvilin.GUI;
+using Cyvilin.Managers;
+
+public class AssignmentManager : BaseWindow {
+
+    public Transform auto;
+	void Start () {
+        transform.Find("Canvas/ReturnButton").GetComponent<Button>().onClick.AddListener(doNotBuyThis);
+    }
+
+    public void doNotBuyThis(){
+
+        // Backing out drops the infrastructure that is pending in ManagmentManager from the level
+        // data.
+        GameManager.instance.levelData.infrastructure.Remove(ManagmentManager.instance.getInfra);
+        transform.Find("Canvas/InfoMessage/Text").GetComponent<Text>().text = "";
+        auto = transform.Find("Canvas/Auto");
+
+        // The Auto panel is hidden if active, and its reference is refreshed on every call.
+        if (auto.gameObject.activeSelf)
+        {
+            auto.gameObject.SetActive(false);
+        }
+        Debug.Log(GameManager.instance.levelData.infrastructure.Count);
+    }
+}

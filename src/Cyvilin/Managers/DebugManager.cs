@@ -1,0 +1,20 @@
+using UnityEngine;
+using Cyvilin.General;
+
+namespace Cyvilin.Managers
+{
+    public class DebugManager : Singleton<DebugManager>
+    {
+        #region Singleton :: Initialization
+
+        /// <summary>
+        /// No setup is done here; this manager holds no state.
+        /// </summary>
+        protected override void InitializeSingleton()
+        {
+
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+namespace Cyvilin.Player
+{
+    /// <summary>
+    /// Resources part of a player, bound to PlayerBase.
+    /// </summary>
+    public class PlayerResources : Cyvilin.General.BaseComponent<PlayerBase>
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+
+public class DemoMapsIds
+{
+	public static Dictionary<DEMO_MAPS, string> toMapId;
+
+	/// <summary>
+	/// Every DEMO_MAPS member needs an entry here. A member without one makes toMapId[member] throw
+	/// KeyNotFoundException.
+	/// </summary>
+	static DemoMapsIds()
+	{
+		Dictionary<DEMO_MAPS, string> dictionary = new Dictionary<DEMO_MAPS, string>();
+		dictionary.Add(DEMO_MAPS.KAPOLEI, "150921582");
+		dictionary.Add(DEMO_MAPS.WARSAW, "428339515");
+		dictionary.Add(DEMO_MAPS.NEW_YORK, "61785451");
+		dictionary.Add(DEMO_MAPS.LONDON, "107775");
+		dictionary.Add(DEMO_MAPS.BERLIN, "240109189");
+		dictionary.Add(DEMO_MAPS.PARIS, "17807753");
+		toMapId = dictionary;
+	}
+
+	public enum DEMO_MAPS
+	{
+		KAPOLEI,
+		WARSAW,
+		NEW_YORK,
+		LONDON,
+		BERLIN,
+		PARIS
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DetailsPanel : Cyvilin.GUI.BaseWindow {
+
+	public Cyvilin.Managers.ReportWindow mainFrame;
+
+	internal void configurePanel(Cyvilin.Managers.ReportWindow dp)
+	{
+		GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+
+		// Reparenting keeps the world transform, so the local scale is reset to one afterwards.
+		gameObject.transform.SetParent(dp.transform, true);
+		gameObject.SetActive(true);
+		// Index 1 places the panel second among the window's children.
+		transform.SetSiblingIndex(1);
+		transform.localScale = Vector3.one;
+
+		mainFrame = dp;
+	}
+}

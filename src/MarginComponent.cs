@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behavior; it only acts as a marker component.
+/// </summary>
+public class MarginComponent : MonoBehaviour
+{
+    void Start()
+    {
+    }
+}
