@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Cyvilin.General;
-using Cyvilin.Control;
-using Cyvilin.Device;
 using Cyvilin.Map;
 using Cyvilin.Managers;
 

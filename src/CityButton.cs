@@ -3,12 +3,10 @@ using UnityEngine.UI;
 using Cyvilin.Managers;
 using Cyvilin.GameLogic;
 using System.IO;
-using UnityEngine.UI.Extensions;
 using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using LocalizationEditor;
-using Cyvilin.UI;
 
 public class CityButton : MonoBehaviour,IPointerEnterHandler
 {

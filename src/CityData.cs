@@ -8,9 +8,7 @@ using System.Collections.Generic;
 using Vectrosity;
 using UnityEngine.Events;
 using Cyvilin.Managers;
-using Cyvilin.UI;
 using Cyvilin.General;
-using Cyvilin.UI.MapGUI;
 using Cyvilin.Assets;
 using Cyvilin.Map;
 

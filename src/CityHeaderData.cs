@@ -34,7 +34,7 @@ public class CityHeaderData
 				var attr = inner.GetAttribute("k");
 				if( attr == "country" )
 				{
-					Country = inner.GetAttribute("v");
+					country = inner.GetAttribute("v");
 				}
 				else if( attr == "population" )
 				{

@@ -6,16 +6,13 @@ using UnityEngine.UI;
 using Cyvilin.GameLogic;
 using Cyvilin.Managers;
 using System.IO.Compression;
-using ObjLoader.Loader.Loaders;
 using LocalizationEditor;
 using Cyvilin.Assets;
 using UnityEngine.SceneManagement;
 using Cyvilin.Report;
 using UnityEngine.EventSystems;
 using System;
-using Cyvilin.UI;
 using Cyvilin.General;
-using Cyvilin.Entities;
 
 public class ConsoleManager : Singleton<ConsoleManager>
 {

@@ -9,17 +9,10 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using UnityEngine;
 using System.Xml.Serialization;
-using Pathfinding.Serialization.JsonFx;
 using UnityEngine.UI;
 using Cyvilin.General;
 using Cyvilin.Managers;
-using Cyvilin.GUIEditor;
-using Cyvilin.Utils;
 using Cyvilin.GameLogic;
-using Assets.Scripts.AdsModul;
-using Assets.Scripts.TrackingModul;
-using DG.Tweening;
-using UnityEngine.Purchasing;
 using System.Linq;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using Cyvilin.General;
-using Cyvilin.Loaders;
 using Cyvilin.Managers;
 using LocalizationEditor;
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Cyvilin.Managers;
-using Cyvilin.Levels.Data;
 using Cyvilin.General;
 
 using LocalizationEditor;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvilin.General;
+using Cyvilin.Managers;
 
 public class LocalizationFollowComponent : Singleton<LocalizationFollowComponent> 
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using LocalizationEditor;
 using Cyvilin.General;
+using Cyvilin.Managers;
 
 public class MenuButton : MonoBehaviour {
 	public GameObject window;

@@ -24,7 +24,7 @@ public class NearestPoint
 
             // Unspawnable points are skipped and ties keep the earlier point; with none spawnable,
             // lat and lon stay 0.
-            if ((!found || measureDist < dist) && Report.ReportBase.canSpawnAt(GameManager.instance.latLonToVect(mapPoints[i].lat, mapPoints[i].lon)))
+            if ((!found || measureDist < dist) && Cyvilin.Report.ReportBase.canSpawnAt(GameManager.instance.latLonToVect(mapPoints[i].lat, mapPoints[i].lon)))
             {
                 found = true;
                 dist = measureDist;

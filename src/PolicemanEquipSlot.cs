@@ -6,7 +6,6 @@ using Cyvilin.GameLogic;
 using Cyvilin.Managers;
 
 using Jallator.UIWidgets;
-using UnityEngine.Assertions;
 using LocalizationEditor;
 
 public class PolicemanEquipSlot:Slot, IPointerEnterHandler, IPointerExitHandler{

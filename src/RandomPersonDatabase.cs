@@ -5,6 +5,7 @@ using UnityEngine;
 using System.IO;
 using System.Linq;
 using Cyvilin.Managers;
+using Cyvilin.General;
 
 public class RandomPerson
 {

@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using AssemblyCharp;
 using Cyvilin.General;
 using Cyvilin.GameLogic;
 using Cyvilin.Police;

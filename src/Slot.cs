@@ -1,5 +1,4 @@
 using Cyvilin.General;
-using Cyvilin.GUIEditor;
 using Cyvilin.GameLogic;
 using Cyvilin.Managers;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Cyvilin.General;
-using Cyvilin.Models;
 
 public class MobileStore
 {
@@ -41,6 +40,11 @@ public class DLCIds
 		ELM,
 		SAR,
 	}
+	
+	public const UInt32 FIRST_RESPONSE_ID = 606970;
+	public const UInt32 SPECIAL_RESOURCES_ID = 580730;
+	public const UInt32 EVERY_LIFE_MATTERS_ID = 580731;
+	public const UInt32 SEARCH_AND_RESCUE_ID = 606971;
 	
 	/// <summary>
 	/// Maps numeric ids to DLC values. Reading an id that is not listed with the indexer throws

@@ -3,7 +3,6 @@ using Cyvilin.Assets;
 using Cyvilin.Report;
 using Cyvilin.Managers;
 using Cyvilin.GameLogic;
-using Pathfinding.Ionic.Zip;
 using System;
 using System.Collections;
 using System.Collections.Generic;

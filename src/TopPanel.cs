@@ -2,8 +2,6 @@ using Cyvilin.Managers;
 using UnityEngine;
 using UnityEngine.UI;
 using Cyvilin.General;
-using Cyvilin.General.Data;
-using Cyvilin.Music;
 
 public class TopPanel: MonoBehaviour {
        

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cyvilin.Police;
-using Cyvilin.InMap.Calls;
 
 namespace Cyvilin.Behaviour
 {

@@ -11,10 +11,7 @@ using Cyvilin.General;
 using Cyvilin.GameLogic;
 using UnityEngine.Events;
 using Cyvilin.Assets;
-using Locations;
 using Cyvilin.GUI;
-using RoadArchitect;
-using PathologicalGames;
 
 namespace Cyvilin.GUI
 {

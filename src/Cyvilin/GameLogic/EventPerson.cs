@@ -1,10 +1,7 @@
 using UnityEngine;
 using Cyvilin.Managers;
 using Cyvilin.General;
-using Cyvilin.Misc;
-using Cyvilin.LevelEditor;
 using System.Collections.Generic;
-using Cyvilin.Storage;
 using System.Xml.Serialization;
 using Cyvilin.Assets;
 

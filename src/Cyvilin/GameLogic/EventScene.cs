@@ -1,13 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.GameLogic.Planner;
 using Assets.Scripts.General;
-using Assets.Scripts.UI.Windows;
-using Cyvilin.Bonus;
 using Cyvilin.General;
 using Cyvilin.Police;
 using Cyvilin.Report;
-using ConversationEditor;
 namespace Cyvilin.GameLogic
 {
     /// <summary>

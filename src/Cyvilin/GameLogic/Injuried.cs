@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System;
 using Cyvilin.General;
 using Cyvilin.Managers;
-using Cyvilin.UI;
 namespace Cyvilin.GameLogic
 {
     public class Injuried : EventPerson

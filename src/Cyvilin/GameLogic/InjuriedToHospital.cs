@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using AssemblyCharp;
 using Cyvilin.Assets;
 using Cyvilin.Managers;
 using LocalizationEditor;

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using Assets.Scripts.GameLogic;
 using Cyvilin.Report;
 using Cyvilin.Managers;
-using Cyvilin.Graphic;
 using Cyvilin.General;
-using Cyvilin.UI;
 using UnityEngine;
 
 namespace Cyvilin.GameLogic

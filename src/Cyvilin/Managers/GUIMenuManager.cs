@@ -877,6 +877,7 @@ namespace Cyvilin.Managers
             GameObject button = Singleton<PrefabsDatabase>.instance.Spawn("LanguageButton");
             button.transform.SetParent(list);
             button.GetComponentInChildren<Text>().text = lang;
+            button.GetComponent<LanguageButton>().initalize(Application.streamingAssetsPath + "/Languages/" + lang + ".txt");
             button.transform.localScale = Vector3.one;
             button.transform.position = Vector3.zero;
             button.transform.localPosition = Vector3.zero;
@@ -954,8 +955,9 @@ namespace Cyvilin.Managers
 
             // Picks the campaign entry after the last played city. If lastCityID is not in the
             // list, FindIndex returns -1 and the index becomes 0, the first city. If the last city
-            // is the final entry, the index is past the end of the list.
+            // is the final entry, the index is clamped to stay on that last city.
             int indexOfCity = PlayerProfileManager.profileInstance.campaign.levelList.FindIndex(item => item.cityId == Preferences.lastCityID) + 1;
+            indexOfCity = Mathf.Min(indexOfCity, PlayerProfileManager.profileInstance.campaign.levelList.Count - 1);
             Scenario city = PlayerProfileManager.profileInstance.campaign.levelList[indexOfCity];
             //download map if needed
             if (!File.Exists(Application.persistentDataPath + "/Maps/" + city.cityId + ".xml"))

@@ -7,9 +7,7 @@ using Cyvilin.Script.Map3D;
 using Cyvilin.Behaviour;
 using Cyvilin.Managers;
 using Cyvilin.Report;
-using Cyvilin.Script;
 using LocalizationEditor;
-using Cyvilin.Follower;
 
 namespace Cyvilin.Police
 {

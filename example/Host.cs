@@ -1,0 +1,164 @@
+// The engine's part: finds objects by hierarchy path and passes typed input to them, as a player's
+// touches would reach them. Used by Program (standard input) and by the tests.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static class Host
+    {
+        /// <summary>The game's folder: Application.dataPath (src/).</summary>
+        public static string SourceFolder()
+        {
+            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                if (File.Exists(Path.Combine(dir.FullName, "src", "Assembly-CSharp.csproj")))
+                    return Path.Combine(dir.FullName, "src");
+            throw new DirectoryNotFoundException("src/Assembly-CSharp.csproj not found above " + AppContext.BaseDirectory);
+        }
+
+        /// <summary>A fresh world on the given save folder, with the scenes registered and Splash loaded.</summary>
+        public static void Start(string persistentDataPath, int seed = 1)
+        {
+            Directory.CreateDirectory(persistentDataPath);
+            EngineHost.Reset(SourceFolder(), persistentDataPath);
+            Scenes.Register();
+            UnityEngine.Random.InitState(seed);
+            SceneManager.LoadScene("Splash");
+            EngineHost.Run(0.2f);
+        }
+
+        /// <summary>The active object at a hierarchy path ("Canvas/Menu/Career"), or null.</summary>
+        public static GameObject Find(string path)
+        {
+            string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+            foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+            {
+                if (root == null || root.name != parts[0]) continue;
+                Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            return null;
+        }
+
+        static GameObject Require(string path)
+        {
+            GameObject go = Find(path);
+            if (go == null) throw new ArgumentException("no active object at " + path);
+            return go;
+        }
+
+        static PointerEventData Pointer(GameObject target)
+        {
+            return new PointerEventData(EventSystem.current) { pointerPress = target, pointerDrag = target, clickTime = Time.unscaledTime };
+        }
+
+        public static void Click(string path)
+        {
+            GameObject go = Require(path);
+            Button button = go.GetComponent<Button>();
+            if (button != null)
+            {
+                if (button.interactable && button.enabled) button.onClick.Invoke();
+            }
+            else
+            {
+                Toggle toggle = go.GetComponent<Toggle>();
+                if (toggle != null && toggle.interactable) toggle.isOn = !toggle.isOn;
+                var ev = Pointer(go);
+                foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(ev);
+                foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(ev);
+                foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(ev);
+            }
+            EngineHost.Frame();
+        }
+
+        public static void Type(string path, string text)
+        {
+            InputField field = Require(path).GetComponent<InputField>();
+            if (field == null) throw new ArgumentException("no InputField at " + path);
+            field.text = text;
+            field.onEndEdit.Invoke(text);
+            EngineHost.Frame();
+        }
+
+        public static void Key(string key)
+        {
+            EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key, true));
+            EngineHost.Frame();
+            EngineHost.Frame();
+        }
+
+        public static void Drag(string fromPath, string toPath)
+        {
+            GameObject from = Require(fromPath), to = Require(toPath);
+            var ev = Pointer(from);
+            foreach (var h in from.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(ev);
+            foreach (var h in from.GetComponents<IDragHandler>()) h.OnDrag(ev);
+            ev.pointerEnter = to;
+            foreach (var h in to.GetComponents<IDropHandler>()) h.OnDrop(ev);
+            foreach (var h in from.GetComponents<IEndDragHandler>()) h.OnEndDrag(ev);
+            EngineHost.Frame();
+        }
+
+        public static void Wait(float seconds)
+        {
+            EngineHost.Run(seconds);
+        }
+
+        /// <summary>The active hierarchy below a path (or the whole scene), one object a line with its text.</summary>
+        public static string Show(string path = null)
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine("scene " + SceneManager.GetActiveScene().name);
+            if (string.IsNullOrEmpty(path))
+            {
+                foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+                    if (root != null && root.activeSelf) Show(root.transform, 0, sb);
+            }
+            else Show(Require(path).transform, 0, sb);
+            return sb.ToString();
+        }
+
+        static void Show(Transform t, int depth, StringBuilder sb)
+        {
+            sb.Append(' ', depth * 2).Append(t.name);
+            Text text = t.GetComponent<Text>();
+            if (text != null && !string.IsNullOrEmpty(text.text)) sb.Append(": \"").Append(text.text).Append('"');
+            InputField field = t.GetComponent<InputField>();
+            if (field != null) sb.Append(" [").Append(field.text).Append(']');
+            sb.AppendLine();
+            for (int i = 0; i < t.childCount; i++)
+                if (t.GetChild(i).gameObject.activeSelf) Show(t.GetChild(i), depth + 1, sb);
+        }
+
+        /// <summary>Runs one typed command; false on quit.</summary>
+        public static bool Command(string line, TextWriter output)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            string rest = words.Length > 1 ? words[1] : "";
+            switch (words[0])
+            {
+                case "quit": return false;
+                case "click": Click(rest); break;
+                case "key": Key(rest); break;
+                case "wait": Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
+                case "show": output.Write(Show(rest)); break;
+                case "type":
+                    string[] pt = rest.Split(new[] { ' ' }, 2);
+                    Type(pt[0], pt.Length > 1 ? pt[1] : ""); break;
+                case "drag":
+                    string[] pp = rest.Split(' ');
+                    Drag(pp[0], pp[1]); break;
+                default: output.WriteLine("unknown command: " + words[0]); break;
+            }
+            return !EngineHost.QuitRequested;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+// Starts the game as the engine would: loads the Splash scene, then reads one command a line from
+// standard input, running frames of game time in between. See README.md for the commands.
+using System;
+using System.IO;
+
+namespace Example
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".dispatch-game");
+            for (int i = 0; i < args.Length - 1; i++)
+                if (args[i] == "--data") data = Path.GetFullPath(args[i + 1]);
+            Host.Start(data);
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                try
+                {
+                    if (!Host.Command(line, Console.Out)) break;
+                }
+                catch (ArgumentException e)
+                {
+                    Console.WriteLine(e.Message);
+                }
+            }
+            return 0;
+        }
+    }
+}
