@@ -1,8 +1,35 @@
-
 /// <summary>
-/// The settings in force for this run.
+/// The settings in force for this run. PreferencesEdit fills them from PlayerPrefs on start and
+/// stores them back; the menu and the game read and change them directly.
 /// </summary>
 public static class Preferences
 {
+	/// <summary>
+	/// The city being started or played. Before any game it is the tutorial city, the first of the
+	/// campaign.
+	/// </summary>
+	public static string cityID = "150921582";
+	/// <summary>
+	/// The city of the last game played, which Continue starts again.
+	/// </summary>
+	public static string lastCityID = "150921582";
+	/// <summary>
+	/// Whether the last game played was a career game; Continue restores it.
+	/// </summary>
+	public static bool isCareerMode;
+	/// <summary>
+	/// 1 (easy) to 4 (hard), set by the difficulty window.
+	/// </summary>
+	public static float difficulty = 1f;
+	public static bool showTutorial;
+	public static bool drawRoads = true;
 	public static bool lockOrientation = true;
+	public static bool showDebugger;
+	public static bool instantReports;
+	public static bool alwaysFight;
+	public static bool selfTalk;
+	public static bool autoOneAnswer;
+	public static bool deselectPoliceAfterRequest = true;
+	public static bool searchTutorialCompleted;
+	public static string testConversation = string.Empty;
 }
