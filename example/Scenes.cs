@@ -14,6 +14,7 @@ namespace Example
         {
             EngineHost.RegisterScene("Splash", BuildSplash);
             EngineHost.RegisterScene("Menu", BuildMenu);
+            EngineHost.RegisterScene("Game", BuildGame);
         }
 
         /// <summary>The first scene: the splash movie, which hands over to the menu.</summary>

@@ -69,6 +69,8 @@ namespace UnityEngine
         public int positionCount { get { return points.Length; } set { System.Array.Resize(ref points, value); } }
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
         public void SetPositions(Vector3[] positions) { points = (Vector3[])positions.Clone(); }
+        public Vector3 GetPosition(int index) { return points[index]; }
+        public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
     }
 
     public sealed class Animator : Behaviour

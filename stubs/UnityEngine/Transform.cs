@@ -25,6 +25,8 @@ namespace UnityEngine
             set { localRotation = value; }
         }
 
+        // Positions carry no rotation or scale here, as in position above.
+        public Vector3 InverseTransformPoint(Vector3 point) { return point - position; }
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
         public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount { get { return children.Count; } }

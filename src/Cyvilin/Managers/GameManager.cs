@@ -1,0 +1,136 @@
+using System.Collections;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Cyvilin.General;
+using Cyvilin.GameLogic;
+using LocalizationEditor;
+
+namespace Cyvilin.Managers
+{
+	/// <summary>
+	/// The Game scene's controller. On start it loads the chosen city's map (Preferences.cityID),
+	/// then the level: the save of the current mode when there is one, else a new one for the city,
+	/// mode and difficulty. It holds the level while it is played and saves it.
+	/// </summary>
+	public class GameManager : Singleton<GameManager>
+	{
+		public CityData cityData;
+		public InfoPanel infoPanel;
+
+		/// <summary>
+		/// The level being played; null until the map has loaded.
+		/// </summary>
+		public LevelData levelData;
+
+		/// <summary>
+		/// Seconds of the duty left on the clock.
+		/// </summary>
+		public float timeLeft;
+		public bool dutyMode;
+		public bool deploymentMode;
+
+		/// <summary>
+		/// True once the map and the level are loaded and the HUD is shown.
+		/// </summary>
+		public bool isLoaded;
+
+		void Start ()
+		{
+			StartCoroutine (loadCityCoroutine ());
+		}
+
+		/// <summary>
+		/// Map first, because the level set-up places stations on the map's POIs. When the map
+		/// fails, CityData has shown the error popup whose button goes back to the menu, and the
+		/// level is not loaded.
+		/// </summary>
+		private IEnumerator loadCityCoroutine ()
+		{
+			Singleton<GUIGameManager>.instance.hideHUD ();
+			Singleton<TipManager>.instance.displayLoaderWithTip (LEManager.Get ("popup.loader.loading"), true);
+			yield return StartCoroutine (cityData.LoadMapOpt ());
+			if (cityData.wayNodes == null || !cityData.POIs.ContainsKey ("police")) {
+				yield break;
+			}
+			loadLevel ();
+			cityData.map.gameObject.SetActive (true);
+			Singleton<TipManager>.instance.loader.SetActive (false);
+			Singleton<TipManager>.instance.loaderMobile.SetActive (false);
+			Singleton<GUIGameManager>.instance.showHUD ();
+			infoPanel.UpdateInfoPanel ();
+			isLoaded = true;
+		}
+
+		/// <summary>
+		/// Loads the save of the current mode for this city, or starts a new level and saves it at
+		/// once, so Continue and the city cards find it.
+		/// </summary>
+		public void loadLevel ()
+		{
+			string path = LevelData.getSavePath (Preferences.cityID);
+			if (File.Exists (path)) {
+				levelData = LevelData.Load (path);
+				Preferences.difficulty = levelData.difficulty;
+			} else {
+				levelData = new LevelData ();
+				levelData.difficulty = Preferences.difficulty;
+				levelData.SaveXML ();
+			}
+		}
+
+		/// <summary>
+		/// Reputation goes to the duty's and the whole level's statistics; with save the level is
+		/// written at once.
+		/// </summary>
+		public void addReputation (float value, bool save = false)
+		{
+			levelData.statistics.reputation += value;
+			levelData.globalStatistics.reputation += value;
+			infoPanel.UpdateInfoPanel ();
+			if (save) {
+				levelData.SaveXML ();
+			}
+		}
+
+		/// <summary>
+		/// A point in the map's local space (the space the roads are drawn in): longitude to x and
+		/// latitude to y, from the city's lower left corner.
+		/// </summary>
+		public Vector3 latLonToVect (double lat, double lon)
+		{
+			return new Vector3 ((float)((lon - cityData.xmin) * cityData.lonFactor), (float)((lat - cityData.ymin) * cityData.latFactor), 0);
+		}
+
+		/// <summary>
+		/// The inverse of latLonToVect for a world point: x is the longitude and y the latitude.
+		/// </summary>
+		public Vector2 VectToLatLon (float x, float y)
+		{
+			Vector3 local = cityData.transform.InverseTransformPoint (new Vector3 (x, y, 0));
+			return new Vector2 ((float)(local.x / cityData.lonFactor + cityData.xmin), (float)(local.y / cityData.latFactor + cityData.ymin));
+		}
+
+		/// <summary>
+		/// A point chosen on the map (a double tap): the camera goes there.
+		/// </summary>
+		public void mapPointSelected (Vector3 point)
+		{
+			Debug.Log ("Map point selected: " + point);
+			Singleton<CameraWork>.instance.gotoPoint (point);
+		}
+
+		/// <summary>
+		/// Back to the menu behind the loader; the level is saved first when it was loaded.
+		/// </summary>
+		public IEnumerator menuCoroutine ()
+		{
+			if (levelData != null) {
+				levelData.SaveXML ();
+			}
+			Singleton<TipManager>.instance.displayLoaderWithTip (LEManager.Get ("popup.loader.loading"), false, true);
+			yield return null;
+			SceneManager.LoadScene ("Menu");
+		}
+	}
+}
