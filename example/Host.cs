@@ -78,6 +78,17 @@ namespace Example
             EngineHost.Frame();
         }
 
+        /// <summary>A tap that enters the object: pointer-enter handlers while pressed, then the release.</summary>
+        public static void Hover(string path)
+        {
+            GameObject go = Require(path);
+            EngineHost.SetMouse(Vector3.zero, true);
+            foreach (var h in go.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(Pointer(go));
+            EngineHost.Frame();
+            EngineHost.SetMouse(Vector3.zero, false);
+            EngineHost.Frame();
+        }
+
         public static void Type(string path, string text)
         {
             InputField field = Require(path).GetComponent<InputField>();
@@ -147,6 +158,7 @@ namespace Example
             {
                 case "quit": return false;
                 case "click": Click(rest); break;
+                case "hover": Hover(rest); break;
                 case "key": Key(rest); break;
                 case "wait": Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "show": output.Write(Show(rest)); break;

@@ -95,7 +95,7 @@ public class CityButton : MonoBehaviour,IPointerEnterHandler
 
 	internal void setName(string cityname){
 		cityName = cityname;
-		GetComponentInChildren<Text> ().text = cityname;	
+		GetComponentInChildren<Text> (true).text = cityname;
 	}
 		
 	private void onUpdateAccepted(){

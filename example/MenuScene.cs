@@ -1,0 +1,278 @@
+// The Menu scene as the engine would load it: the main menu's windows, buttons, popup and loader, the
+// prefabs the menu spawns by name (city card, city tag, language button), and the game's own components.
+// This host is a tablet (landscape); the portrait copies the scripts also touch are kept, bare, in an
+// inactive "Portrait" holder, and the career carousel and options window serve both layouts.
+using System;
+using System.Reflection;
+using Cyvilin.Assets;
+using Cyvilin.Managers;
+using LocalizationEditor;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        static void BuildMenu()
+        {
+            var camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.AddComponent<BlurOptimized>();
+
+            // Managers: settings first, then achievements, content and the profile that reads them.
+            var managers = new GameObject("Managers");
+            managers.AddComponent<PreferencesEdit>();
+            managers.AddComponent<AchievementManager>();
+            managers.AddComponent<GameContent>();
+            managers.AddComponent<PlayerProfileManager>();
+            var prefabs = managers.AddComponent<PrefabsDatabase>();
+            managers.AddComponent<MapDownloader>();
+            managers.AddComponent<ExternalAssetsManager>();
+            var mobileMenu = managers.AddComponent<MobileMenuManager>();
+            managers.AddComponent<AssetBundleManager>();
+            // Purchasing lives over scene loads, on its own object.
+            new GameObject("Purchasing").AddComponent<InAppPurchaseComponent>();
+
+            var canvas = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas));
+            Transform c = canvas.transform;
+            var portrait = Child(c, "Portrait");
+            portrait.SetActive(false);
+            Transform p = portrait.transform;
+            var gmm = canvas.AddComponent<GUIMenuManager>();
+
+            gmm.backgroundSprites = Child(c, "Background", typeof(Image));
+            gmm.backgroundEffects = Child(c, "Effects");
+            gmm.backgroundWindow = Hidden(c, "WindowBackground");
+
+            // Main menu.
+            Transform menu = Child(c, "MainMenu").transform;
+            gmm.careerButton = MakeButton(menu, "Career", "menu.button.career");
+            gmm.freeGameButton = MakeButton(menu, "FreeGame", "menu.button.freegame");
+            gmm.continueButton = MakeButton(menu, "Continue", "Menu.button.continue");
+            gmm.continueButtonText = gmm.continueButton.GetComponentInChildren<Text>(true);
+            gmm.creditsButton = MakeButton(menu, "Credits", "menu.button.credits");
+            gmm.extensionsButton = MakeButton(menu, "Extensions", "menu.button.extensions");
+            SetField(gmm, "dlcNotification", Hidden(gmm.extensionsButton.transform, "New"));
+            gmm.facebookButton = MakeButton(menu, "Facebook", null);
+            gmm.operator112Button = MakeButton(menu, "Operator112", null);
+            Button optionsButton = MakeButton(menu, "Options", "menu.button.options");
+            gmm.versionDisplay = Child(menu, "Version", typeof(Text), typeof(VersionDisplay)).GetComponent<VersionDisplay>();
+
+            // Career: the mode choice, the city carousel, the difficulty choice.
+            gmm.careerModeWindow = Hidden(c, "CareerModeWindow");
+            Button[] modes = (Button[])GetField(gmm, "careerModeButtons");
+            modes[0] = MakeButton(gmm.careerModeWindow.transform, "Story", "menu.career.story");
+            modes[1] = MakeButton(gmm.careerModeWindow.transform, "DailyRoutine", "menu.career.daily");
+            modes[2] = MakeButton(gmm.careerModeWindow.transform, "SingleCity", "menu.career.single");
+            BackButton(gmm.careerModeWindow);
+
+            gmm.careerWindow = Hidden(c, "CareerWindow", typeof(ScrollRect), typeof(CityWindow));
+            CityWindow cities = gmm.careerWindow.GetComponent<CityWindow>();
+            cities.scrollRect = gmm.careerWindow.GetComponent<ScrollRect>();
+            Transform viewport = Child(gmm.careerWindow.transform, "Viewport").transform;
+            cities.regularCareerCities = (RectTransform)Child(viewport, "RegularCities").transform;
+            cities.singleCitiesContainer = (RectTransform)Hidden(viewport, "SingleCities").transform;
+            cities.prevButton = MakeButton(gmm.careerWindow.transform, "Prev", "career.button.prev");
+            cities.nextButton = MakeButton(gmm.careerWindow.transform, "Next", "career.button.next");
+            cities.cityPrefabName = "CityCard";
+            cities.synchronizedWindow = cities;
+            gmm.cityWindow = cities;
+            gmm.cityWindowMobile = cities;
+
+            gmm.difficultyWindow = Hidden(c, "DifficultyWindow");
+            Button[] levels = (Button[])GetField(gmm, "difficultyButtons");
+            string[] levelNames = { "Easy", "Normal", "Hard", "Expert" };
+            for (int i = 0; i < levels.Length; i++)
+                levels[i] = MakeButton(gmm.difficultyWindow.transform, levelNames[i], "menu.difficulty." + (i + 1));
+            BackButton(gmm.difficultyWindow);
+
+            // Free game: the stored maps as city tags, with the picture of the one chosen.
+            gmm.freeGameWindow = Hidden(c, "FreeGameWindow");
+            var image = Child(gmm.freeGameWindow.transform, "CityImage", typeof(CityImage)).GetComponent<CityImage>();
+            image.text = Child(image.transform, "CityName", typeof(Text)).GetComponent<Text>();
+            image.dest = Child(image.transform, "Picture", typeof(Image)).GetComponent<Image>();
+            gmm.citiesList = Child(gmm.freeGameWindow.transform, "Cities").transform;
+            BackButton(gmm.freeGameWindow);
+
+            // Credits and extensions.
+            gmm.creditsWindow = Hidden(c, "CreditsWindow");
+            gmm.creditsContainer = Child(gmm.creditsWindow.transform, "Credits", typeof(ScrollRect)).GetComponent<ScrollRect>();
+            Label(Child(gmm.creditsContainer.transform, "Content").transform, "credits.text", "Text");
+            BackButton(gmm.creditsWindow);
+
+            gmm.extensionsWindow = Hidden(c, "ExtensionsWindow", typeof(ExtensionsWindow));
+            var shop = gmm.extensionsWindow.GetComponent<ExtensionsWindow>();
+            shop.firstResponse = Product(shop.transform, "FirstResponse", "extensions.firstresponse");
+            shop.specialResources = Product(shop.transform, "SpecialResources", "extensions.specialresources");
+            shop.everyLifeMatters = Product(shop.transform, "EveryLifeMatters", "extensions.everylifematters");
+            shop.searchAndRescue = Product(shop.transform, "SearchAndRescue", "extensions.searchandrescue");
+            BackButton(gmm.extensionsWindow);
+
+            // Overlay: options, popup, loader with tips, chapter opening.
+            Transform overlay = Child(c, "CanvasOverlay").transform;
+            var optionsWindow = Hidden(overlay, "OptionsWindow", typeof(OptionsWindow));
+            optionsButton.gameObject.AddComponent<MenuButton>().window = optionsWindow;
+            var options = optionsWindow.GetComponent<OptionsWindow>();
+            options.showTutorial = Child(optionsWindow.transform, "ShowTutorial", typeof(Toggle)).GetComponent<Toggle>();
+            Label(options.showTutorial.transform, "options.tutorial");
+            foreach (ScaleHelper.SCALE scale in Enum.GetValues(typeof(ScaleHelper.SCALE)))
+            {
+                Button b = MakeButton(optionsWindow.transform, ScaleHelper.scaleText[scale], "options.size." + scale.ToString().ToLowerInvariant());
+                b.gameObject.AddComponent<SizeOptionButtonComponent>().scaleMode = scale;
+                options.scaleButtons.Add(new ScaleUserControl { button = b, scaleMode = scale });
+            }
+            var languagePanel = Child(optionsWindow.transform, "LanguagePanel", typeof(LanguagePanel));
+            Button language = MakeButton(optionsWindow.transform, "Language", "options.language");
+            language.onClick.AddListener(languagePanel.GetComponent<LanguagePanel>().ChangeState);
+            options.actualLanguage = Child(language.transform, "ActualLanguage", typeof(Text)).GetComponent<Text>();
+            options.languageList = Child(languagePanel.transform, "LanguageList");
+            BackButton(optionsWindow);
+            gmm.options = options;
+            gmm.optionsMobile = options;
+
+            var popUp = overlay.gameObject.AddComponent<PopUpManager>();
+            popUp.popUp = Hidden(overlay, "PopUp");
+            popUp.message = Child(popUp.popUp.transform, "Message", typeof(Text)).GetComponent<Text>();
+            popUp.okButton = MakeButton(popUp.popUp.transform, "OK", "popup.button.ok");
+            popUp.cancelButton = MakeButton(popUp.popUp.transform, "Cancel", "popUp.button.Cancel");
+
+            var tips = overlay.gameObject.AddComponent<TipManager>();
+            tips.tip = Hidden(overlay, "Tip");
+            tips.loader = Child(tips.tip.transform, "Loader");
+            tips.loaderText = Child(tips.loader.transform, "Message", typeof(Text)).GetComponent<Text>();
+            tips.tipText = Child(tips.tip.transform, "TipText", typeof(Text)).GetComponent<Text>();
+            tips.abortButton = MakeButton(tips.tip.transform, "Abort", "popUp.button.Cancel");
+            tips.closeTipButton = MakeButton(tips.tip.transform, "Close", "popup.button.ok");
+
+            var credits = overlay.gameObject.AddComponent<CreditsManager>();
+            credits.chapterWindow = Hidden(overlay, "ChapterWindow");
+            credits.chapterTitle = Child(credits.chapterWindow.transform, "Title", typeof(Text)).GetComponent<Text>();
+            credits.chapterText = Child(credits.chapterWindow.transform, "Text", typeof(Text)).GetComponent<Text>();
+            credits.skipButton = MakeButton(credits.chapterWindow.transform, "Skip", "chapter.skip");
+
+            // The portrait copies the scripts keep in step.
+            gmm.careerButtonMobile = PortraitButton(p, "careerButtonMobile");
+            gmm.freeGameButtonMobile = PortraitButton(p, "freeGameButtonMobile");
+            gmm.continueButtonMobile = PortraitButton(p, "continueButtonMobile");
+            gmm.continueButtonTextMobile = Child(p, "continueButtonTextMobile", typeof(Text), typeof(LELocalize)).GetComponent<Text>();
+            gmm.creditsButtonMobile = PortraitButton(p, "creditsButtonMobile");
+            gmm.extensionsButtonMobile = PortraitButton(p, "extensionsButtonMobile");
+            gmm.facebookButtonMobile = PortraitButton(p, "facebookButtonMobile");
+            Button[] modesMobile = (Button[])GetField(gmm, "careerModeButtonsMobile");
+            for (int i = 0; i < modesMobile.Length; i++) modesMobile[i] = PortraitButton(p, "careerModeButtonsMobile" + i);
+            gmm.careerWindowMobile = Hidden(p, "careerWindowMobile");
+            gmm.freeGameMobileWindow = Hidden(p, "freeGameMobileWindow");
+            gmm.creditsWindowMobile = Hidden(p, "creditsWindowMobile");
+            gmm.careerModeMobileWindow = Hidden(p, "careerModeMobileWindow");
+            gmm.backgroundSpritesMobile = Child(p, "backgroundSpritesMobile");
+            gmm.backgroundEffectsMobile = Child(p, "backgroundEffectsMobile");
+            SetField(gmm, "dlcNotificationMobile", Hidden(p, "dlcNotificationMobile"));
+            tips.tipMobile = Hidden(p, "tipMobile");
+            tips.loaderMobile = Hidden(p, "loaderMobile");
+            tips.loaderTextMobile = Child(p, "loaderTextMobile", typeof(Text)).GetComponent<Text>();
+            tips.tipTextMobile = Child(p, "tipTextMobile", typeof(Text)).GetComponent<Text>();
+            tips.abortButtonMobile = PortraitButton(p, "abortButtonMobile");
+            tips.closeTipButtonMobile = PortraitButton(p, "closeTipButtonMobile");
+
+            // The back key closes whichever of these is open.
+            mobileMenu.layoutsList = new[] { gmm.careerModeWindow, gmm.careerWindow, gmm.difficultyWindow, gmm.freeGameWindow,
+                gmm.creditsWindow, gmm.extensionsWindow, optionsWindow };
+
+            // Prefabs, kept under an inactive holder and spawned by name.
+            var holder = new GameObject("Prefabs");
+            holder.SetActive(false);
+            prefabs.AddToDatabase(CityCard(holder.transform));
+            prefabs.AddToDatabase(CityTag(holder.transform));
+            prefabs.AddToDatabase(MakeButton(holder.transform, "LanguageButton", null).gameObject.AddComponent<LanguageButton>().gameObject);
+        }
+
+        /// <summary>The career carousel's card: name, description, picture, lock and its four buttons.</summary>
+        static GameObject CityCard(Transform parent)
+        {
+            var card = Child(parent, "CityCard", typeof(City));
+            var city = card.GetComponent<City>();
+            city.name = Child(card.transform, "Name", typeof(Text)).GetComponent<Text>();
+            city.description = Child(card.transform, "Description", typeof(Text), typeof(LELocalize)).GetComponent<Text>();
+            city.background = Child(card.transform, "Picture", typeof(Image)).GetComponent<Image>();
+            city.lockedImage = Child(card.transform, "Locked", typeof(Image)).GetComponent<Image>();
+            SetField(city, "startButton", MakeButton(card.transform, "Start", "FreeGame.Button.Start"));
+            SetField(city, "backButton", MakeButton(card.transform, "Back", "menu.button.back"));
+            SetField(city, "unlockButton", MakeButton(card.transform, "Unlock", "career.button.unlock"));
+            SetField(city, "resetButton", MakeButton(card.transform, "Reset", "career.button.reset"));
+            return card;
+        }
+
+        /// <summary>The free game's city tag: its name and a close button that removes the map.</summary>
+        static GameObject CityTag(Transform parent)
+        {
+            var tag = Child(parent, "CityTag", typeof(Button), typeof(CityButton));
+            Child(tag.transform, "Name", typeof(Text));
+            MakeButton(tag.transform, "CloseButton", null);
+            return tag;
+        }
+
+        static PaidProductUI Product(Transform parent, string name, string key)
+        {
+            Transform item = Child(parent, name).transform;
+            Label(item, key, "Name");
+            var ui = new PaidProductUI();
+            ui.buyButton = MakeButton(item, "Buy", null);
+            ui.priceValueText = Child(item, "Price", typeof(Text)).GetComponent<Text>();
+            ui.currencyText = Child(item, "Currency", typeof(Text)).GetComponent<Text>();
+            ui.showDescriptionButton = MakeButton(item, "Description", "extensions.button.description");
+            ui.descriptionPanel = Hidden(item, "DescriptionPanel");
+            Label(ui.descriptionPanel.transform, key, "Text");
+            ui.activeToggle = Child(item, "Active", typeof(Toggle)).GetComponent<Toggle>();
+            Label(ui.activeToggle.transform, "extensions.active");
+            return ui;
+        }
+
+        /// <summary>A button with a localized label (none when key is null).</summary>
+        static Button MakeButton(Transform parent, string name, string key)
+        {
+            var go = Child(parent, name, typeof(Button));
+            if (key != null) Label(go.transform, key);
+            else Child(go.transform, "Label", typeof(Text));
+            return go.GetComponent<Button>();
+        }
+
+        static Button PortraitButton(Transform parent, string name)
+        {
+            return Child(parent, name, typeof(Button)).GetComponent<Button>();
+        }
+
+        /// <summary>A window's back button: it closes the window as the menu's buttons do.</summary>
+        static void BackButton(GameObject window)
+        {
+            MakeButton(window.transform, "Back", "menu.button.back").gameObject.AddComponent<MenuButton>().window = window;
+        }
+
+        static Text Label(Transform parent, string key, string name = "Label")
+        {
+            var text = Child(parent, name, typeof(Text), typeof(LELocalize)).GetComponent<Text>();
+            text.GetComponent<LELocalize>().localized_string_key = key;
+            return text;
+        }
+
+        static GameObject Hidden(Transform parent, string name, params Type[] components)
+        {
+            var go = Child(parent, name, components);
+            go.SetActive(false);
+            return go;
+        }
+
+        static object GetField(object target, string field)
+        {
+            return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>Sets a serialized field the inspector would set.</summary>
+        static void SetField(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        }
+    }
+}
