@@ -115,7 +115,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ContinueStartsTheLastCityOrSaysItsMapIsMissing()
+        public void ContinueStartsTheLastCityOrOffersItsMap()
         {
             StoreMap(Springfield);
             SaveFreeGame(Springfield, 2);
@@ -126,12 +126,22 @@ namespace Game.Tests
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
             Assert.Equal(Springfield, Preferences.cityID);
 
-            File.Delete(Path.Combine(DataPath, "Maps", Springfield + ".xml"));
+            string map = Path.Combine(DataPath, "Maps", Springfield + ".xml");
+            string current = File.ReadAllText(map);
+            File.Delete(map);
             StartGame();
             Host.Click("Canvas/MainMenu/Continue");
             Host.Wait(0.2f);
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
             Assert.StartsWith("The map of this city is not on this device.", Text("Canvas/CanvasOverlay/PopUp/Message"));
+
+            File.WriteAllText(map, current.Replace("version=\"5.3\"", "version=\"5.2\""));
+            StartGame();
+            Host.Click("Canvas/MainMenu/Continue");
+            Assert.Equal("This map is outdated. Download the new version?", Text("Canvas/CanvasOverlay/PopUp/Message"));
+            Host.Click("Canvas/CanvasOverlay/PopUp/OK");
+            WaitFor(() => !MapDownloader.instance.isRunning);
+            Assert.Equal(current, File.ReadAllText(map));
         }
 
         [Fact]
