@@ -52,5 +52,41 @@ namespace Game.Tests
             Host.Wait(0.5f);
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         }
+
+        [Fact]
+        public void TheLevelIsSavedForItsModeAndComesBackOnTheNextOpening()
+        {
+            OpenCity(City, difficulty: 3f);
+            GameManager.instance.addReputation(5f, true);
+            Assert.Contains("<difficulty>3</difficulty>", File.ReadAllText(Path.Combine(DataPath, "FreeGames", City + ".xml")));
+
+            Preferences.difficulty = 1f;
+            SceneManager.LoadScene("Game");
+            Host.Wait(1f);
+            Assert.Equal(5f, GameManager.instance.levelData.globalStatistics.reputation);
+            Assert.Equal(3f, Preferences.difficulty);
+            Assert.Contains("5", Host.Show("Canvas/InfoPanel"));
+
+            LevelData.isCareer = true;
+            LevelData.careerMode = CareerModes.DAILYROUTINE;
+            SceneManager.LoadScene("Game");
+            Host.Wait(1f);
+            LevelData.isCareer = false;
+            Assert.Equal(0f, GameManager.instance.levelData.globalStatistics.reputation);
+            Assert.True(File.Exists(Path.Combine(DataPath, "Career", City + ".xml")));
+        }
+
+        [Fact]
+        public void TheCameraZoomsAndGoesToAChosenPoint()
+        {
+            OpenCity(City);
+            Camera camera = Camera.main;
+            camera.GetComponent<CameraZoomComponent>().ZoomIncrease();
+            Assert.Equal(55f, camera.orthographicSize);
+
+            GameManager.instance.mapPointSelected(new Vector3(40f, 30f, 0f));
+            Host.Wait(3f);
+            Assert.Equal(new Vector3(40f, 30f, 0f), CameraWork.instance.transform.position);
+        }
     }
 }
