@@ -633,6 +633,29 @@ namespace Cyvilin.GameLogic
         }
 
         /// <summary>
+        /// Builds the current duty's scripted calls from conversationsSpec: each call of this duty
+        /// (dutyDay = duties done so far) at the index of its order, with null where an order has
+        /// no call, so getConversation hands them out in order and skips the gaps.
+        /// </summary>
+        public IEnumerator loadConversationsList()
+        {
+            int duty = GameManager.instance.levelData.globalStatistics.dutiesDone;
+            conversations = new List<Conversation>();
+            lastCallIDx = -1;
+
+            foreach (ConversationSpec spec in conversationsSpec.FindAll(item => item.dutyDay == duty))
+            {
+                while (conversations.Count <= spec.order)
+                {
+                    conversations.Add(null);
+                }
+                conversations[spec.order] = loadConversationByID(spec.callID, spec.deactivatedIds);
+                // One call a frame, so the loader can redraw.
+                yield return null;
+            }
+        }
+
+        /// <summary>
         /// Both the Calls folder and, when present, DLC assets are tried; only the DLC result
         /// decides failure, and a call already loaded makes both attempts return early.
         /// </summary>

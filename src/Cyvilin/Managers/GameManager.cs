@@ -35,6 +35,12 @@ namespace Cyvilin.Managers
 		/// </summary>
 		public bool isLoaded;
 
+		/// <summary>
+		/// The speed set before the last remembered change, which a call restores when it ends.
+		/// </summary>
+		public float lastTimeSpeed = 1f;
+		private float timeMultiplexer = 1f;
+
 		void Start ()
 		{
 			StartCoroutine (loadCityCoroutine ());
@@ -118,6 +124,36 @@ namespace Cyvilin.Managers
 		{
 			Debug.Log ("Map point selected: " + point);
 			Singleton<CameraWork>.instance.gotoPoint (point);
+		}
+
+		/// <summary>
+		/// Game time passed this frame: the frame's time at the game's speed, 0 while paused.
+		/// </summary>
+		public float getGameTimeDelta ()
+		{
+			return Time.deltaTime * timeMultiplexer;
+		}
+
+		public float getTimeMultiplexer ()
+		{
+			return timeMultiplexer;
+		}
+
+		/// <summary>
+		/// Sets the game's speed (0 pauses, 1 is normal); with remember the speed it had is kept
+		/// in lastTimeSpeed to go back to.
+		/// </summary>
+		public void SetTimeSpeedMx (float mx, bool remember)
+		{
+			if (remember) {
+				lastTimeSpeed = timeMultiplexer;
+			}
+			timeMultiplexer = mx;
+		}
+
+		public bool IsGamePaused ()
+		{
+			return timeMultiplexer == 0f;
 		}
 
 		/// <summary>
