@@ -10,7 +10,7 @@ namespace Cyvilin.GameLogic
     /// statics say how the menu started it. It is saved with XmlSerializer to the folder of its
     /// mode, one file a city.
     /// </summary>
-    public class LevelData
+    public partial class LevelData
     {
         public static bool isCareer;
         public static CareerModes careerMode;
@@ -116,10 +116,19 @@ namespace Cyvilin.GameLogic
         public static LevelData Load(string path)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(LevelData));
+            LevelData level;
             using (StreamReader stream = new StreamReader(path))
             {
-                return serializer.Deserialize(stream) as LevelData;
+                level = serializer.Deserialize(stream) as LevelData;
             }
+            level.afterLoad();
+            return level;
         }
+
+        /// <summary>
+        /// Restores what the save leaves out (the links back from people and things to their
+        /// squads).
+        /// </summary>
+        partial void afterLoad();
     }
 }

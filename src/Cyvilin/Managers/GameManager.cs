@@ -13,15 +13,16 @@ namespace Cyvilin.Managers
 	/// then the level: the save of the current mode when there is one, else a new one for the city,
 	/// mode and difficulty. It holds the level while it is played and saves it.
 	/// </summary>
-	public class GameManager : Singleton<GameManager>
+	public partial class GameManager : Singleton<GameManager>
 	{
 		public CityData cityData;
 		public InfoPanel infoPanel;
 
 		/// <summary>
-		/// The level being played; null until the map has loaded.
+		/// The level being played. An empty level stands in until the map and the level are
+		/// loaded, so the HUD can read it from the start.
 		/// </summary>
-		public LevelData levelData;
+		public LevelData levelData = new LevelData ();
 
 		/// <summary>
 		/// Seconds of the duty left on the clock.
@@ -70,20 +71,31 @@ namespace Cyvilin.Managers
 
 		/// <summary>
 		/// Loads the save of the current mode for this city, or starts a new level and saves it at
-		/// once, so Continue and the city cards find it.
+		/// once, so Continue and the city cards find it. A new level's set-up reads the level being
+		/// played while it builds (the faces given, the duties done), so an empty level stands in
+		/// until the new one is done.
 		/// </summary>
 		public void loadLevel ()
 		{
 			string path = LevelData.getSavePath (Preferences.cityID);
-			if (File.Exists (path)) {
+			bool saved = File.Exists (path);
+			if (saved) {
 				levelData = LevelData.Load (path);
 				Preferences.difficulty = levelData.difficulty;
 			} else {
 				levelData = new LevelData ();
 				levelData.difficulty = Preferences.difficulty;
+			}
+			prepareLevel (!saved);
+			if (!saved) {
 				levelData.SaveXML ();
 			}
 		}
+
+		/// <summary>
+		/// Builds the report generator and, for a new level, the city's set-up.
+		/// </summary>
+		partial void prepareLevel (bool isNew);
 
 		/// <summary>
 		/// Reputation goes to the duty's and the whole level's statistics; with save the level is
@@ -161,7 +173,7 @@ namespace Cyvilin.Managers
 		/// </summary>
 		public IEnumerator menuCoroutine ()
 		{
-			if (levelData != null) {
+			if (isLoaded) {
 				levelData.SaveXML ();
 			}
 			Singleton<TipManager>.instance.displayLoaderWithTip (LEManager.Get ("popup.loader.loading"), false, true);
