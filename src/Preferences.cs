@@ -32,4 +32,12 @@ public static class Preferences
 	public static bool deselectPoliceAfterRequest = true;
 	public static bool searchTutorialCompleted;
 	public static string testConversation = string.Empty;
+	/// <summary>
+	/// The reports database under Resources: the incident types the report generator draws from.
+	/// </summary>
+	public static string reportsDB = "reportTypes";
+	/// <summary>
+	/// Where the editor's call import writes the formatted raw export under Resources.
+	/// </summary>
+	public static string conversationsDB = "conversations";
 }
