@@ -5,6 +5,7 @@ using Cyvilin.Managers;
 using Cyvilin.Map;
 using UnityEngine;
 using UnityEngine.UI;
+using TouchScript.Gestures;
 using Vectrosity;
 
 namespace Example
@@ -24,7 +25,7 @@ namespace Example
             BuildPrefabs();
 
             // The city: background picture, roads under the map's nodes, the pathfinding graphs.
-            var city = new GameObject("City");
+            var city = new GameObject("City", typeof(PressGesture), typeof(ReleaseGesture), typeof(ScaleGesture));
             city.AddComponent<SpriteRenderer>();
             city.AddComponent<AstarPath>();
             CityData cityData = city.AddComponent<CityData>();

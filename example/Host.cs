@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using TouchScript.Gestures;
 
 namespace Example
 {
@@ -89,6 +90,25 @@ namespace Example
             EngineHost.Frame();
         }
 
+        /// <summary>
+        /// A tap on the map at a world point: the press and release gestures of the map's input
+        /// object (the one with a PressGesture) with the mouse over that point.
+        /// </summary>
+        public static void Map(float x, float y)
+        {
+            var point = new Vector3(x, y, 0f);
+            PressGesture press = UnityEngine.Object.FindObjectOfType<PressGesture>();
+            if (press == null) throw new ArgumentException("no map input in this scene");
+            Vector3 screen = Camera.main != null ? Camera.main.WorldToScreenPoint(point) : point;
+            EngineHost.SetMouse(screen, true);
+            press.RaisePressed(point);
+            EngineHost.Frame();
+            EngineHost.SetMouse(screen, false);
+            ReleaseGesture release = press.GetComponent<ReleaseGesture>();
+            if (release != null) release.RaiseReleased(point);
+            EngineHost.Frame();
+        }
+
         public static void Type(string path, string text)
         {
             InputField field = Require(path).GetComponent<InputField>();
@@ -159,6 +179,9 @@ namespace Example
                 case "quit": return false;
                 case "click": Click(rest); break;
                 case "hover": Hover(rest); break;
+                case "map":
+                    string[] xy = rest.Split(' ');
+                    Map(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "key": Key(rest); break;
                 case "wait": Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "show": output.Write(Show(rest)); break;

@@ -13,7 +13,7 @@ namespace Game.Tests
         const string City = "100001";
 
         /// <summary>The menu's choices for a free game in a city whose map is downloaded, then the Game scene.</summary>
-        void OpenCity(string cityId, bool withMap = true, float difficulty = 2f)
+        void OpenCity(string cityId, bool withMap = true, float difficulty = 2f, float wait = 1f)
         {
             StartGame();
             if (withMap)
@@ -25,7 +25,7 @@ namespace Game.Tests
             Preferences.cityID = cityId;
             Preferences.difficulty = difficulty;
             SceneManager.LoadScene("Game");
-            Host.Wait(1f);
+            Host.Wait(wait);
         }
 
         [Fact]
@@ -40,7 +40,6 @@ namespace Game.Tests
             var graph = Assert.IsType<RoadGraph>(Assert.Single(AstarPath.active.data.graphs));
             Assert.Equal(16, graph.nodes.Count);
             Assert.NotNull(Host.Find("City/Map"));
-            Assert.Null(Host.Find("CanvasOverlay/Tips/loader"));
         }
 
         [Fact]
@@ -87,6 +86,19 @@ namespace Game.Tests
             GameManager.instance.mapPointSelected(new Vector3(40f, 30f, 0f));
             Host.Wait(3f);
             Assert.Equal(new Vector3(40f, 30f, 0f), CameraWork.instance.transform.position);
+        }
+
+        [Fact]
+        public void TheHudIsHiddenBehindTheLoaderUntilTheLevelIsLoaded()
+        {
+            OpenCity(City, wait: 0.05f);
+            Assert.NotNull(Host.Find("CanvasOverlay/Tips/loader"));
+            Assert.Null(Host.Find("Canvas/InfoPanel"));
+
+            Host.Wait(1f);
+            Assert.Null(Host.Find("CanvasOverlay/Tips/loader"));
+            Assert.Contains("Reputation: 0", Host.Show("Canvas/InfoPanel"));
+            Assert.NotNull(Host.Find("Canvas/TopPanel/Clock"));
         }
     }
 }
