@@ -100,5 +100,21 @@ namespace Game.Tests
             Assert.Contains("Reputation: 0", Host.Show("Canvas/InfoPanel"));
             Assert.NotNull(Host.Find("Canvas/TopPanel/Clock"));
         }
+
+        [Fact]
+        public void MapPointsLandOnTheDrawnRoadsAndBack()
+        {
+            OpenCity(City);
+            GameManager gm = GameManager.instance;
+            MapPoint station = gm.cityData.POIs["police"][0];
+            LineRenderer street = gm.cityData.map.OtherNode.GetChild(0).GetComponent<LineRenderer>();
+            Vector3 onMap = gm.latLonToVect(station.lat, station.lon);
+            Assert.Equal(street.GetPosition(0), onMap);
+
+            Vector3 world = gm.cityData.transform.position + gm.latLonToVect(39.8, -89.63);
+            Vector2 lonLat = gm.VectToLatLon(world.x, world.y);
+            Assert.Equal(-89.63f, lonLat.x, 3);
+            Assert.Equal(39.8f, lonLat.y, 3);
+        }
     }
 }
