@@ -61,6 +61,9 @@ namespace Example
             GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
             gm.cityData = cityData;
             gm.infoPanel = infoPanel.GetComponent<InfoPanel>();
+            gm.dutySummary = Child(canvas.transform, "DutySummary");
+            gm.dutySummary.SetActive(false);
+            BuildManagement(popUps);
         }
 
         /// <summary>The prefabs the scripts spawn by name, under an inactive holder.</summary>

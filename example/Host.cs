@@ -34,17 +34,36 @@ namespace Example
             EngineHost.Run(0.2f);
         }
 
-        /// <summary>The active object at a hierarchy path ("Canvas/Menu/Career"), or null.</summary>
+        /// <summary>
+        /// The active object at a hierarchy path ("Canvas/Menu/Career"), or null. A step "Name[i]"
+        /// picks the i-th (from 0) of the children with that name.
+        /// </summary>
         public static GameObject Find(string path)
         {
             string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
             foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
             {
                 if (root == null || root.name != parts[0]) continue;
-                Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
+                Transform t = parts.Length == 1 ? root.transform : FindBelow(root.transform, parts[1]);
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
             return null;
+        }
+
+        static Transform FindBelow(Transform t, string path)
+        {
+            foreach (string step in path.Split('/'))
+            {
+                int open = step.LastIndexOf('[');
+                if (t == null || open < 0 || !step.EndsWith("]")) { t = t?.Find(step); continue; }
+                string name = step.Substring(0, open);
+                int index = int.Parse(step.Substring(open + 1, step.Length - open - 2));
+                Transform found = null;
+                for (int i = 0; i < t.childCount && found == null; i++)
+                    if (t.GetChild(i).name == name && index-- == 0) found = t.GetChild(i);
+                t = found;
+            }
+            return t;
         }
 
         static GameObject Require(string path)
@@ -189,7 +208,8 @@ namespace Example
                     string[] pt = rest.Split(new[] { ' ' }, 2);
                     Type(pt[0], pt.Length > 1 ? pt[1] : ""); break;
                 case "drag":
-                    string[] pp = rest.Split(' ');
+                    // Paths with spaces are given in double quotes.
+                    string[] pp = rest.Contains("\"") ? rest.Split('"').Where((p, i) => i % 2 == 1).ToArray() : rest.Split(' ');
                     Drag(pp[0], pp[1]); break;
                 default: output.WriteLine("unknown command: " + words[0]); break;
             }

@@ -13,8 +13,10 @@ public class AssignmentManager : BaseWindow {
     public void doNotBuyThis(){
 
         // Backing out drops the infrastructure that is pending in ManagmentManager from the level
-        // data.
+        // data, gives its price back and ends its placing.
+        GameManager.instance.levelData.addCash(ManagmentManager.instance.getInfra.ofType.price);
         GameManager.instance.levelData.infrastructure.Remove(ManagmentManager.instance.getInfra);
+        ManagmentManager.instance.setInfrastructureToBuy(null);
         transform.Find("Canvas/InfoMessage/Text").GetComponent<Text>().text = "";
         auto = transform.Find("Canvas/Auto");
 
@@ -24,5 +26,7 @@ public class AssignmentManager : BaseWindow {
             auto.gameObject.SetActive(false);
         }
         Debug.Log(GameManager.instance.levelData.infrastructure.Count);
+        Hide();
+        ManagmentManager.instance.Show();
     }
 }

@@ -19,10 +19,12 @@ public class DragableTagPoliceman : DragableTag, IDragHandler, IBeginDragHandler
 	void Start () {
 		myCanvas = Singleton<ManagmentManager>.instance.Canvas;
 	}
+#if EVENT_PERSON // EventPerson waits for the on-site classes (EventElement) to join the build
 	public void setPersonType(EventPerson e)
 	{
 		setPersonType ( e.getTypeSprite() );
 	}
+#endif
 	public void setPersonType(Sprite img)
 	{
 		if (img != null) 
@@ -107,7 +109,7 @@ public class DragableTagPoliceman : DragableTag, IDragHandler, IBeginDragHandler
 						var screen = FindObjectOfType<ScreenOrientationComponent> ();
 						// In portrait layout the sliding management panel switches to page 1 when
 						// a free officer is picked up.
-						SlidingPanelComponent sb = (SlidingPanelComponent) screen.portrait.GetBehaviour (PortraitMode.ID.MANAGEMENT);
+						BasicSlidingPanelComponent sb = (BasicSlidingPanelComponent) screen.portrait.GetBehaviour (PortraitMode.ID.MANAGEMENT);
 						if (sb.enabled) {
 								sb.displayPage (1);
 						}
@@ -194,8 +196,9 @@ public class DragableTagPoliceman : DragableTag, IDragHandler, IBeginDragHandler
 			
 			if(Origin==Singleton<ManagmentManager>.instance.PolicemanRec)
 			{
-				if(this){
-					// Checks that the tag still exists before returning the recruit to the shop.
+				if(!Singleton<PopUpManager>.instance.cancelButton.gameObject.activeInHierarchy){
+					// A drop that asks to confirm the recruit leaves the return to the question's
+					// Cancel; otherwise the recruit goes back to the shop now.
 					Singleton<ManagmentManager>.instance.returnShopMember(gameLogicObject);
 						}
 			}

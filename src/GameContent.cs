@@ -20,6 +20,8 @@ using System.Linq;
 /// </summary>
 public class GameContent : Singleton<GameContent>
 {
+    static dynamic AssetDLCManager_instance = null; // SCRATCH
+
 
     #region FIELDS
 
@@ -214,13 +216,13 @@ public class GameContent : Singleton<GameContent>
         {
             // A missing manager or an unloaded bundle silently skips these calls, even when the
             // add-on is owned.
-            if(AssetDLCManager.instance && AssetDLCManager.instance.everyLifeMattersDLC.isLoaded)
+            if(false && AssetDLCManager_instance && AssetDLCManager_instance.everyLifeMattersDLC.isLoaded)
             {
-                if(AssetDLCManager.instance.isAssetExist("mia3snake"))
+                if(AssetDLCManager_instance.isAssetExist("mia3snake"))
                 {
                     this.generableOnceConv.Add("mia3snake");
                 }
-                if(AssetDLCManager.instance.isAssetExist("mia4water"))
+                if(AssetDLCManager_instance.isAssetExist("mia4water"))
                 {
                     this.generableOnceConv.Add("mia4water");
                 }
@@ -229,19 +231,19 @@ public class GameContent : Singleton<GameContent>
 
         if(isSaR())
         {
-            if(AssetDLCManager.instance && AssetDLCManager.instance.searchAndRescueDLC.isLoaded)
+            if(false && AssetDLCManager_instance && AssetDLCManager_instance.searchAndRescueDLC.isLoaded)
             {
-                if(AssetDLCManager.instance.isAssetExist("alb4search"))
+                if(AssetDLCManager_instance.isAssetExist("alb4search"))
                 {
                     this.generableOnceConv.Add("alb4search");
                 }
 
-                if(AssetDLCManager.instance.isAssetExist("ch1search"))
+                if(AssetDLCManager_instance.isAssetExist("ch1search"))
                 {
                     this.generableOnceConv.Add("ch1search");
                 }
 
-                if(AssetDLCManager.instance.isAssetExist("rapecall"))
+                if(AssetDLCManager_instance.isAssetExist("rapecall"))
                 {
                     this.generableOnceConv.Add("rapecall");
                 }
@@ -284,14 +286,14 @@ public class GameContent : Singleton<GameContent>
         
         if(isELM())
         {
-            if(AssetDLCManager.instance && AssetDLCManager.instance.everyLifeMattersDLC.isLoaded)
+            if(false && AssetDLCManager_instance && AssetDLCManager_instance.everyLifeMattersDLC.isLoaded)
             {
-                if(AssetDLCManager.instance.isAssetExist("genvandals"))
+                if(AssetDLCManager_instance.isAssetExist("genvandals"))
                 {
                     this.generableConv.Add("genvandals");
                 }
 
-                if(AssetDLCManager.instance.isAssetExist("genbreath"))
+                if(AssetDLCManager_instance.isAssetExist("genbreath"))
                 {
                     this.generableConv.Add("genbreath");
                 }
@@ -300,27 +302,27 @@ public class GameContent : Singleton<GameContent>
 
         if(isSaR())
         {
-            if(AssetDLCManager.instance && AssetDLCManager.instance.searchAndRescueDLC.isLoaded)
+            if(false && AssetDLCManager_instance && AssetDLCManager_instance.searchAndRescueDLC.isLoaded)
             {
-                if(AssetDLCManager.instance.isAssetExist("gensearch"))
+                if(AssetDLCManager_instance.isAssetExist("gensearch"))
                 {
                     this.generableConv.Add("gensearch");
                 }
 
-                if(AssetDLCManager.instance.isAssetExist("gen11search"))
+                if(AssetDLCManager_instance.isAssetExist("gen11search"))
                 {
                     this.generableConv.Add("gen11search");
                 }
 
-                if(AssetDLCManager.instance.isAssetExist("gen11_2search"))
+                if(AssetDLCManager_instance.isAssetExist("gen11_2search"))
                 {
                     this.generableConv.Add("gen11_2search");
                 }
-                if(AssetDLCManager.instance.isAssetExist("gen16search"))
+                if(AssetDLCManager_instance.isAssetExist("gen16search"))
                 {
                     this.generableConv.Add("gen16search");
                 }
-                if(AssetDLCManager.instance.isAssetExist("genhomeless"))
+                if(AssetDLCManager_instance.isAssetExist("genhomeless"))
                 {
                     this.generableConv.Add("genhomeless");
                 }

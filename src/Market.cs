@@ -32,6 +32,7 @@ public class Market : MonoBehaviour, IEventSystemHandler, IDropHandler// require
         }
         else
         {
+            GameLogicObject dragged = objectToSell;
             if(objectToSell.GetType() == typeof(PoliceVehicleInstance))
             {
                 objectToSell = Singleton<GameContent>.instance.getVehicleTypeById(objectToSell.ofTypeId);
@@ -43,7 +44,7 @@ public class Market : MonoBehaviour, IEventSystemHandler, IDropHandler// require
             int price = GetPrice(objectToSell);
             Singleton<PopUpManager>.instance.displayPopUp(Singleton<PopUpManager>.instance.replaceValues("popup.message.sellResource", objectToSell.getName(), price.ToString()),
                 () => { AddCash(price); },
-                () => { objectToSell.buyThisType(); });
+                () => { Singleton<ManagmentManager>.instance.returnToResources(dragged); });
         }
         Singleton<PopUpManager>.instance.showSaleWindow = true;
     }

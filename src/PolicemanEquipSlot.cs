@@ -5,7 +5,6 @@ using Cyvilin.General;
 using Cyvilin.GameLogic;
 using Cyvilin.Managers;
 
-using Jallator.UIWidgets;
 using LocalizationEditor;
 
 public class PolicemanEquipSlot:Slot, IPointerEnterHandler, IPointerExitHandler{

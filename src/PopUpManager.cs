@@ -14,6 +14,31 @@ public class PopUpManager : Singleton<PopUpManager>
 	public Text message;
 	public Button okButton;
 	public Button cancelButton;
+	/// <summary>
+	/// Set while the popup asks about a sale; the dragged tag is then shown in saleSlot. Cleared
+	/// when the popup closes.
+	/// </summary>
+	public bool showSaleWindow;
+	/// <summary>
+	/// Where the sale question shows the tag sold; scenes without a market have none.
+	/// </summary>
+	public Transform saleSlot;
+
+	/// <summary>
+	/// Shows a message with OK only.
+	/// </summary>
+	public void displayPopUp(string text)
+	{
+		displayPopUp(text, null, null, true);
+	}
+
+	/// <summary>
+	/// Shows the message with OK and Cancel; Cancel only closes it.
+	/// </summary>
+	public void displayPopUp(string text, UnityAction okAction)
+	{
+		displayPopUp(text, okAction, null, false);
+	}
 
 	/// <summary>
 	/// Shows the message with OK and Cancel; either action may be null.
@@ -59,5 +84,29 @@ public class PopUpManager : Singleton<PopUpManager>
 	public void hidePopUp()
 	{
 		popUp.SetActive(false);
+		showSaleWindow = false;
+		if (saleSlot != null)
+		{
+			foreach (Transform shown in saleSlot)
+			{
+				Destroy(shown.gameObject);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The localised text of key with {1} and {2} filled in.
+	/// </summary>
+	public string replaceValues(string key, string value1, string value2)
+	{
+		return LEManager.Get(key).Replace("{1}", value1).Replace("{2}", value2);
+	}
+
+	/// <summary>
+	/// Shows a copy of the tag being sold in the sale question.
+	/// </summary>
+	public void showSlot(GameObject tag)
+	{
+		Instantiate(tag, saleSlot, false);
 	}
 }

@@ -178,15 +178,7 @@ public class ResourcesLabel : MonoBehaviour
 
 	private void removeTeamMember()
 	{
-		// Matches on ofTypeId and removes the first match, which may be a different member of the
-		// same type.
-		for(int i = 0; i < GameManager.instance.levelData.unassignedPoliceman.Count; i++)
-		{
-			if(GameManager.instance.levelData.unassignedPoliceman[i].ofTypeId == gameLogicObject.ofTypeId)
-			{
-				GameManager.instance.levelData.unassignedPoliceman.RemoveAt(i);
-				break;
-			}
-		}
+		// This row's member, not another of the same type.
+		GameManager.instance.levelData.unassignedPoliceman.Remove(gameLogicObject as TeamMember);
 	}
 }

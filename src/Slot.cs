@@ -41,15 +41,11 @@ public class Slot : MonoBehaviour, IDropHandler
 
     public virtual void OnDrop(PointerEventData eventData)
     {
-        // Only an empty slot takes the dragged tag; the dragged tag is assumed non-null here even
-        // though the next check tests for null.
-        if(!item)
+        // Only an empty slot takes the dragged tag, and only a tag it takes changes its origin: a
+        // recruit left on a full slot stays a shop recruit.
+        if(Singleton<DragHandeler>.instance.tagBeingDragged!=null && !item)
         {
             Singleton<DragHandeler>.instance.tagBeingDragged.transform.SetParent(transform);
-        }
-
-        if(Singleton<DragHandeler>.instance.tagBeingDragged!=null)
-        {
 
             Singleton<DragHandeler>.instance.tagBeingDragged.Origin = Singleton<ManagmentManager>.instance.SquadList;
         }

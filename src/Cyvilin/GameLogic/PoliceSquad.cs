@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml.Serialization;
 
 namespace Cyvilin.GameLogic
 {
@@ -10,6 +11,12 @@ namespace Cyvilin.GameLogic
 	[Serializable]
 	public class PoliceSquad : Squad
 	{
+		/// <summary>
+		/// The squad's card on the management screen.
+		/// </summary>
+		[XmlIgnore, NonSerialized]
+		public SquadPanel squadLabel;
+
 		public PoliceSquad ()
 		{
 		}

@@ -51,5 +51,21 @@ namespace Cyvilin.GameLogic
 		{
 			return name;
 		}
+
+		/// <summary>
+		/// A bought vehicle waits in the stock, with its row on the management screen.
+		/// </summary>
+		public override void buyThisType()
+		{
+			PoliceVehicleInstance vehicle = new PoliceVehicleInstance(this);
+			Cyvilin.Managers.GameManager.instance.levelData.unassignedVehicle.Add(vehicle);
+			Cyvilin.Managers.ManagmentManager.instance.addVehicleLabelForTag(vehicle);
+		}
+
+		public override Sprite getSprite()
+		{
+			iconSprite = Resources.Load<Sprite>("Icons/Teams/" + icon);
+			return iconSprite;
+		}
 	}
 }

@@ -49,6 +49,15 @@ namespace Cyvilin.GameLogic
 		}
 
 		/// <summary>
+		/// Hired from the recruits: the member joins the free officers.
+		/// </summary>
+		public override void buyThisType ()
+		{
+			Cyvilin.Managers.GameManager.instance.levelData.recruitablePoliceman.Remove (this);
+			Cyvilin.Managers.ManagmentManager.instance.addUnassignedMember (this);
+		}
+
+		/// <summary>
 		/// Takes the member out of its squad; the caller puts it where it goes next.
 		/// </summary>
 		public void unassignThis ()

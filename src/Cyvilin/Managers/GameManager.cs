@@ -30,6 +30,10 @@ namespace Cyvilin.Managers
 		public float timeLeft;
 		public bool dutyMode;
 		public bool deploymentMode;
+		/// <summary>
+		/// The summary shown at the end of a duty; management drags wait while it is open.
+		/// </summary>
+		public GameObject dutySummary;
 
 		/// <summary>
 		/// True once the map and the level are loaded and the HUD is shown.

@@ -64,11 +64,10 @@ namespace Cyvilin.Managers
 		}
 
 		/// <summary>
-		/// Back on the screen: a building still waiting for its place is no longer placed.
+		/// Shows the screen with its lists built again from the level.
 		/// </summary>
 		public void Show ()
 		{
-			infraToBuy = null;
 			gameObject.SetActive (true);
 			if (Singleton<GameManager>.instance.isLoaded) {
 				refresh ();
@@ -180,7 +179,7 @@ namespace Cyvilin.Managers
 		{
 			DragableTag tag = Singleton<PrefabsDatabase>.instance.Spawn ("DragableTag").GetComponent<DragableTag> ();
 			tag.gameLogicObject = glo;
-			tag.label.text = glo.getName ();
+			tag.label.text = nameOf (glo);
 			tag.SetIconSprite (glo.getSprite ());
 			string unitType = null;
 			if (glo is PoliceVehicleType) {
@@ -207,15 +206,29 @@ namespace Cyvilin.Managers
 		{
 			DragableTagInfrastructure tag = Singleton<PrefabsDatabase>.instance.Spawn ("DragableTagInfrastructure").GetComponent<DragableTagInfrastructure> ();
 			tag.gameLogicObject = infrastructure;
-			InfrastructureType type = infrastructure as InfrastructureType;
-			if (type == null) {
-				tag.SetIconSprite (infrastructure.getSprite ());
-				type = (infrastructure as InfrastructureInst).ofType;
-			} else {
-				tag.SetIconSprite (type.icon);
-			}
-			tag.label.text = type.name;
+			tag.SetIconSprite (infrastructure.getSprite ());
+			tag.label.text = nameOf (infrastructure);
 			return tag;
+		}
+
+		/// <summary>
+		/// The name shown for an object: an owned vehicle or piece of equipment by its type.
+		/// </summary>
+		private string nameOf (GameLogicObject glo)
+		{
+			if (glo is PoliceVehicleInstance) {
+				return Singleton<GameContent>.instance.getVehicleTypeById (glo.ofTypeId).getName ();
+			}
+			if (glo is EquipmentInstance) {
+				return Singleton<GameContent>.instance.getEquipmentTypeById (glo.ofTypeId).getName ();
+			}
+			if (glo is InfrastructureInst) {
+				return Singleton<GameContent>.instance.getInfastructureTypeById (glo.ofTypeId).name;
+			}
+			if (glo is InfrastructureType) {
+				return (glo as InfrastructureType).name;
+			}
+			return glo.getName ();
 		}
 
 		#endregion
@@ -276,7 +289,7 @@ namespace Cyvilin.Managers
 		{
 			GameObject row = Singleton<PrefabsDatabase>.instance.Spawn (prefab);
 			row.transform.SetParent (list, false);
-			row.transform.Find ("Name").GetComponent<Text> ().text = tag.gameLogicObject.getName ();
+			row.transform.Find ("Name").GetComponent<Text> ().text = nameOf (tag.gameLogicObject);
 			putTag (tag, row.transform.Find ("Slot"), list);
 			tag.tagLabel = row;
 			return row;
