@@ -3,8 +3,8 @@ using System.Xml.Serialization;
 namespace Cyvilin.GameLogic
 {
     /// <summary>
-    /// The level's plan: its scripted calls per duty, the conditions that end the city, and the
-    /// scenario event it runs (saved by id, scenarioEventid).
+    /// The level's plan: its scripted calls per duty, the conditions that end the city, the
+    /// scenario event it runs (saved by id, scenarioEventid), and the squads made on the way.
     /// </summary>
     public partial class LevelData
     {
@@ -13,5 +13,17 @@ namespace Cyvilin.GameLogic
 
         [XmlIgnore]
         public ScenarioEvent scenarioEvent;
+
+        /// <summary>
+        /// A full squad of that vehicle with a new crew that is not one of the level's squads
+        /// (reinforcements and support units come and go).
+        /// </summary>
+        public PoliceSquad generateUnassignedRandomSquad(string vehicleTypeId)
+        {
+            PoliceVehicleType type = GameContent.instance.allTypeVehicle[vehicleTypeId];
+            PoliceSquad squad = LevelDataGenerator.generateRandomSquad(this, vehicleTypeId, type.maxInTeam);
+            squads.Remove(squad);
+            return squad;
+        }
     }
 }
