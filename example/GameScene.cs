@@ -66,6 +66,9 @@ namespace Example
             BuildManagement(popUps);
         }
 
+        /// <summary>The management screen (ManagementScene.cs, in the build once its classes compile).</summary>
+        static partial void BuildManagement(PopUpManager popUps);
+
         /// <summary>The prefabs the scripts spawn by name, under an inactive holder.</summary>
         static void BuildPrefabs()
         {

@@ -11,7 +11,7 @@ namespace Example
 {
     public static partial class Scenes
     {
-        static void BuildManagement(PopUpManager popUps)
+        static partial void BuildManagement(PopUpManager popUps)
         {
             BuildManagementPrefabs();
             popUps.saleSlot = Child(popUps.popUp.transform, "SaleSlot").transform;

@@ -20,8 +20,6 @@ using System.Linq;
 /// </summary>
 public class GameContent : Singleton<GameContent>
 {
-    static dynamic AssetDLCManager_instance = null; // SCRATCH
-
 
     #region FIELDS
 
@@ -216,13 +214,13 @@ public class GameContent : Singleton<GameContent>
         {
             // A missing manager or an unloaded bundle silently skips these calls, even when the
             // add-on is owned.
-            if(false && AssetDLCManager_instance && AssetDLCManager_instance.everyLifeMattersDLC.isLoaded)
+            if(AssetDLCManager.instance && AssetDLCManager.instance.everyLifeMattersDLC.isLoaded)
             {
-                if(AssetDLCManager_instance.isAssetExist("mia3snake"))
+                if(AssetDLCManager.instance.isAssetExist("mia3snake"))
                 {
                     this.generableOnceConv.Add("mia3snake");
                 }
-                if(AssetDLCManager_instance.isAssetExist("mia4water"))
+                if(AssetDLCManager.instance.isAssetExist("mia4water"))
                 {
                     this.generableOnceConv.Add("mia4water");
                 }
@@ -231,19 +229,19 @@ public class GameContent : Singleton<GameContent>
 
         if(isSaR())
         {
-            if(false && AssetDLCManager_instance && AssetDLCManager_instance.searchAndRescueDLC.isLoaded)
+            if(AssetDLCManager.instance && AssetDLCManager.instance.searchAndRescueDLC.isLoaded)
             {
-                if(AssetDLCManager_instance.isAssetExist("alb4search"))
+                if(AssetDLCManager.instance.isAssetExist("alb4search"))
                 {
                     this.generableOnceConv.Add("alb4search");
                 }
 
-                if(AssetDLCManager_instance.isAssetExist("ch1search"))
+                if(AssetDLCManager.instance.isAssetExist("ch1search"))
                 {
                     this.generableOnceConv.Add("ch1search");
                 }
 
-                if(AssetDLCManager_instance.isAssetExist("rapecall"))
+                if(AssetDLCManager.instance.isAssetExist("rapecall"))
                 {
                     this.generableOnceConv.Add("rapecall");
                 }
@@ -286,14 +284,14 @@ public class GameContent : Singleton<GameContent>
         
         if(isELM())
         {
-            if(false && AssetDLCManager_instance && AssetDLCManager_instance.everyLifeMattersDLC.isLoaded)
+            if(AssetDLCManager.instance && AssetDLCManager.instance.everyLifeMattersDLC.isLoaded)
             {
-                if(AssetDLCManager_instance.isAssetExist("genvandals"))
+                if(AssetDLCManager.instance.isAssetExist("genvandals"))
                 {
                     this.generableConv.Add("genvandals");
                 }
 
-                if(AssetDLCManager_instance.isAssetExist("genbreath"))
+                if(AssetDLCManager.instance.isAssetExist("genbreath"))
                 {
                     this.generableConv.Add("genbreath");
                 }
@@ -302,27 +300,27 @@ public class GameContent : Singleton<GameContent>
 
         if(isSaR())
         {
-            if(false && AssetDLCManager_instance && AssetDLCManager_instance.searchAndRescueDLC.isLoaded)
+            if(AssetDLCManager.instance && AssetDLCManager.instance.searchAndRescueDLC.isLoaded)
             {
-                if(AssetDLCManager_instance.isAssetExist("gensearch"))
+                if(AssetDLCManager.instance.isAssetExist("gensearch"))
                 {
                     this.generableConv.Add("gensearch");
                 }
 
-                if(AssetDLCManager_instance.isAssetExist("gen11search"))
+                if(AssetDLCManager.instance.isAssetExist("gen11search"))
                 {
                     this.generableConv.Add("gen11search");
                 }
 
-                if(AssetDLCManager_instance.isAssetExist("gen11_2search"))
+                if(AssetDLCManager.instance.isAssetExist("gen11_2search"))
                 {
                     this.generableConv.Add("gen11_2search");
                 }
-                if(AssetDLCManager_instance.isAssetExist("gen16search"))
+                if(AssetDLCManager.instance.isAssetExist("gen16search"))
                 {
                     this.generableConv.Add("gen16search");
                 }
-                if(AssetDLCManager_instance.isAssetExist("genhomeless"))
+                if(AssetDLCManager.instance.isAssetExist("genhomeless"))
                 {
                     this.generableConv.Add("genhomeless");
                 }
