@@ -91,8 +91,8 @@ class OnEndParser
 
   
     /// <summary>
-    /// Branch order decides meaning. Exact keywords come first, then substrings; any '.' sends the
-    /// action to a scene element before '-&gt;' or '=' are checked. Keywords must be lowercase
+    /// Branch order decides meaning. Exact keywords come first, then substrings; a '.' before any '='
+    /// sends the action to a scene element before '-&gt;' or '=' are checked. Keywords must be lowercase
     /// because the input was lowercased.
     /// </summary>
     private static void checkAction(String prop, Cyvilin.GameLogic.ReportInstance ri, TalkDetailsPanel talkDetailsPanel )
@@ -128,7 +128,7 @@ class OnEndParser
             Cyvilin.General.Singleton<Cyvilin.Managers.GameManager>.instance.StartCoroutine(
                 Cyvilin.General.Singleton<Cyvilin.Managers.GameManager>.instance.levelData.scenarioEvent.callSupport(4, "ve_firetruck", true, sgod.fireRepInstance.eventScene.reportBase));
         }
-        else if (prop.Contains(".")) { 
+        else if (prop.Contains(".") && (!prop.Contains("=") || prop.IndexOf(".") < prop.IndexOf("="))) { 
             executeSceneAction(prop,ri.eventScene);
          }
         else if (prop.Contains("->"))

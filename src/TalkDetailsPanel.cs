@@ -454,7 +454,7 @@ public class TalkDetailsPanel : DetailsPanel {
 			str = strComplete.Substring(0, nextLetterIndex);
 		}
 
-		while (nextLetterIndex <= strComplete.Length) {
+		while (nextLetterIndex < strComplete.Length) {
 			// This wait runs before every character in addition to the paced wait below.
 			yield return new WaitForSeconds(timeDelta * 7f);
 			while (Cyvilin.General.Singleton<GameManager>.instance.IsGamePaused()) {
@@ -468,8 +468,6 @@ public class TalkDetailsPanel : DetailsPanel {
 						isOnSkipping = false;
 					}
 				}
-				// The index can reach the full length here, since the loop allows nextLetterIndex
-				// == Length before the increment. It is clamped only while skipping.
 				str = strComplete.Substring(0, ++nextLetterIndex);
 				string newString = str;
 

@@ -297,8 +297,8 @@ namespace Cyvilin.GameLogic
 
             // Keeps only the text before ':' of each localized label.
             if (polNeeded) { eventReport.reportWindow.reportDetailsPanel.polField.GetComponentInChildren<UnityEngine.UI.Text>().text = LEManager.Get("reportDetailsPanel.policeIntervention").Split(':')[0]; }
-            if (medNeeded) { eventReport.reportWindow.reportDetailsPanel.fireField.GetComponentInChildren<UnityEngine.UI.Text>().text = LEManager.Get("reportDetailsPanel.fireIntervention").Split(':')[0]; }
-            if (fireNeeded) { eventReport.reportWindow.reportDetailsPanel.medField.GetComponentInChildren<UnityEngine.UI.Text>().text = LEManager.Get("reportDetailsPanel.medicalAssistance").Split(':')[0]; }
+            if (fireNeeded) { eventReport.reportWindow.reportDetailsPanel.fireField.GetComponentInChildren<UnityEngine.UI.Text>().text = LEManager.Get("reportDetailsPanel.fireIntervention").Split(':')[0]; }
+            if (medNeeded) { eventReport.reportWindow.reportDetailsPanel.medField.GetComponentInChildren<UnityEngine.UI.Text>().text = LEManager.Get("reportDetailsPanel.medicalAssistance").Split(':')[0]; }
 
             ReportWindow.makeOnSiteDetailsPanel(eventReport.reportWindow);
 

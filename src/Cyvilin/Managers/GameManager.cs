@@ -13,7 +13,7 @@ namespace Cyvilin.Managers
 	/// then the level: the save of the current mode when there is one, else a new one for the city,
 	/// mode and difficulty. It holds the level while it is played and saves it.
 	/// </summary>
-	public class GameManager : Singleton<GameManager>
+	public partial class GameManager : Singleton<GameManager>
 	{
 		public CityData cityData;
 		public InfoPanel infoPanel;

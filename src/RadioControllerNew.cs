@@ -1,0 +1,28 @@
+using UnityEngine;
+using Cyvilin.General;
+
+/// <summary>
+/// The units' radio chatter heard over the map; muted while the player is on a call.
+/// </summary>
+public class RadioControllerNew : Singleton<RadioControllerNew>
+{
+	public AudioSource radio;
+
+	public bool muted;
+
+	public void mute ()
+	{
+		muted = true;
+		if (radio) {
+			radio.mute = true;
+		}
+	}
+
+	public void play ()
+	{
+		muted = false;
+		if (radio) {
+			radio.mute = false;
+		}
+	}
+}
