@@ -227,7 +227,7 @@ namespace Cyvilin.GameLogic
         /// </summary>
         public void randomizeLocationNearSimple(ReportInstance near, ReportBase nearBase, float distance)
         {
-            Vector2 dir = Random.insideUnitCircle.normalized * distance;
+            Vector2 dir = randomDirection(distance);
             setLocation(near.lat + dir.y, near.lon + dir.x);
         }
 
@@ -237,8 +237,14 @@ namespace Cyvilin.GameLogic
         public void setCallNextToReport(ReportBase report, float distance)
         {
             Vector2 latLon = Singleton<GameManager>.instance.VectToLatLon(report.transform.position.x, report.transform.position.y);
-            Vector2 dir = Random.insideUnitCircle.normalized * distance;
+            Vector2 dir = randomDirection(distance);
             setLocation(latLon.y + dir.y, latLon.x + dir.x);
+        }
+
+        static Vector2 randomDirection(float distance)
+        {
+            float angle = Random.Range(0f, 2f * Mathf.PI);
+            return new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * distance;
         }
 
         /// <summary>

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Xml.Serialization;
-
 namespace Cyvilin.GameLogic
 {
     /// <summary>
@@ -17,10 +14,5 @@ namespace Cyvilin.GameLogic
         public int injuriedInHospital;
         public int firstAidGiven;
         public int death;
-        /// <summary>
-        /// The incidents that ended (resolved or failed) in this duty.
-        /// </summary>
-        [XmlIgnore]
-        public List<ReportInstance> removedReports = new List<ReportInstance>();
     }
 }
