@@ -19,12 +19,10 @@ public class DragableTagPoliceman : DragableTag, IDragHandler, IBeginDragHandler
 	void Start () {
 		myCanvas = Singleton<ManagmentManager>.instance.Canvas;
 	}
-#if EVENT_PERSON // EventPerson waits for the on-site classes (EventElement) to join the build
 	public void setPersonType(EventPerson e)
 	{
 		setPersonType ( e.getTypeSprite() );
 	}
-#endif
 	public void setPersonType(Sprite img)
 	{
 		if (img != null) 
