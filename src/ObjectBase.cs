@@ -11,6 +11,7 @@ public class ObjectBase : MonoBehaviour
 
     public void setSprite()
     {
-        icon.sprite = Singleton<ManagmentManager>.instance.getInfra.ofType.icon;
+        // Its own building's icon: the one waiting for a place is gone once it is placed.
+        icon.sprite = infrastructure.getSprite();
     }
 }

@@ -189,6 +189,12 @@ namespace Game.Tests
             Assert.NotNull(Object.FindObjectOfType<ObjectBase>());
             Assert.Contains("Fire Station", Host.Show(UI + "Buildings/Owned"));
             Assert.Null(ManagmentManager.instance.getInfra);
+            level.SaveXML();
+            SceneManager.LoadScene("Game");
+            Host.Wait(1f);
+            Assert.Equal(station.lat, level.infrastructure.Single().lat);
+            Assert.Equal(new Vector3(5, 5, 0), Object.FindObjectOfType<ObjectBase>().transform.position);
+            Assert.Contains("Fire Station", Host.Show(UI + "Buildings/Owned"));
         }
 
         [Fact]

@@ -60,6 +60,9 @@ namespace Cyvilin.Managers
 			while (!Singleton<GameManager>.instance.isLoaded) {
 				yield return null;
 			}
+			foreach (InfrastructureInst infra in Singleton<GameManager>.instance.levelData.infrastructure) {
+				showBuilding (infra);
+			}
 			refresh ();
 		}
 
@@ -453,13 +456,21 @@ namespace Cyvilin.Managers
 			Vector2 lonLat = Singleton<GameManager>.instance.VectToLatLon (point.x, point.y);
 			infraToBuy.lon = lonLat.x;
 			infraToBuy.lat = lonLat.y;
-			ObjectBase building = Singleton<PrefabsDatabase>.instance.Spawn ("ObjectBase").GetComponent<ObjectBase> ();
-			building.infrastructure = infraToBuy;
-			building.transform.position = point;
-			building.setSprite ();
+			showBuilding (infraToBuy);
 			infraToBuy = null;
 			UIRootAssignment.GetComponent<AssignmentManager> ().Hide ();
 			Show ();
+		}
+
+		/// <summary>
+		/// A placed building's icon on the map.
+		/// </summary>
+		private void showBuilding (InfrastructureInst infra)
+		{
+			ObjectBase building = Singleton<PrefabsDatabase>.instance.Spawn ("ObjectBase").GetComponent<ObjectBase> ();
+			building.infrastructure = infra;
+			building.transform.position = infra.position;
+			building.setSprite ();
 		}
 
 		#endregion
