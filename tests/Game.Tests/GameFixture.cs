@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using Cyvilin.GameLogic;
 using Example;
+using UnityEngine.SceneManagement;
 
 namespace Game.Tests
 {
@@ -12,6 +14,26 @@ namespace Game.Tests
         protected void StartGame(int seed = 1)
         {
             Host.Start(DataPath, seed);
+        }
+
+        /// <summary>
+        /// The menu's choices for a city whose map is downloaded (a free game, or the given career
+        /// mode), then the Game scene.
+        /// </summary>
+        protected void OpenCity(string cityId, bool withMap = true, float difficulty = 2f, float wait = 1f, CareerModes? career = null)
+        {
+            StartGame();
+            if (withMap)
+            {
+                Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
+                File.Copy(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps", cityId + ".xml"), Path.Combine(DataPath, "Maps", cityId + ".xml"));
+            }
+            LevelData.isCareer = career.HasValue;
+            LevelData.careerMode = career ?? CareerModes.DAILYROUTINE;
+            Preferences.cityID = cityId;
+            Preferences.difficulty = difficulty;
+            SceneManager.LoadScene("Game");
+            Host.Wait(wait);
         }
 
         public void Dispose()

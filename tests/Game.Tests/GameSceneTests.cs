@@ -12,22 +12,6 @@ namespace Game.Tests
     {
         const string City = "100001";
 
-        /// <summary>The menu's choices for a free game in a city whose map is downloaded, then the Game scene.</summary>
-        void OpenCity(string cityId, bool withMap = true, float difficulty = 2f, float wait = 1f)
-        {
-            StartGame();
-            if (withMap)
-            {
-                Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
-                File.Copy(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps", cityId + ".xml"), Path.Combine(DataPath, "Maps", cityId + ".xml"));
-            }
-            LevelData.isCareer = false;
-            Preferences.cityID = cityId;
-            Preferences.difficulty = difficulty;
-            SceneManager.LoadScene("Game");
-            Host.Wait(wait);
-        }
-
         [Fact]
         public void TheCityMapLoadsWithRoadsGraphAndStations()
         {
