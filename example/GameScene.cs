@@ -22,6 +22,7 @@ namespace Example
             cameraObject.GetComponent<Camera>().orthographicSize = 50f;
             Fill(cameraObject.AddComponent<CameraZoomComponent>());
 
+            new GameObject("Managers").AddComponent<PreferencesEdit>();
             BuildPrefabs();
 
             // The city: background picture, roads under the map's nodes, the pathfinding graphs.

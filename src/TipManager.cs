@@ -82,10 +82,15 @@ public class TipManager : Singleton<TipManager>
 	}
 
 	/// <summary>
-	/// Shows the loader with a tip and loads the Game scene.
+	/// Shows the loader with a tip and loads the Game scene. The menu's choices are stored first,
+	/// as the Game scene's settings object reads them back when it wakes.
 	/// </summary>
 	public IEnumerator levelLoadCoroutine()
 	{
+		if (PreferencesEdit.instance != null)
+		{
+			PreferencesEdit.instance.savePreferences();
+		}
 		displayLoaderWithTip(LEManager.Get("popup.loader.loading"), true, true);
 		yield return null;
 		yield return SceneManager.LoadSceneAsync("Game");

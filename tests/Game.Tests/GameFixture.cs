@@ -32,6 +32,8 @@ namespace Game.Tests
             LevelData.careerMode = career ?? CareerModes.DAILYROUTINE;
             Preferences.cityID = cityId;
             Preferences.difficulty = difficulty;
+            // What the menu stores before it loads the Game scene.
+            UnityEngine.PlayerPrefs.SetString("cityID", cityId);
             SceneManager.LoadScene("Game");
             Host.Wait(wait);
         }

@@ -43,6 +43,10 @@ namespace Game.Tests
             GameManager.instance.addReputation(5f, true);
             Assert.Contains("<difficulty>3</difficulty>", File.ReadAllText(Path.Combine(DataPath, "FreeGames", City + ".xml")));
 
+            // Quit and start again: the menu's Continue finds this city and mode.
+            StartGame();
+            Assert.Equal(City, PlayerPrefs.GetString("lastCityID"));
+            Assert.Equal(0, PlayerPrefs.GetInt("isCareerMode"));
             Preferences.difficulty = 1f;
             SceneManager.LoadScene("Game");
             Host.Wait(1f);

@@ -94,6 +94,10 @@ namespace Cyvilin.Managers
 			if (!saved) {
 				levelData.SaveXML ();
 			}
+			// The menu's Continue starts this city again in this mode.
+			Preferences.lastCityID = Preferences.cityID;
+			Preferences.isCareerMode = LevelData.isCareer;
+			Singleton<PreferencesEdit>.instance.savePreferences ();
 		}
 
 		/// <summary>
