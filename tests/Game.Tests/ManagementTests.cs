@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Cyvilin.GameLogic;
 using Cyvilin.Managers;
@@ -15,18 +14,13 @@ namespace Game.Tests
 
         LevelData level { get { return GameManager.instance.levelData; } }
 
-        /// <summary>A free game in the sample city, on the management screen.</summary>
+        /// <summary>A free game in the sample city, on the management screen, with a known roster.</summary>
         void OpenManagement()
         {
-            StartGame();
-            Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
-            File.Copy(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps", "100001.xml"), Path.Combine(DataPath, "Maps", "100001.xml"));
-            LevelData.isCareer = false;
-            Preferences.cityID = "100001";
-            SceneManager.LoadScene("Game");
-            Host.Wait(1f);
-            // SCRATCH level until the generator lands
+            OpenCity("100001");
             var l = level;
+            foreach (System.Collections.IList list in new System.Collections.IList[] { l.squads, l.unassignedPoliceman, l.recruitablePoliceman, l.unassignedVehicle, l.unassignedEquipent, l.buyableVehicle, l.buyableEquipent, l.infrastructure })
+                list.Clear();
             l.cash = 50000;
             l.buyableVehicle.Add("ve_polcar"); l.buyableEquipent.Add("e_pistol"); l.buyableEquipent.Add("e_firstmedkit");
             var s1 = l.createPoliceSquad();
