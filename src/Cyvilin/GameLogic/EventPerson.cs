@@ -69,6 +69,14 @@ namespace Cyvilin.GameLogic
 		{
 
 		}
+		/// <summary>
+		/// Called by the shooter's Fighter before the shot lands; only people who fight back
+		/// (criminals) react.
+		/// </summary>
+		public virtual void notifyIsShotAtBy (Fightable shooter)
+		{
+
+		}
 		public override string getName ()
 		{
 			// Uses the element's text when it is set; otherwise the name is shown as "name
