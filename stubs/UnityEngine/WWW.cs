@@ -1,5 +1,5 @@
-// Plain stand-in for the Unity engine API: WWW. file:// URLs (and plain file paths) and http(s) to this machine
-// (127.0.0.1, localhost) are fetched for real in the background; any other host fails: there is no network.
+// Plain stand-in for the Unity engine API: WWW. file:// URLs (and plain file paths) are read at once; http(s) to this
+// machine (127.0.0.1, localhost) is fetched for real in the background; any other host fails: there is no network.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -23,7 +23,11 @@ namespace UnityEngine
         {
             if (url != null && Path.IsPathRooted(url) && !url.Contains("://")) url = "file://" + url;
             if (!Uri.TryCreate(url, UriKind.Absolute, out Uri uri)) return Task.FromException<byte[]>(new Exception("Invalid URL: " + url));
-            if (uri.IsFile) return Task.Run(() => File.ReadAllBytes(uri.LocalPath));
+            if (uri.IsFile)
+            {
+                try { return Task.FromResult(File.ReadAllBytes(uri.LocalPath)); }
+                catch (Exception e) { return Task.FromException<byte[]>(e); }
+            }
             if ((uri.Scheme == "http" || uri.Scheme == "https") && (uri.IsLoopback || uri.Host == "localhost"))
                 return Task.Run(async () =>
                 {
