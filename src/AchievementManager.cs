@@ -55,6 +55,83 @@ public class AchievementManager : Singleton<AchievementManager>
 	}
 
 	/// <summary>
+	/// Unlocks the achievement with that achiv_* key (an unknown key does nothing): kept in the
+	/// player profile at once, and reported to the platform, which needs the player signed in.
+	/// </summary>
+	public void unlockAchievement(string id)
+	{
+		Achievement achievement = getAchievement(id);
+		if (achievement == null || achievement.unlocked)
+		{
+			return;
+		}
+		achievement.unlocked = true;
+		achievement.percentCompleted = 100.0;
+		saveProgress();
+		Social.ReportProgress(AchievementsHelper.toMobileAchievementID[id], 100.0, delegate (bool success) {
+			Debug.Log("Achievement " + id + " reported: " + success);
+		});
+	}
+
+	/// <summary>
+	/// Adds to a counted stat (kept in PlayerPrefs under its name) and to the progress of the
+	/// achievement it leads to, which unlocks once its count reaches the achievement's condition.
+	/// </summary>
+	public void setAchievementStat(string stat, int add, string achievementId)
+	{
+		PlayerPrefs.SetInt(stat, PlayerPrefs.GetInt(stat, 0) + add);
+		Achievement achievement = getAchievement(achievementId);
+		if (achievement == null || achievement.unlocked)
+		{
+			return;
+		}
+		achievement.currentValue += add;
+		if (achievement.currentValue >= achievement.valueCondition)
+		{
+			unlockAchievement(achievementId);
+			return;
+		}
+		achievement.percentCompleted = achievement.currentValue * 100.0 / achievement.valueCondition;
+		saveProgress();
+	}
+
+	/// <summary>
+	/// The achievement as the player profile keeps it (the profile's entry takes the place of
+	/// the loaded one), or the loaded one when there is no profile; null for an unknown key.
+	/// </summary>
+	private Achievement getAchievement(string id)
+	{
+		Achievement achievement;
+		if (!allAchievements.TryGetValue(id, out achievement))
+		{
+			return null;
+		}
+		PlayerProfile profile = PlayerProfileManager.profileInstance;
+		if (profile != null && profile.achievementList != null)
+		{
+			Achievement kept = profile.achievementList.Find(item => item.id == id);
+			if (kept == null)
+			{
+				profile.achievementList.Add(achievement);
+			}
+			else
+			{
+				kept.valueCondition = achievement.valueCondition;
+				allAchievements[id] = achievement = kept;
+			}
+		}
+		return achievement;
+	}
+
+	private void saveProgress()
+	{
+		if (PlayerProfileManager.profileInstance != null)
+		{
+			PlayerProfileManager.profileInstance.Save();
+		}
+	}
+
+	/// <summary>
 	/// Marks a sign-in as under way; its callback clears the flag.
 	/// </summary>
 	public void waitForAuthentication()

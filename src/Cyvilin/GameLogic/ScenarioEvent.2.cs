@@ -36,7 +36,7 @@ namespace Cyvilin.GameLogic {
 			yield return null;
 			// Reassigning c1 restarts the first threat call as long as it keeps ending with no
 			// reaction or unhandled, so the explosion comes only after a handled first call.
-			while (c1.rolling) {
+			while (c1.rolling || isRinging(c1)) {
 				yield return null;
 				// Checked every frame while the call rolls, so a NOREACTION or UNHANDLED result
 				// immediately queues a fresh copy of the call.

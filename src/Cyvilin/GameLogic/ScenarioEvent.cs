@@ -175,6 +175,15 @@ namespace Cyvilin.GameLogic
             PopUpManager.instance.popUp.SetActive(false);
         }
 
+        /// <summary>
+        /// Whether the call is ringing: given to the new-call indicator and not yet answered, so
+        /// not yet rolling.
+        /// </summary>
+        public static bool isRinging(Conversation call)
+        {
+            return !GameManager.instance.newCallButton.hidden && GameManager.instance.newCallButton.conversation == call;
+        }
+
         public static bool isBlizzard()
         {
             // True only when this level's event is the blizzard and its logged duty number is one
@@ -269,7 +278,7 @@ namespace Cyvilin.GameLogic
 
                 if (report.reportInstance.ofType.id == "riot")
                 {
-                    locationPoint = new NearestPoint(new Vector2(GameManager.instance.cityData.xmax, GameManager.instance.cityData.ymax), "spawnpoint");
+                    locationPoint = new NearestPoint(new Vector2((float)GameManager.instance.cityData.xmax, (float)GameManager.instance.cityData.ymax), "spawnpoint");
                 }
                 else
                 {

@@ -76,9 +76,9 @@ namespace Cyvilin.GameLogic
             // dirty trick - needed to make pizzaBoy check if there's something wraong with college girl
             GameManager.instance.levelData.scenarioConversations.timeToNextCall = 1000f;
 
-            // Waits until the call is resolved or stops rolling; either one ends the wait.
+            // Waits while the call rings or rolls, until it is resolved or over.
             while (callConversation.reportInstance.wayResolved == ReportInstance.ResolveType.NONEYET
-                && callConversation.rolling)
+                && (callConversation.rolling || isRinging(callConversation)))
             {
                 yield return null;
             }
@@ -97,7 +97,7 @@ namespace Cyvilin.GameLogic
                 GameManager.instance.newCallButton.newCall(callConversation);
 
                 while (callConversation.reportInstance.wayResolved == ReportInstance.ResolveType.NONEYET
-                    && callConversation.rolling)
+                    && (callConversation.rolling || isRinging(callConversation)))
                 {
                     yield return null;
                 }
@@ -151,7 +151,7 @@ namespace Cyvilin.GameLogic
             {
                 yield return null;
             }
-            yield return playConversations(waitTime: 10f);
+            yield return playConversations(timeToFirstCall: 10f);
         }
 
         // Spawn more fires corountine

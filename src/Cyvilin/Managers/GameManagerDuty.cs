@@ -61,6 +61,7 @@ namespace Cyvilin.Managers
 			deploymentMode = false;
 			yield return StartCoroutine (levelData.scenarioConversations.loadConversationsList ());
 			levelData.scenarioConversations.prepare ();
+			startScenarioEvent ();
 			timeLeft = Singleton<PreferencesEdit>.instance.dutyTimeDef;
 			SetTimeSpeedMx (1f, false);
 			dutyMode = true;
@@ -70,6 +71,7 @@ namespace Cyvilin.Managers
 
 		void Update ()
 		{
+			checkDutyEnd ();
 			if (!dutyMode) {
 				return;
 			}
