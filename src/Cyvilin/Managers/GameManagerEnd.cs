@@ -101,7 +101,7 @@ namespace Cyvilin.Managers
 				FailReport (ri);
 			}
 			removeUnits ();
-			Singleton<Assets.Scripts.GameLogic.ScenarioEventBehaviour>.instance.resetMusic ();
+			Singleton<global::Assets.Scripts.GameLogic.ScenarioEventBehaviour>.instance.resetMusic ();
 
 			int resolved = 0;
 			foreach (ReportInstance ri in levelData.statistics.removedReports) {
