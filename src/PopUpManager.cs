@@ -15,6 +15,12 @@ public class PopUpManager : Singleton<PopUpManager>
 	public Button okButton;
 	public Button cancelButton;
 	/// <summary>
+	/// The second and third choices of a popup that offers three actions besides Cancel; hidden
+	/// in every other popup. A scene without them offers only OK and Cancel.
+	/// </summary>
+	public Button secondButton;
+	public Button thirdButton;
+	/// <summary>
 	/// Set while the popup asks about a sale; the dragged tag is then shown in saleSlot. Cleared
 	/// when the popup closes.
 	/// </summary>
@@ -56,6 +62,19 @@ public class PopUpManager : Singleton<PopUpManager>
 		displayPopUp(text, okAction, null, okOnly);
 	}
 
+	/// <summary>
+	/// Shows the message with three choices: the first on OK, the second and third on their own
+	/// buttons; Cancel only closes, and is hidden with okOnly.
+	/// </summary>
+	public void displayPopUp(string text, UnityAction firstAction, UnityAction secondAction, UnityAction thirdAction, bool okOnly)
+	{
+		displayPopUp(text, firstAction, null, okOnly);
+		setAction(secondButton, secondAction);
+		setAction(thirdButton, thirdAction);
+		secondButton.gameObject.SetActive(true);
+		thirdButton.gameObject.SetActive(true);
+	}
+
 	private void displayPopUp(string text, UnityAction okAction, UnityAction cancelAction, bool okOnly)
 	{
 		message.text = text;
@@ -68,6 +87,11 @@ public class PopUpManager : Singleton<PopUpManager>
 		setAction(cancelButton, cancelAction);
 		okButton.gameObject.SetActive(true);
 		cancelButton.gameObject.SetActive(!okOnly);
+		if (secondButton != null)
+		{
+			secondButton.gameObject.SetActive(false);
+			thirdButton.gameObject.SetActive(false);
+		}
 		popUp.SetActive(true);
 	}
 
