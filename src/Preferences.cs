@@ -2,7 +2,7 @@
 /// The settings in force for this run. PreferencesEdit fills them from PlayerPrefs on start and
 /// stores them back; the menu and the game read and change them directly.
 /// </summary>
-public static class Preferences
+public static partial class Preferences
 {
 	/// <summary>
 	/// The city being started or played. Before any game it is the tutorial city, the first of the

@@ -35,7 +35,14 @@ public class PreferencesEdit : Singleton<PreferencesEdit>
 	public bool forceCareerMode;
 	public bool muteOperator;
 	public bool muffleDialogs;
-	public string testConversation = string.Empty;
+	/// <summary>
+	/// The call the console tests; the same value as Preferences.testConversation, which the calls read.
+	/// </summary>
+	public string testConversation
+	{
+		get { return Preferences.testConversation; }
+		set { Preferences.testConversation = value; }
+	}
 	public float timeToSearch;
 	/// <summary>
 	/// Volumes in dB; -80 is muted.
