@@ -25,4 +25,17 @@ public class RadioControllerNew : Singleton<RadioControllerNew>
 			radio.mute = false;
 		}
 	}
+
+	/// <summary>
+	/// Plays a unit's radio line: the clip Audio/&lt;prefix&gt;&lt;voice&gt; (e.g. "rvoice_choose_2");
+	/// nothing while muted.
+	/// </summary>
+	public void playSound (string clipPrefix, int voiceId)
+	{
+		if (muted || !radio) {
+			return;
+		}
+		radio.clip = Resources.Load<AudioClip> ("Audio/" + clipPrefix + voiceId);
+		radio.Play ();
+	}
 }

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using UnityEngine;
+using Cyvilin.General;
+using Cyvilin.Managers;
 using Pathfinding;
 
 /// <summary>
@@ -22,5 +25,66 @@ public class RoadGraph : NavGraph
 				nodes.Add (wn);
 			}
 		}
+	}
+
+	/// <summary>
+	/// The road node nearest to a point of the map's local space; null without nodes.
+	/// </summary>
+	public WayNode getNearest (Vector3 local)
+	{
+		GameManager gm = Singleton<GameManager>.instance;
+		WayNode nearest = null;
+		float best = float.MaxValue;
+		foreach (WayNode wn in nodes) {
+			float d = Vector3.Distance (gm.latLonToVect (wn.lat, wn.lon), local);
+			if (d < best) {
+				best = d;
+				nearest = wn;
+			}
+		}
+		return nearest;
+	}
+
+	/// <summary>
+	/// The cheapest way from one node to another by the connections' costs (Dijkstra), both ends
+	/// included; just the start when the target cannot be reached.
+	/// </summary>
+	public List<WayNode> findPath (WayNode from, WayNode to)
+	{
+		Dictionary<WayNode, long> cost = new Dictionary<WayNode, long> ();
+		Dictionary<WayNode, WayNode> previous = new Dictionary<WayNode, WayNode> ();
+		HashSet<WayNode> done = new HashSet<WayNode> ();
+		cost [from] = 0;
+		while (true) {
+			WayNode current = null;
+			foreach (KeyValuePair<WayNode, long> entry in cost) {
+				if (!done.Contains (entry.Key) && (current == null || entry.Value < cost [current])) {
+					current = entry.Key;
+				}
+			}
+			if (current == null || current == to) {
+				break;
+			}
+			done.Add (current);
+			foreach (WayConnection conn in current.neighbours) {
+				if (conn == null || conn.to == null || done.Contains (conn.to)) {
+					continue;
+				}
+				long c = cost [current] + conn.cost;
+				if (!cost.ContainsKey (conn.to) || c < cost [conn.to]) {
+					cost [conn.to] = c;
+					previous [conn.to] = current;
+				}
+			}
+		}
+		List<WayNode> path = new List<WayNode> ();
+		if (!cost.ContainsKey (to)) {
+			path.Add (from);
+			return path;
+		}
+		for (WayNode n = to; n != null; n = previous.ContainsKey (n) ? previous [n] : null) {
+			path.Insert (0, n);
+		}
+		return path;
 	}
 }

@@ -194,8 +194,7 @@ public class TabScrollController : MonoBehaviour
 			up.setForunit(squad.squadNo, squad.vehicles[0].ofType.type, squad.vehicles[0].ofType.iconSprite, squad.code, (PoliceBase)blt);
 
 			up.GetComponent<Button> ().onClick.AddListener (up.clicked);
-			// The text put in place of {1} is maxSpeed with the whole squad list appended to it.
-			up.GetComponent<TooltipTrigger> ().setTooltip (squad.vehicles [0].ofType.getName () + "\n" + LEManager.Get("management.vehiclelabel.speed").Replace("{1}", squad.vehicles [0].ofType.maxSpeed + getSquadList(squad)));
+			up.GetComponent<TooltipTrigger> ().setTooltip (squad.vehicles [0].ofType.getName () + "\n" + LEManager.Get("management.vehiclelabel.speed").Replace("{1}", squad.vehicles [0].ofType.maxSpeed.ToString()) + getSquadList(squad));
 		}
 		else if(blt.GetType() == typeof(ReportBase))
 		{

@@ -17,6 +17,17 @@ namespace Cyvilin.GameLogic
 		[XmlIgnore, NonSerialized]
 		public SquadPanel squadLabel;
 
+		/// <summary>
+		/// A fixed place for the squad's unit (x longitude, y latitude); zero for a station of its
+		/// service.
+		/// </summary>
+		public UnityEngine.Vector2 assignedToPlace;
+
+		/// <summary>
+		/// Radio voices the units' lines are recorded in.
+		/// </summary>
+		public const int VOICES = 4;
+
 		public PoliceSquad ()
 		{
 		}
@@ -63,6 +74,59 @@ namespace Cyvilin.GameLogic
 					speed = vehicle.ofType.maxSpeed;
 			}
 			return speed;
+		}
+
+		/// <summary>
+		/// Seats for criminals in all the squad's vehicles.
+		/// </summary>
+		public int getMaxCriminals ()
+		{
+			int seats = 0;
+			foreach (PoliceVehicleInstance vehicle in vehicles)
+				seats += vehicle.ofType.criminalsSeats;
+			return seats;
+		}
+
+		/// <summary>
+		/// Places for injured in all the squad's vehicles.
+		/// </summary>
+		public int getMaxInjuried ()
+		{
+			int places = 0;
+			foreach (PoliceVehicleInstance vehicle in vehicles)
+				places += vehicle.ofType.placesInjuried;
+			return places;
+		}
+
+		/// <summary>
+		/// The voice (1 to VOICES) the squad's radio lines are played in, by its number.
+		/// </summary>
+		public int getVoiceId ()
+		{
+			return (Math.Abs (squadNo - 1) % VOICES) + 1;
+		}
+
+		/// <summary>
+		/// How fast the squad searches an area: its best vehicle's visibility, half of it while it
+		/// only drives through on patrol.
+		/// </summary>
+		public float getVehBuff (bool patrolling)
+		{
+			float visibility = 0;
+			foreach (PoliceVehicleInstance vehicle in vehicles)
+				visibility = Math.Max (visibility, vehicle.ofType.visibility);
+			return patrolling ? visibility / 2 : visibility;
+		}
+
+		/// <summary>
+		/// Whether one of the members can still work (not badly hurt: 50 health or more).
+		/// </summary>
+		public bool canWork ()
+		{
+			foreach (TeamMember member in members)
+				if (member.fighter.healthPoints >= 50)
+					return true;
+			return false;
 		}
 	}
 }

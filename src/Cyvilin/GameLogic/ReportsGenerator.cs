@@ -163,6 +163,9 @@ namespace Cyvilin.GameLogic
             }
             foreach(ReportPop pop in Singleton<GameManager>.instance.levelData.reportPopularities)
             {
+                // A level may weigh a type this database lacks (an add-on's); it is skipped.
+                if (!reportTypes.ContainsKey(pop.id))
+                    continue;
                 reportTypes[pop.id].popularity = pop.pop;
                 Debug.Log(reportTypes[ pop.id].id+ " popularity: " + reportTypes[pop.id].popularity);
             }

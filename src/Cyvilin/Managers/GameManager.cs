@@ -134,11 +134,20 @@ namespace Cyvilin.Managers
 		}
 
 		/// <summary>
-		/// A point chosen on the map (a double tap): the camera goes there.
+		/// A point chosen on the map (a double tap): a reinforcement being called comes there, the
+		/// selected unit drives there, or else the camera goes there.
 		/// </summary>
 		public void mapPointSelected (Vector3 point)
 		{
 			Debug.Log ("Map point selected: " + point);
+			if (Cyvilin.GUI.UnitsTab.instance && Cyvilin.GUI.UnitsTab.instance.checkReinforceHandler ()) {
+				StartCoroutine (Cyvilin.GUI.UnitsTab.instance.startSpawnReinforcement (() => { }));
+				return;
+			}
+			if (SelectedPoliceTeam != null) {
+				SelectedPoliceTeam.GoToPoint (point);
+				return;
+			}
 			Singleton<CameraWork>.instance.gotoPoint (point);
 		}
 

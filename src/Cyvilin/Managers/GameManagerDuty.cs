@@ -64,6 +64,7 @@ namespace Cyvilin.Managers
 			timeLeft = Singleton<PreferencesEdit>.instance.dutyTimeDef;
 			SetTimeSpeedMx (1f, false);
 			dutyMode = true;
+			createUnits ();
 			Singleton<TipManager>.instance.loader.SetActive (false);
 			Singleton<TipManager>.instance.loaderMobile.SetActive (false);
 		}
@@ -76,6 +77,7 @@ namespace Cyvilin.Managers
 			float delta = getGameTimeDelta ();
 			timeLeft = Mathf.Max (0f, timeLeft - delta);
 			levelData.scenarioConversations.checkConversation ();
+			checkRandomReports ();
 			// The trace of a caller who does not say where: at its end the place is known.
 			foreach (Conversation call in new List<Conversation> (unlocalizedCalls)) {
 				call.timeLeftToLocalize -= delta;

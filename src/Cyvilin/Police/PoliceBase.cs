@@ -3,11 +3,11 @@ using UnityEngine;
 using System.Collections.Generic;
 using Cyvilin.General;
 using Cyvilin.GameLogic;
-using Cyvilin.Script.Map3D;
 using Cyvilin.Behaviour;
 using Cyvilin.Managers;
 using Cyvilin.Report;
 using LocalizationEditor;
+using Cyvilin.Follower;
 
 namespace Cyvilin.Police
 {

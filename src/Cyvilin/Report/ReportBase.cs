@@ -27,6 +27,15 @@ namespace Cyvilin.Report
         public GameObject searchAreaPanel;
 
         /// <summary>
+        /// Units sent here and still driving.
+        /// </summary>
+        public List<Cyvilin.Police.PoliceBase> assignedTeams = new List<Cyvilin.Police.PoliceBase>();
+        /// <summary>
+        /// Units on site, working the incident.
+        /// </summary>
+        public List<Cyvilin.Police.PoliceBase> resolvingTeams = new List<Cyvilin.Police.PoliceBase>();
+
+        /// <summary>
         /// Markers on the map, for the spacing of new ones.
         /// </summary>
         static readonly List<ReportBase> onMap = new List<ReportBase>();
@@ -92,6 +101,22 @@ namespace Cyvilin.Report
             {
                 onMap.Add(this);
             }
+        }
+
+        /// <summary>
+        /// A unit arrived: it is listed among those resolving the incident.
+        /// </summary>
+        public void addResolvingPatrolUI(Cyvilin.Police.PoliceBase pb)
+        {
+            if (!resolvingTeams.Contains(pb))
+            {
+                resolvingTeams.Add(pb);
+            }
+        }
+
+        public void removeResolvingPatrolUI(Cyvilin.Police.PoliceBase pb)
+        {
+            resolvingTeams.Remove(pb);
         }
     }
 }

@@ -1,0 +1,178 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Cyvilin.Assets;
+using Cyvilin.Behaviour;
+using Cyvilin.Follower;
+using Cyvilin.General;
+using Cyvilin.GameLogic;
+using Cyvilin.GUI;
+using Cyvilin.Police;
+using Cyvilin.Report;
+using TouchScript.Gestures;
+using TouchScript.Hit;
+
+namespace Cyvilin.Managers
+{
+	/// <summary>
+	/// The units on the map: on duty each squad of the level is a unit at a station of its service,
+	/// with its card in the units tab. The player selects a unit (its card, a news line, a tap on
+	/// it) and sends it with a tap on an incident or on a point of the map. Incidents also come by
+	/// themselves during the duty, by the level's report weights and timings.
+	/// </summary>
+	public partial class GameManager
+	{
+		/// <summary>
+		/// How near (in map units) a tap must be to a unit or a marker to pick it.
+		/// </summary>
+		public const float PICK_DISTANCE = 3f;
+
+		public List<PoliceBase> policeList = new List<PoliceBase> ();
+		public GameEvents gameEvents = new GameEvents ();
+
+		/// <summary>
+		/// The unit the next order goes to; null when none is selected.
+		/// </summary>
+		public PoliceBase SelectedPoliceTeam { get; set; }
+
+		/// <summary>
+		/// Units that the player cannot select (support that comes by itself).
+		/// </summary>
+		private List<PoliceBase> notInteractable = new List<PoliceBase> ();
+		private PressGesture mapPress;
+
+		/// <summary>
+		/// At the duty's start: the level's report weights apply, the squads become units at their
+		/// stations, and taps on the map pick units, incidents and points.
+		/// </summary>
+		void createUnits ()
+		{
+			gameEvents.OnPoliceSelect -= selectPolice;
+			gameEvents.OnPoliceSelect += selectPolice;
+			if (mapPress == null) {
+				mapPress = cityData.GetComponent<PressGesture> ();
+				if (mapPress != null) {
+					mapPress.Pressed += mapTapped;
+				}
+			}
+			reportGenerator.setPopularities ();
+			foreach (PoliceSquad squad in levelData.squads) {
+				// A squad without a vehicle or a crew stays at the station.
+				if (squad.vehicles.Count > 0 && squad.members.Count > 0) {
+					CreatePoliceBase (squad, true, true).setDefaultLocation ();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The squad's unit on the map (a "Police" prefab under the city), at the speed of its
+		/// slowest vehicle, with (addPanel) its card in the units tab. A unit that is not
+		/// interactable cannot be selected.
+		/// </summary>
+		public PoliceBase CreatePoliceBase (PoliceSquad squad, bool interactable, bool addPanel)
+		{
+			GameObject unit = Singleton<PrefabsDatabase>.instance.Spawn ("Police");
+			unit.transform.SetParent (cityData.transform, false);
+			PoliceBase pb = unit.GetComponent<PoliceBase> ();
+			pb.squad = squad;
+			pb.behaviour = unit.GetComponent<PoliceBehaviourComponent> ();
+			squad.uiElement = pb;
+			unit.GetComponent<GroundFollower> ().maxSpeed = squad.getMaxSpeed ();
+			policeList.Add (pb);
+			if (!interactable) {
+				notInteractable.Add (pb);
+			}
+			if (addPanel) {
+				GameObject card = UnitsTab.instance.tabController.addPanels ("UnitPanel", pb);
+				card.GetComponent<Button> ().interactable = interactable;
+			}
+			return pb;
+		}
+
+		/// <summary>
+		/// Puts the unit at a station of its service chosen at random (any station when the city
+		/// has none of that service).
+		/// </summary>
+		public void assignToRandomStation (PoliceBase pb)
+		{
+			string type = pb.squad.vehicles [0].ofType.type;
+			List<InfrastructureInst> stations = levelData.infrastructure.FindAll (station => station.ofType != null && station.ofType.homeFor == type);
+			if (stations.Count == 0) {
+				stations = levelData.infrastructure;
+			}
+			if (stations.Count > 0) {
+				InfrastructureInst station = stations [Random.Range (0, stations.Count)];
+				pb.transform.localPosition = latLonToVect (station.lat, station.lon);
+			}
+		}
+
+		/// <summary>
+		/// A unit is selected (null: none): it answers on the radio and the camera follows it.
+		/// </summary>
+		private void selectPolice (PoliceBase pb)
+		{
+			SelectedPoliceTeam = pb;
+			if (pb != null) {
+				pb.selectThis ();
+				Singleton<CameraWork>.instance.follow (pb.transform, false);
+			}
+		}
+
+		/// <summary>
+		/// A tap on the map: on a unit it selects it; on an incident it sends the selected unit there
+		/// (or opens the incident's window when none is selected); elsewhere it is a chosen point.
+		/// </summary>
+		private void mapTapped (object sender, System.EventArgs e)
+		{
+			ITouchHit hit;
+			if (!dutyMode || !(sender as Gesture).GetTargetHitResult (out hit)) {
+				return;
+			}
+			Vector3 point = (hit as ITouchHit3D).Point;
+			PoliceBase unit = pickNearest (policeList, point) as PoliceBase;
+			if (unit != null && !notInteractable.Contains (unit)) {
+				gameEvents.RaiseOnPoliceSelect (unit);
+				return;
+			}
+			ReportBase report = pickNearest (reportList, point) as ReportBase;
+			if (report != null && !report.hided) {
+				if (SelectedPoliceTeam != null) {
+					SelectedPoliceTeam.GoToReport (report);
+				} else {
+					showReportPanel (report.reportInstance);
+				}
+				return;
+			}
+			mapPointSelected (point);
+		}
+
+		private BaseLivingThing pickNearest<T> (List<T> things, Vector3 point) where T : BaseLivingThing
+		{
+			BaseLivingThing nearest = null;
+			float best = PICK_DISTANCE;
+			foreach (T thing in things) {
+				if (thing) {
+					float distance = Vector2.Distance (thing.transform.position, point);
+					if (distance < best) {
+						best = distance;
+						nearest = thing;
+					}
+				}
+			}
+			return nearest;
+		}
+
+		/// <summary>
+		/// During the duty a random incident comes when the generator's time is up: placed at a POI
+		/// its type names (or somewhere in the city), with its marker and its card.
+		/// </summary>
+		void checkRandomReports ()
+		{
+			if (reportGenerator.checkForNewReport ()) {
+				ReportInstance ri = reportGenerator.getNewRandomReport ();
+				ri.randomizeLocation ();
+				addReport (ri);
+			}
+		}
+	}
+}
