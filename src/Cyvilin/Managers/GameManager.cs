@@ -134,22 +134,23 @@ namespace Cyvilin.Managers
 		}
 
 		/// <summary>
-		/// A point chosen on the map (a double tap): a reinforcement being called comes there, the
-		/// selected unit drives there, or else the camera goes there.
+		/// A point chosen on the map (a double tap): the units take it (a reinforcement being
+		/// called comes there, the selected unit drives there), or else the camera goes there.
 		/// </summary>
 		public void mapPointSelected (Vector3 point)
 		{
 			Debug.Log ("Map point selected: " + point);
-			if (Cyvilin.GUI.UnitsTab.instance && Cyvilin.GUI.UnitsTab.instance.checkReinforceHandler ()) {
-				StartCoroutine (Cyvilin.GUI.UnitsTab.instance.startSpawnReinforcement (() => { }));
-				return;
+			bool ordered = false;
+			orderToPoint (point, ref ordered);
+			if (!ordered) {
+				Singleton<CameraWork>.instance.gotoPoint (point);
 			}
-			if (SelectedPoliceTeam != null) {
-				SelectedPoliceTeam.GoToPoint (point);
-				return;
-			}
-			Singleton<CameraWork>.instance.gotoPoint (point);
 		}
+
+		/// <summary>
+		/// The units' part of a chosen point (GameManagerUnits.cs).
+		/// </summary>
+		partial void orderToPoint (Vector3 point, ref bool ordered);
 
 		/// <summary>
 		/// Game time passed this frame: the frame's time at the game's speed, 0 while paused.

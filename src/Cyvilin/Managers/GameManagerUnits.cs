@@ -163,6 +163,21 @@ namespace Cyvilin.Managers
 		}
 
 		/// <summary>
+		/// A reinforcement being called comes to the chosen point; else the selected unit drives
+		/// there.
+		/// </summary>
+		partial void orderToPoint (Vector3 point, ref bool ordered)
+		{
+			if (UnitsTab.instance && UnitsTab.instance.checkReinforceHandler ()) {
+				StartCoroutine (UnitsTab.instance.startSpawnReinforcement (() => { }));
+				ordered = true;
+			} else if (SelectedPoliceTeam != null) {
+				SelectedPoliceTeam.GoToPoint (point);
+				ordered = true;
+			}
+		}
+
+		/// <summary>
 		/// During the duty a random incident comes when the generator's time is up: placed at a POI
 		/// its type names (or somewhere in the city), with its marker and its card.
 		/// </summary>
