@@ -61,4 +61,37 @@ public class AchievementManager : Singleton<AchievementManager>
 	{
 		isOnAuthenticate = true;
 	}
+
+	/// <summary>
+	/// Adds to a counted stat (kept in PlayerPrefs under its name) and to the progress of the
+	/// achievement it counts towards; the achievement unlocks at its condition.
+	/// </summary>
+	public void setAchievementStat(string stat, int add, string achievementId)
+	{
+		PlayerPrefs.SetInt(stat, PlayerPrefs.GetInt(stat, 0) + add);
+		Achievement achievement;
+		if (allAchievements.TryGetValue(achievementId, out achievement))
+		{
+			achievement.currentValue += add;
+			if (achievement.valueCondition > 0 && achievement.currentValue >= achievement.valueCondition)
+			{
+				unlockAchievement(achievementId);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Unlocks the achievement and reports it to the achievements service.
+	/// </summary>
+	public void unlockAchievement(string achievementId)
+	{
+		Achievement achievement;
+		if (!allAchievements.TryGetValue(achievementId, out achievement) || achievement.unlocked)
+		{
+			return;
+		}
+		achievement.unlocked = true;
+		achievement.percentCompleted = 100;
+		Social.ReportProgress(AchievementsHelper.toMobileAchievementID[achievementId], 100.0, success => { });
+	}
 }

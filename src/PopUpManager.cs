@@ -23,6 +23,14 @@ public class PopUpManager : Singleton<PopUpManager>
 	/// Where the sale question shows the tag sold; scenes without a market have none.
 	/// </summary>
 	public Transform saleSlot;
+	/// <summary>
+	/// The popup's panel, moved aside while a message leaves the map free to tap (a
+	/// reinforcement's spot being chosen).
+	/// </summary>
+	public GameObject alertPanel
+	{
+		get { return popUp; }
+	}
 
 	/// <summary>
 	/// Shows a message with OK only.
@@ -79,6 +87,16 @@ public class PopUpManager : Singleton<PopUpManager>
 		{
 			button.onClick.AddListener(action);
 		}
+	}
+
+	/// <summary>
+	/// Shows a message with OK (withOk) or without any button: the message stays until the
+	/// popup is hidden.
+	/// </summary>
+	public void showMessage(string text, bool withOk)
+	{
+		displayPopUp(text, null, null, true);
+		okButton.gameObject.SetActive(withOk);
 	}
 
 	public void hidePopUp()

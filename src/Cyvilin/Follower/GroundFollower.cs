@@ -38,7 +38,7 @@ namespace Cyvilin.Follower
 		public void setAttached ()
 		{
 			stop ();
-			attachedTo = getGraph ().getNearest (transform.localPosition);
+			attachedTo = getRoadGraph ().getNearest (transform.localPosition);
 		}
 
 		public void stop ()
@@ -57,7 +57,7 @@ namespace Cyvilin.Follower
 		/// </summary>
 		public void goTo (Vector3 target, Action onArrive)
 		{
-			RoadGraph graph = getGraph ();
+			RoadGraph graph = getRoadGraph ();
 			GameManager gm = Singleton<GameManager>.instance;
 			path.Clear ();
 			WayNode from = graph.getNearest (transform.localPosition);
@@ -76,7 +76,7 @@ namespace Cyvilin.Follower
 		/// </summary>
 		public Vector3 getRandomRoadPoint ()
 		{
-			RoadGraph graph = getGraph ();
+			RoadGraph graph = getRoadGraph ();
 			if (graph.nodes.Count == 0) {
 				return transform.localPosition;
 			}
@@ -103,14 +103,17 @@ namespace Cyvilin.Follower
 				}
 			}
 			if (path.Count == 0 && onArrive != null) {
-				attachedTo = getGraph ().getNearest (transform.localPosition);
+				attachedTo = getRoadGraph ().getNearest (transform.localPosition);
 				Action arrived = onArrive;
 				onArrive = null;
 				arrived ();
 			}
 		}
 
-		private RoadGraph getGraph ()
+		/// <summary>
+		/// The city's road graph (the one its AstarPath holds).
+		/// </summary>
+		public static RoadGraph getRoadGraph ()
 		{
 			CityData city = Singleton<GameManager>.instance.cityData;
 			if (city.roadGraph == null) {

@@ -269,7 +269,7 @@ namespace Cyvilin.GameLogic
 
                 if (report.reportInstance.ofType.id == "riot")
                 {
-                    locationPoint = new NearestPoint(new Vector2(GameManager.instance.cityData.xmax, GameManager.instance.cityData.ymax), "spawnpoint");
+                    locationPoint = new NearestPoint(new Vector2((float)GameManager.instance.cityData.xmax, (float)GameManager.instance.cityData.ymax), "spawnpoint");
                 }
                 else
                 {

@@ -178,6 +178,21 @@ namespace Cyvilin.Managers
 		}
 
 		/// <summary>
+		/// How many of the squads have a first vehicle of that service ("police", "medical",
+		/// "fire", "army").
+		/// </summary>
+		public static int getSpecificTeamCount (string type, Squad[] squads)
+		{
+			int count = 0;
+			foreach (Squad squad in squads) {
+				if (squad.vehicles.Count > 0 && squad.vehicles [0].ofType.type == type) {
+					count++;
+				}
+			}
+			return count;
+		}
+
+		/// <summary>
 		/// During the duty a random incident comes when the generator's time is up: placed at a POI
 		/// its type names (or somewhere in the city), with its marker and its card.
 		/// </summary>

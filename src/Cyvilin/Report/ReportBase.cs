@@ -118,5 +118,25 @@ namespace Cyvilin.Report
         {
             resolvingTeams.Remove(pb);
         }
+
+        /// <summary>
+        /// The marker starts moving along the roads (a march, a suspect on the run): from one road
+        /// node to another at random, at its follower's speed.
+        /// </summary>
+        public void startMove()
+        {
+            Cyvilin.Follower.GroundFollower follower = Follower;
+            follower.goTo(follower.getRandomRoadPoint(), startMove);
+        }
+
+        /// <summary>
+        /// The world point of the road node nearest to a world point.
+        /// </summary>
+        public static Vector3 getNearestPath(Vector2 point)
+        {
+            GameManager gm = Singleton<GameManager>.instance;
+            WayNode node = Cyvilin.Follower.GroundFollower.getRoadGraph().getNearest(gm.cityData.transform.InverseTransformPoint(point));
+            return gm.cityData.transform.position + gm.latLonToVect(node.lat, node.lon);
+        }
     }
 }
