@@ -14,20 +14,19 @@ namespace Cyvilin.GameLogic
 		/// The number shown on the squad's unit and card.
 		/// </summary>
 		public int squadNo;
-		public List<TeamMember> members = new List<TeamMember> ();
-		public List<PoliceVehicleInstance> vehicles = new List<PoliceVehicleInstance> ();
 		/// <summary>
 		/// The squad's call sign shown after its number on its card; empty for none.
 		/// </summary>
 		public string code = string.Empty;
-
+		public List<TeamMember> members = new List<TeamMember> ();
+		public List<PoliceVehicleInstance> vehicles = new List<PoliceVehicleInstance> ();
 		/// <summary>
-		/// The squad's unit on the map while on duty.
+		/// The squad's unit on the map.
 		/// </summary>
 		[XmlIgnore, NonSerialized]
 		public Cyvilin.Police.PoliceBase uiElement;
 		/// <summary>
-		/// The squad's badge in an incident's on-site panel while it is there.
+		/// The squad's badge on the on-site panel of the incident it works.
 		/// </summary>
 		[XmlIgnore, NonSerialized]
 		public OnSiteVehicle onSiteUi;
