@@ -27,6 +27,15 @@ namespace Cyvilin.Report
         public GameObject searchAreaPanel;
 
         /// <summary>
+        /// Units sent here and still driving.
+        /// </summary>
+        public List<Cyvilin.Police.PoliceBase> assignedTeams = new List<Cyvilin.Police.PoliceBase>();
+        /// <summary>
+        /// Units on site, working the incident.
+        /// </summary>
+        public List<Cyvilin.Police.PoliceBase> resolvingTeams = new List<Cyvilin.Police.PoliceBase>();
+
+        /// <summary>
         /// Markers on the map, for the spacing of new ones.
         /// </summary>
         static readonly List<ReportBase> onMap = new List<ReportBase>();
@@ -95,6 +104,22 @@ namespace Cyvilin.Report
         }
 
         /// <summary>
+        /// A unit arrived: it is listed among those resolving the incident.
+        /// </summary>
+        public void addResolvingPatrolUI(Cyvilin.Police.PoliceBase pb)
+        {
+            if (!resolvingTeams.Contains(pb))
+            {
+                resolvingTeams.Add(pb);
+            }
+        }
+
+        public void removeResolvingPatrolUI(Cyvilin.Police.PoliceBase pb)
+        {
+            resolvingTeams.Remove(pb);
+        }
+
+        /// <summary>
         /// The marker starts moving along the roads (a march, a suspect on the run): from one road
         /// node to another at random, at its follower's speed.
         /// </summary>
@@ -102,6 +127,16 @@ namespace Cyvilin.Report
         {
             Cyvilin.Follower.GroundFollower follower = Follower;
             follower.goTo(follower.getRandomRoadPoint(), startMove);
+        }
+
+        /// <summary>
+        /// The world point of the road node nearest to a world point.
+        /// </summary>
+        public static Vector3 getNearestPath(Vector2 point)
+        {
+            GameManager gm = Singleton<GameManager>.instance;
+            WayNode node = Cyvilin.Follower.GroundFollower.getRoadGraph().getNearest(gm.cityData.transform.InverseTransformPoint(point));
+            return gm.cityData.transform.position + gm.latLonToVect(node.lat, node.lon);
         }
     }
 }
