@@ -1,13 +1,9 @@
 using Cyvilin.GameLogic;
 
 /// <summary>
-/// The campaign's part of the settings in force for this run.
+/// The career city being started: set by the career window, null for a free game or a single city.
 /// </summary>
 public static partial class Preferences
 {
-	/// <summary>
-	/// The campaign city being played (set by its card in the career window), null outside the
-	/// campaign.
-	/// </summary>
 	public static Scenario currentScenario;
 }
