@@ -27,21 +27,6 @@ namespace Cyvilin.Managers
 		public bool cityWon;
 
 		/// <summary>
-		/// How many of the squads are of that service, by their first vehicle's type ("police",
-		/// "medical", "fire", "army").
-		/// </summary>
-		public static int getSpecificTeamCount (string unitType, Squad[] squads)
-		{
-			int count = 0;
-			foreach (Squad squad in squads) {
-				if (squad.vehicles.Count > 0 && squad.vehicles [0].ofType.type == unitType) {
-					count++;
-				}
-			}
-			return count;
-		}
-
-		/// <summary>
 		/// At the duty's start: the level names its event (the first logged one the game knows),
 		/// and the event runs when the duty it has reached is one of its duties.
 		/// </summary>
