@@ -85,15 +85,23 @@ namespace Cyvilin.GameLogic
 
         /// <summary>
         /// The save of a city in the current mode: Stories for the campaign, Career for the daily
-        /// routine, FreeGames outside the career.
+        /// routine, the city's own folder for a single-city career, FreeGames outside the career.
         /// </summary>
         public static string getSavePath(string cityId)
         {
             string folder = "/FreeGames/";
             if (isCareer)
                 folder = careerMode == CareerModes.DAILYROUTINE ? "/Career/" : "/Stories/";
-            return Application.persistentDataPath + folder + cityId + ".xml";
+            string path = Application.persistentDataPath + folder + cityId + ".xml";
+            if (isCareer && careerMode == CareerModes.SINGLECITY)
+                singleCitySavePath(cityId, ref path);
+            return path;
         }
+
+        /// <summary>
+        /// A single-city career keeps its last save with the city's checkpoint (PlayerProfileManager).
+        /// </summary>
+        static partial void singleCitySavePath(string cityId, ref string path);
 
         /// <summary>
         /// Saves the level where the menu looks for it.

@@ -4,7 +4,8 @@ namespace Cyvilin.GameLogic
 {
     /// <summary>
     /// The level's plan: its scripted calls per duty, the conditions that end the city, the
-    /// scenario event it runs (saved by id, scenarioEventid), and the squads made on the way.
+    /// scenario event it runs (saved by id, scenarioEventid), the squads made on the way, and where
+    /// a single-city career is saved.
     /// </summary>
     public partial class LevelData
     {
@@ -13,6 +14,11 @@ namespace Cyvilin.GameLogic
 
         [XmlIgnore]
         public ScenarioEvent scenarioEvent;
+
+        static partial void singleCitySavePath(string cityId, ref string path)
+        {
+            path = PlayerProfileManager.oneCityLastSave(cityId);
+        }
 
         /// <summary>
         /// A full squad of that vehicle with a new crew that is not one of the level's squads
