@@ -55,6 +55,14 @@ namespace Cyvilin.GameLogic
         public string scenarioEventid = string.Empty;
 
         /// <summary>
+        /// The scenario events this level can run: those its set-up logged for the city.
+        /// </summary>
+        public List<string> getPossibleEvents()
+        {
+            return eventsLog.ConvertAll(e => e.id);
+        }
+
+        /// <summary>
         /// Photos already given to people of this level, so no face is used twice.
         /// </summary>
         public List<string> generatedFaces = new List<string>();
