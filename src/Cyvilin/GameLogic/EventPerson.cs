@@ -99,12 +99,20 @@ namespace Cyvilin.GameLogic
 			// Random.Range gives a negative value between -0.5 and -0.05, whichever order its
 			// bounds are given in.
 			injuriedBody.hpChange=Random.Range(-0.05f,-0.5f);
+			injuriedBody.fighter.healthPoints = fighter.healthPoints;
 			// The injured body takes over this person's id, so references by id now lead to it.
 			scene.addElement (id, injuriedBody);
 		}
 		public virtual void notifyDead ()
 		{
 			die ();
+		}
+
+		/// <summary>
+		/// A shot was fired at this person; only a criminal's own behaviour reacts to it.
+		/// </summary>
+		public virtual void notifyIsShotAtBy (Fightable shooter)
+		{
 		}
 
 		public bool hasVest ()

@@ -134,7 +134,8 @@ namespace Cyvilin.GameLogic
         
         public void removeSquad(Squad s)
         {
-            squadsOnSite.Remove(s);
+            // A squad already sent off (resolution releases every squad) is not removed twice.
+            if (!squadsOnSite.Remove(s)) return;
 
            // The bool cast uses Unity's liveness check, so a destroyed or missing badge is not
            // despawned.
@@ -272,7 +273,7 @@ namespace Cyvilin.GameLogic
                 {
                     EventCriminal ec = el as EventCriminal;
                     // Only criminals that are fighting and have more than 50 HP count.
-                    if (ec.state==EventPerson.CriminalActionState.FIGHTING && ec.getHealthPoints()>50)
+                    if (ec.state==EventCriminal.CRIMINAL_STATES.STATE_FIGHTING && ec.getHealthPoints()>50)
                     crims.Add(el as EventCriminal);
                 }
             }

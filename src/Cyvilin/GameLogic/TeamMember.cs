@@ -9,7 +9,7 @@ namespace Cyvilin.GameLogic
 	/// </summary>
 	[Serializable]
 	[XmlInclude (typeof(Policeman)), XmlInclude (typeof(Medic)), XmlInclude (typeof(Fireman))]
-	public abstract class TeamMember : GameLogicObject
+	public abstract partial class TeamMember : GameLogicObject
 	{
 		/// <summary>
 		/// The service: "police", "medical" or "fire", matched against EquipmentType.type.
