@@ -61,4 +61,66 @@ public class AchievementManager : Singleton<AchievementManager>
 	{
 		isOnAuthenticate = true;
 	}
+
+	/// <summary>
+	/// Unlocks an achievement (once), keeps it in the player profile and reports it to the
+	/// achievements service.
+	/// </summary>
+	public void unlockAchievement(string id)
+	{
+		Achievement achievement = getAchievement(id);
+		if (achievement == null || achievement.unlocked)
+		{
+			return;
+		}
+		achievement.unlocked = true;
+		achievement.percentCompleted = 100;
+		saveAchievement(achievement);
+		Social.ReportProgress(AchievementsHelper.toMobileAchievementID[id], 100, success => { });
+	}
+
+	/// <summary>
+	/// Adds to the counter of an achievement won by reaching a count (stat: the counter's own
+	/// key, reported with the achievement).
+	/// </summary>
+	public void setAchievementStat(string stat, int add, string achievementId)
+	{
+		Achievement achievement = getAchievement(achievementId);
+		if (achievement == null)
+		{
+			return;
+		}
+		achievement.currentValue += add;
+		saveAchievement(achievement);
+		if (achievement.valueCondition > 0 && achievement.currentValue >= achievement.valueCondition)
+		{
+			unlockAchievement(achievementId);
+		}
+	}
+
+	private Achievement getAchievement(string id)
+	{
+		Achievement achievement;
+		allAchievements.TryGetValue(id, out achievement);
+		return achievement;
+	}
+
+	private void saveAchievement(Achievement achievement)
+	{
+		PlayerProfile profile = PlayerProfileManager.profileInstance;
+		if (profile == null)
+		{
+			return;
+		}
+		if (profile.achievementList == null)
+		{
+			profile.achievementList = new List<Achievement>();
+		}
+		if (!profile.achievementList.Contains(achievement))
+		{
+			profile.achievementList.RemoveAll(a => a.id == achievement.id);
+			profile.achievementList.Add(achievement);
+		}
+		profile.Save();
+	}
 }

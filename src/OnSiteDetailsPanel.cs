@@ -11,6 +11,10 @@ using Cyvilin.GameLogic;
 public class OnSiteDetailsPanel : DetailsPanel
 {
 	public Transform criminalsPanel;
+	/// <summary>
+	/// The badges of the units on site.
+	/// </summary>
+	public Transform vehiclesPanel;
 
 	private readonly Dictionary<EventElement, OnSiteElementUI> shown = new Dictionary<EventElement, OnSiteElementUI> ();
 
@@ -22,6 +26,11 @@ public class OnSiteDetailsPanel : DetailsPanel
 		foreach (EventElement el in ri.eventScene.getElements ().Values) {
 			addElement (el);
 		}
+		foreach (Squad squad in ri.eventScene.getSquads ()) {
+			if (!squad.onSiteUi) {
+				addVehicle (squad);
+			}
+		}
 	}
 
 	public void addElement (EventElement el)
@@ -32,6 +41,17 @@ public class OnSiteDetailsPanel : DetailsPanel
 		OnSiteElementUI ui = Singleton<PrefabsDatabase>.instance.Spawn ("OnSiteElementUI").GetComponent<OnSiteElementUI> ();
 		ui.transform.SetParent (criminalsPanel, false);
 		shown [el] = ui;
+		ui.setFor (el);
+	}
+
+	/// <summary>
+	/// A unit arrived: its badge (an "OnSiteVehicle").
+	/// </summary>
+	public void addVehicle (Squad squad)
+	{
+		OnSiteVehicle badge = Singleton<PrefabsDatabase>.instance.Spawn ("OnSiteVehicle").GetComponent<OnSiteVehicle> ();
+		badge.transform.SetParent (vehiclesPanel, false);
+		badge.setFor (squad);
 	}
 
 	public void removeElement (EventElement el)

@@ -90,10 +90,10 @@ public class SearchCollider : MonoBehaviour {
 		ReportBase relatedReport = GetComponentInParent<ReportBase>();
 		// Extends the report owning this sector and, when it carries a SEARCH element, also the
 		// report that element points to.
-		relatedReport.reportInstance.timeLeftToReact++;
+		relatedReport.reportInstance.timeLeftToReact += GameManager.instance.getGameTimeDelta();
 
 		if(relatedReport.reportInstance.eventScene.elements.ContainsKey("SEARCH")){
-			(relatedReport.reportInstance.eventScene.elements["SEARCH"] as SearchElement).searchedReport.reportInstance.timeLeftToReact++;
+			(relatedReport.reportInstance.eventScene.elements["SEARCH"] as SearchElement).searchedReport.reportInstance.timeLeftToReact += GameManager.instance.getGameTimeDelta();
 		}
 	}
 

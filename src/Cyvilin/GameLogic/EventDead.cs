@@ -63,5 +63,16 @@ namespace Cyvilin.GameLogic
         {
             return "DEAD";
         }
+
+        /// <summary>
+        /// A body hurt again (a bomb) stays a body: not injured again, not dead twice.
+        /// </summary>
+        public override void notifyInjuried()
+        {
+        }
+
+        public override void notifyDead()
+        {
+        }
     }
 }

@@ -48,6 +48,11 @@ namespace Cyvilin.GameLogic
 		public override void iterate (float virtualTime)
 		{
 			if (isActive) {
+				// A spreading fire shows it while nobody fights it (workChange is set after the
+				// constructor, so the constructor's check never sees it).
+				if (workChange > 0 && !isTechnical && resolvers.Count == 0) {
+					setIconOverlay ("Icons/OnSite/on_site_fire", true);
+				}
 				work += workChange * virtualTime;
 				if (work > 1000) {
 					work = 1000;

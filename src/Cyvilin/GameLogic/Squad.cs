@@ -16,5 +16,15 @@ namespace Cyvilin.GameLogic
 		public int squadNo;
 		public List<TeamMember> members = new List<TeamMember> ();
 		public List<PoliceVehicleInstance> vehicles = new List<PoliceVehicleInstance> ();
+		/// <summary>
+		/// The squad's unit on the map.
+		/// </summary>
+		[XmlIgnore, NonSerialized]
+		public Cyvilin.Police.PoliceBase uiElement;
+		/// <summary>
+		/// The squad's badge on the on-site panel of the incident it works.
+		/// </summary>
+		[XmlIgnore, NonSerialized]
+		public OnSiteVehicle onSiteUi;
 	}
 }

@@ -4,7 +4,7 @@ namespace Cyvilin.GameLogic
     /// A level's figures, kept for the current duty (LevelData.statistics) and for the whole level
     /// (LevelData.globalStatistics).
     /// </summary>
-    public class Statistics
+    public partial class Statistics
     {
         public int dutiesDone;
         public float reputation;

@@ -10,7 +10,7 @@ namespace Cyvilin.Report
     /// An incident's marker on the map, at its place in the city's local space. Its panel in the
     /// reports tab and its window point back at it through reportInstance.
     /// </summary>
-    public class ReportBase : BaseLivingThing
+    public partial class ReportBase : BaseLivingThing
     {
         /// <summary>
         /// Closest two markers may stand, in map units.
