@@ -116,13 +116,6 @@ namespace Cyvilin.GameLogic
 			die ();
 		}
 
-		/// <summary>
-		/// A shot was fired at this person; only a criminal's own behaviour reacts to it.
-		/// </summary>
-		public virtual void notifyIsShotAtBy (Fightable shooter)
-		{
-		}
-
 		public bool hasVest ()
 		{
 			return false;
