@@ -15,15 +15,6 @@ namespace Cyvilin.Report
     public partial class ReportBase
     {
         /// <summary>
-        /// Units on their way here.
-        /// </summary>
-        public List<PoliceBase> assignedTeams = new List<PoliceBase>();
-        /// <summary>
-        /// Units on site.
-        /// </summary>
-        public List<PoliceBase> resolvingTeams = new List<PoliceBase>();
-
-        /// <summary>
         /// The unit credited with the resolution.
         /// </summary>
         public PoliceBase resolvedByUnit;
@@ -34,20 +25,6 @@ namespace Cyvilin.Report
             {
                 reportInstance.eventScene.iterate(Singleton<GameManager>.instance.getGameTimeDelta());
             }
-        }
-
-        public void addResolvingPatrolUI(PoliceBase unit)
-        {
-            resolvingTeams.Add(unit);
-            if (reportInstance.reportWindow && reportInstance.reportWindow.onSiteDetailsPanel)
-            {
-                reportInstance.reportWindow.onSiteDetailsPanel.addVehicle(unit.squad);
-            }
-        }
-
-        public void removeResolvingPatrolUI(PoliceBase unit)
-        {
-            resolvingTeams.Remove(unit);
         }
 
         /// <summary>
@@ -78,35 +55,6 @@ namespace Cyvilin.Report
             searchAreaPanel = Singleton<PrefabsDatabase>.instance.Spawn("SearchArea");
             searchAreaPanel.transform.SetParent(transform, false);
             searchAreaPanel.transform.localPosition = Vector3.zero;
-        }
-
-        /// <summary>
-        /// The road junction nearest to a world point, as a world point; the point itself on a
-        /// map without roads.
-        /// </summary>
-        public static Vector3 getNearestPath(Vector2 point)
-        {
-            GameManager gm = Singleton<GameManager>.instance;
-            Vector3 nearest = point;
-            float best = float.MaxValue;
-            if (gm.cityData != null && gm.cityData.wayNodes != null)
-            {
-                foreach (WayNode node in gm.cityData.wayNodes)
-                {
-                    if (node == null)
-                    {
-                        continue;
-                    }
-                    Vector3 at = gm.cityData.transform.position + gm.latLonToVect(node.lat, node.lon);
-                    float distance = Vector2.Distance(at, point);
-                    if (distance < best)
-                    {
-                        best = distance;
-                        nearest = at;
-                    }
-                }
-            }
-            return nearest;
         }
     }
 }
