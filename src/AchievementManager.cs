@@ -55,6 +55,57 @@ public class AchievementManager : Singleton<AchievementManager>
 	}
 
 	/// <summary>
+	/// Unlocks the achievement for good: kept in the player profile and reported to the service.
+	/// A key that is not an achievement, or one already unlocked, changes nothing.
+	/// </summary>
+	public void unlockAchievement(string id)
+	{
+		Achievement achievement;
+		if (!allAchievements.TryGetValue(id, out achievement) || achievement.unlocked)
+		{
+			return;
+		}
+		achievement.unlocked = true;
+		achievement.percentCompleted = 100.0;
+		saveProfile();
+		Social.ReportProgress(AchievementsHelper.toMobileAchievementID[id], 100.0, delegate (bool success) {
+			Debug.Log("Achievements: " + id + " reported " + success);
+		});
+	}
+
+	/// <summary>
+	/// Adds to a counted stat (kept in PlayerPrefs under its name) and sets the achievement's
+	/// current value to it; the achievement unlocks when the count reaches its condition.
+	/// </summary>
+	public void setAchievementStat(string stat, int add, string achievementId)
+	{
+		int value = PlayerPrefs.GetInt(stat, 0) + add;
+		PlayerPrefs.SetInt(stat, value);
+		Achievement achievement;
+		if (!allAchievements.TryGetValue(achievementId, out achievement))
+		{
+			return;
+		}
+		achievement.currentValue = value;
+		if (achievement.valueCondition > 0 && value >= achievement.valueCondition)
+		{
+			unlockAchievement(achievementId);
+		}
+		else
+		{
+			saveProfile();
+		}
+	}
+
+	private void saveProfile()
+	{
+		if (PlayerProfileManager.profileInstance != null)
+		{
+			PlayerProfileManager.profileInstance.Save();
+		}
+	}
+
+	/// <summary>
 	/// Marks a sign-in as under way; its callback clears the flag.
 	/// </summary>
 	public void waitForAuthentication()
@@ -63,35 +114,64 @@ public class AchievementManager : Singleton<AchievementManager>
 	}
 
 	/// <summary>
-	/// Adds to a counted stat (kept in PlayerPrefs under its name) and to the progress of the
-	/// achievement it counts towards; the achievement unlocks at its condition.
+	/// Unlocks an achievement (once), keeps it in the player profile and reports it to the
+	/// achievements service.
 	/// </summary>
-	public void setAchievementStat(string stat, int add, string achievementId)
+	public void unlockAchievement(string id)
 	{
-		PlayerPrefs.SetInt(stat, PlayerPrefs.GetInt(stat, 0) + add);
-		Achievement achievement;
-		if (allAchievements.TryGetValue(achievementId, out achievement))
-		{
-			achievement.currentValue += add;
-			if (achievement.valueCondition > 0 && achievement.currentValue >= achievement.valueCondition)
-			{
-				unlockAchievement(achievementId);
-			}
-		}
-	}
-
-	/// <summary>
-	/// Unlocks the achievement and reports it to the achievements service.
-	/// </summary>
-	public void unlockAchievement(string achievementId)
-	{
-		Achievement achievement;
-		if (!allAchievements.TryGetValue(achievementId, out achievement) || achievement.unlocked)
+		Achievement achievement = getAchievement(id);
+		if (achievement == null || achievement.unlocked)
 		{
 			return;
 		}
 		achievement.unlocked = true;
 		achievement.percentCompleted = 100;
-		Social.ReportProgress(AchievementsHelper.toMobileAchievementID[achievementId], 100.0, success => { });
+		saveAchievement(achievement);
+		Social.ReportProgress(AchievementsHelper.toMobileAchievementID[id], 100, success => { });
+	}
+
+	/// <summary>
+	/// Adds to the counter of an achievement won by reaching a count (stat: the counter's own
+	/// key, reported with the achievement).
+	/// </summary>
+	public void setAchievementStat(string stat, int add, string achievementId)
+	{
+		Achievement achievement = getAchievement(achievementId);
+		if (achievement == null)
+		{
+			return;
+		}
+		achievement.currentValue += add;
+		saveAchievement(achievement);
+		if (achievement.valueCondition > 0 && achievement.currentValue >= achievement.valueCondition)
+		{
+			unlockAchievement(achievementId);
+		}
+	}
+
+	private Achievement getAchievement(string id)
+	{
+		Achievement achievement;
+		allAchievements.TryGetValue(id, out achievement);
+		return achievement;
+	}
+
+	private void saveAchievement(Achievement achievement)
+	{
+		PlayerProfile profile = PlayerProfileManager.profileInstance;
+		if (profile == null)
+		{
+			return;
+		}
+		if (profile.achievementList == null)
+		{
+			profile.achievementList = new List<Achievement>();
+		}
+		if (!profile.achievementList.Contains(achievement))
+		{
+			profile.achievementList.RemoveAll(a => a.id == achievement.id);
+			profile.achievementList.Add(achievement);
+		}
+		profile.Save();
 	}
 }
