@@ -55,57 +55,6 @@ public class AchievementManager : Singleton<AchievementManager>
 	}
 
 	/// <summary>
-	/// Unlocks the achievement for good: kept in the player profile and reported to the service.
-	/// A key that is not an achievement, or one already unlocked, changes nothing.
-	/// </summary>
-	public void unlockAchievement(string id)
-	{
-		Achievement achievement;
-		if (!allAchievements.TryGetValue(id, out achievement) || achievement.unlocked)
-		{
-			return;
-		}
-		achievement.unlocked = true;
-		achievement.percentCompleted = 100.0;
-		saveProfile();
-		Social.ReportProgress(AchievementsHelper.toMobileAchievementID[id], 100.0, delegate (bool success) {
-			Debug.Log("Achievements: " + id + " reported " + success);
-		});
-	}
-
-	/// <summary>
-	/// Adds to a counted stat (kept in PlayerPrefs under its name) and sets the achievement's
-	/// current value to it; the achievement unlocks when the count reaches its condition.
-	/// </summary>
-	public void setAchievementStat(string stat, int add, string achievementId)
-	{
-		int value = PlayerPrefs.GetInt(stat, 0) + add;
-		PlayerPrefs.SetInt(stat, value);
-		Achievement achievement;
-		if (!allAchievements.TryGetValue(achievementId, out achievement))
-		{
-			return;
-		}
-		achievement.currentValue = value;
-		if (achievement.valueCondition > 0 && value >= achievement.valueCondition)
-		{
-			unlockAchievement(achievementId);
-		}
-		else
-		{
-			saveProfile();
-		}
-	}
-
-	private void saveProfile()
-	{
-		if (PlayerProfileManager.profileInstance != null)
-		{
-			PlayerProfileManager.profileInstance.Save();
-		}
-	}
-
-	/// <summary>
 	/// Marks a sign-in as under way; its callback clears the flag.
 	/// </summary>
 	public void waitForAuthentication()
