@@ -107,6 +107,7 @@ namespace Cyvilin.GameLogic
 			// Random.Range gives a negative value between -0.5 and -0.05, whichever order its
 			// bounds are given in.
 			injuriedBody.hpChange=Random.Range(-0.05f,-0.5f);
+			injuriedBody.fighter.healthPoints = fighter.healthPoints;
 			// The injured body takes over this person's id, so references by id now lead to it.
 			scene.addElement (id, injuriedBody);
 		}

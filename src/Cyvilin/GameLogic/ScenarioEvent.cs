@@ -175,6 +175,15 @@ namespace Cyvilin.GameLogic
             PopUpManager.instance.popUp.SetActive(false);
         }
 
+        /// <summary>
+        /// Whether the call is ringing: given to the new-call indicator and not yet answered, so
+        /// not yet rolling.
+        /// </summary>
+        public static bool isRinging(Conversation call)
+        {
+            return !GameManager.instance.newCallButton.hidden && GameManager.instance.newCallButton.conversation == call;
+        }
+
         public static bool isBlizzard()
         {
             // True only when this level's event is the blizzard and its logged duty number is one
