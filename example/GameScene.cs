@@ -65,7 +65,14 @@ namespace Example
             gm.dutySummary = Child(canvas.transform, "DutySummary");
             gm.dutySummary.SetActive(false);
             BuildManagement(popUps);
+            BuildUnits(gm, canvas.transform);
         }
+
+        /// <summary>The units tab, the news and the tooltip (UnitsScene.cs, in the build once the units' classes compile).</summary>
+        static partial void BuildUnits(GameManager gm, Transform canvas);
+
+        /// <summary>The units' prefabs (UnitsScene.cs).</summary>
+        static partial void UnitsPrefabs(PrefabsSet set, GameObject holder);
 
         /// <summary>The management screen (ManagementScene.cs, in the build once its classes compile).</summary>
         static partial void BuildManagement(PopUpManager popUps);
@@ -81,6 +88,7 @@ namespace Example
                 Prefab(set, holder, line, typeof(LineRenderer), typeof(RoadScript));
             Prefab(set, holder, "PathLineNew", typeof(VectorObject2D), typeof(PathLineNew));
             Prefab(set, holder, "Tile", typeof(SpriteRenderer), typeof(TileMap), typeof(SpownHalf));
+            UnitsPrefabs(set, holder);
             PrefabsDatabase db = go.AddComponent<PrefabsDatabase>();
             db.PrefabsSources.Add(set);
             db.Pool = go.AddComponent<PrefabsPool>();

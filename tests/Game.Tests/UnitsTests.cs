@@ -1,0 +1,151 @@
+using System.Linq;
+using Cyvilin.GameLogic;
+using Cyvilin.Managers;
+using Cyvilin.Police;
+using Cyvilin.Report;
+using Example;
+using Jallator.UIWidgets;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class UnitsTests : GameTest
+    {
+        const string Cards = "Canvas/UnitsTab/Tabs/Units/Viewport/Content/";
+        GameManager gm => GameManager.instance;
+
+        /// <summary>A free game in the sample city (police station at 0,0, hospital at 198,200, fire station at 198,0), its duty started.</summary>
+        void StartDuty(System.Action<LevelData> setUp = null)
+        {
+            OpenCity("100001");
+            setUp?.Invoke(gm.levelData);
+            Host.Click("Canvas/TopPanel/StartDuty");
+            Host.Wait(0.5f);
+        }
+
+        PoliceBase Unit(int no) => gm.policeList.First(p => p.squad.squadNo == no);
+        string State(int no) => Unit(no).behaviour.getState().getName();
+
+        /// <summary>Waits until the first random incident is on the map.</summary>
+        ReportBase WaitForIncident()
+        {
+            for (int i = 0; i < 20 && gm.reportList.Count == 0; i++)
+                Host.Wait(1f);
+            return gm.reportList[0];
+        }
+
+        [Fact]
+        public void OnDutyEachSquadStandsAtAStationOfItsServiceAndHasACard()
+        {
+            StartDuty();
+            Host.Click("Canvas/UnitsTab/Open");
+            string tab = Host.Show("Canvas/UnitsTab");
+            Assert.Equal(gm.levelData.squads.Count, tab.Split('\n').Count(l => l.Trim() == "UnitPanel"));
+            Assert.Contains("number: \"1\"", tab);
+            Assert.Contains("seats: \"0 / 1\"", tab);
+            Assert.Contains("status: \"READY\"", tab);
+            foreach (PoliceBase unit in gm.policeList)
+            {
+                string home = unit.squad.vehicles[0].ofType.type == "police" ? "police" : unit.squad.vehicles[0].ofType.type == "medical" ? "hospital" : "fire_station";
+                MapPoint station = gm.cityData.POIs[home][0];
+                Assert.Equal(gm.latLonToVect(station.lat, station.lon), unit.transform.localPosition);
+            }
+            string tooltip = Host.Find(Cards + "UnitPanel[0]").GetComponent<TooltipTrigger>().tooltip;
+            Assert.StartsWith(Unit(1).squad.vehicles[0].ofType.name + "\nSpeed: 1\n\nStaff:\n-" + Unit(1).squad.members[0].getName().ToUpper(), tooltip);
+        }
+
+        [Fact]
+        public void ASelectedUnitDrivesToAnIncidentAndJoinsItAnotherToAPoint()
+        {
+            StartDuty();
+            ReportBase report = WaitForIncident();
+            ReportInstance incident = report.reportInstance;
+            Host.Click("Canvas/UnitsTab/Open");
+            Host.Click(Cards + "UnitPanel[0]");
+            Assert.Contains("Ready for orders.", Host.Show("City/Police[0]/bubble"));
+            Host.Map(report.transform.position.x, report.transform.position.y);
+            Assert.Equal("GO TO REPORT", State(1));
+            Assert.Contains(Unit(1), report.assignedTeams);
+
+            Host.Click(Cards + "UnitPanel[1]");
+            Host.Map(132f, 33f);
+            Assert.Equal("GO TO PLACE", State(2));
+            Host.Wait(20f);
+            Assert.Equal(ReportInstance.ResolveType.RESOLVED, incident.wayResolved);
+            Assert.Same(Unit(1), report.resolvedByUnit);
+            Assert.Equal("AT PLACE", State(2));
+            Assert.Equal(new Vector3(132f, 33f, 0f), Unit(2).transform.localPosition);
+        }
+
+        [Fact]
+        public void AUnitWithNothingLeftToDoDrivesBackToItsStationAndIsReady()
+        {
+            StartDuty();
+            ReportBase report = WaitForIncident();
+            Host.Click("Canvas/UnitsTab/Open");
+            Host.Click(Cards + "UnitPanel[0]");
+            Host.Map(report.transform.position.x, report.transform.position.y);
+            for (int i = 0; i < 40 && !report.resolvedByUnit; i++)
+                Host.Wait(1f);
+            Assert.Equal("GO TO BASE", State(1));
+            Host.Wait(40f);
+            Assert.Equal("READY", State(1));
+            MapPoint station = gm.cityData.POIs["police"][0];
+            Assert.Equal(gm.latLonToVect(station.lat, station.lon), Unit(1).transform.localPosition);
+        }
+
+        [Fact]
+        public void IncidentsComeByThemselvesByTheLevelsWeightsWithMarkerAndCard()
+        {
+            StartDuty(level =>
+            {
+                level.reportsNullPopulatities = true;
+                level.setReportPopularity("rep_drug_usage", 10);
+                level.setReportPopularity("rep_not_in_the_database", 10);
+            });
+            ReportBase report = WaitForIncident();
+            Assert.Equal("rep_drug_usage", report.reportInstance.ofType.id);
+            Assert.NotNull(Host.Find("Canvas/ReportsTab/Tabs/View/Container/ReportPanel"));
+        }
+
+        [Fact]
+        public void ARadioLineShowsInTheBubbleAndTheNewsAndTheNewsSelectsItsUnit()
+        {
+            StartDuty();
+            Unit(2).tellOnRadio("underfire", 3, true, string.Empty, true);
+            Host.Wait(0.1f);
+            Assert.Contains("We are under fire!", Host.Show("City/Police[1]/bubble"));
+            Assert.Contains("We are under fire!", Host.Show("Canvas/TopPanel/News/Latest"));
+            Host.Click("Canvas/TopPanel/News/Latest");
+            Assert.Same(Unit(2), gm.SelectedPoliceTeam);
+        }
+
+        [Fact]
+        public void TheReinforcementsTabStaysHiddenWithoutAnAddOn()
+        {
+            StartDuty();
+            Assert.NotNull(Host.Find("Canvas/UnitsTab/HeaderButtons/Units"));
+            Assert.Null(Host.Find("Canvas/UnitsTab/HeaderButtons/Reinforcements"));
+        }
+
+        [Fact]
+        public void UnitsKeepToTheRoadsAndStandStillWhileTheGameIsPaused()
+        {
+            StartDuty();
+            Host.Click("Canvas/UnitsTab/Open");
+            Host.Click(Cards + "UnitPanel[0]");
+            Host.Map(66f, 66f);
+            for (int i = 0; i < 12; i++)
+            {
+                Host.Wait(0.5f);
+                Vector3 at = Unit(1).transform.localPosition;
+                Assert.True(Mathf.Abs(at.x % 66f) < 0.01f || Mathf.Abs(at.y % 66.67f) < 0.01f || at.y == 0f, "off the road at " + at);
+            }
+            gm.SetTimeSpeedMx(0f, false);
+            Vector3 paused = Unit(1).transform.localPosition;
+            Host.Wait(2f);
+            Assert.Equal(paused, Unit(1).transform.localPosition);
+        }
+    }
+}
