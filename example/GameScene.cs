@@ -61,7 +61,14 @@ namespace Example
             GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
             gm.cityData = cityData;
             gm.infoPanel = infoPanel.GetComponent<InfoPanel>();
+            BuildDuty(gm, canvas.transform);
         }
+
+        /// <summary>The duty's objects (DutyScene.cs).</summary>
+        static partial void BuildDuty(GameManager gm, Transform canvas);
+
+        /// <summary>The duty's prefabs (DutyScene.cs).</summary>
+        static partial void DutyPrefabs(PrefabsSet set, GameObject holder);
 
         /// <summary>The prefabs the scripts spawn by name, under an inactive holder.</summary>
         static void BuildPrefabs()
@@ -74,6 +81,7 @@ namespace Example
                 Prefab(set, holder, line, typeof(LineRenderer), typeof(RoadScript));
             Prefab(set, holder, "PathLineNew", typeof(VectorObject2D), typeof(PathLineNew));
             Prefab(set, holder, "Tile", typeof(SpriteRenderer), typeof(TileMap), typeof(SpownHalf));
+            DutyPrefabs(set, holder);
             PrefabsDatabase db = go.AddComponent<PrefabsDatabase>();
             db.PrefabsSources.Add(set);
             db.Pool = go.AddComponent<PrefabsPool>();
