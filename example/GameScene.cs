@@ -61,14 +61,20 @@ namespace Example
             GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
             gm.cityData = cityData;
             gm.infoPanel = infoPanel.GetComponent<InfoPanel>();
+            gm.dutySummary = Child(canvas.transform, "DutySummary");
+            gm.dutySummary.SetActive(false);
+            BuildManagement(popUps);
             BuildDuty(gm, canvas.transform);
         }
 
-        /// <summary>The duty's objects (DutyScene.cs).</summary>
+        /// <summary>The duty's objects (DutyScene.cs, in the build once its classes compile).</summary>
         static partial void BuildDuty(GameManager gm, Transform canvas);
 
         /// <summary>The duty's prefabs (DutyScene.cs).</summary>
         static partial void DutyPrefabs(PrefabsSet set, GameObject holder);
+
+        /// <summary>The management screen (ManagementScene.cs, in the build once its classes compile).</summary>
+        static partial void BuildManagement(PopUpManager popUps);
 
         /// <summary>The prefabs the scripts spawn by name, under an inactive holder.</summary>
         static void BuildPrefabs()

@@ -107,7 +107,7 @@ public class DragableTagPoliceman : DragableTag, IDragHandler, IBeginDragHandler
 						var screen = FindObjectOfType<ScreenOrientationComponent> ();
 						// In portrait layout the sliding management panel switches to page 1 when
 						// a free officer is picked up.
-						SlidingPanelComponent sb = (SlidingPanelComponent) screen.portrait.GetBehaviour (PortraitMode.ID.MANAGEMENT);
+						BasicSlidingPanelComponent sb = (BasicSlidingPanelComponent) screen.portrait.GetBehaviour (PortraitMode.ID.MANAGEMENT);
 						if (sb.enabled) {
 								sb.displayPage (1);
 						}
@@ -194,8 +194,9 @@ public class DragableTagPoliceman : DragableTag, IDragHandler, IBeginDragHandler
 			
 			if(Origin==Singleton<ManagmentManager>.instance.PolicemanRec)
 			{
-				if(this){
-					// Checks that the tag still exists before returning the recruit to the shop.
+				if(!Singleton<PopUpManager>.instance.cancelButton.gameObject.activeInHierarchy){
+					// A drop that asks to confirm the recruit leaves the return to the question's
+					// Cancel; otherwise the recruit goes back to the shop now.
 					Singleton<ManagmentManager>.instance.returnShopMember(gameLogicObject);
 						}
 			}
