@@ -15,8 +15,10 @@ namespace Example
         static partial void BuildDuty(GameManager gm, Transform canvas)
         {
             var managers = new GameObject("DutyManagers");
-            managers.AddComponent<PreferencesEdit>();
-            managers.AddComponent<GameContent>();
+            if (Object.FindObjectOfType<PreferencesEdit>() == null)
+                managers.AddComponent<PreferencesEdit>();
+            if (Object.FindObjectOfType<GameContent>() == null)
+                managers.AddComponent<GameContent>();
             managers.AddComponent<TutorialManager>();
             managers.AddComponent<RadioControllerNew>().radio = managers.AddComponent<AudioSource>();
 
