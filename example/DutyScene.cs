@@ -111,10 +111,10 @@ namespace Example
             optionsView.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 200);
             GameObject options = Child(optionsView.transform, "Options", typeof(VerticalLayoutGroup));
             Child(Child(talkObject.transform, "Reminder").transform, "Text", typeof(Text), typeof(Animator));
-            SetField(talk, "options", options.transform);
-            SetField(talk, "optionsRectTransform", optionsView.GetComponent<RectTransform>());
-            SetField(talk, "optionsScrollbar", Child(optionsView.transform, "Scrollbar"));
-            SetField(talk, "reminderText", talkObject.transform.Find("Reminder"));
+            SetPrivateField(talk, "options", options.transform);
+            SetPrivateField(talk, "optionsRectTransform", optionsView.GetComponent<RectTransform>());
+            SetPrivateField(talk, "optionsScrollbar", Child(optionsView.transform, "Scrollbar"));
+            SetPrivateField(talk, "reminderText", talkObject.transform.Find("Reminder"));
 
             GameObject answer = Prefab(set, holder, "TalkButton", typeof(Button), typeof(LayoutElement), typeof(Animator));
             answer.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 30);
@@ -127,7 +127,7 @@ namespace Example
             Fill(element.AddComponent<OnSiteElementUI>());
         }
 
-        static void SetField(object target, string name, object value)
+        static void SetPrivateField(object target, string name, object value)
         {
             target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
         }
