@@ -1,0 +1,71 @@
+using System.IO;
+using System.Linq;
+using Cyvilin.GameLogic;
+using Cyvilin.Managers;
+using Cyvilin.Report;
+using Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class DutyTests : GameTest
+    {
+        GameManager gm => GameManager.instance;
+
+        /// <summary>A free game in the sample city, its duty started from the top panel.</summary>
+        void StartDuty()
+        {
+            StartGame();
+            Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
+            File.Copy(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps", "100001.xml"), Path.Combine(DataPath, "Maps", "100001.xml"));
+            LevelData.isCareer = false;
+            Preferences.cityID = "100001";
+            SceneManager.LoadScene("Game");
+            Host.Wait(1f);
+            gm.levelData.callTimesMin = 20;
+            gm.levelData.callTimesMax = 21;
+            Host.Click("Canvas/TopPanel/StartDuty");
+            Host.Wait(0.5f);
+        }
+
+        /// <summary>Waits until the phone rings.</summary>
+        void WaitForCall()
+        {
+            for (int i = 0; i < 30 && gm.newCallButton.hidden != false || gm.newCallButton.conversation == null; i++)
+                Host.Wait(1f);
+        }
+
+        [Fact]
+        public void TheDutyStartsAndItsClockRunsAtTheChosenSpeed()
+        {
+            StartDuty();
+            Assert.True(gm.dutyMode);
+            Assert.Null(Host.Find("Canvas/TopPanel/StartDuty"));
+            float start = gm.timeLeft;
+            Host.Click("Canvas/TimeControl/Pause");
+            Host.Wait(2f);
+            Assert.True(gm.IsGamePaused());
+            Assert.Equal(start, gm.timeLeft);
+            Host.Click("Canvas/TimeControl/Fast");
+            Host.Wait(2f);
+            Assert.Equal(start - 6f, gm.timeLeft, 1);
+            Host.Click("Canvas/TimeControl/Play");
+            Host.Wait(1f);
+            Assert.Equal(start - 7f, gm.timeLeft, 1);
+            Assert.Contains("07:", Host.Show("Canvas/TopPanel/Clock"));
+        }
+
+        [Fact]
+        public void ACallRingsOnTheLevelsSchedule()
+        {
+            StartDuty();
+            Host.Wait(9f);
+            Assert.Null(gm.newCallButton.conversation);
+            WaitForCall();
+            Assert.NotNull(gm.newCallButton.conversation);
+            Assert.True(gm.isRollingConversation());
+        }
+    }
+}
