@@ -21,7 +21,8 @@ namespace Game.Tests
             Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
             File.Copy(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps", "100001.xml"), Path.Combine(DataPath, "Maps", "100001.xml"));
             LevelData.isCareer = false;
-            Preferences.cityID = "100001";
+            // The Game scene's settings object reads the city from the stored settings.
+            PlayerPrefs.SetString("cityID", "100001");
             SceneManager.LoadScene("Game");
             Host.Wait(1f);
             gm.levelData.callTimesMin = 20;
