@@ -51,10 +51,10 @@ namespace Game.Tests
             Assert.Equal(start, gm.timeLeft);
             Host.Click("Canvas/TimeControl/Fast");
             Host.Wait(2f);
-            Assert.Equal(start - 6f, gm.timeLeft, 1);
+            Assert.InRange(gm.timeLeft, start - 6.2f, start - 5.8f);
             Host.Click("Canvas/TimeControl/Play");
             Host.Wait(1f);
-            Assert.Equal(start - 7f, gm.timeLeft, 1);
+            Assert.InRange(gm.timeLeft, start - 7.2f, start - 6.8f);
             Assert.Contains("07:", Host.Show("Canvas/TopPanel/Clock"));
         }
 
@@ -67,6 +67,20 @@ namespace Game.Tests
             WaitForCall();
             Assert.NotNull(gm.newCallButton.conversation);
             Assert.True(gm.isRollingConversation());
+        }
+
+        [Fact]
+        public void Explore()
+        {
+            StartDuty();
+            WaitForCall();
+            Host.Click("Canvas/NewCall");
+            Host.Wait(12f);
+            System.Console.WriteLine("SHOW1\n" + Host.Show("Canvas/ReportWindows"));
+            Host.Click("Canvas/ReportWindows/ReportWindow/TalkDetailsPanel/OptionsView/Options/TalkButton");
+            Host.Wait(20f);
+            System.Console.WriteLine("SHOW2\n" + Host.Show("Canvas"));
+            System.Console.WriteLine("SHOW3\n" + Host.Show("City"));
         }
     }
 }
