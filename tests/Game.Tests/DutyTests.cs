@@ -69,15 +69,30 @@ namespace Game.Tests
             Assert.True(gm.isRollingConversation());
         }
 
+        const string Window = "Canvas/ReportWindows/ReportWindow";
+        const string Answer = Window + "/TalkDetailsPanel/OptionsView/Options/TalkButton";
+
+        /// <summary>Waits until the caller's line has typed out and the answers show.</summary>
+        void WaitForAnswers()
+        {
+            for (int i = 0; i < 60 && Host.Find(Answer) == null; i++)
+                Host.Wait(1f);
+        }
+
         [Fact]
         public void Explore()
         {
             StartDuty();
             WaitForCall();
             Host.Click("Canvas/NewCall");
-            Host.Wait(12f);
+            WaitForAnswers();
             System.Console.WriteLine("SHOW1\n" + Host.Show("Canvas/ReportWindows"));
-            Host.Click("Canvas/ReportWindows/ReportWindow/TalkDetailsPanel/OptionsView/Options/TalkButton");
+            Host.Click(Answer);
+            WaitForAnswers();
+            System.Console.WriteLine("SHOW1b\n" + Host.Show("Canvas/ReportWindows"));
+            Host.Click(Answer);
+            WaitForAnswers();
+            Host.Click(Answer);
             Host.Wait(20f);
             System.Console.WriteLine("SHOW2\n" + Host.Show("Canvas"));
             System.Console.WriteLine("SHOW3\n" + Host.Show("City"));
