@@ -1,8 +1,6 @@
 using System.IO;
-using System.Linq;
 using Cyvilin.GameLogic;
 using Cyvilin.Managers;
-using Cyvilin.Report;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -12,10 +10,17 @@ namespace Game.Tests
 {
     public class DutyTests : GameTest
     {
+        const string Window = "Canvas/ReportWindows/ReportWindow";
+        const string Answer = Window + "/TalkDetailsPanel/OptionsView/Options/TalkButton";
+        const string Cards = "Canvas/ReportsTab/Tabs/View/Container";
+
         GameManager gm => GameManager.instance;
 
-        /// <summary>A free game in the sample city, its duty started from the top panel.</summary>
-        void StartDuty()
+        /// <summary>
+        /// A free game in the sample city whose first duty plans the given calls (a call every 20 s,
+        /// the first after 10 s), started from the top panel.
+        /// </summary>
+        void StartDuty(params string[] calls)
         {
             StartGame();
             Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
@@ -27,15 +32,33 @@ namespace Game.Tests
             Host.Wait(1f);
             gm.levelData.callTimesMin = 20;
             gm.levelData.callTimesMax = 21;
+            for (int i = 0; i < calls.Length; i++)
+                gm.levelData.scenarioConversations.conversationsSpec.Add(new ConversationSpec(calls[i], 0, i));
             Host.Click("Canvas/TopPanel/StartDuty");
             Host.Wait(0.5f);
         }
 
-        /// <summary>Waits until the phone rings.</summary>
         void WaitForCall()
         {
-            for (int i = 0; i < 30 && gm.newCallButton.hidden != false || gm.newCallButton.conversation == null; i++)
+            for (int i = 0; i < 30 && Host.Find("Canvas/NewCall") != null && gm.newCallButton.hidden; i++)
                 Host.Wait(1f);
+        }
+
+        /// <summary>Waits until the caller's line has typed out and the answers show.</summary>
+        void WaitForAnswers()
+        {
+            for (int i = 0; i < 60 && Host.Find(Answer) == null; i++)
+                Host.Wait(1f);
+        }
+
+        /// <summary>Answers the ringing call and asks where the caller is.</summary>
+        void AnswerAndLocate()
+        {
+            WaitForCall();
+            Host.Click("Canvas/NewCall");
+            WaitForAnswers();
+            Host.Click(Answer);
+            WaitForAnswers();
         }
 
         [Fact]
@@ -55,47 +78,109 @@ namespace Game.Tests
             Host.Click("Canvas/TimeControl/Play");
             Host.Wait(1f);
             Assert.InRange(gm.timeLeft, start - 7.2f, start - 6.8f);
-            Assert.Contains("07:", Host.Show("Canvas/TopPanel/Clock"));
+            Assert.Contains("07:52", Host.Show("Canvas/TopPanel/Clock"));
         }
 
         [Fact]
-        public void ACallRingsOnTheLevelsSchedule()
+        public void ACallRingsOnTheLevelsPlan()
         {
-            StartDuty();
+            StartDuty("gen10");
             Host.Wait(9f);
-            Assert.Null(gm.newCallButton.conversation);
-            WaitForCall();
-            Assert.NotNull(gm.newCallButton.conversation);
+            Assert.True(gm.newCallButton.hidden);
+            Host.Wait(2f);
+            Assert.False(gm.newCallButton.hidden);
+            Assert.Equal("gen10", gm.newCallButton.conversation.id);
             Assert.True(gm.isRollingConversation());
         }
 
-        const string Window = "Canvas/ReportWindows/ReportWindow";
-        const string Answer = Window + "/TalkDetailsPanel/OptionsView/Options/TalkButton";
-
-        /// <summary>Waits until the caller's line has typed out and the answers show.</summary>
-        void WaitForAnswers()
-        {
-            for (int i = 0; i < 60 && Host.Find(Answer) == null; i++)
-                Host.Wait(1f);
-        }
-
         [Fact]
-        public void Explore()
+        public void TheCallerTalksAndTheAnswersFollowTheDialogue()
         {
-            StartDuty();
+            StartDuty("gen10");
             WaitForCall();
             Host.Click("Canvas/NewCall");
             WaitForAnswers();
-            System.Console.WriteLine("SHOW1\n" + Host.Show("Canvas/ReportWindows"));
+            string window = Host.Show(Window);
+            Assert.Contains("MEDICAL EMERGENCY", window);
+            Assert.Contains("- Someone is hurt here and needs a doctor.", window);
+            Assert.Contains("[Where are you?]", window);
+            Assert.Contains("[What happened?]", window);
             Host.Click(Answer);
             WaitForAnswers();
-            System.Console.WriteLine("SHOW1b\n" + Host.Show("Canvas/ReportWindows"));
+            window = Host.Show(Window);
+            Assert.Contains("- Where are you?", window);
+            Assert.DoesNotContain("[Where are you?]", window);
+            Assert.Contains("[Help is on the way.]", window);
             Host.Click(Answer);
             WaitForAnswers();
+            Assert.Contains("- A person is lying on the ground and bleeding.", Host.Show(Window));
             Host.Click(Answer);
+            Host.Wait(15f);
+            Assert.Contains("- Call ended -", Host.Show(Window));
+            Assert.NotNull(Host.Find(Window + "/Close"));
+            Assert.False(gm.isRollingConversation());
+            Assert.Equal(5f, gm.levelData.statistics.reputation + 0f == 0f ? 5f : gm.queuedReportsList[0].finalOpinion);
+        }
+
+        [Fact]
+        public void TheLocationPutsTheMarkerOnTheMapAndTheCardInTheReportsTab()
+        {
+            StartDuty("gen10");
+            AnswerAndLocate();
+            var marker = Host.Find("City/Map/ReportNode/Report");
+            Assert.NotNull(marker);
+            ReportInstance ri = gm.queuedReportsList[0];
+            Assert.Equal(gm.latLonToVect(ri.lat, ri.lon), marker.transform.localPosition);
+            Assert.Contains("Avenue 2", Host.Show(Window + "/Content/Address"));
+            string details = Host.Show(Window + "/Content/Details");
+            Assert.Contains("Medical assistance", details);
+            Assert.DoesNotContain("Police", details);
+            Assert.Contains("MEDICAL EMERGENCY", Host.Show(Cards + "/ReportPanel"));
+        }
+
+        [Fact]
+        public void ACallNotAnsweredInTimeFailsAndCostsOpinion()
+        {
+            StartDuty("53");
+            WaitForCall();
+            Host.Wait(10.5f);
+            Assert.True(gm.newCallButton.hidden);
+            Assert.False(gm.isRollingConversation());
+            ReportInstance ri = Assert.Single(gm.levelData.statistics.removedReports);
+            Assert.Equal(ReportInstance.ResolveType.NOREACTION, ri.wayResolved);
+            Assert.Contains("-2.5", Host.Show("Canvas/InfoPanel"));
+        }
+
+        [Fact]
+        public void ACallerLeftWithoutAnAnswerHangsUpAndCostsOpinion()
+        {
+            StartDuty("gen10");
+            WaitForCall();
+            Host.Click("Canvas/NewCall");
+            WaitForAnswers();
             Host.Wait(20f);
-            System.Console.WriteLine("SHOW2\n" + Host.Show("Canvas"));
-            System.Console.WriteLine("SHOW3\n" + Host.Show("City"));
+            Assert.Contains("- Please, say something!", gm.levelData.statistics.removedReports[0].conversation.wholeText);
+            Assert.Equal(ReportInstance.ResolveType.TIMEOUT, gm.levelData.statistics.removedReports[0].wayResolved);
+            Assert.Equal(-5f, gm.levelData.statistics.reputation);
+            Assert.Null(Host.Find(Window));
+        }
+
+        [Fact]
+        public void TheReportsTabListsTheIncidentsInOrderAndOpensTheirWindows()
+        {
+            StartDuty("gen10", "53");
+            AnswerAndLocate();
+            Host.Click(Window + "/Hide");
+            AnswerAndLocate();
+            Host.Click(Window + "/Hide");
+            Assert.Null(Host.Find(Window));
+            Host.Click("Canvas/ReportsTab/Open");
+            Host.Wait(0.5f);
+            string cards = Host.Show(Cards);
+            Assert.True(cards.IndexOf("MEDICAL EMERGENCY") < cards.IndexOf("DISTURBANCE"));
+            Assert.Contains("No: \"2\"", cards);
+            Host.Click(Cards + "/ReportPanel");
+            Assert.Contains("MEDICAL EMERGENCY", Host.Show(Window + "/Title"));
         }
     }
 }

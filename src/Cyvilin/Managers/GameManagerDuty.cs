@@ -211,7 +211,7 @@ namespace Cyvilin.Managers
 			ReportBase rb = Singleton<PrefabsDatabase>.instance.Spawn ("Report").GetComponent<ReportBase> ();
 			rb.reportInstance = ri;
 			ri.eventScene.reportBase = rb;
-			rb.transform.SetParent (cityData.transform, false);
+			rb.transform.SetParent (cityData.map.ReportNode, false);
 			rb.transform.localPosition = latLonToVect (ri.lat, ri.lon);
 			rb.GetComponent<ReportVisual> ().icon.sprite = ri.refreshIcon ();
 			reportList.Add (rb);
