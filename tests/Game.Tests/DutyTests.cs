@@ -40,7 +40,7 @@ namespace Game.Tests
 
         void WaitForCall()
         {
-            for (int i = 0; i < 30 && Host.Find("Canvas/NewCall") != null && gm.newCallButton.hidden; i++)
+            for (int i = 0; i < 30 && gm.newCallButton.conversation == null; i++)
                 Host.Wait(1f);
         }
 
@@ -86,7 +86,7 @@ namespace Game.Tests
         {
             StartDuty("gen10");
             Host.Wait(9f);
-            Assert.True(gm.newCallButton.hidden);
+            Assert.Null(gm.newCallButton.conversation);
             Host.Wait(2f);
             Assert.False(gm.newCallButton.hidden);
             Assert.Equal("gen10", gm.newCallButton.conversation.id);
@@ -119,7 +119,7 @@ namespace Game.Tests
             Assert.Contains("- Call ended -", Host.Show(Window));
             Assert.NotNull(Host.Find(Window + "/Close"));
             Assert.False(gm.isRollingConversation());
-            Assert.Equal(5f, gm.levelData.statistics.reputation + 0f == 0f ? 5f : gm.queuedReportsList[0].finalOpinion);
+            Assert.Equal(5f, gm.queuedReportsList[0].finalOpinion);
         }
 
         [Fact]
