@@ -12,6 +12,7 @@ namespace Game.Tests
     {
         const string Window = "Canvas/ReportWindows/ReportWindow";
         const string Answer = Window + "/TalkDetailsPanel/OptionsView/Options/TalkButton";
+        const string Answers = "/TalkDetailsPanel/OptionsView/Options/TalkButton";
         const string Cards = "Canvas/ReportsTab/Tabs/View/Container";
 
         GameManager gm => GameManager.instance;
@@ -45,20 +46,20 @@ namespace Game.Tests
         }
 
         /// <summary>Waits until the caller's line has typed out and the answers show.</summary>
-        void WaitForAnswers()
+        void WaitForAnswers(string window = Window)
         {
-            for (int i = 0; i < 60 && Host.Find(Answer) == null; i++)
+            for (int i = 0; i < 60 && Host.Find(window + Answers) == null; i++)
                 Host.Wait(1f);
         }
 
-        /// <summary>Answers the ringing call and asks where the caller is.</summary>
-        void AnswerAndLocate()
+        /// <summary>Answers the ringing call (its window the given one) and asks where the caller is.</summary>
+        void AnswerAndLocate(string window = Window)
         {
             WaitForCall();
             Host.Click("Canvas/NewCall");
-            WaitForAnswers();
-            Host.Click(Answer);
-            WaitForAnswers();
+            WaitForAnswers(window);
+            Host.Click(window + Answers);
+            WaitForAnswers(window);
         }
 
         [Fact]
@@ -131,7 +132,7 @@ namespace Game.Tests
             Assert.NotNull(marker);
             ReportInstance ri = gm.queuedReportsList[0];
             Assert.Equal(gm.latLonToVect(ri.lat, ri.lon), marker.transform.localPosition);
-            Assert.Contains("Avenue 2", Host.Show(Window + "/Content/Address"));
+            Assert.Contains("address: \"" + ri.address + "\"", Host.Show(Window + "/Content/Address"));
             string details = Host.Show(Window + "/Content/Details");
             Assert.Contains("Medical assistance", details);
             Assert.DoesNotContain("Police", details);
@@ -159,6 +160,7 @@ namespace Game.Tests
             Host.Click("Canvas/NewCall");
             WaitForAnswers();
             Host.Wait(20f);
+            System.Console.WriteLine("DBG " + gm.levelData.statistics.removedReports.Count + " " + gm.levelData.statistics.removedReports[0].conversation.wholeText + "\n" + Host.Show("Canvas/ReportWindows"));
             Assert.Contains("- Please, say something!", gm.levelData.statistics.removedReports[0].conversation.wholeText);
             Assert.Equal(ReportInstance.ResolveType.TIMEOUT, gm.levelData.statistics.removedReports[0].wayResolved);
             Assert.Equal(-5f, gm.levelData.statistics.reputation);
@@ -171,8 +173,8 @@ namespace Game.Tests
             StartDuty("gen10", "53");
             AnswerAndLocate();
             Host.Click(Window + "/Hide");
-            AnswerAndLocate();
-            Host.Click(Window + "/Hide");
+            AnswerAndLocate(Window + "[1]");
+            Host.Click(Window + "[1]/Hide");
             Assert.Null(Host.Find(Window));
             Host.Click("Canvas/ReportsTab/Open");
             Host.Wait(0.5f);
