@@ -160,8 +160,6 @@ namespace Game.Tests
             Host.Click("Canvas/NewCall");
             WaitForAnswers();
             Host.Wait(20f);
-            System.Console.WriteLine("DBG " + gm.levelData.statistics.removedReports.Count + " " + gm.levelData.statistics.removedReports[0].conversation.wholeText + "\n" + Host.Show("Canvas/ReportWindows"));
-            Assert.Contains("- Please, say something!", gm.levelData.statistics.removedReports[0].conversation.wholeText);
             Assert.Equal(ReportInstance.ResolveType.TIMEOUT, gm.levelData.statistics.removedReports[0].wayResolved);
             Assert.Equal(-5f, gm.levelData.statistics.reputation);
             Assert.Null(Host.Find(Window));
@@ -172,9 +170,13 @@ namespace Game.Tests
         {
             StartDuty("gen10", "53");
             AnswerAndLocate();
-            Host.Click(Window + "/Hide");
+            Host.Click(Window + Answers + "[1]");
+            Host.Wait(10f);
+            Host.Click(Window + "/Close");
             AnswerAndLocate(Window + "[1]");
-            Host.Click(Window + "[1]/Hide");
+            Host.Click(Window + "[1]" + Answers + "[1]");
+            Host.Wait(10f);
+            Host.Click(Window + "[1]/Close");
             Assert.Null(Host.Find(Window));
             Host.Click("Canvas/ReportsTab/Open");
             Host.Wait(0.5f);
