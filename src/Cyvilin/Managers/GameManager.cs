@@ -157,11 +157,13 @@ namespace Cyvilin.Managers
 
 		/// <summary>
 		/// Sets the game's speed (0 pauses, 1 is normal); with remember the speed it had is kept
-		/// in lastTimeSpeed to go back to.
+		/// in lastTimeSpeed to go back to. Setting the speed it already has keeps the one
+		/// remembered, so a call's slow motion set again at each line still goes back to the
+		/// speed before the call.
 		/// </summary>
 		public void SetTimeSpeedMx (float mx, bool remember)
 		{
-			if (remember) {
+			if (remember && mx != timeMultiplexer) {
 				lastTimeSpeed = timeMultiplexer;
 			}
 			timeMultiplexer = mx;
