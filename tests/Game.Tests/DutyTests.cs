@@ -41,7 +41,7 @@ namespace Game.Tests
 
         void WaitForCall()
         {
-            for (int i = 0; i < 30 && gm.newCallButton.conversation == null; i++)
+            for (int i = 0; i < 30 && (gm.newCallButton.conversation == null || gm.newCallButton.hidden); i++)
                 Host.Wait(1f);
         }
 
