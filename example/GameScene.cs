@@ -22,6 +22,7 @@ namespace Example
             cameraObject.GetComponent<Camera>().orthographicSize = 50f;
             Fill(cameraObject.AddComponent<CameraZoomComponent>());
 
+            new GameObject("Managers").AddComponent<PreferencesEdit>();
             BuildPrefabs();
 
             // The city: background picture, roads under the map's nodes, the pathfinding graphs.
@@ -65,6 +66,7 @@ namespace Example
             gm.dutySummary.SetActive(false);
             BuildManagement(popUps);
             BuildDuty(gm, canvas.transform);
+            BuildUnits(gm, canvas.transform);
         }
 
         /// <summary>The duty's objects (DutyScene.cs, in the build once its classes compile).</summary>
@@ -72,6 +74,12 @@ namespace Example
 
         /// <summary>The duty's prefabs (DutyScene.cs).</summary>
         static partial void DutyPrefabs(PrefabsSet set, GameObject holder);
+
+        /// <summary>The units tab, the news and the tooltip (UnitsScene.cs, in the build once the units' classes compile).</summary>
+        static partial void BuildUnits(GameManager gm, Transform canvas);
+
+        /// <summary>The units' prefabs (UnitsScene.cs).</summary>
+        static partial void UnitsPrefabs(PrefabsSet set, GameObject holder);
 
         /// <summary>The management screen (ManagementScene.cs, in the build once its classes compile).</summary>
         static partial void BuildManagement(PopUpManager popUps);
@@ -88,6 +96,7 @@ namespace Example
             Prefab(set, holder, "PathLineNew", typeof(VectorObject2D), typeof(PathLineNew));
             Prefab(set, holder, "Tile", typeof(SpriteRenderer), typeof(TileMap), typeof(SpownHalf));
             DutyPrefabs(set, holder);
+            UnitsPrefabs(set, holder);
             PrefabsDatabase db = go.AddComponent<PrefabsDatabase>();
             db.PrefabsSources.Add(set);
             db.Pool = go.AddComponent<PrefabsPool>();

@@ -69,6 +69,14 @@ namespace Cyvilin.GameLogic
 		{
 
 		}
+		/// <summary>
+		/// Called by the shooter's Fighter before the shot lands; only people who fight back
+		/// (criminals) react.
+		/// </summary>
+		public virtual void notifyIsShotAtBy (Fightable shooter)
+		{
+
+		}
 		public override string getName ()
 		{
 			// Uses the element's text when it is set; otherwise the name is shown as "name
@@ -99,6 +107,7 @@ namespace Cyvilin.GameLogic
 			// Random.Range gives a negative value between -0.5 and -0.05, whichever order its
 			// bounds are given in.
 			injuriedBody.hpChange=Random.Range(-0.05f,-0.5f);
+			injuriedBody.fighter.healthPoints = fighter.healthPoints;
 			// The injured body takes over this person's id, so references by id now lead to it.
 			scene.addElement (id, injuriedBody);
 		}
