@@ -65,8 +65,15 @@ namespace Example
             gm.dutySummary = Child(canvas.transform, "DutySummary");
             gm.dutySummary.SetActive(false);
             BuildManagement(popUps);
+            BuildDuty(gm, canvas.transform);
             BuildUnits(gm, canvas.transform);
         }
+
+        /// <summary>The duty's objects (DutyScene.cs, in the build once its classes compile).</summary>
+        static partial void BuildDuty(GameManager gm, Transform canvas);
+
+        /// <summary>The duty's prefabs (DutyScene.cs).</summary>
+        static partial void DutyPrefabs(PrefabsSet set, GameObject holder);
 
         /// <summary>The units tab, the news and the tooltip (UnitsScene.cs, in the build once the units' classes compile).</summary>
         static partial void BuildUnits(GameManager gm, Transform canvas);
@@ -88,6 +95,7 @@ namespace Example
                 Prefab(set, holder, line, typeof(LineRenderer), typeof(RoadScript));
             Prefab(set, holder, "PathLineNew", typeof(VectorObject2D), typeof(PathLineNew));
             Prefab(set, holder, "Tile", typeof(SpriteRenderer), typeof(TileMap), typeof(SpownHalf));
+            DutyPrefabs(set, holder);
             UnitsPrefabs(set, holder);
             PrefabsDatabase db = go.AddComponent<PrefabsDatabase>();
             db.PrefabsSources.Add(set);

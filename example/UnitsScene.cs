@@ -73,8 +73,7 @@ namespace Example
             Part<Button>(news.transform, "More").onClick.AddListener(newsPanel.showhide);
             newsPanel.restPanel = Child(news.transform, "Rest").transform;
             newsPanel.restContainer = Child(newsPanel.restPanel, "List", typeof(VerticalLayoutGroup)).transform;
-            TopPanel topPanel = top.GetComponent<TopPanel>() ?? top.gameObject.AddComponent<TopPanel>();
-            topPanel.newsTopPanel = newsPanel;
+            top.GetComponent<TopPanel>().newsTopPanel = newsPanel;
         }
 
         /// <summary>
