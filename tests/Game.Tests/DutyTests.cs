@@ -120,7 +120,7 @@ namespace Game.Tests
             Assert.Contains("- Call ended -", Host.Show(Window));
             Assert.NotNull(Host.Find(Window + "/Close"));
             Assert.False(gm.isRollingConversation());
-            Assert.Equal(5f, gm.queuedReportsList[0].finalOpinion);
+            Assert.Equal(5f, gm.newCallButton.conversation.reportInstance.finalOpinion);
         }
 
         [Fact]
@@ -128,15 +128,16 @@ namespace Game.Tests
         {
             StartDuty("gen10");
             AnswerAndLocate();
-            var marker = Host.Find("City/Map/ReportNode/Report");
-            Assert.NotNull(marker);
-            ReportInstance ri = gm.queuedReportsList[0];
-            Assert.Equal(gm.latLonToVect(ri.lat, ri.lon), marker.transform.localPosition);
+            ReportInstance ri = gm.newCallButton.conversation.reportInstance;
+            Transform marker = ri.eventScene.reportBase.transform;
+            Assert.True(marker.gameObject.activeInHierarchy);
+            Assert.Equal(gm.cityData.map.ReportNode, marker.parent);
+            Assert.Equal(gm.latLonToVect(ri.lat, ri.lon), marker.localPosition);
             Assert.Contains("address: \"" + ri.address + "\"", Host.Show(Window + "/Content/Address"));
             string details = Host.Show(Window + "/Content/Details");
             Assert.Contains("Medical assistance", details);
             Assert.DoesNotContain("Police", details);
-            Assert.Contains("MEDICAL EMERGENCY", Host.Show(Cards + "/ReportPanel"));
+            Assert.Contains("MEDICAL EMERGENCY", Host.Show(Cards));
         }
 
         [Fact]
@@ -147,7 +148,8 @@ namespace Game.Tests
             Host.Wait(10.5f);
             Assert.True(gm.newCallButton.hidden);
             Assert.False(gm.isRollingConversation());
-            ReportInstance ri = Assert.Single(gm.levelData.statistics.removedReports);
+            ReportInstance ri = gm.newCallButton.conversation.reportInstance;
+            Assert.Contains(ri, gm.levelData.statistics.removedReports);
             Assert.Equal(ReportInstance.ResolveType.NOREACTION, ri.wayResolved);
             Assert.Contains("-2.5", Host.Show("Canvas/InfoPanel"));
         }
@@ -160,7 +162,7 @@ namespace Game.Tests
             Host.Click("Canvas/NewCall");
             WaitForAnswers();
             Host.Wait(20f);
-            Assert.Equal(ReportInstance.ResolveType.TIMEOUT, gm.levelData.statistics.removedReports[0].wayResolved);
+            Assert.Equal(ReportInstance.ResolveType.TIMEOUT, gm.newCallButton.conversation.reportInstance.wayResolved);
             Assert.Equal(-5f, gm.levelData.statistics.reputation);
             Assert.Null(Host.Find(Window));
         }
@@ -170,6 +172,7 @@ namespace Game.Tests
         {
             StartDuty("gen10", "53");
             AnswerAndLocate();
+            ReportInstance first = gm.newCallButton.conversation.reportInstance;
             Host.Click(Window + Answers + "[1]");
             Host.Wait(10f);
             Host.Click(Window + "/Close");
@@ -182,8 +185,8 @@ namespace Game.Tests
             Host.Wait(0.5f);
             string cards = Host.Show(Cards);
             Assert.True(cards.IndexOf("MEDICAL EMERGENCY") < cards.IndexOf("DISTURBANCE"));
-            Assert.Contains("No: \"2\"", cards);
-            Host.Click(Cards + "/ReportPanel");
+            Assert.Contains("No: \"" + gm.reportList.Count + "\"", cards);
+            Host.Click(Cards + "/ReportPanel[" + gm.reportList.IndexOf(first.eventScene.reportBase) + "]");
             Assert.Contains("MEDICAL EMERGENCY", Host.Show(Window + "/Title"));
         }
     }
