@@ -1,9 +1,15 @@
+using Cyvilin.GameLogic;
+
 /// <summary>
 /// The settings in force for this run. PreferencesEdit fills them from PlayerPrefs on start and
 /// stores them back; the menu and the game read and change them directly.
 /// </summary>
-public static partial class Preferences
+public static class Preferences
 {
+	/// <summary>
+	/// The career city being started: set by the career window, null for a free game or a single city.
+	/// </summary>
+	public static Scenario currentScenario;
 	/// <summary>
 	/// The city being started or played. Before any game it is the tutorial city, the first of the
 	/// campaign.
