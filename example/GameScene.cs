@@ -64,10 +64,14 @@ namespace Example
             gm.infoPanel = infoPanel.GetComponent<InfoPanel>();
             gm.dutySummary = Child(canvas.transform, "DutySummary");
             gm.dutySummary.SetActive(false);
+            BuildConsole();
             BuildManagement(popUps);
             BuildDuty(gm, canvas.transform);
             BuildUnits(gm, canvas.transform);
         }
+
+        /// <summary>The console (ConsoleScene.cs).</summary>
+        static partial void BuildConsole();
 
         /// <summary>The duty's objects (DutyScene.cs, in the build once its classes compile).</summary>
         static partial void BuildDuty(GameManager gm, Transform canvas);

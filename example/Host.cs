@@ -133,6 +133,7 @@ namespace Example
             InputField field = Require(path).GetComponent<InputField>();
             if (field == null) throw new ArgumentException("no InputField at " + path);
             field.text = text;
+            field.DeactivateInputField();
             field.onEndEdit.Invoke(text);
             EngineHost.Frame();
         }

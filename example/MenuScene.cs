@@ -33,6 +33,12 @@ namespace Example
             managers.AddComponent<ExternalAssetsManager>();
             var mobileMenu = managers.AddComponent<MobileMenuManager>();
             managers.AddComponent<AssetBundleManager>();
+            managers.AddComponent<GooglePlayGamesComponent>();
+            managers.AddComponent<OneSignalComponent>();
+            // The add-ons' bundles, kept over scene loads, on their own object.
+            var dlc = new GameObject("AssetDLCManager").AddComponent<AssetDLCManager>();
+            dlc.everyLifeMattersDLC = new BundleDLC { name = "everylifematters" };
+            dlc.searchAndRescueDLC = new BundleDLC { name = "searchandrescue" };
             // Purchasing lives over scene loads, on its own object.
             new GameObject("Purchasing").AddComponent<InAppPurchaseComponent>();
 
@@ -138,6 +144,15 @@ namespace Example
             popUp.message = Child(popUp.popUp.transform, "Message", typeof(Text)).GetComponent<Text>();
             popUp.okButton = MakeButton(popUp.popUp.transform, "OK", "popup.button.ok");
             popUp.cancelButton = MakeButton(popUp.popUp.transform, "Cancel", "popUp.button.Cancel");
+            popUp.secondButton = MakeButton(popUp.popUp.transform, "Second", "popup.button.TryAgain");
+            popUp.thirdButton = MakeButton(popUp.popUp.transform, "Third", "popup.button.quit");
+
+            var rateUs = Child(overlay, "RateUs").AddComponent<RateUsComponent>();
+            rateUs.alertPanel = Hidden(overlay, "RateUsAlert");
+            rateUs.popUp = Hidden(rateUs.transform, "PopUp");
+            rateUs.rateUsButton = MakeButton(rateUs.popUp.transform, "Rate", "rateus.button.rate");
+            rateUs.rateLaterButton = MakeButton(rateUs.popUp.transform, "Later", "rateus.button.later");
+            rateUs.rateNeverButton = MakeButton(rateUs.popUp.transform, "Never", "rateus.button.never");
 
             var tips = overlay.gameObject.AddComponent<TipManager>();
             tips.tip = Hidden(overlay, "Tip");
@@ -187,6 +202,7 @@ namespace Example
             prefabs.AddToDatabase(CityCard(holder.transform));
             prefabs.AddToDatabase(CityTag(holder.transform));
             prefabs.AddToDatabase(MakeButton(holder.transform, "LanguageButton", null).gameObject.AddComponent<LanguageButton>().gameObject);
+            BuildConsole();
         }
 
         /// <summary>The career carousel's card: name, description, picture, lock and its four buttons.</summary>

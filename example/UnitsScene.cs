@@ -20,22 +20,6 @@ namespace Example
             // UnitsColors is internal to the game's assembly: added by name.
             new GameObject("UnitsColors").AddComponent(typeof(GameManager).Assembly.GetType("Cyvilin.Managers.UnitsColors"));
 
-            // The debug console, which the report generator asks whether this is the special
-            // (Steam) version; closed.
-            if (Object.FindObjectOfType<ConsoleManager>() == null)
-            {
-                GameObject console = new GameObject("Console");
-                GameObject panel = Child(Child(console.transform, "Canvas").transform, "ConsolePanel");
-                GameObject input = Child(panel.transform, "InputPanel");
-                Child(input.transform, "Button", typeof(Button));
-                Child(input.transform, "InputField", typeof(InputField));
-                Child(Child(Child(panel.transform, "TextField").transform, "Image").transform, "Message", typeof(Text));
-                Child(panel.transform, "ExitButton", typeof(Button));
-                panel.SetActive(false);
-                ConsoleManager consoleManager = console.AddComponent<ConsoleManager>();
-                consoleManager.consolePanel = panel.transform;
-            }
-
             GameObject tooltipObject = Child(canvas, "Tooltip");
             Tooltip tooltip = tooltipObject.AddComponent<Tooltip>();
             tooltip.box = Child(tooltipObject.transform, "Box");

@@ -47,6 +47,17 @@ public class AuthenticationHelper {
         }
 
         /// <summary>
+        /// Hands a finished sign-in to onAuthenticate: achievements and content on success, the
+        /// error popup on failure.
+        /// </summary>
+        public static void Authenticated(bool success) {
+                if (onAuthenticateAction == null) {
+                        onAuthenticateAction = onAuthenticate;
+                }
+                onAuthenticateAction(success);
+        }
+
+        /// <summary>
         /// Both outcomes first hide the loaders and clear isOnAuthenticate, so the loading state
         /// ends whether sign-in worked or not.
         /// </summary>

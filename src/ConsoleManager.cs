@@ -248,8 +248,9 @@ public class ConsoleManager : Singleton<ConsoleManager>
 			addComand ("Device dpi " + Screen.dpi);
 		} else if (cmd.Contains ("changelangto")) {
 			// Index 13 skips "changelangto " with its space; the language is only switched when a
-			// matching file exists under StreamingAssets/Languages.
-			string ida = cmd.Substring (13);
+			// matching file exists under StreamingAssets/Languages. The code keeps its typed case,
+			// as the file names have it.
+			string ida = inputField.text.Substring (13);
 			if (File.Exists (Application.streamingAssetsPath + "/Languages/" + ida + ".txt")) {
 				PlayerPrefs.SetString ("language", ida);
 				LEManager.CurrentLocSet = ida;

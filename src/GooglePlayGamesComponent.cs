@@ -19,6 +19,7 @@ public class GooglePlayGamesComponent : MonoBehaviour
         Social.localUser.Authenticate((bool success) =>
         {
             Debug.Log("Google Play Games Service: On Authenticate");
+            AuthenticationHelper.Authenticated(success);
         });
 
         // The cast throws unless Activate() above has made Play Games the active social platform.

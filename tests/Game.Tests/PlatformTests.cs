@@ -1,0 +1,94 @@
+using System.IO;
+using System.Reflection;
+using Cyvilin.Managers;
+using Example;
+using LocalizationEditor;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>Platform services and the remaining components: sign-in, prompts, add-on bundles, audio, layouts, debug.</summary>
+    public class PlatformTests : GameTest
+    {
+        const string PopUp = "Canvas/CanvasOverlay/PopUp";
+
+        public PlatformTests()
+        {
+            LEManager.CurrentLocSet = "en-US";
+            typeof(GUIMenuManager).GetField("isFirstRunNotificationsEnabled", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        }
+
+        [Fact]
+        public void AFailedSignInShowsItsPopupAndTryAgainSignsInAgain()
+        {
+            StartGame();
+            Assert.Equal(LEManager.Get("mobile.playgamesservice.authenticationerror2"), Host.Find(PopUp + "/Message").GetComponent<Text>().text);
+            Assert.NotNull(Host.Find(PopUp + "/Second"));
+            Assert.NotNull(Host.Find(PopUp + "/Third"));
+            Assert.Null(Host.Find(PopUp + "/Cancel"));
+            Assert.True(AchievementManager.instance.isAuthenticationError);
+            Assert.False(Social.localUser.authenticated);
+
+            Host.Click(PopUp + "/Second");
+            Assert.Null(Host.Find(PopUp));
+            Assert.False(AchievementManager.instance.isAuthenticationError);
+            Assert.False(new Achievement("achiv_meds").getState());
+        }
+    
+        [Fact]
+        public void PushIsPostedOnceAndTheRateAndPromoChoicesAreKept()
+        {
+            StartGame();
+            Assert.Equal(0, PlayerPrefs.GetInt("isOneSignalPostNotification", 1));
+            OneSignal.RaiseIdsAvailable("player", "token");
+
+            // Nothing in the game opens the rate-us prompt; shown as its own method does.
+            typeof(RateUsComponent).GetMethod("displayPopUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(RateUsComponent.instance, null);
+            Host.Click("Canvas/CanvasOverlay/RateUs/PopUp/Later");
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/RateUs/PopUp"));
+            Assert.True(PreferencesEdit.instance.isRateUsEnabled);
+            typeof(RateUsComponent).GetMethod("displayPopUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(RateUsComponent.instance, null);
+            Host.Click("Canvas/CanvasOverlay/RateUs/PopUp/Never");
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/RateUsAlert"));
+
+            PromoNotificationHelper.GoToExtensionsWindow();
+            Assert.NotNull(Host.Find("Canvas/ExtensionsWindow"));
+
+            StartGame();
+            Assert.False(PreferencesEdit.instance.isRateUsEnabled);
+            Assert.False(PreferencesEdit.instance.isPromoNotification);
+            Assert.False(PreferencesEdit.instance.isOneSignalPostNotification);
+        }
+    
+        [Fact]
+        public void OnlyAnOwnedAddOnsBundleIsLookedForAndDownloaded()
+        {
+            StartGame();
+            Host.Click(PopUp + "/Second");
+            Host.Wait(1f);
+            Assert.True(AssetDLCManager.instance.isLoaded);
+            Assert.Empty(AssetDLCManager.instance.bundles);
+            Assert.False(Directory.Exists(Path.Combine(DataPath, "Bundles")));
+
+            // Owned: not on disk, so downloaded from the stand-in server, which has no bundle.
+            UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters");
+            Host.Click("Canvas/MainMenu/Extensions");
+            try
+            {
+                Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                AssetDLCManager.instance.isLoaded = false;
+                ExternalAssetsManager.instance.load();
+                Host.Wait(1f);
+                Assert.True(AssetDLCManager.instance.isLoaded);
+                Assert.False(AssetDLCManager.instance.everyLifeMattersDLC.isLoaded);
+                Assert.False(File.Exists(Path.Combine(DataPath, "Bundles", "DLC", "everylifematters")));
+            }
+            finally
+            {
+                UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters", false);
+            }
+        }
+    }
+}
