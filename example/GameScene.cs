@@ -67,7 +67,11 @@ namespace Example
             BuildManagement(popUps);
             BuildDuty(gm, canvas.transform);
             BuildUnits(gm, canvas.transform);
+            BuildEndDuty(gm, canvas.transform);
         }
+
+        /// <summary>The duty's summary and the scenario events' sound (EndDutyScene.cs).</summary>
+        static partial void BuildEndDuty(GameManager gm, Transform canvas);
 
         /// <summary>The duty's objects (DutyScene.cs, in the build once its classes compile).</summary>
         static partial void BuildDuty(GameManager gm, Transform canvas);
