@@ -662,11 +662,11 @@ namespace Cyvilin.GameLogic
 				ld.scenarioConversations.conversationsSpec.Add (new ConversationSpec ("ksold3", 0, 2));
 				ld.scenarioConversations.conversationsSpec.Add (new ConversationSpec ("gen13", 0, 3, new List<string> () {
 					"breathyes",
-					" drunkyes",
-					" blockn",
-					" breathsmell",
-					" breathy",
-					" cprno"
+					"drunkyes",
+					"blockn",
+					"breathsmell",
+					"breathy",
+					"cprno"
 				}));
 				ld.scenarioConversations.conversationsSpec.Add (new ConversationSpec ("gen14", 0, 4, new List<string> () {
 					"w2",
