@@ -7,7 +7,7 @@ public class NewCallInd : BaseWindow {
 	[SerializeField]
 	public Image timeToAnswer;
 
-	public bool hidden = false;
+	public bool hidden = true;
 	public float timeLeft = 0;
 	public Conversation conversation;
 	
