@@ -36,6 +36,9 @@ namespace Game.Tests
             l.unassignedEquipent.Add(new EquipmentInstance(GameContent.instance.allTypeEquipent["e_pistol"]));
             l.unassignedEquipent.Add(new EquipmentInstance(GameContent.instance.allTypeEquipent["e_pistol"]));
             l.unassignedEquipent.Add(new EquipmentInstance(GameContent.instance.allTypeEquipent["e_firstmedkit"]));
+            int n = 0;
+            foreach (TeamMember m in l.unassignedPoliceman.Concat(l.recruitablePoliceman).Concat(s1.members))
+                m.appearance.name = "Officer " + ++n;
             ManagmentManager.instance.refresh();
             Host.Wait(0.1f);
         }
