@@ -25,12 +25,6 @@ namespace Example
             go.AddComponent<VideoPlayer>();
         }
 
-        static void BuildMenu()
-        {
-            new GameObject("Main Camera").AddComponent<Camera>();
-            new GameObject("Canvas", typeof(RectTransform));
-        }
-
         /// <summary>A new object under a parent, with the given components.</summary>
         internal static GameObject Child(Transform parent, string name, params Type[] components)
         {

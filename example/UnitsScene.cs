@@ -73,7 +73,8 @@ namespace Example
             Part<Button>(news.transform, "More").onClick.AddListener(newsPanel.showhide);
             newsPanel.restPanel = Child(news.transform, "Rest").transform;
             newsPanel.restContainer = Child(newsPanel.restPanel, "List", typeof(VerticalLayoutGroup)).transform;
-            top.GetComponent<TopPanel>().newsTopPanel = newsPanel;
+            TopPanel topPanel = top.GetComponent<TopPanel>() ?? top.gameObject.AddComponent<TopPanel>();
+            topPanel.newsTopPanel = newsPanel;
         }
 
         /// <summary>

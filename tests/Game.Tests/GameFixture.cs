@@ -13,6 +13,9 @@ namespace Game.Tests
 
         protected void StartGame(int seed = 1)
         {
+            // The people database hands each identity out once per run of the game; each test is
+            // a new run.
+            RandomPersonDatabase.instance = null;
             Host.Start(DataPath, seed);
         }
 
