@@ -9,9 +9,16 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>The console: typed commands in the menu and in the game.</summary>
-    public class ConsoleTests : GameTest
+    public class ConsoleTests : GameTest, System.IDisposable
     {
         const string Panel = "Console/Canvas/ConsolePanel";
+
+        void System.IDisposable.Dispose()
+        {
+            // The toggles the commands flip live in the game's statics.
+            Preferences.selfTalk = Preferences.instantReports = Preferences.showTutorial = false;
+            Dispose();
+        }
 
         /// <summary>Opens the console if closed, sends the command with Return and gives the panel's last answer.</summary>
         static string Send(string command)
@@ -85,16 +92,17 @@ namespace Game.Tests
             Assert.Equal(cash + 1000000, gm.levelData.cash);
             Assert.Equal("+100 Reputation", Send("reputation"));
             Assert.Equal("Instant Call is True", Send("instantcalls"));
-            Preferences.instantReports = false;
+            Assert.Equal("Instant Call is False", Send("instantcalls"));
 
             Host.Click("Canvas/TopPanel/StartDuty");
             Host.Wait(0.5f);
+            int reports = gm.reportList.Count;
             Assert.Equal("starting report amputation", Send("addrep amputation"));
             Send("addrep assault");
-            Assert.Equal(2, gm.reportList.Count);
+            Assert.Equal(reports + 2, gm.reportList.Count);
             Assert.Equal("All reports are resolved!", Send("resolveall"));
             Assert.Empty(gm.reportList);
-            Assert.Equal(2, gm.levelData.statistics.reportsDoneTotal);
+            Assert.Equal(reports + 2, gm.levelData.statistics.reportsDoneTotal);
             Assert.Equal("Game has been saved.", Send("saveg"));
             Assert.True(File.Exists(Path.Combine(DataPath, "FreeGames", "100001.xml")));
             Assert.Equal("Duty has been finished.", Send("finishd"));
