@@ -178,6 +178,9 @@ namespace Example
         static void Show(Transform t, int depth, StringBuilder sb)
         {
             sb.Append(' ', depth * 2).Append(t.name);
+            // Things drawn on the map (units, incidents) show where they are, for the map command.
+            if (t.GetComponent<SpriteRenderer>() != null && t.parent != null)
+                sb.Append(" @ ").Append(Coordinate(t.position.x)).Append(' ').Append(Coordinate(t.position.y));
             Text text = t.GetComponent<Text>();
             if (text != null && !string.IsNullOrEmpty(text.text)) sb.Append(": \"").Append(text.text).Append('"');
             InputField field = t.GetComponent<InputField>();
@@ -185,6 +188,11 @@ namespace Example
             sb.AppendLine();
             for (int i = 0; i < t.childCount; i++)
                 if (t.GetChild(i).gameObject.activeSelf) Show(t.GetChild(i), depth + 1, sb);
+        }
+
+        static string Coordinate(float v)
+        {
+            return (Math.Abs(v) < 0.05f ? 0f : v).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>Runs one typed command; false on quit.</summary>

@@ -110,7 +110,7 @@ namespace Example
         /// <summary>The units' prefabs: the unit on the map, its card, a reinforcement's card, a news line.</summary>
         static partial void UnitsPrefabs(PrefabsSet set, GameObject holder)
         {
-            GameObject unit = Prefab(set, holder, "Police", typeof(PoliceBase), typeof(GroundFollower), typeof(PoliceBehaviourComponent));
+            GameObject unit = Prefab(set, holder, "Police", typeof(SpriteRenderer), typeof(PoliceBase), typeof(GroundFollower), typeof(PoliceBehaviourComponent));
             GameObject pin = Child(unit.transform, "Tag");
             Child(pin.transform, "FRONT", typeof(Image));
             Child(pin.transform, "BACK", typeof(Image)).SetActive(false);
