@@ -1,5 +1,6 @@
 using System.IO;
 using Cyvilin.GameLogic;
+using Cyvilin.General;
 using Cyvilin.Managers;
 using Example;
 using UnityEngine;
@@ -52,6 +53,64 @@ namespace Game.Tests
             Assert.Null(Host.Find(Summary));
             Assert.NotNull(Host.Find("Canvas/TopPanel/StartDuty"));
             Assert.Empty(gm.levelData.statistics.removedReports);
+        }
+    
+        /// <summary>
+        /// The first campaign city (Kapolei) started from the menu's career window, made a one-duty
+        /// city, and its duty played with the given console commands to its end.
+        /// </summary>
+        string PlayCampaignCity(System.Action<LevelData> setUp, params string[] commands)
+        {
+            StartGame();
+            foreach (string city in new[] { "150921582", "151364049" })
+            {
+                string maps = Path.Combine(DataPath, "Maps");
+                Directory.CreateDirectory(maps);
+                foreach (string file in Directory.GetFiles(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps"), city + "*"))
+                    File.Copy(file, Path.Combine(maps, Path.GetFileName(file)), true);
+            }
+            Host.Click("Canvas/MainMenu/Career");
+            Host.Click("Canvas/CareerModeWindow/Story");
+            Host.Find("Canvas/CareerWindow/Viewport/RegularCities").transform.GetChild(0).Find("Start").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Host.Click("Canvas/DifficultyWindow/Normal");
+            Host.Wait(1f);
+            Command("setdutytime 3");
+            Host.Click("Canvas/TopPanel/StartDuty");
+            Host.Wait(0.5f);
+            gm.levelData.endCityAfterDuties = 1;
+            setUp?.Invoke(gm.levelData);
+            foreach (string command in commands)
+                Command(command);
+            Host.Wait(3f);
+            return Host.Show(Summary);
+        }
+
+        [Fact]
+        public void AWonCareerCityOpensTheNextOneWhichTheMenuThenShows()
+        {
+            Assert.Contains("City completed", PlayCampaignCity(null, "reputation", "reputation"));
+            Assert.False(PlayerProfileManager.profileInstance.campaign.levelList[1].locked);
+            Host.Click(Summary + "/Next");
+            Host.Wait(1f);
+            Assert.NotNull(Host.Find("Canvas/CareerWindow"));
+            Assert.False(ScenarioManager.canShowUnlockedCity);
+            StartGame();
+            Assert.False(PlayerProfileManager.profileInstance.campaign.levelList[1].locked);
+        }
+    
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ACityIsLostBelowItsReputationGoalOrWhenARequiredCallFails(bool requiredCall)
+        {
+            string summary = !requiredCall ? PlayCampaignCity(null) : PlayCampaignCity(level =>
+            {
+                level.endConditions.necessaryCalls.Add("97");
+                level.endConditions.requiredCallsNumber = 1;
+            }, "reputation", "reputation", "startcall 97");
+            Assert.Contains("City lost", summary);
+            Assert.True(PlayerProfileManager.profileInstance.campaign.levelList[1].locked);
+            Assert.False(ScenarioManager.canShowUnlockedCity);
         }
     }
 }
