@@ -47,8 +47,7 @@ namespace Cyvilin.GameLogic
 		public void randomizeRest ()
 		{
 			if (name == string.Empty) {
-				RandomPersonDatabase.Load ();
-				RandomPerson person = RandomPersonDatabase.instance != null ? RandomPersonDatabase.instance.getRandomPerson () : null;
+				RandomPerson person = takeRandomPerson ();
 				if (person != null) {
 					name = person.name + " " + person.surename;
 					if (person.photoName != string.Empty) {
@@ -64,6 +63,24 @@ namespace Cyvilin.GameLogic
 			hairNo = Random.Range (0, 6);
 			beardNo = Random.Range (0, 4);
 			glassesNo = Random.Range (0, 3);
+		}
+
+		/// <summary>
+		/// A person the database has not given out yet. When it has given out everyone, it is read
+		/// again, so from then on names may repeat.
+		/// </summary>
+		private static RandomPerson takeRandomPerson ()
+		{
+			RandomPersonDatabase.Load ();
+			if (RandomPersonDatabase.instance == null)
+				return null;
+			RandomPerson person = RandomPersonDatabase.instance.getRandomPerson ();
+			if (person == null) {
+				RandomPersonDatabase.instance = null;
+				RandomPersonDatabase.Load ();
+				person = RandomPersonDatabase.instance.getRandomPerson ();
+			}
+			return person;
 		}
 	}
 }
