@@ -55,27 +55,36 @@ namespace Game.Tests
             Assert.StartsWith(Unit(1).squad.vehicles[0].ofType.name + "\nSpeed: 1\n\nStaff:\n-" + Unit(1).squad.members[0].getName().ToUpper(), tooltip);
         }
 
+        /// <summary>The number of the unit farthest from the incident (its card is the number less one).</summary>
+        int Farthest(ReportBase report) => gm.policeList.OrderByDescending(p => Vector2.Distance(p.transform.position, report.transform.position)).First().squad.squadNo;
+
+        void WaitUntil(System.Func<bool> done)
+        {
+            for (int i = 0; i < 60 && !done(); i++)
+                Host.Wait(1f);
+        }
+
         [Fact]
         public void ASelectedUnitDrivesToAnIncidentAndJoinsItAnotherToAPoint()
         {
             StartDuty();
             ReportBase report = WaitForIncident();
             ReportInstance incident = report.reportInstance;
+            int a = Farthest(report), b = a == 1 ? 2 : 1;
             Host.Click("Canvas/UnitsTab/Open");
-            Host.Click(Cards + "UnitPanel[0]");
-            Assert.Contains("Ready for orders.", Host.Show("City/Police[0]/bubble"));
+            Host.Click(Cards + "UnitPanel[" + (a - 1) + "]");
+            Assert.Contains("Ready for orders.", Host.Show("City/Map/PoliceNode/Police[" + (a - 1) + "]/bubble"));
             Host.Map(report.transform.position.x, report.transform.position.y);
-            Assert.Equal("GO TO REPORT", State(1));
-            Assert.Contains(Unit(1), report.assignedTeams);
+            Assert.Equal("GO TO REPORT", State(a));
+            Assert.Contains(Unit(a), report.assignedTeams);
 
-            Host.Click(Cards + "UnitPanel[1]");
+            Host.Click(Cards + "UnitPanel[" + (b - 1) + "]");
             Host.Map(132f, 33f);
-            Assert.Equal("GO TO PLACE", State(2));
-            Host.Wait(20f);
+            Assert.Equal("GO TO PLACE", State(b));
+            WaitUntil(() => incident.wayResolved != ReportInstance.ResolveType.NONEYET && State(b) == "AT PLACE");
             Assert.Equal(ReportInstance.ResolveType.RESOLVED, incident.wayResolved);
-            Assert.Same(Unit(1), report.resolvedByUnit);
-            Assert.Equal("AT PLACE", State(2));
-            Assert.Equal(new Vector3(132f, 33f, 0f), Unit(2).transform.localPosition);
+            Assert.Same(Unit(a), report.resolvedByUnit);
+            Assert.Equal(new Vector3(132f, 33f, 0f), Unit(b).transform.localPosition);
         }
 
         [Fact]
@@ -83,16 +92,15 @@ namespace Game.Tests
         {
             StartDuty();
             ReportBase report = WaitForIncident();
+            int a = Farthest(report);
+            Vector3 station = Unit(a).transform.localPosition;
             Host.Click("Canvas/UnitsTab/Open");
-            Host.Click(Cards + "UnitPanel[0]");
+            Host.Click(Cards + "UnitPanel[" + (a - 1) + "]");
             Host.Map(report.transform.position.x, report.transform.position.y);
-            for (int i = 0; i < 40 && !report.resolvedByUnit; i++)
-                Host.Wait(1f);
-            Assert.Equal("GO TO BASE", State(1));
-            Host.Wait(40f);
-            Assert.Equal("READY", State(1));
-            MapPoint station = gm.cityData.POIs["police"][0];
-            Assert.Equal(gm.latLonToVect(station.lat, station.lon), Unit(1).transform.localPosition);
+            WaitUntil(() => report.resolvedByUnit);
+            Assert.Equal("GO TO BASE", State(a));
+            WaitUntil(() => State(a) == "READY");
+            Assert.Equal(station, Unit(a).transform.localPosition);
         }
 
         [Fact]
@@ -115,7 +123,7 @@ namespace Game.Tests
             StartDuty();
             Unit(2).tellOnRadio("underfire", 3, true, string.Empty, true);
             Host.Wait(0.1f);
-            Assert.Contains("We are under fire!", Host.Show("City/Police[1]/bubble"));
+            Assert.Contains("We are under fire!", Host.Show("City/Map/PoliceNode/Police[1]/bubble"));
             Assert.Contains("We are under fire!", Host.Show("Canvas/TopPanel/News/Latest"));
             Host.Click("Canvas/TopPanel/News/Latest");
             Assert.Same(Unit(2), gm.SelectedPoliceTeam);

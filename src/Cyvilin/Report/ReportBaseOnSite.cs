@@ -35,6 +35,8 @@ namespace Cyvilin.Report
             resolvedByUnit = unit;
             reportInstance.wayResolved = Cyvilin.GameLogic.ReportInstance.ResolveType.RESOLVED;
             Singleton<GameManager>.instance.levelData.statistics.reportsDoneTotal++;
+            // The units leave while the marker is still there: going, it is taken off the scene.
+            reportInstance.eventScene.removeAll();
             Singleton<GameManager>.instance.DestroyReportBase(this);
         }
 
