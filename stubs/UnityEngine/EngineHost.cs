@@ -17,6 +17,7 @@ namespace UnityEngine
             Application.dataPath = dataPath;
             Application.persistentDataPath = persistentDataPath;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Application.platform = RuntimePlatform.LinuxPlayer;
             PlayerPrefs.Reload();
             Resources.Clear();
             EventSystems.EventSystem.current = null;

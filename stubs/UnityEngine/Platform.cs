@@ -21,7 +21,7 @@ namespace UnityEngine
         public static string dataPath { get { return _dataPath; } internal set { _dataPath = value; } }
         public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
         public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "unity-persistent");
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static bool isEditor { get { return false; } }
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string loadedLevelName { get { return Engine.activeScene; } }

@@ -61,7 +61,8 @@ namespace UnityEngine
         public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
         public AudioClip audioClip { get { return GetAudioClip(); } }
         public AudioClip GetAudioClip(bool threeD = false) { return new AudioClip { name = Path.GetFileNameWithoutExtension(url) }; }
-        public AssetBundle assetBundle { get { return null; } }
+        /// <summary>A bundle read from a file: an empty placeholder (bundles are engine data), named after the file.</summary>
+        public AssetBundle assetBundle { get { return isDone && error == null ? new AssetBundle { name = Path.GetFileName(url) } : null; } }
         public void Dispose() { }
     }
 }

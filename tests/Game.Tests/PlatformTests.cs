@@ -90,5 +90,26 @@ namespace Game.Tests
                 UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters", false);
             }
         }
+    
+        [Fact]
+        public void ACallsMp3IsDecodedIntoAClipOfItsLength()
+        {
+            // A quarter second of a 22050 Hz mono tone (lame adds its 1152-sample frame padding).
+            string call = Path.Combine(DataPath, "Calls", "1") + "/";
+            Directory.CreateDirectory(call + "sounds");
+            File.Copy(Path.Combine(Host.SourceFolder(), "..", "tests", "Game.Tests", "Data", "c1_1.mp3"), call + "sounds/c1_1.mp3");
+            StartGame();
+            MethodInfo load = typeof(PreferencesEdit).Assembly.GetType("Assets.Scripts.Utils.ResourcesLoader").GetMethod("LoadDialogOptionFrom", BindingFlags.Static | BindingFlags.NonPublic);
+
+            // A Linux player skips the mp3 (NAudio only on Windows and macOS), and there is no ogg.
+            Assert.Null(load.Invoke(null, new object[] { call, "1", "1" }));
+            Application.platform = RuntimePlatform.WindowsPlayer;
+            AudioClip clip = (AudioClip)load.Invoke(null, new object[] { call, "1", "1" });
+            Assert.Equal(22050, clip.frequency);
+            Assert.InRange(clip.length, 0.25f, 0.4f);
+            float[] samples = new float[clip.samples];
+            clip.GetData(samples, 0);
+            Assert.Contains(samples, v => v > 0.1f);
+        }
     }
 }
