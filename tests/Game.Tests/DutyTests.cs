@@ -33,6 +33,8 @@ namespace Game.Tests
             Host.Wait(1f);
             gm.levelData.callTimesMin = 20;
             gm.levelData.callTimesMax = 21;
+            // No random incidents: only the planned calls.
+            gm.levelData.reportsNullPopulatities = true;
             for (int i = 0; i < calls.Length; i++)
                 gm.levelData.scenarioConversations.conversationsSpec.Add(new ConversationSpec(calls[i], 0, i));
             Host.Click("Canvas/TopPanel/StartDuty");
