@@ -136,7 +136,6 @@ namespace Cyvilin.Managers
 			TalkDetailsPanel talk = ReportWindow.makeTalkDetailsPanel (window);
 			talk.setConversationFor (call);
 			talk.startConversation ();
-			Singleton<TutorialManager>.instance.notifyAction (TutorialManager.TUTORIALACTION.FIRSTOPTION);
 		}
 
 		/// <summary>
