@@ -27,6 +27,9 @@ namespace Game.Tests
             Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
             File.Copy(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps", "100001.xml"), Path.Combine(DataPath, "Maps", "100001.xml"));
             LevelData.isCareer = false;
+            // A free game, no call under test (the console's).
+            Preferences.currentScenario = null;
+            Preferences.testConversation = string.Empty;
             // The Game scene's settings object reads the city from the stored settings.
             PlayerPrefs.SetString("cityID", "100001");
             SceneManager.LoadScene("Game");
