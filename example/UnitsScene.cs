@@ -130,6 +130,23 @@ namespace Example
             Child(newsLine.transform, "Text", typeof(Text));
             newsLine.AddComponent<NewsButton>();
 
+            // A search area around a marker: 3 by 3 sectors (top-left pivots), each with the
+            // sensor that a unit in it searches.
+            GameObject area = Prefab(set, holder, "SearchArea");
+            const float sector = 20f;
+            for (int x = 0; x < 3; x++)
+                for (int y = 0; y < 3; y++)
+                {
+                    GameObject node = Child(area.transform, "Sector", typeof(BoxCollider2D), typeof(Animator), typeof(Image));
+                    RectTransform sensor = Child(node.transform, "Sensor", typeof(SearchCollider)).GetComponent<RectTransform>();
+                    foreach (RectTransform r in new[] { node.GetComponent<RectTransform>(), sensor })
+                    {
+                        r.pivot = new Vector2(0f, 1f);
+                        r.sizeDelta = new Vector2(sector, sector);
+                    }
+                    node.transform.localPosition = new Vector3((x - 1.5f) * sector, (1.5f - y) * sector, 0f);
+                }
+
             // Incidents that move (a march, a suspect on the run) follow the roads.
             Transform report = holder.transform.Find("Report");
             if (report != null)

@@ -73,6 +73,29 @@ namespace Cyvilin.Behaviour
 		void Update ()
 		{
 			state.behave ();
+			if (state == statePatrol || state == stateGoToPlace) {
+				searchSectors ();
+			}
+		}
+
+		/// <summary>
+		/// A unit sent to a point or on patrol searches the sector of a search area it is in (a
+		/// patrol while it drives through).
+		/// </summary>
+		private void searchSectors ()
+		{
+			Vector3 at = transform.position;
+			foreach (SearchCollider sector in FindObjectsOfType<SearchCollider> ()) {
+				if (!sector.gameObject.activeInHierarchy) {
+					continue;
+				}
+				RectTransform area = sector.GetComponent<RectTransform> ();
+				Rect rect = area.rect;
+				Vector3 corner = area.position;
+				if (at.x >= corner.x + rect.xMin && at.x <= corner.x + rect.xMax && at.y >= corner.y + rect.yMin && at.y <= corner.y + rect.yMax) {
+					sector.startSearchingArea (this, state == statePatrol);
+				}
+			}
 		}
 
 		public PoliceBehaviourState getState ()

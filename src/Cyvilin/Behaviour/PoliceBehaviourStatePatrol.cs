@@ -1,3 +1,7 @@
+using UnityEngine;
+using Cyvilin.General;
+using Cyvilin.Managers;
+using Cyvilin.Police;
 using Cyvilin.Report;
 
 namespace Cyvilin.Behaviour
@@ -7,6 +11,11 @@ namespace Cyvilin.Behaviour
 	/// </summary>
 	public class PoliceBehaviourStatePatrol : PoliceBehaviourState
 	{
+		/// <summary>
+		/// How far (map units) a patrol sees at a visibility of 1.
+		/// </summary>
+		public const float VISION = 10f;
+
 		public PoliceBehaviourStatePatrol (PoliceBehaviourComponent ctrl)
 			:base(ctrl)
 		{
@@ -23,6 +32,21 @@ namespace Cyvilin.Behaviour
 		{
 			if (controller.getState () == this) {
 				controller.follower.goTo (controller.follower.getRandomRoadPoint (), next);
+			}
+		}
+
+		/// <summary>
+		/// The unit sees an incident within its vehicle's sight (VISION map units at visibility 1).
+		/// </summary>
+		public override void behave ()
+		{
+			PoliceBase unit = controller.policeBase;
+			float sight = VISION * unit.squad.vehicles [0].ofType.visibility;
+			foreach (ReportBase report in Singleton<GameManager>.instance.reportList) {
+				if (report && !report.hided && Vector2.Distance (report.transform.position, unit.transform.position) < sight) {
+					unit.ReactToVision (report);
+					return;
+				}
 			}
 		}
 
