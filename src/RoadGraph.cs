@@ -53,27 +53,28 @@ public class RoadGraph : NavGraph
 	{
 		Dictionary<WayNode, long> cost = new Dictionary<WayNode, long> ();
 		Dictionary<WayNode, WayNode> previous = new Dictionary<WayNode, WayNode> ();
-		HashSet<WayNode> done = new HashSet<WayNode> ();
+		PriorityQueue<WayNode, long> open = new PriorityQueue<WayNode, long> ();
 		cost [from] = 0;
-		while (true) {
-			WayNode current = null;
-			foreach (KeyValuePair<WayNode, long> entry in cost) {
-				if (!done.Contains (entry.Key) && (current == null || entry.Value < cost [current])) {
-					current = entry.Key;
-				}
-			}
-			if (current == null || current == to) {
+		open.Enqueue (from, 0);
+		WayNode current;
+		long c;
+		while (open.TryDequeue (out current, out c)) {
+			if (current == to) {
 				break;
 			}
-			done.Add (current);
+			// A node queued again with a lower cost was already taken.
+			if (c > cost [current]) {
+				continue;
+			}
 			foreach (WayConnection conn in current.neighbours) {
-				if (conn == null || conn.to == null || done.Contains (conn.to)) {
+				if (conn == null || conn.to == null) {
 					continue;
 				}
-				long c = cost [current] + conn.cost;
-				if (!cost.ContainsKey (conn.to) || c < cost [conn.to]) {
-					cost [conn.to] = c;
+				long next = c + conn.cost;
+				if (!cost.ContainsKey (conn.to) || next < cost [conn.to]) {
+					cost [conn.to] = next;
 					previous [conn.to] = current;
+					open.Enqueue (conn.to, next);
 				}
 			}
 		}
@@ -83,8 +84,9 @@ public class RoadGraph : NavGraph
 			return path;
 		}
 		for (WayNode n = to; n != null; n = previous.ContainsKey (n) ? previous [n] : null) {
-			path.Insert (0, n);
+			path.Add (n);
 		}
+		path.Reverse ();
 		return path;
 	}
 }
