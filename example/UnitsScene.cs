@@ -20,22 +20,6 @@ namespace Example
             // UnitsColors is internal to the game's assembly: added by name.
             new GameObject("UnitsColors").AddComponent(typeof(GameManager).Assembly.GetType("Cyvilin.Managers.UnitsColors"));
 
-            // The debug console, which the report generator asks whether this is the special
-            // (Steam) version; closed.
-            if (Object.FindObjectOfType<ConsoleManager>() == null)
-            {
-                GameObject console = new GameObject("Console");
-                GameObject panel = Child(Child(console.transform, "Canvas").transform, "ConsolePanel");
-                GameObject input = Child(panel.transform, "InputPanel");
-                Child(input.transform, "Button", typeof(Button));
-                Child(input.transform, "InputField", typeof(InputField));
-                Child(Child(Child(panel.transform, "TextField").transform, "Image").transform, "Message", typeof(Text));
-                Child(panel.transform, "ExitButton", typeof(Button));
-                panel.SetActive(false);
-                ConsoleManager consoleManager = console.AddComponent<ConsoleManager>();
-                consoleManager.consolePanel = panel.transform;
-            }
-
             GameObject tooltipObject = Child(canvas, "Tooltip");
             Tooltip tooltip = tooltipObject.AddComponent<Tooltip>();
             tooltip.box = Child(tooltipObject.transform, "Box");
@@ -110,7 +94,7 @@ namespace Example
         /// <summary>The units' prefabs: the unit on the map, its card, a reinforcement's card, a news line.</summary>
         static partial void UnitsPrefabs(PrefabsSet set, GameObject holder)
         {
-            GameObject unit = Prefab(set, holder, "Police", typeof(PoliceBase), typeof(GroundFollower), typeof(PoliceBehaviourComponent));
+            GameObject unit = Prefab(set, holder, "Police", typeof(SpriteRenderer), typeof(PoliceBase), typeof(GroundFollower), typeof(PoliceBehaviourComponent));
             GameObject pin = Child(unit.transform, "Tag");
             Child(pin.transform, "FRONT", typeof(Image));
             Child(pin.transform, "BACK", typeof(Image)).SetActive(false);
@@ -129,6 +113,23 @@ namespace Example
             GameObject newsLine = Prefab(set, holder, "NewsButtonDown", typeof(Button));
             Child(newsLine.transform, "Text", typeof(Text));
             newsLine.AddComponent<NewsButton>();
+
+            // A search area around a marker: 3 by 3 sectors (top-left pivots), each with the
+            // sensor that a unit in it searches.
+            GameObject area = Prefab(set, holder, "SearchArea");
+            const float sector = 20f;
+            for (int x = 0; x < 3; x++)
+                for (int y = 0; y < 3; y++)
+                {
+                    GameObject node = Child(area.transform, "Sector", typeof(BoxCollider2D), typeof(Animator), typeof(Image));
+                    RectTransform sensor = Child(node.transform, "Sensor", typeof(SearchCollider)).GetComponent<RectTransform>();
+                    foreach (RectTransform r in new[] { node.GetComponent<RectTransform>(), sensor })
+                    {
+                        r.pivot = new Vector2(0f, 1f);
+                        r.sizeDelta = new Vector2(sector, sector);
+                    }
+                    node.transform.localPosition = new Vector3((x - 1.5f) * sector, (1.5f - y) * sector, 0f);
+                }
 
             // Incidents that move (a march, a suspect on the run) follow the roads.
             Transform report = holder.transform.Find("Report");
