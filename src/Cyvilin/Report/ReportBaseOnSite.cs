@@ -21,6 +21,13 @@ namespace Cyvilin.Report
 
         void Update()
         {
+            // The marker of a resolved incident goes on the frame after, once the scene has
+            // released its units.
+            if (resolvedByUnit)
+            {
+                Singleton<GameManager>.instance.DestroyReportBase(this);
+                return;
+            }
             if (reportInstance != null && reportInstance.eventScene != null)
             {
                 reportInstance.eventScene.iterate(Singleton<GameManager>.instance.getGameTimeDelta());
@@ -28,14 +35,14 @@ namespace Cyvilin.Report
         }
 
         /// <summary>
-        /// The incident was resolved on site: it counts as done and its marker, card and window go.
+        /// The incident was resolved on site: it counts as done, and its marker, card and window go
+        /// on the next frame.
         /// </summary>
         public void resolvedBy(PoliceBase unit)
         {
             resolvedByUnit = unit;
             reportInstance.wayResolved = Cyvilin.GameLogic.ReportInstance.ResolveType.RESOLVED;
             Singleton<GameManager>.instance.levelData.statistics.reportsDoneTotal++;
-            Singleton<GameManager>.instance.DestroyReportBase(this);
         }
 
         /// <summary>
