@@ -67,6 +67,9 @@ namespace Example
             BuildManagement(popUps);
         }
 
+        /// <summary>The on-site objects (OnSiteScene.cs, in the build once its classes compile).</summary>
+        static partial void BuildOnSite(GameManager gm, Transform canvas);
+
         /// <summary>The on-site prefabs (OnSiteScene.cs, in the build once its classes compile).</summary>
         static partial void OnSitePrefabs(PrefabsSet set, GameObject holder);
 

@@ -1,6 +1,8 @@
 // The Game scene's on-site part: the units' badges on an incident's on-site panel and the search
 // area of a search incident (its sectors, which the units sweep).
+using Assets.Scripts.GameLogic;
 using Cyvilin.Assets;
+using Cyvilin.Managers;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,6 +10,22 @@ namespace Example
 {
     public static partial class Scenes
     {
+        /// <summary>
+        /// The achievements and the scene's sound of scripted effects (a bomb's explosion), unless
+        /// another part of the scene made them.
+        /// </summary>
+        static partial void BuildOnSite(GameManager gm, Transform canvas)
+        {
+            // The achievements the units count on site (injured taken to hospital).
+            if (Object.FindObjectOfType<AchievementManager>() == null)
+                new GameObject("Achievements").AddComponent<AchievementManager>();
+            if (Object.FindObjectOfType<ScenarioEventBehaviour>() == null)
+            {
+                GameObject effects = new GameObject("ScenarioEvents");
+                effects.AddComponent<ScenarioEventBehaviour>().audioSource = effects.AddComponent<AudioSource>();
+            }
+        }
+
         /// <summary>The on-site prefabs: a unit's badge and a search area of 2 x 2 sectors.</summary>
         static partial void OnSitePrefabs(PrefabsSet set, GameObject holder)
         {

@@ -1,0 +1,146 @@
+using System.Linq;
+using Cyvilin.GameLogic;
+using Cyvilin.Managers;
+using Cyvilin.Police;
+using Cyvilin.Report;
+using Example;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class OnSiteTests : GameTest
+    {
+        const string Window = "Canvas/ReportWindows/ReportWindow";
+        const string Answers = Window + "/TalkDetailsPanel/OptionsView/Options/TalkButton";
+        const string Cards = "Canvas/UnitsTab/Tabs/Units/Viewport/Content/UnitPanel";
+        GameManager gm => GameManager.instance;
+
+        /// <summary>
+        /// The sample city's duty with one call (its first answers lead to the address and the
+        /// help sent); the incident's marker. Squads 1-2 police, 3-4 ambulances, 5-6 fire.
+        /// </summary>
+        ReportBase Incident(string call)
+        {
+            OpenCity("100001");
+            gm.levelData.callTimesMin = 20;
+            gm.levelData.callTimesMax = 21;
+            gm.levelData.scenarioConversations.conversationsSpec.Add(new ConversationSpec(call, 0, 0));
+            Host.Click("Canvas/TopPanel/StartDuty");
+            for (int i = 0; i < 30 && gm.newCallButton.conversation == null; i++) Host.Wait(1f);
+            Host.Click("Canvas/NewCall");
+            for (int k = 0; k < 2; k++)
+            {
+                for (int i = 0; i < 60 && Host.Find(Answers) == null; i++) Host.Wait(1f);
+                Host.Click(Answers);
+            }
+            Host.Wait(5f);
+            Host.Click("Canvas/UnitsTab/Open");
+            return gm.reportList.First(r => r.reportInstance.conversation != null && r.reportInstance.conversation.id == call);
+        }
+
+        /// <summary>Selects the units by their cards and taps the incident for each.</summary>
+        void Send(ReportBase report, params int[] squads)
+        {
+            foreach (int no in squads)
+            {
+                Host.Click(Cards + "[" + (no - 1) + "]");
+                Host.Map(report.transform.position.x, report.transform.position.y);
+            }
+        }
+
+        /// <summary>Runs the game until the condition holds (at most the given game seconds).</summary>
+        static void WaitUntil(System.Func<bool> condition, int seconds = 120)
+        {
+            for (int i = 0; i < seconds && !condition(); i++) Host.Wait(1f);
+            Assert.True(condition());
+        }
+
+        PoliceBase Unit(int no) => gm.policeList.First(p => p.squad.squadNo == no);
+        string State(int no) => Unit(no).behaviour.getState().getName();
+        EventElement Element(ReportBase r, string id) => r.reportInstance.eventScene.getElement(id);
+
+        [Fact]
+        public void EveryElementIsWorkedAndTheIncidentResolvesWithItsReport()
+        {
+            ReportBase report = Incident("onsite1");
+            ReportInstance ri = report.reportInstance;
+            Send(report, 1, 3, 5);
+            FireJob fire = (FireJob)Element(report, "fire0");
+            WaitUntil(() => fire.resolvers.Count == 2);
+            Assert.Equal("ON SITE", State(5));
+            Assert.Equal(ri.eventScene.getSquads().Count, report.resolvingTeams.Count);
+            Host.Wait(3f);
+            Assert.InRange(fire.work, 1f, 99f);
+            Assert.Equal("Icons/OnSite/on_site_ext", fire.iconOverlay);
+            WaitUntil(() => !report);
+            Assert.Equal(new[] { "Arsonist was taken into custody.", "First aid was given to Driver.", "Car (fire) was extinguished.", "The incident was successfully resolved." }.OrderBy(l => l), ri.reportEntries.OrderBy(l => l));
+            Assert.Equal(ReportInstance.ResolveType.RESOLVED, ri.wayResolved);
+            Assert.Same(ri, gm.levelData.statistics.removedReports.Last());
+            Assert.Equal(1, gm.levelData.statistics.firstAidGiven);
+            Assert.Equal("GO TO BASE", State(1));
+            Assert.Equal("1 / 1", Unit(1).vehicleSeatsStatus());
+            WaitUntil(() => State(1) == "READY");
+            Assert.Equal(1, gm.levelData.statistics.criminalsCatched);
+        }
+
+        [Fact]
+        public void AHeavilyInjuredPersonIsTreatedAndDrivenToHospitalTheDeadIsReported()
+        {
+            ReportBase report = Incident("onsite2");
+            ReportInstance ri = report.reportInstance;
+            Send(report, 3);
+            WaitUntil(() => Element(report, "injured0") == null);
+            Assert.Contains("First aid was given to Driver.", ri.reportEntries);
+            Assert.Contains("Driver was taken to hospital.", ri.reportEntries);
+            Assert.Equal("GO TO BASE", State(3));
+            Assert.Equal(ReportInstance.ResolveType.NONEYET, ri.wayResolved);
+            WaitUntil(() => State(3) == "READY");
+            Assert.Equal(1, gm.levelData.statistics.injuriedInHospital);
+
+            Send(report, 1);
+            WaitUntil(() => !report, 150);
+            Assert.Contains("Passenger was reported dead.", ri.reportEntries);
+            Assert.Equal(ReportInstance.ResolveType.RESOLVED, ri.wayResolved);
+        }
+
+        [Fact]
+        public void UntreatedBleedingKills()
+        {
+            ReportBase report = Incident("onsite2");
+            Injuried injured = (Injuried)Element(report, "injured0");
+            Host.Wait(20f);
+            Assert.InRange(injured.getHealthPoints(), 40f, 80f);
+            Host.Wait(40f);
+            Assert.Equal("DEAD", Element(report, "injured0").getCode());
+            Assert.Contains("Driver has died.", report.reportInstance.reportEntries);
+            Assert.Equal(1, gm.levelData.statistics.death);
+        }
+
+        [Fact]
+        public void AnArmedCriminalStartsAFightThePoliceShootBack()
+        {
+            ReportBase report = Incident("onsite3");
+            ReportInstance ri = report.reportInstance;
+            Send(report, 1, 2);
+            WaitUntil(() => ri.eventScene.fightOnGoing);
+            Assert.Contains("Gunman started a fight.", ri.reportEntries);
+            Assert.Equal("FIGHT", State(1));
+            WaitUntil(() => !ri.eventScene.fightOnGoing);
+            Assert.Contains(ri.reportEntries, l => l == "Gunman was severely injured." || l == "Gunman has died.");
+        }
+
+        [Fact]
+        public void TheBombTimerRunsOutAndHurtsThePeopleOnSite()
+        {
+            ReportBase report = Incident("onsite4");
+            EventTimer timer = (EventTimer)Element(report, "bombt");
+            Assert.StartsWith("Bomb (1", timer.getName());
+            Host.Wait(25f);
+            Assert.False(timer.isActive);
+            EventElement guard = Element(report, "passerby0");
+            Assert.True(!(guard is EventCriminal) || ((EventPerson)guard).getHealthPoints() < 100f);
+            Assert.Equal("DEAD", Element(report, "dead0").getCode());
+            Assert.DoesNotContain(report.reportInstance.reportEntries, l => l.StartsWith("Victim"));
+        }
+    }
+}
