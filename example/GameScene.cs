@@ -65,6 +65,10 @@ namespace Example
             gm.dutySummary = Child(canvas.transform, "DutySummary");
             gm.dutySummary.SetActive(false);
             BuildManagement(popUps);
+            BuildDuty(gm, canvas.transform);
+            BuildUnits(gm, canvas.transform);
+            BuildEndDuty(gm, canvas.transform);
+            BuildOnSite(gm, canvas.transform);
         }
 
         /// <summary>The on-site objects (OnSiteScene.cs, in the build once its classes compile).</summary>
@@ -72,6 +76,21 @@ namespace Example
 
         /// <summary>The on-site prefabs (OnSiteScene.cs, in the build once its classes compile).</summary>
         static partial void OnSitePrefabs(PrefabsSet set, GameObject holder);
+
+        /// <summary>The duty's summary and the scenario events' sound (EndDutyScene.cs).</summary>
+        static partial void BuildEndDuty(GameManager gm, Transform canvas);
+
+        /// <summary>The duty's objects (DutyScene.cs, in the build once its classes compile).</summary>
+        static partial void BuildDuty(GameManager gm, Transform canvas);
+
+        /// <summary>The duty's prefabs (DutyScene.cs).</summary>
+        static partial void DutyPrefabs(PrefabsSet set, GameObject holder);
+
+        /// <summary>The units tab, the news and the tooltip (UnitsScene.cs, in the build once the units' classes compile).</summary>
+        static partial void BuildUnits(GameManager gm, Transform canvas);
+
+        /// <summary>The units' prefabs (UnitsScene.cs).</summary>
+        static partial void UnitsPrefabs(PrefabsSet set, GameObject holder);
 
         /// <summary>The management screen (ManagementScene.cs, in the build once its classes compile).</summary>
         static partial void BuildManagement(PopUpManager popUps);
@@ -87,6 +106,9 @@ namespace Example
                 Prefab(set, holder, line, typeof(LineRenderer), typeof(RoadScript));
             Prefab(set, holder, "PathLineNew", typeof(VectorObject2D), typeof(PathLineNew));
             Prefab(set, holder, "Tile", typeof(SpriteRenderer), typeof(TileMap), typeof(SpownHalf));
+            DutyPrefabs(set, holder);
+            UnitsPrefabs(set, holder);
+            OnSitePrefabs(set, holder);
             PrefabsDatabase db = go.AddComponent<PrefabsDatabase>();
             db.PrefabsSources.Add(set);
             db.Pool = go.AddComponent<PrefabsPool>();

@@ -61,6 +61,7 @@ namespace Cyvilin.Managers
 			deploymentMode = false;
 			yield return StartCoroutine (levelData.scenarioConversations.loadConversationsList ());
 			levelData.scenarioConversations.prepare ();
+			startScenarioEvent ();
 			timeLeft = Singleton<PreferencesEdit>.instance.dutyTimeDef;
 			SetTimeSpeedMx (1f, false);
 			dutyMode = true;
@@ -71,6 +72,7 @@ namespace Cyvilin.Managers
 
 		void Update ()
 		{
+			checkDutyEnd ();
 			if (!dutyMode) {
 				return;
 			}
@@ -213,7 +215,7 @@ namespace Cyvilin.Managers
 			ReportBase rb = Singleton<PrefabsDatabase>.instance.Spawn ("Report").GetComponent<ReportBase> ();
 			rb.reportInstance = ri;
 			ri.eventScene.reportBase = rb;
-			rb.transform.SetParent (cityData.transform, false);
+			rb.transform.SetParent (cityData.map.ReportNode, false);
 			rb.transform.localPosition = latLonToVect (ri.lat, ri.lon);
 			rb.GetComponent<ReportVisual> ().icon.sprite = ri.refreshIcon ();
 			reportList.Add (rb);

@@ -65,14 +65,14 @@ namespace Cyvilin.Managers
 		}
 
 		/// <summary>
-		/// The squad's unit on the map (a "Police" prefab under the city), at the speed of its
+		/// The squad's unit on the map (a "Police" prefab under the map's units node), at the speed of its
 		/// slowest vehicle, with (addPanel) its card in the units tab. A unit that is not
 		/// interactable cannot be selected.
 		/// </summary>
 		public PoliceBase CreatePoliceBase (PoliceSquad squad, bool interactable, bool addPanel)
 		{
 			GameObject unit = Singleton<PrefabsDatabase>.instance.Spawn ("Police");
-			unit.transform.SetParent (cityData.transform, false);
+			unit.transform.SetParent (cityData.map.PoliceNode, false);
 			PoliceBase pb = unit.GetComponent<PoliceBase> ();
 			pb.squad = squad;
 			pb.behaviour = unit.GetComponent<PoliceBehaviourComponent> ();
@@ -119,8 +119,9 @@ namespace Cyvilin.Managers
 		}
 
 		/// <summary>
-		/// A tap on the map: on a unit it selects it; on an incident it sends the selected unit there
-		/// (or opens the incident's window when none is selected); elsewhere it is a chosen point.
+		/// A tap on the map: on an incident it sends the selected unit there; on a unit it selects it;
+		/// on an incident with no unit selected it opens the incident's window; elsewhere it is a
+		/// chosen point.
 		/// </summary>
 		private void mapTapped (object sender, System.EventArgs e)
 		{
@@ -130,17 +131,20 @@ namespace Cyvilin.Managers
 			}
 			Vector3 point = (hit as ITouchHit3D).Point;
 			PoliceBase unit = pickNearest (policeList, point) as PoliceBase;
+			ReportBase report = pickNearest (reportList, point) as ReportBase;
+			if (report != null && report.hided) {
+				report = null;
+			}
+			if (report != null && SelectedPoliceTeam != null) {
+				SelectedPoliceTeam.GoToReport (report);
+				return;
+			}
 			if (unit != null && !notInteractable.Contains (unit)) {
 				gameEvents.RaiseOnPoliceSelect (unit);
 				return;
 			}
-			ReportBase report = pickNearest (reportList, point) as ReportBase;
-			if (report != null && !report.hided) {
-				if (SelectedPoliceTeam != null) {
-					SelectedPoliceTeam.GoToReport (report);
-				} else {
-					showReportPanel (report.reportInstance);
-				}
+			if (report != null) {
+				showReportPanel (report.reportInstance);
 				return;
 			}
 			mapPointSelected (point);
@@ -198,7 +202,15 @@ namespace Cyvilin.Managers
 		/// </summary>
 		void checkRandomReports ()
 		{
-			if (reportGenerator.checkForNewReport ()) {
+			// A level whose weights leave no type that can happen here (weight 0, or its POI
+			// missing from the city) gets none: the generator would look for one for ever.
+			bool any = false;
+			foreach (ReportType type in reportGenerator.reportTypes.Values) {
+				if (type.popularity > 0 && (type.poi == string.Empty || (cityData.POIs.ContainsKey (type.poi) && cityData.POIs [type.poi].Count > 0))) {
+					any = true;
+				}
+			}
+			if (any && reportGenerator.checkForNewReport ()) {
 				ReportInstance ri = reportGenerator.getNewRandomReport ();
 				ri.randomizeLocation ();
 				addReport (ri);

@@ -21,13 +21,6 @@ namespace Cyvilin.Report
 
         void Update()
         {
-            // The marker of a resolved incident goes on the frame after, once the scene has
-            // released its units.
-            if (resolvedByUnit)
-            {
-                Singleton<GameManager>.instance.DestroyReportBase(this);
-                return;
-            }
             if (reportInstance != null && reportInstance.eventScene != null)
             {
                 reportInstance.eventScene.iterate(Singleton<GameManager>.instance.getGameTimeDelta());
@@ -35,14 +28,16 @@ namespace Cyvilin.Report
         }
 
         /// <summary>
-        /// The incident was resolved on site: it counts as done, and its marker, card and window go
-        /// on the next frame.
+        /// The incident was resolved on site: it counts as done and its marker, card and window go.
         /// </summary>
         public void resolvedBy(PoliceBase unit)
         {
             resolvedByUnit = unit;
             reportInstance.wayResolved = Cyvilin.GameLogic.ReportInstance.ResolveType.RESOLVED;
             Singleton<GameManager>.instance.levelData.statistics.reportsDoneTotal++;
+            // The units leave while the marker is still there: going, it is taken off the scene.
+            reportInstance.eventScene.removeAll();
+            Singleton<GameManager>.instance.DestroyReportBase(this);
         }
 
         /// <summary>
