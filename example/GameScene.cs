@@ -64,6 +64,7 @@ namespace Example
             gm.infoPanel = infoPanel.GetComponent<InfoPanel>();
             gm.dutySummary = Child(canvas.transform, "DutySummary");
             gm.dutySummary.SetActive(false);
+            BuildConsole();
             BuildManagement(popUps);
             BuildDuty(gm, canvas.transform);
             BuildUnits(gm, canvas.transform);
@@ -71,11 +72,14 @@ namespace Example
             BuildOnSite(gm, canvas.transform);
         }
 
-        /// <summary>The on-site objects (OnSiteScene.cs, in the build once its classes compile).</summary>
+        /// <summary>The on-site objects (OnSiteScene.cs).</summary>
         static partial void BuildOnSite(GameManager gm, Transform canvas);
 
-        /// <summary>The on-site prefabs (OnSiteScene.cs, in the build once its classes compile).</summary>
+        /// <summary>The on-site prefabs (OnSiteScene.cs).</summary>
         static partial void OnSitePrefabs(PrefabsSet set, GameObject holder);
+
+        /// <summary>The console (ConsoleScene.cs).</summary>
+        static partial void BuildConsole();
 
         /// <summary>The duty's summary and the scenario events' sound (EndDutyScene.cs).</summary>
         static partial void BuildEndDuty(GameManager gm, Transform canvas);
