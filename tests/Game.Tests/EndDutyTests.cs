@@ -25,9 +25,11 @@ namespace Game.Tests
         }
 
         /// <summary>The city opened, the duty made short in the console, then started.</summary>
-        void StartDuty(string city = "100001", CareerModes? career = null, float seconds = 5f)
+        void StartDuty(float seconds = 5f, string scenarioEvent = null)
         {
-            OpenCity(city, career: career);
+            OpenCity("100001");
+            if (scenarioEvent != null)
+                gm.levelData.eventsLog.Add(new EventLog(scenarioEvent, 0));
             Command("setdutytime " + seconds);
             Host.Click("Canvas/TopPanel/StartDuty");
             Host.Wait(0.5f);
@@ -111,6 +113,30 @@ namespace Game.Tests
             Assert.Contains("City lost", summary);
             Assert.True(PlayerProfileManager.profileInstance.campaign.levelList[1].locked);
             Assert.False(ScenarioManager.canShowUnlockedCity);
+        }
+    
+        [Fact]
+        public void ALevelsEventRunsOnItsDutyTheEarthquakeShakesAndBringsItsIncidents()
+        {
+            StartDuty(100f, "event_earthq");
+            Assert.IsType<ScenarioEventEarthquake>(gm.levelData.scenarioEvent);
+            Host.Wait(70f);
+            AudioSource sound = Assets.Scripts.GameLogic.ScenarioEventBehaviour.instance.GetComponent<AudioSource>();
+            Assert.Equal("earthquake2", sound.clip.name);
+            string[] quake = { "rep_collhouse", "rep_water", "rep_trapped", "rep_roaddamage" };
+            Assert.Equal(5, gm.queuedReportsList.FindAll(r => System.Array.IndexOf(quake, r.ofType.id) >= 0).Count);
+        }
+
+        [Fact]
+        public void TheBombThreatRingsAgainUntilAnsweredAndNothingExplodesMeanwhile()
+        {
+            StartDuty(100f, "event_wa");
+            Host.Wait(8f);
+            Assert.Equal("wa_b1", gm.newCallButton.conversation.id);
+            Host.Wait(12f);
+            Assert.Equal("wa_b1", gm.newCallButton.conversation.id);
+            Assert.False(gm.newCallButton.hidden);
+            Assert.Null(Assets.Scripts.GameLogic.ScenarioEventBehaviour.instance.GetComponent<AudioSource>().clip);
         }
     }
 }
