@@ -64,11 +64,15 @@ namespace Example
             gm.infoPanel = infoPanel.GetComponent<InfoPanel>();
             gm.dutySummary = Child(canvas.transform, "DutySummary");
             gm.dutySummary.SetActive(false);
+            BuildConsole();
             BuildManagement(popUps);
             BuildDuty(gm, canvas.transform);
             BuildUnits(gm, canvas.transform);
             BuildEndDuty(gm, canvas.transform);
         }
+
+        /// <summary>The console (ConsoleScene.cs).</summary>
+        static partial void BuildConsole();
 
         /// <summary>The duty's summary and the scenario events' sound (EndDutyScene.cs).</summary>
         static partial void BuildEndDuty(GameManager gm, Transform canvas);
