@@ -110,6 +110,7 @@ namespace Game.Tests
                 level.endConditions.necessaryCalls.Add("97");
                 level.endConditions.requiredCallsNumber = 1;
             }, "reputation", "reputation", "startcall 97");
+            Preferences.testConversation = string.Empty;    // the console's test call is kept for the run
             Assert.Contains("City lost", summary);
             Assert.True(PlayerProfileManager.profileInstance.campaign.levelList[1].locked);
             Assert.False(ScenarioManager.canShowUnlockedCity);
