@@ -69,7 +69,14 @@ namespace Example
             BuildDuty(gm, canvas.transform);
             BuildUnits(gm, canvas.transform);
             BuildEndDuty(gm, canvas.transform);
+            BuildOnSite(gm, canvas.transform);
         }
+
+        /// <summary>The on-site objects (OnSiteScene.cs).</summary>
+        static partial void BuildOnSite(GameManager gm, Transform canvas);
+
+        /// <summary>The on-site prefabs (OnSiteScene.cs).</summary>
+        static partial void OnSitePrefabs(PrefabsSet set, GameObject holder);
 
         /// <summary>The console (ConsoleScene.cs).</summary>
         static partial void BuildConsole();
@@ -105,6 +112,7 @@ namespace Example
             Prefab(set, holder, "Tile", typeof(SpriteRenderer), typeof(TileMap), typeof(SpownHalf));
             DutyPrefabs(set, holder);
             UnitsPrefabs(set, holder);
+            OnSitePrefabs(set, holder);
             PrefabsDatabase db = go.AddComponent<PrefabsDatabase>();
             db.PrefabsSources.Add(set);
             db.Pool = go.AddComponent<PrefabsPool>();
