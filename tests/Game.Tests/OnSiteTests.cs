@@ -130,6 +130,48 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AUnitOnSiteWorksTheSearchAndRevealsTheHiddenIncident()
+        {
+            ReportBase marker = Incident("onsite5");
+            ReportBase target = gm.reportList.First(r => r.hided);
+            Assert.NotNull(marker.searchAreaPanel);
+            Send(marker, 1);
+            WaitUntil(() => !target.hided);
+            Assert.True(target.transform.Find("Tag").gameObject.activeSelf);
+            Assert.Contains("RUNAWAY", Host.Show("Canvas/ReportsTab"));
+            Assert.NotNull(Element(target, "criminal0"));
+            Host.Wait(1f);
+            Assert.False(marker);
+        }
+
+        [Fact]
+        public void ASecondArrestedCriminalWaitsForAFreeCustodySeat()
+        {
+            ReportBase report = Incident("onsite6");
+            Send(report, 1);
+            WaitUntil(() => Unit(1).criminalsInCar.Count == 1 && Element(report, "criminal1") is EventCriminalInChains);
+            Host.Wait(10f);
+            Assert.Equal("CRIMINAL.INCHAINS", Element(report, "criminal1").getCode());
+            Assert.Equal("ON SITE", State(1));
+            Assert.Equal(ReportInstance.ResolveType.NONEYET, report.reportInstance.wayResolved);
+        }
+
+        [Fact]
+        public void AVestHalvesTheDamageOfAShot()
+        {
+            OpenCity("100001");
+            EquipmentInstance pistol = new EquipmentInstance(GameContent.instance.allTypeEquipent["e_pistol"]);
+            TeamMember plain = new Policeman(), vested = new Policeman();
+            vested.equipment1 = new EquipmentInstance(GameContent.instance.allTypeEquipent["e_vest"]);
+            plain.fighter.fighter = plain;
+            vested.fighter.fighter = vested;
+            plain.takeDamage(null, pistol);
+            vested.takeDamage(null, pistol);
+            Assert.Equal(80f, plain.fighter.healthPoints);
+            Assert.Equal(90f, vested.fighter.healthPoints);
+        }
+
+        [Fact]
         public void TheBombTimerRunsOutAndHurtsThePeopleOnSite()
         {
             ReportBase report = Incident("onsite4");

@@ -179,7 +179,9 @@ namespace Cyvilin.GameLogic
             EventScene onSite = scene;
             if (target.resolve(this))
             {
+                EventElement done = target;
                 release();
+                done.executeActionsOnEnd();
                 // Taking an injured person away can already have sent the unit off the scene.
                 if (scene == onSite)
                 {
