@@ -27,6 +27,9 @@ namespace Game.Tests
             Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
             File.Copy(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps", "100001.xml"), Path.Combine(DataPath, "Maps", "100001.xml"));
             LevelData.isCareer = false;
+            // A free game, no call under test (the console's).
+            Preferences.currentScenario = null;
+            Preferences.testConversation = string.Empty;
             // The Game scene's settings object reads the city from the stored settings.
             PlayerPrefs.SetString("cityID", "100001");
             SceneManager.LoadScene("Game");
@@ -122,6 +125,7 @@ namespace Game.Tests
             Assert.Contains("- Call ended -", Host.Show(Window));
             Assert.NotNull(Host.Find(Window + "/Close"));
             Assert.False(gm.isRollingConversation());
+            Assert.Equal(1f, gm.getTimeMultiplexer());
             Assert.Equal(5f, gm.newCallButton.conversation.reportInstance.finalOpinion);
         }
 
