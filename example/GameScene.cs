@@ -4,6 +4,7 @@ using Cyvilin.Assets;
 using Cyvilin.Managers;
 using Cyvilin.Map;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TouchScript.Gestures;
 using Vectrosity;
@@ -28,6 +29,8 @@ namespace Example
             // The city: background picture, roads under the map's nodes, the pathfinding graphs.
             var city = new GameObject("City", typeof(PressGesture), typeof(ReleaseGesture), typeof(ScaleGesture));
             city.AddComponent<SpriteRenderer>();
+            city.AddComponent<CityImput>();
+            new GameObject("EventSystem").AddComponent<EventSystem>();
             city.AddComponent<AstarPath>();
             CityData cityData = city.AddComponent<CityData>();
             GameObject map = Child(city.transform, "Map");

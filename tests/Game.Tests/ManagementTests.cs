@@ -178,7 +178,7 @@ namespace Game.Tests
             Assert.Empty(level.infrastructure);
             Assert.NotNull(Host.Find("UIRoot (Management)"));
             Host.Click(UI + "Buildings/Shop/ShopLabel[2]/Buy");
-            ManagmentManager.instance.putInfrastructureAt(new Vector3(5, 5, 0));
+            Host.Map(5, 5);
             Host.Wait(0.1f);
             InfrastructureInst station = level.infrastructure.Single();
             Assert.Equal("i_firestation", station.ofTypeId);
