@@ -111,5 +111,36 @@ namespace Game.Tests
             clip.GetData(samples, 0);
             Assert.Contains(samples, v => v > 0.1f);
         }
+    
+        [Fact]
+        public void TheDebugOverlayFollowsItsSettingAndTheLocationPointerStaysHidden()
+        {
+            StartGame();
+            Host.Wait(1.1f);
+            Assert.Null(Host.Find("Debugger/Overlay"));
+            PlayerPrefs.SetInt("showDebugger", 1);
+            PlayerPrefs.Save();
+
+            OpenCity("100001");
+            Host.Wait(1.1f);
+            Assert.InRange(int.Parse(Host.Find("Debugger/Overlay/FPS").GetComponent<Text>().text), 29, 31);
+            Assert.Equal("0", Host.Find("Debugger/Overlay/Sound").GetComponent<Text>().text);
+            LocalizationFollowComponent.instance.changeVisibilityStatus(true);
+            Host.Wait(1f);
+            Assert.Null(Host.Find("Debugger/Overlay/Location/Pointer"));
+            Assert.Equal("", Host.Find("Debugger/Overlay/Location/Lat").GetComponent<Text>().text);
+        }
+    
+        [Fact]
+        public void TheBackKeyClosesTheOpenWindows()
+        {
+            StartGame();
+            Host.Click(PopUp + "/OK");
+            Host.Click("Canvas/MainMenu/Options");
+            Assert.NotNull(Host.Find("Canvas/CanvasOverlay/OptionsWindow"));
+            Host.Key("Escape");
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/OptionsWindow"));
+            Assert.NotNull(Host.Find("Canvas/MainMenu/Options"));
+        }
     }
 }
