@@ -22,6 +22,11 @@ namespace Example
             Transform onSite = holder.transform.Find("OnSiteDetailsPanel");
             if (onSite != null)
                 onSite.GetComponent<OnSiteDetailsPanel>().vehiclesPanel = Child(onSite, "Units").transform;
+            // A card's fight marks show only when something happens.
+            Transform card = holder.transform.Find("OnSiteElementUI");
+            if (card != null)
+                foreach (string mark in new[] { "hit", "vest", "shot" })
+                    card.Find(mark).gameObject.SetActive(false);
         }
     }
 }

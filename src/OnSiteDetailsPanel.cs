@@ -27,9 +27,7 @@ public class OnSiteDetailsPanel : DetailsPanel
 			addElement (el);
 		}
 		foreach (Squad squad in ri.eventScene.getSquads ()) {
-			if (!squad.onSiteUi) {
-				addVehicle (squad);
-			}
+			addVehicle (squad);
 		}
 	}
 

@@ -4,6 +4,7 @@ using Cyvilin.Managers;
 using Cyvilin.Police;
 using Cyvilin.Report;
 using Example;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -72,6 +73,9 @@ namespace Game.Tests
             Host.Wait(3f);
             Assert.InRange(fire.work, 1f, 99f);
             Assert.Equal("Icons/OnSite/on_site_ext", fire.iconOverlay);
+            string onSite = Host.Show(Window + "/OnSiteDetailsPanel");
+            Assert.Contains("title: \"Car (fire) (on_site_ext) " + Mathf.CeilToInt(fire.work) + "\"", onSite);
+            Assert.Equal(3, onSite.Split('\n').Count(l => l.Trim() == "OnSiteVehicle"));
             WaitUntil(() => !report);
             Assert.Equal(new[] { "Arsonist was taken into custody.", "First aid was given to Driver.", "Car (fire) was extinguished.", "The incident was successfully resolved." }.OrderBy(l => l), ri.reportEntries.OrderBy(l => l));
             Assert.Equal(ReportInstance.ResolveType.RESOLVED, ri.wayResolved);

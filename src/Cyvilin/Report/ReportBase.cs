@@ -112,9 +112,15 @@ namespace Cyvilin.Report
             {
                 resolvingTeams.Add(pb);
             }
-            if (reportInstance.reportWindow && reportInstance.reportWindow.onSiteDetailsPanel)
+            // The window's on-site panel shows from the first arrival (with this unit's badge).
+            ReportWindow window = reportInstance.reportWindow;
+            if (window && !window.onSiteDetailsPanel)
             {
-                reportInstance.reportWindow.onSiteDetailsPanel.addVehicle(pb.squad);
+                ReportWindow.makeOnSiteDetailsPanel(window);
+            }
+            else if (window)
+            {
+                window.onSiteDetailsPanel.addVehicle(pb.squad);
             }
         }
 
