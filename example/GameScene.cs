@@ -30,6 +30,7 @@ namespace Example
             var city = new GameObject("City", typeof(PressGesture), typeof(ReleaseGesture), typeof(ScaleGesture));
             city.AddComponent<SpriteRenderer>();
             city.AddComponent<CityImput>();
+            city.AddComponent<BoxCollider>().size = new Vector3(100000f, 100000f, 1f);
             new GameObject("EventSystem").AddComponent<EventSystem>();
             city.AddComponent<AstarPath>();
             CityData cityData = city.AddComponent<CityData>();

@@ -1,5 +1,5 @@
-// Plain stand-in for the Unity engine API: the built-in components, inert here (Camera, physics ray casts,
-// renderers, Animator, AudioSource, Canvas, CanvasGroup) with their values stored.
+// Plain stand-in for the Unity engine API: the built-in components, inert here (Camera,
+// renderers, Animator, AudioSource, Canvas, CanvasGroup) with their values stored; ray casts hit box colliders.
 namespace UnityEngine
 {
     public sealed class Camera : Behaviour
@@ -35,20 +35,34 @@ namespace UnityEngine
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float distance;
-        public Collider collider { get { return null; } }
-        public Transform transform { get { return null; } }
+        public Collider collider { get; internal set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
-    // Ray casts hit nothing: there is no physics scene.
+    // Ray casts hit the box colliders of active objects: the nearest box whose x,y extent holds the ray.
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default(RaycastHit);
+            foreach (Object o in Engine.FindAll(typeof(BoxCollider)))
+            {
+                var box = (BoxCollider)o;
+                Vector3 c = box.transform.position + box.center, half = box.size / 2f;
+                if (!box.enabled || Mathf.Abs(ray.origin.x - c.x) > half.x || Mathf.Abs(ray.origin.y - c.y) > half.y) continue;
+                float distance = Mathf.Max(0f, c.z - half.z - ray.origin.z);
+                if (distance > maxDistance || (hitInfo.collider != null && distance >= hitInfo.distance)) continue;
+                hitInfo = new RaycastHit { collider = box, distance = distance, point = ray.GetPoint(distance) };
+            }
+            return hitInfo.collider != null;
+        }
     }
 
     public class Collider : Component { public bool enabled { get; set; } = true; }
+    public class BoxCollider : Collider { public Vector3 center { get; set; } public Vector3 size { get; set; } = Vector3.one; }
     public class Collider2D : Behaviour { }
     public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; public Vector2 offset { get; set; } }
 

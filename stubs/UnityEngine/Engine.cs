@@ -146,6 +146,7 @@ namespace UnityEngine
                 MonoBehaviour[] snap = behaviours.ToArray();
                 foreach (MonoBehaviour b in snap)
                     if (!b.destroyed && b.onEnabled && !b.started) { b.started = true; Call(b, "Start"); }
+                MouseOver();
                 foreach (MonoBehaviour b in snap)
                     if (!b.destroyed && b.onEnabled && b.started) Call(b, "Update");
                 Scheduler.Step(false);
@@ -155,6 +156,25 @@ namespace UnityEngine
                 EndOfFrame();
             }
             finally { inFrame = false; }
+        }
+
+        static Collider mouseOver;
+
+        // OnMouseEnter/Over/Exit for the collider under the mouse, as the main camera sees it.
+        static void MouseOver()
+        {
+            RaycastHit hit = default(RaycastHit);
+            if (Camera.main != null) Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit);
+            if (mouseOver != hit.collider && mouseOver != null) Send(mouseOver, "OnMouseExit");
+            if (hit.collider != null && mouseOver != hit.collider) Send(hit.collider, "OnMouseEnter");
+            mouseOver = hit.collider;
+            if (mouseOver != null) Send(mouseOver, "OnMouseOver");
+        }
+
+        static void Send(Collider c, string message)
+        {
+            foreach (MonoBehaviour b in c.GetComponents<MonoBehaviour>())
+                if (!b.destroyed && b.onEnabled) Call(b, message);
         }
 
         static void EndOfFrame()

@@ -71,7 +71,11 @@ namespace Game.Tests
             camera.GetComponent<CameraZoomComponent>().ZoomIncrease();
             Assert.Equal(55f, camera.orthographicSize);
 
-            GameManager.instance.mapPointSelected(new Vector3(40f, 30f, 0f));
+            Host.Map(40f, 30f);
+            Host.Wait(1f);
+            Assert.Equal(Vector3.zero, CameraWork.instance.transform.position);
+            Host.Map(40f, 30f);
+            Host.Map(40f, 30f);
             Host.Wait(3f);
             Assert.Equal(new Vector3(40f, 30f, 0f), CameraWork.instance.transform.position);
         }
