@@ -192,6 +192,13 @@ namespace Example
             tips.abortButtonMobile = PortraitButton(p, "abortButtonMobile");
             tips.closeTipButtonMobile = PortraitButton(p, "closeTipButtonMobile");
 
+            // The screen's orientation: the orientation button swaps the main menu for its portrait copy.
+            var orientation = canvas.AddComponent<ScreenOrientationComponent>();
+            orientation.layoutsContainer = new[] { new Layout { landscape = menu.gameObject, portrait = portrait } };
+            orientation.portrait = new PortraitMode { behaviours = new PortraitComponent[0] };
+            orientation.infoText = Child(c, "Orientation", typeof(Text)).GetComponent<Text>();
+            MakeButton(c, "OrientationButton", null).onClick.AddListener(orientation.orientationCamera_Click);
+
             // The back key closes whichever of these is open.
             mobileMenu.layoutsList = new[] { gmm.careerModeWindow, gmm.careerWindow, gmm.difficultyWindow, gmm.freeGameWindow,
                 gmm.creditsWindow, gmm.extensionsWindow, optionsWindow };

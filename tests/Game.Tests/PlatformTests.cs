@@ -132,7 +132,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void TheBackKeyClosesTheOpenWindows()
+        public void TheBackKeyClosesTheOpenWindowsAndTheOrientationSwapsTheLayouts()
         {
             StartGame();
             Host.Click(PopUp + "/OK");
@@ -141,6 +141,16 @@ namespace Game.Tests
             Host.Key("Escape");
             Assert.Null(Host.Find("Canvas/CanvasOverlay/OptionsWindow"));
             Assert.NotNull(Host.Find("Canvas/MainMenu/Options"));
+
+            // The orientation button shows the portrait half, then the landscape one again.
+            Host.Click("Canvas/OrientationButton");
+            Assert.Null(Host.Find("Canvas/MainMenu"));
+            Assert.NotNull(Host.Find("Canvas/Portrait/careerButtonMobile"));
+            Assert.Equal("PORTRAIT", Host.Find("Canvas/Orientation").GetComponent<Text>().text);
+            Host.Wait(1f);
+            Host.Click("Canvas/OrientationButton");
+            Assert.Null(Host.Find("Canvas/Portrait"));
+            Assert.Equal("LANDSCAPE", Host.Find("Canvas/Orientation").GetComponent<Text>().text);
         }
     }
 }
