@@ -1,5 +1,5 @@
-// The Game scene's end of duty: the summary's texts and its button, and the object the scenario
-// events play their music and sounds on.
+// The Game scene's end of duty: the summary's texts and its button, the tutorial's hint, and the
+// object the scenario events play their music and sounds on.
 using Assets.Scripts.GameLogic;
 using Cyvilin.Managers;
 using UnityEngine;
@@ -14,6 +14,12 @@ namespace Example
             foreach (string field in new[] { "Resolved", "Failed", "Reputation", "Cash", "Income", "Efficiency", "Outcome" })
                 Child(gm.dutySummary.transform, field, typeof(Text));
             Child(gm.dutySummary.transform, "Next", typeof(Button)).GetComponent<Button>().onClick.AddListener(gm.closeDutySummary);
+
+            // The tutorial's hint, shown by its steps.
+            TutorialManager tutorial = Object.FindObjectOfType<TutorialManager>();
+            tutorial.hintPanel = Child(canvas, "Tutorial");
+            tutorial.hint = Child(tutorial.hintPanel.transform, "Hint", typeof(Text)).GetComponent<Text>();
+            tutorial.hintPanel.SetActive(false);
 
             var events = new GameObject("ScenarioEvents", typeof(AudioSource));
             events.AddComponent<ScenarioEventBehaviour>().audioSource = events.GetComponent<AudioSource>();

@@ -1,9 +1,15 @@
 using Cyvilin.General;
+using Cyvilin.GameLogic;
+using Cyvilin.Managers;
+using LocalizationEditor;
+using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The tutorial's steps. Off unless a tutorial duty runs, and while off it lets everything
 /// through: the call panel, search and dispatch ask it what the step allows and tell it what
-/// the player did.
+/// the player did. The tutorial duty is a new player's first career duty (or any first career
+/// duty while the menu's tutorial switch is on); each step shows its hint ("tutorial.<step>").
 /// </summary>
 public class TutorialManager : Singleton<TutorialManager>
 {
@@ -35,12 +41,39 @@ public class TutorialManager : Singleton<TutorialManager>
 		NOTFOUND
 	}
 
+	/// <summary>
+	/// Game seconds a unit searches its first sector before the tutorial has it cleared.
+	/// </summary>
+	public const float STAY_TIME = 5f;
+
 	public TUTORIAL_PHASE state = TUTORIAL_PHASE.OFF;
 
 	/// <summary>
 	/// The unit the search steps are about.
 	/// </summary>
 	public BaseLivingThing unitToSearch;
+
+	/// <summary>
+	/// The hint of the current step.
+	/// </summary>
+	public GameObject hintPanel;
+	public Text hint;
+
+	private float stayLeft;
+
+	/// <summary>
+	/// At a duty's start: the tutorial runs on the first duty of a career city when the player
+	/// has not passed it yet, or when the menu's switch asks for it.
+	/// </summary>
+	public void startTutorial ()
+	{
+		PlayerProfile profile = PlayerProfileManager.profileInstance;
+		bool passed = profile != null && profile.tutorialPassed;
+		if (!LevelData.isCareer || GameManager.instance.levelData.globalStatistics.dutiesDone > 0 || (passed && !Preferences.showTutorial)) {
+			return;
+		}
+		setPhase (TUTORIAL_PHASE.CALL);
+	}
 
 	/// <summary>
 	/// The player did something a step may wait for; nothing to do while the tutorial is off.
@@ -50,6 +83,57 @@ public class TutorialManager : Singleton<TutorialManager>
 		if (state == TUTORIAL_PHASE.OFF) {
 			return;
 		}
+		switch (action) {
+		case TUTORIALACTION.FIRSTOPTION:
+			if (state == TUTORIAL_PHASE.CALL) {
+				setPhase (TUTORIAL_PHASE.CONVERSATION);
+			}
+			break;
+		case TUTORIALACTION.IGNORE:
+		case TUTORIALACTION.SENTWRONG:
+		case TUTORIALACTION.UNITSENT:
+			showHint ("tutorial." + action.ToString ().ToLower ());
+			break;
+		case TUTORIALACTION.CONVERSATIONEND:
+			if (state == TUTORIAL_PHASE.CONVERSATION) {
+				setPhase (TUTORIAL_PHASE.SEND_UNIT_TO_MARKER);
+			}
+			break;
+		case TUTORIALACTION.SEND_UNIT_TO_MARKER:
+			// The unit is on the marker: a call without a search is the end of the tutorial.
+			if (state == TUTORIAL_PHASE.SEND_UNIT_TO_MARKER) {
+				bool search = GameManager.instance.queuedReportsList.Exists (ri => ri.ofType != null && ri.ofType.searchArea > 0);
+				if (search) {
+					setPhase (TUTORIAL_PHASE.START_SEARCH);
+				} else {
+					finish ();
+				}
+			}
+			break;
+		case TUTORIALACTION.SEND:
+			if (state == TUTORIAL_PHASE.START_SEARCH) {
+				unitToSearch = GameManager.instance.SelectedPoliceTeam;
+				setPhase (TUTORIAL_PHASE.SEND_UNIT_TO_SEARCH);
+			}
+			break;
+		case TUTORIALACTION.SEND_UNIT_TO_SEARCH:
+			stayLeft = STAY_TIME;
+			setPhase (TUTORIAL_PHASE.STAY);
+			break;
+		case TUTORIALACTION.NOTFOUND:
+			setPhase (TUTORIAL_PHASE.NOTFOUND);
+			break;
+		case TUTORIALACTION.FOUND:
+			finish ();
+			break;
+		}
+	}
+
+	void Update ()
+	{
+		if (state == TUTORIAL_PHASE.STAY && (stayLeft -= GameManager.instance.getGameTimeDelta ()) <= 0f) {
+			setPhase (TUTORIAL_PHASE.CLEAR);
+		}
 	}
 
 	/// <summary>
@@ -57,6 +141,47 @@ public class TutorialManager : Singleton<TutorialManager>
 	/// </summary>
 	public bool blockSearch ()
 	{
-		return state != TUTORIAL_PHASE.OFF && state != TUTORIAL_PHASE.START_SEARCH && state != TUTORIAL_PHASE.STAY && state != TUTORIAL_PHASE.CLEAR;
+		// Until a unit is sent to search, no sector is searched; the search steps and the last one
+		// (a sector searched as usual) go on.
+		return state == TUTORIAL_PHASE.CALL || state == TUTORIAL_PHASE.CONVERSATION || state == TUTORIAL_PHASE.SEND_UNIT_TO_MARKER || state == TUTORIAL_PHASE.START_SEARCH;
+	}
+
+	/// <summary>
+	/// The tutorial stops (at the duty's end) without being passed.
+	/// </summary>
+	public void stop ()
+	{
+		state = TUTORIAL_PHASE.OFF;
+		if (hintPanel) {
+			hintPanel.SetActive (false);
+		}
+	}
+
+	private void setPhase (TUTORIAL_PHASE phase)
+	{
+		state = phase;
+		showHint ("tutorial." + phase.ToString ().ToLower ());
+	}
+
+	private void showHint (string key)
+	{
+		if (hintPanel) {
+			hintPanel.SetActive (true);
+			hint.text = LEManager.Get (key);
+		}
+	}
+
+	/// <summary>
+	/// The last step done: the tutorial is passed for good, kept in the profile.
+	/// </summary>
+	private void finish ()
+	{
+		state = TUTORIAL_PHASE.OFF;
+		showHint ("tutorial.done");
+		unitToSearch = null;
+		if (PlayerProfileManager.profileInstance != null) {
+			PlayerProfileManager.profileInstance.tutorialPassed = true;
+			PlayerProfileManager.profileInstance.Save ();
+		}
 	}
 }

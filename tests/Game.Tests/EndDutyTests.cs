@@ -57,11 +57,8 @@ namespace Game.Tests
             Assert.Empty(gm.levelData.statistics.removedReports);
         }
     
-        /// <summary>
-        /// The first campaign city (Kapolei) started from the menu's career window, made a one-duty
-        /// city, and its duty played with the given console commands to its end.
-        /// </summary>
-        string PlayCampaignCity(System.Action<LevelData> setUp, params string[] commands)
+        /// <summary>The menu on a fresh profile, the first two campaign cities' maps stored.</summary>
+        void StartWithMaps()
         {
             StartGame();
             foreach (string city in new[] { "150921582", "151364049" })
@@ -71,6 +68,15 @@ namespace Game.Tests
                 foreach (string file in Directory.GetFiles(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps"), city + "*"))
                     File.Copy(file, Path.Combine(maps, Path.GetFileName(file)), true);
             }
+        }
+
+        /// <summary>
+        /// The first campaign city (Kapolei) started from the menu's career window, made a one-duty
+        /// city, and its duty played with the given console commands to its end.
+        /// </summary>
+        string PlayCampaignCity(System.Action<LevelData> setUp, params string[] commands)
+        {
+            StartWithMaps();
             Host.Click("Canvas/MainMenu/Career");
             Host.Click("Canvas/CareerModeWindow/Story");
             Host.Find("Canvas/CareerWindow/Viewport/RegularCities").transform.GetChild(0).Find("Start").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
@@ -138,6 +144,35 @@ namespace Game.Tests
             Assert.Equal("wa_b1", gm.newCallButton.conversation.id);
             Assert.False(gm.newCallButton.hidden);
             Assert.Null(Assets.Scripts.GameLogic.ScenarioEventBehaviour.instance.GetComponent<AudioSource>().clip);
+        }
+    
+        [Fact]
+        public void ANewPlayerStartsTheTutorialFromTheMenuAndItsHintsFollowTheCall()
+        {
+            StartWithMaps();
+            Host.Click("Canvas/MainMenu/Options");
+            Host.Click("Canvas/CanvasOverlay/OptionsWindow/ShowTutorial");
+            Host.Click("Canvas/MainMenu/Continue");
+            Host.Click("Canvas/DifficultyWindow/Normal");
+            Host.Wait(1f);
+            Host.Click("Canvas/TopPanel/StartDuty");
+            Host.Wait(0.5f);
+            Assert.Equal(TutorialManager.TUTORIAL_PHASE.CALL, TutorialManager.instance.state);
+            Assert.Contains("Tap the phone", Host.Show("Canvas/Tutorial"));
+            for (int i = 0; i < 60 && (gm.newCallButton.conversation == null || gm.newCallButton.hidden); i++)
+                Host.Wait(1f);
+            Host.Click("Canvas/NewCall");
+            Assert.Contains("Talk to the caller", Host.Show("Canvas/Tutorial"));
+            for (int i = 0; i < 120 && TutorialManager.instance.state == TutorialManager.TUTORIAL_PHASE.CONVERSATION; i++)
+            {
+                Transform answer = Host.Find("Canvas/ReportWindows/ReportWindow/TalkDetailsPanel/OptionsView/Options/TalkButton")?.transform;
+                if (answer != null)
+                    Host.Click("Canvas/ReportWindows/ReportWindow/TalkDetailsPanel/OptionsView/Options/TalkButton");
+                Host.Wait(1f);
+            }
+            Assert.Contains("send it to the marker", Host.Show("Canvas/Tutorial"));
+            Assert.False(PlayerProfileManager.profileInstance.tutorialPassed);
+            Preferences.showTutorial = false;    // the menu's switch is kept for the run
         }
     }
 }

@@ -62,6 +62,7 @@ namespace Cyvilin.Managers
 			yield return StartCoroutine (levelData.scenarioConversations.loadConversationsList ());
 			levelData.scenarioConversations.prepare ();
 			startScenarioEvent ();
+			Singleton<TutorialManager>.instance.startTutorial ();
 			timeLeft = Singleton<PreferencesEdit>.instance.dutyTimeDef;
 			SetTimeSpeedMx (1f, false);
 			dutyMode = true;

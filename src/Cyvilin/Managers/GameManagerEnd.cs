@@ -86,6 +86,7 @@ namespace Cyvilin.Managers
 				FailReport (ri);
 			}
 			removeUnits ();
+			Singleton<TutorialManager>.instance.stop ();
 			Singleton<global::Assets.Scripts.GameLogic.ScenarioEventBehaviour>.instance.resetMusic ();
 
 			int resolved = 0;
