@@ -149,6 +149,7 @@ namespace Game.Tests
         [Fact]
         public void ANewPlayerStartsTheTutorialFromTheMenuAndItsHintsFollowTheCall()
         {
+            Preferences.cityID = "150921582";    // a fresh run's city: the tutorial's
             StartWithMaps();
             Host.Click("Canvas/MainMenu/Options");
             Host.Click("Canvas/CanvasOverlay/OptionsWindow/ShowTutorial");
@@ -162,6 +163,8 @@ namespace Game.Tests
             for (int i = 0; i < 60 && (gm.newCallButton.conversation == null || gm.newCallButton.hidden); i++)
                 Host.Wait(1f);
             Host.Click("Canvas/NewCall");
+            for (int i = 0; i < 60 && TutorialManager.instance.state == TutorialManager.TUTORIAL_PHASE.CALL; i++)
+                Host.Wait(1f);
             Assert.Contains("Talk to the caller", Host.Show("Canvas/Tutorial"));
             for (int i = 0; i < 120 && TutorialManager.instance.state == TutorialManager.TUTORIAL_PHASE.CONVERSATION; i++)
             {
