@@ -4,6 +4,7 @@ using Cyvilin.Managers;
 using Cyvilin.Police;
 using Cyvilin.Report;
 using Example;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -72,6 +73,9 @@ namespace Game.Tests
             Host.Wait(3f);
             Assert.InRange(fire.work, 1f, 99f);
             Assert.Equal("Icons/OnSite/on_site_ext", fire.iconOverlay);
+            string onSite = Host.Show(Window + "/OnSiteDetailsPanel");
+            Assert.Contains("title: \"Car (fire) (on_site_ext) " + Mathf.CeilToInt(fire.work) + "\"", onSite);
+            Assert.Equal(3, onSite.Split('\n').Count(l => l.Trim() == "OnSiteVehicle"));
             WaitUntil(() => !report);
             Assert.Equal(new[] { "Arsonist was taken into custody.", "First aid was given to Driver.", "Car (fire) was extinguished.", "The incident was successfully resolved." }.OrderBy(l => l), ri.reportEntries.OrderBy(l => l));
             Assert.Equal(ReportInstance.ResolveType.RESOLVED, ri.wayResolved);
@@ -127,6 +131,48 @@ namespace Game.Tests
             Assert.Equal("FIGHT", State(1));
             WaitUntil(() => !ri.eventScene.fightOnGoing);
             Assert.Contains(ri.reportEntries, l => l == "Gunman was severely injured." || l == "Gunman has died.");
+        }
+
+        [Fact]
+        public void AUnitOnSiteWorksTheSearchAndRevealsTheHiddenIncident()
+        {
+            ReportBase marker = Incident("onsite5");
+            ReportBase target = gm.reportList.First(r => r.hided);
+            Assert.NotNull(marker.searchAreaPanel);
+            Send(marker, 1);
+            WaitUntil(() => !target.hided);
+            Assert.True(target.transform.Find("Tag").gameObject.activeSelf);
+            Assert.Contains("RUNAWAY", Host.Show("Canvas/ReportsTab"));
+            Assert.NotNull(Element(target, "criminal0"));
+            Host.Wait(1f);
+            Assert.False(marker);
+        }
+
+        [Fact]
+        public void ASecondArrestedCriminalWaitsForAFreeCustodySeat()
+        {
+            ReportBase report = Incident("onsite6");
+            Send(report, 1);
+            WaitUntil(() => Unit(1).criminalsInCar.Count == 1 && Element(report, "criminal1") is EventCriminalInChains);
+            Host.Wait(10f);
+            Assert.Equal("CRIMINAL.INCHAINS", Element(report, "criminal1").getCode());
+            Assert.Equal("ON SITE", State(1));
+            Assert.Equal(ReportInstance.ResolveType.NONEYET, report.reportInstance.wayResolved);
+        }
+
+        [Fact]
+        public void AVestHalvesTheDamageOfAShot()
+        {
+            OpenCity("100001");
+            EquipmentInstance pistol = new EquipmentInstance(GameContent.instance.allTypeEquipent["e_pistol"]);
+            TeamMember plain = new Policeman(), vested = new Policeman();
+            vested.equipment1 = new EquipmentInstance(GameContent.instance.allTypeEquipent["e_vest"]);
+            plain.fighter.fighter = plain;
+            vested.fighter.fighter = vested;
+            plain.takeDamage(null, pistol);
+            vested.takeDamage(null, pistol);
+            Assert.Equal(80f, plain.fighter.healthPoints);
+            Assert.Equal(90f, vested.fighter.healthPoints);
         }
 
         [Fact]
