@@ -23,7 +23,11 @@ namespace Example
             cameraObject.GetComponent<Camera>().orthographicSize = 50f;
             Fill(cameraObject.AddComponent<CameraZoomComponent>());
 
-            new GameObject("Managers").AddComponent<PreferencesEdit>();
+            var managers = new GameObject("Managers");
+            managers.AddComponent<PreferencesEdit>();
+            // The player's profile and the add-ons' content, which the console's clearall makes anew.
+            managers.AddComponent<PlayerProfileManager>();
+            managers.AddComponent<ExternalAssetsManager>();
             BuildPrefabs();
 
             // The city: background picture, roads under the map's nodes, the pathfinding graphs.

@@ -368,14 +368,17 @@ public class ConsoleManager : Singleton<ConsoleManager>
 		deleteFiles (Application.persistentDataPath + "/FreeGames");
 		deleteFiles (Application.persistentDataPath + "/Maps");
 
-		cleanUp ();
+		// The menu's city lists and buttons are only in the Menu scene.
+		if (GUIMenuManager.instance != null) {
+			cleanUp ();
+		}
 		PlayerPrefs.DeleteAll ();
 		PreferencesEdit.instance.setPrefsIAP ();
 		PreferencesEdit.instance.setNonResetable ();
 		PreferencesEdit.instance.loadPreferences ();
-		GUIMenuManager.instance.addListenerAndTitle (Preferences.cityID, "Menu.button.startTutorial");
 		LevelData.isCareer = true;
 		if (GUIMenuManager.instance != null) {
+			GUIMenuManager.instance.addListenerAndTitle (Preferences.cityID, "Menu.button.startTutorial");
 			GUIMenuManager.instance.options.init ();
 			GUIMenuManager.instance.optionsMobile.init ();
 		}

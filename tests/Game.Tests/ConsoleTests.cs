@@ -79,6 +79,11 @@ namespace Game.Tests
             Assert.Equal("Preferences.selfTalk is now True", Send("selftalk"));
             Assert.Equal("False", Send("isileg"));
             Assert.StartsWith("Device screen width ", Send("devicescreenwidth"));
+
+            Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
+            File.WriteAllText(Path.Combine(DataPath, "Maps", "100001.xml"), "<map/>");
+            Assert.Equal("All saves has been deleted!", Send("clearall"));
+            Assert.Empty(Directory.GetFiles(Path.Combine(DataPath, "Maps")));
         }
     
         [Fact]
@@ -107,6 +112,8 @@ namespace Game.Tests
             Assert.True(File.Exists(Path.Combine(DataPath, "FreeGames", "100001.xml")));
             Assert.Equal("Duty has been finished.", Send("finishd"));
             Assert.False(gm.dutyMode);
+            Assert.Equal("All saves has been deleted!", Send("clearall"));
+            Assert.False(File.Exists(Path.Combine(DataPath, "FreeGames", "100001.xml")));
         }
     }
 }
