@@ -161,7 +161,8 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random(0);
         public static void InitState(int seed) { rng = new System.Random(seed); }
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        // Bounds given the other way round keep max exclusive: Range(-10, -110) gives -109..-10.
+        public static int Range(int min, int max) { return max == min ? min : max < min ? rng.Next(max + 1, min + 1) : rng.Next(min, max); }
         public static float Range(float min, float max) { return min + value * (max - min); }
         public static float value { get { return (float)(rng.Next() / (double)(int.MaxValue - 1)); } }
     }

@@ -130,6 +130,8 @@ namespace Game.Tests
             Assert.Contains("Gunman started a fight.", ri.reportEntries);
             Assert.Equal("FIGHT", State(1));
             WaitUntil(() => !ri.eventScene.fightOnGoing);
+            Host.Wait(1f);
+            Assert.NotEqual("FIGHT", State(1));
             Assert.Contains(ri.reportEntries, l => l == "Gunman was severely injured." || l == "Gunman has died.");
         }
 
@@ -180,13 +182,23 @@ namespace Game.Tests
         {
             ReportBase report = Incident("onsite4");
             EventTimer timer = (EventTimer)Element(report, "bombt");
-            Assert.StartsWith("Bomb (1", timer.getName());
-            Host.Wait(25f);
-            Assert.False(timer.isActive);
+            Assert.StartsWith("Bomb (2", timer.getName());
+            Send(report, 1, 2);
+            WaitUntil(() => !timer.isActive);
+            Host.Wait(1f);
             EventElement guard = Element(report, "passerby0");
             Assert.True(!(guard is EventCriminal) || ((EventPerson)guard).getHealthPoints() < 100f);
             Assert.Equal("DEAD", Element(report, "dead0").getCode());
-            Assert.DoesNotContain(report.reportInstance.reportEntries, l => l.StartsWith("Victim"));
+            Assert.DoesNotContain("Victim has died.", report.reportInstance.reportEntries);
+            // The first squad on site is spared; a badly hurt member of the next lies injured on site.
+            Squad first = report.reportInstance.eventScene.getSquads()[0];
+            Assert.Equal(2, first.members.Count);
+            Injuried hurt = report.reportInstance.eventScene.getElements().Values.OfType<Injuried>().Single(e => e.whatWasIt is TeamMember);
+            TeamMember member = (TeamMember)hurt.whatWasIt;
+            Assert.Contains(member.getName() + " was severely injured.", report.reportInstance.reportEntries);
+            Assert.Equal(1, report.reportInstance.eventScene.getSquads()[1].members.Count);
+            Assert.Contains(member, gm.levelData.unassignedPoliceman);
+            Assert.Equal(MemberState.INJURIED, member.getBehavior().state);
         }
     }
 }

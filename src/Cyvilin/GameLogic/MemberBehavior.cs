@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using Cyvilin.Behaviour;
 using Cyvilin.General;
 using Cyvilin.Managers;
 
@@ -227,6 +228,12 @@ namespace Cyvilin.GameLogic
             {
                 scene.fightOnGoing = false;
                 state = MemberState.IDLE;
+                // The fight is over: the member's unit works the scene again.
+                PoliceBehaviourComponent unit = member.assignedTo.uiElement.behaviour;
+                if (unit.getState() == unit.stateFighting)
+                {
+                    unit.changeStateTo(unit.stateOnsite);
+                }
                 return;
             }
             if ((member.fighter.timeToShoot -= virtualTime) <= 0f)
