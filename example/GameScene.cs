@@ -25,9 +25,11 @@ namespace Example
 
             var managers = new GameObject("Managers");
             managers.AddComponent<PreferencesEdit>();
-            // The player's profile and the add-ons' content, which the console's clearall makes anew.
+            // The player's profile, the add-ons' content and the map downloads, which the console's
+            // clearall and downloadcity use.
             managers.AddComponent<PlayerProfileManager>();
             managers.AddComponent<ExternalAssetsManager>();
+            managers.AddComponent<MapDownloader>();
             BuildPrefabs();
 
             // The city: background picture, roads under the map's nodes, the pathfinding graphs.

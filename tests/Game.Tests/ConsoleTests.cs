@@ -17,6 +17,7 @@ namespace Game.Tests
         {
             // The toggles the commands flip live in the game's statics.
             Preferences.selfTalk = Preferences.instantReports = Preferences.showTutorial = false;
+            Preferences.testConversation = string.Empty;
             Dispose();
         }
 
@@ -101,6 +102,12 @@ namespace Game.Tests
 
             Host.Click("Canvas/TopPanel/StartDuty");
             Host.Wait(0.5f);
+            Assert.Equal("starting call gen10", Send("startcall gen10"));
+            Assert.Equal("gen10", gm.newCallButton.conversation.id);
+            Assert.Equal("Can't find event_99", Send("startevent 99"));
+            Assert.Equal("Downloading city with id: 100002", Send("downloadcity 100002"));
+            Host.Wait(1f);
+            Assert.True(File.Exists(Path.Combine(DataPath, "Maps", "100002.xml")));
             int reports = gm.reportList.Count;
             Assert.Equal("starting report amputation", Send("addrep amputation"));
             Send("addrep assault");
@@ -114,6 +121,9 @@ namespace Game.Tests
             Assert.False(gm.dutyMode);
             Assert.Equal("All saves has been deleted!", Send("clearall"));
             Assert.False(File.Exists(Path.Combine(DataPath, "FreeGames", "100001.xml")));
+            Host.Type(Panel + "/InputPanel/InputField", "hideconsole");
+            Host.Key("Return");
+            Assert.Null(Host.Find(Panel));
         }
     }
 }
