@@ -151,6 +151,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void UnitsSweepTheSearchAreaAnEmptySectorClearsTheTargetsSectorRevealsIt()
+        {
+            ReportBase marker = Incident("onsite5");
+            ReportBase target = gm.reportList.First(r => r.hided);
+            SearchCollider[] sectors = marker.searchAreaPanel.GetComponentsInChildren<SearchCollider>();
+            SearchCollider empty = sectors.First(c => !c.containsReport), found = sectors.Single(c => c.containsReport);
+            Host.Click(Cards + "[0]");
+            Host.Map(empty.transform.position.x, empty.transform.position.y);
+            WaitUntil(() => !empty.transform.parent.gameObject.activeSelf);
+            Assert.True(target.hided);
+            Host.Click(Cards + "[0]");
+            Host.Map(found.transform.position.x, found.transform.position.y);
+            WaitUntil(() => !target.hided);
+            Assert.Contains("RUNAWAY", Host.Show("Canvas/ReportsTab"));
+            Host.Wait(1f);
+            Assert.False(marker);
+        }
+
+        [Fact]
         public void ASecondArrestedCriminalWaitsForAFreeCustodySeat()
         {
             ReportBase report = Incident("onsite6");
