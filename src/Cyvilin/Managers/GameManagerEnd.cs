@@ -118,20 +118,12 @@ namespace Cyvilin.Managers
 		}
 
 		/// <summary>
-		/// The day's income: the level's base income less the upkeep of every vehicle it owns.
+		/// The day's income: the level's base income (a free game's; the campaign cities live on
+		/// their starting cash).
 		/// </summary>
 		public int getDayIncome ()
 		{
-			int income = levelData.baseIncome;
-			foreach (PoliceSquad squad in levelData.squads) {
-				foreach (PoliceVehicleInstance vehicle in squad.vehicles) {
-					income -= vehicle.getMaintenance ();
-				}
-			}
-			foreach (PoliceVehicleInstance vehicle in levelData.unassignedVehicle) {
-				income -= vehicle.getMaintenance ();
-			}
-			return income;
+			return levelData.baseIncome;
 		}
 
 		/// <summary>
