@@ -177,5 +177,35 @@ namespace Game.Tests
             Assert.False(PlayerProfileManager.profileInstance.tutorialPassed);
             Preferences.showTutorial = false;    // the menu's switch is kept for the run
         }
+    
+        [Fact]
+        public void ResolvedIncidentsGiveThePlayerExperienceKeptInTheProfile()
+        {
+            OpenCity("100001");
+            gm.levelData.callTimesMin = 20;
+            gm.levelData.callTimesMax = 21;
+            gm.levelData.scenarioConversations.conversationsSpec.Add(new ConversationSpec("onsite1", 0, 0));
+            Host.Click("Canvas/TopPanel/StartDuty");
+            for (int i = 0; i < 30 && gm.newCallButton.conversation == null; i++) Host.Wait(1f);
+            Host.Click("Canvas/NewCall");
+            const string answers = "Canvas/ReportWindows/ReportWindow/TalkDetailsPanel/OptionsView/Options/TalkButton";
+            for (int k = 0; k < 2; k++)
+            {
+                for (int i = 0; i < 60 && Host.Find(answers) == null; i++) Host.Wait(1f);
+                Host.Click(answers);
+            }
+            Host.Wait(5f);
+            Host.Click("Canvas/UnitsTab/Open");
+            var report = System.Linq.Enumerable.First(gm.reportList, r => r.reportInstance.conversation != null);
+            foreach (int no in new[] { 0, 2, 4 })
+            {
+                Host.Click("Canvas/UnitsTab/Tabs/Units/Viewport/Content/UnitPanel[" + no + "]");
+                Host.Map(report.transform.position.x, report.transform.position.y);
+            }
+            for (int i = 0; i < 150 && report; i++) Host.Wait(1f);
+            Command("finishd");
+            Assert.Contains("Resolved: 1", Host.Show(Summary));
+            Assert.Contains("<experience>1</experience>", File.ReadAllText(Path.Combine(DataPath, "PlayerProfile.xml")));
+        }
     }
 }
