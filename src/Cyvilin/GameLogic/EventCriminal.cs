@@ -9,8 +9,8 @@ namespace Cyvilin.GameLogic
 	/// A criminal or suspect on site (the scene's witnesses and passers-by are built as one too).
 	/// The police work it until it is arrested: it is then replaced, under the same id, by an
 	/// EventCriminalInChains waiting for a custody seat. One that will fight ("willFight=true" in
-	/// the scene's elementProperties) starts a fight when the police take it on and shoots at the
-	/// team members on site until it is down.
+	/// the scene's elementProperties, or any with the console's "alwaysfight") starts a fight when
+	/// the police take it on and shoots at the team members on site until it is down.
 	/// </summary>
 	public class EventCriminal : EventPerson
 	{
@@ -45,7 +45,7 @@ namespace Cyvilin.GameLogic
 		public override void startResolveBy (TeamMember member)
 		{
 			base.startResolveBy (member);
-			if (willFight && state == CRIMINAL_STATES.STATE_IDLE) {
+			if ((willFight || Preferences.alwaysFight) && state == CRIMINAL_STATES.STATE_IDLE) {
 				state = CRIMINAL_STATES.STATE_FIGHTING;
 				scene.notifyFightStartsBy (this);
 			}
@@ -53,7 +53,7 @@ namespace Cyvilin.GameLogic
 
 		public override void notifyFightStarts ()
 		{
-			if (willFight && state == CRIMINAL_STATES.STATE_IDLE) {
+			if ((willFight || Preferences.alwaysFight) && state == CRIMINAL_STATES.STATE_IDLE) {
 				state = CRIMINAL_STATES.STATE_FIGHTING;
 			}
 		}
