@@ -198,6 +198,9 @@ namespace Example
             orientation.portrait = new PortraitMode { behaviours = new PortraitComponent[0] };
             orientation.infoText = Child(c, "Orientation", typeof(Text)).GetComponent<Text>();
             MakeButton(c, "OrientationButton", null).onClick.AddListener(orientation.orientationCamera_Click);
+            // The version line is one object that each half takes under itself when it shows.
+            foreach (GameObject half in new[] { menu.gameObject, portrait })
+                half.AddComponent<GameObjectSwitchComponent>().objectsList = new[] { gmm.versionDisplay.gameObject };
 
             // The back key closes whichever of these is open.
             mobileMenu.layoutsList = new[] { gmm.careerModeWindow, gmm.careerWindow, gmm.difficultyWindow, gmm.freeGameWindow,

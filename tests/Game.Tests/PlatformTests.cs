@@ -146,10 +146,12 @@ namespace Game.Tests
             Host.Click("Canvas/OrientationButton");
             Assert.Null(Host.Find("Canvas/MainMenu"));
             Assert.NotNull(Host.Find("Canvas/Portrait/careerButtonMobile"));
+            Assert.NotNull(Host.Find("Canvas/Portrait/Version"));
             Assert.Equal("PORTRAIT", Host.Find("Canvas/Orientation").GetComponent<Text>().text);
             Host.Wait(1f);
             Host.Click("Canvas/OrientationButton");
             Assert.Null(Host.Find("Canvas/Portrait"));
+            Assert.NotNull(Host.Find("Canvas/MainMenu/Version"));
             Assert.Equal("LANDSCAPE", Host.Find("Canvas/Orientation").GetComponent<Text>().text);
         }
     }
