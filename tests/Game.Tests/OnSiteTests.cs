@@ -67,11 +67,16 @@ namespace Game.Tests
             ReportInstance ri = report.reportInstance;
             Send(report, 1, 3, 5);
             FireJob fire = (FireJob)Element(report, "fire0");
+            // The fire spreads while nobody fights it.
+            Host.Wait(5f);
+            Assert.Equal("Icons/OnSite/on_site_fire", fire.iconOverlay);
+            Assert.True(fire.work > 100f);
             WaitUntil(() => fire.resolvers.Count == 2);
             Assert.Equal("ON SITE", State(5));
             Assert.Equal(ri.eventScene.getSquads().Count, report.resolvingTeams.Count);
+            float work = fire.work;
             Host.Wait(3f);
-            Assert.InRange(fire.work, 1f, 99f);
+            Assert.InRange(fire.work, 1f, work - 9f);
             Assert.Equal("Icons/OnSite/on_site_ext", fire.iconOverlay);
             string onSite = Host.Show(Window + "/OnSiteDetailsPanel");
             Assert.Contains("title: \"Car (fire) (on_site_ext) " + Mathf.CeilToInt(fire.work) + "\"", onSite);
