@@ -20,9 +20,10 @@ namespace Game.Tests
         /// The sample city's duty with one call (its first answers lead to the address and the
         /// help sent); the incident's marker. Squads 1-2 police, 3-4 ambulances, 5-6 fire.
         /// </summary>
-        ReportBase Incident(string call)
+        ReportBase Incident(string call, System.Action setUp = null)
         {
             OpenCity("100001");
+            setUp?.Invoke();
             gm.levelData.callTimesMin = 20;
             gm.levelData.callTimesMax = 21;
             gm.levelData.scenarioConversations.conversationsSpec.Add(new ConversationSpec(call, 0, 0));
@@ -138,6 +139,17 @@ namespace Game.Tests
             Host.Wait(1f);
             Assert.NotEqual("FIGHT", State(1));
             Assert.Contains(ri.reportEntries, l => l == "Gunman was severely injured." || l == "Gunman has died.");
+        }
+
+        [Fact]
+        public void AFightWithThreePoliceCarsOnSiteUnlocksTheTacticalAchievement()
+        {
+            ReportBase report = Incident("onsite3", () => gm.levelData.squads[2].vehicles[0].ofType = GameContent.instance.getVehicleTypeById("ve_polcar"));
+            Host.Click("Canvas/TimeControl/Pause");
+            Send(report, 1, 2, 3);
+            Host.Click("Canvas/TimeControl/Play");
+            WaitUntil(() => report.reportInstance.eventScene.fightOnGoing);
+            Assert.True(AchievementManager.instance.allAchievements["achiv_tactical"].unlocked);
         }
 
         [Fact]
