@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using System.IO;
@@ -50,19 +51,9 @@ public partial class AssetDLCManager
 
 	private string bundlesAddress()
 	{
-		string setting = Application.streamingAssetsPath + "/DLCServer.txt";
-		if (File.Exists(setting))
-		{
-			foreach (string line in File.ReadAllLines(setting))
-			{
-				string address = line.Trim();
-				if (address.Length == 0 || address.StartsWith("#"))
-					continue;
-				if (!address.Contains("://"))
-					address = "file://" + Path.GetFullPath(Path.Combine(Application.dataPath, address));
-				return address.TrimEnd('/') + "/";
-			}
-		}
+		List<string> addresses = MapDownloader.readServers("DLCServer.txt");
+		if (addresses.Count > 0)
+			return addresses[0] + "/";
 		return serviceBundlesURL;
 	}
 }

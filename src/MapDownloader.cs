@@ -50,11 +50,20 @@ public class MapDownloader : Singleton<MapDownloader>
 
 	private static List<string> readServers()
 	{
+		return readServers("MapServer.txt");
+	}
+
+	/// <summary>
+	/// The addresses a setting file in StreamingAssets lists, one a line ('#' starts a comment); a
+	/// plain path is a folder under the game's data folder.
+	/// </summary>
+	internal static List<string> readServers(string settingFile)
+	{
 		List<string> list = new List<string>();
-		string setting = Application.streamingAssetsPath + "/MapServer.txt";
+		string setting = Application.streamingAssetsPath + "/" + settingFile;
 		if (!File.Exists(setting))
 		{
-			Debug.LogWarning("no map server setting at " + setting);
+			Debug.LogWarning("no server setting at " + setting);
 			return list;
 		}
 		foreach (string line in File.ReadAllLines(setting))
