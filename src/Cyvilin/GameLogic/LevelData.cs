@@ -55,11 +55,17 @@ namespace Cyvilin.GameLogic
         public string scenarioEventid = string.Empty;
 
         /// <summary>
-        /// The scenario events this level can run: those its set-up logged for the city.
+        /// The scenario events this player may have (ScenarioEvent.getEventByID knows them); those
+        /// only the add-ons' cities log need that add-on.
         /// </summary>
         public List<string> getPossibleEvents()
         {
-            return eventsLog.ConvertAll(e => e.id);
+            List<string> events = new List<string> { "event_sf", "event_wa", "event_bomber", "event_earthq" };
+            if (GameContent.instance.hasDLCELM())
+                events.AddRange(new[] { "event_concert", "event_riot" });
+            if (GameContent.instance.hasDLCSaR())
+                events.AddRange(new[] { "event_blizzard", "event_bigfire" });
+            return events;
         }
 
         /// <summary>
