@@ -274,12 +274,12 @@ public class ConsoleManager : Singleton<ConsoleManager>
                 if (GameManager.instance.levelData.getPossibleEvents().Contains(evid))
 				{
                     addComand("event started!" + evid);
-                    GameManager.instance.levelData.scenarioEvent = sev;
                     // The event is logged only once; repeated starts reuse the existing log entry.
                     if (GameManager.instance.levelData.eventsLog.Find(x => x.id == evid) == null)
 					{
 						GameManager.instance.levelData.eventsLog.Add(new EventLog(evid, 0));
 					}
+                    GameManager.instance.levelData.scenarioEvent = sev;
 				}else{
 					addComand(evid+"is non available!");
 				}

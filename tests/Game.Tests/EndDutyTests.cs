@@ -147,6 +147,17 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void TheConsoleStartsAnEventTheLevelDoesNotLogAndItsCallsRingButNotAnUnownedAddOnsEvent()
+        {
+            StartDuty(100f);
+            Command("startevent concert");    // an add-on's city's event, the add-on not owned
+            Assert.Null(gm.levelData.scenarioEvent);
+            Command("startevent wa");
+            Host.Wait(8f);
+            Assert.Equal("wa_b1", gm.newCallButton.conversation.id);
+        }
+
+        [Fact]
         public void ANewPlayerStartsTheTutorialFromTheMenuAndItsHintsFollowTheCall()
         {
             Preferences.cityID = "150921582";    // a fresh run's city: the tutorial's

@@ -12,8 +12,21 @@ namespace Cyvilin.GameLogic
         public ScenarioConversations scenarioConversations = new ScenarioConversations();
         public ScenarioEndConditions endConditions = new ScenarioEndConditions();
 
+        /// <summary>
+        /// The event running this duty; an event set here loads its calls.
+        /// </summary>
         [XmlIgnore]
-        public ScenarioEvent scenarioEvent;
+        public ScenarioEvent scenarioEvent
+        {
+            get { return runningEvent; }
+            set
+            {
+                runningEvent = value;
+                if (value != null)
+                    value.loadEventConversations();
+            }
+        }
+        ScenarioEvent runningEvent;
 
         static partial void singleCitySavePath(string cityId, ref string path)
         {

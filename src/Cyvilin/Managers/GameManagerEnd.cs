@@ -41,7 +41,6 @@ namespace Cyvilin.Managers
 				levelData.scenarioEventid = log.id;
 				if (scenarioEvent.duties.Contains (log.dutyNo)) {
 					levelData.scenarioEvent = scenarioEvent;
-					scenarioEvent.loadEventConversations ();
 				}
 				break;
 			}
