@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Cyvilin.General;
 using Cyvilin.GameLogic;
 using Cyvilin.Managers;
@@ -100,14 +102,13 @@ public class TutorialManager : Singleton<TutorialManager>
 			}
 			break;
 		case TUTORIALACTION.SEND_UNIT_TO_MARKER:
-			// The unit is on the marker: a call without a search is the end of the tutorial.
+			// The unit is on the marker: the tutorial's own search follows, made as the console's
+			// look makes one. Made in this step, no sector holds its target: SearchCollider finds it
+			// in the sector searched after the first one is cleared.
 			if (state == TUTORIAL_PHASE.SEND_UNIT_TO_MARKER) {
-				bool search = GameManager.instance.queuedReportsList.Exists (ri => ri.ofType != null && ri.ofType.searchArea > 0);
-				if (search) {
-					setPhase (TUTORIAL_PHASE.START_SEARCH);
-				} else {
-					finish ();
-				}
+				setPhase (TUTORIAL_PHASE.START_SEARCH);
+				List<ReportType> types = GameManager.instance.reportGenerator.reportTypes.Values.ToList ().FindAll (t => t.searchArea > 0);
+				GameManager.instance.reportGenerator.createSearch (GameManager.instance.addReportByID (types [Random.Range (0, types.Count)].id));
 			}
 			break;
 		case TUTORIALACTION.SEND:

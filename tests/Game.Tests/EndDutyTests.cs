@@ -158,7 +158,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ANewPlayerStartsTheTutorialFromTheMenuAndItsHintsFollowTheCall()
+        public void ANewPlayersTutorialFollowsTheCallAndItsOwnSearchToItsEnd()
         {
             Preferences.cityID = "150921582";    // a fresh run's city: the tutorial's
             StartWithMaps();
@@ -187,6 +187,26 @@ namespace Game.Tests
             Assert.Contains("send it to the marker", Host.Show("Canvas/Tutorial"));
             Assert.False(PlayerProfileManager.profileInstance.tutorialPassed);
             Preferences.showTutorial = false;    // the menu's switch is kept for the run
+
+            // On the marker the tutorial's search starts; a first sector is cleared, in a second one the target is found.
+            const string units = "Canvas/UnitsTab/Tabs/Units/Viewport/Content/UnitPanel";
+            Vector3 call = System.Linq.Enumerable.First(gm.reportList, r => r.reportInstance.conversation != null).transform.position;
+            Host.Click("Canvas/UnitsTab/Open");
+            Host.Click(units + "[0]");
+            Host.Map(call.x, call.y);
+            for (int i = 0; i < 60 && TutorialManager.instance.state == TutorialManager.TUTORIAL_PHASE.SEND_UNIT_TO_MARKER; i++)
+                Host.Wait(1f);
+            Assert.Contains("send it into the search area", Host.Show("Canvas/Tutorial"));
+            SearchCollider[] sectors = System.Linq.Enumerable.First(gm.reportList, r => r.searchAreaPanel != null).searchAreaPanel.GetComponentsInChildren<SearchCollider>();
+            foreach (int no in new[] { 0, 8 })
+            {
+                Host.Click(units + "[1]");
+                Host.Map(sectors[no].transform.position.x + 10f, sectors[no].transform.position.y - 10f);
+                for (int i = 0; i < 90 && TutorialManager.instance.state != (no == 0 ? TutorialManager.TUTORIAL_PHASE.NOTFOUND : TutorialManager.TUTORIAL_PHASE.OFF); i++)
+                    Host.Wait(1f);
+            }
+            Assert.Contains("Well done", Host.Show("Canvas/Tutorial"));
+            Assert.True(PlayerProfileManager.profileInstance.tutorialPassed);
         }
     
         [Fact]
