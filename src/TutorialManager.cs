@@ -173,11 +173,14 @@ public class TutorialManager : Singleton<TutorialManager>
 	}
 
 	/// <summary>
-	/// The last step done: the tutorial is passed for good, kept in the profile.
+	/// The last step done (the search's target found): the tutorial is passed for good, kept in
+	/// the profile, and its search in the preferences.
 	/// </summary>
 	private void finish ()
 	{
 		state = TUTORIAL_PHASE.OFF;
+		Preferences.searchTutorialCompleted = true;
+		PreferencesEdit.instance.savePreferences ();
 		showHint ("tutorial.done");
 		unitToSearch = null;
 		if (PlayerProfileManager.profileInstance != null) {

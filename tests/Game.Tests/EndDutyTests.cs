@@ -207,6 +207,8 @@ namespace Game.Tests
             }
             Assert.Contains("Well done", Host.Show("Canvas/Tutorial"));
             Assert.True(PlayerProfileManager.profileInstance.tutorialPassed);
+            Assert.Equal(1, PlayerPrefs.GetInt("searchTutorialCompleted"));
+            Preferences.searchTutorialCompleted = false;
         }
     
         [Fact]
