@@ -112,6 +112,7 @@ namespace Game.Tests
             Assert.Equal("starting report amputation", Send("addrep amputation"));
             Send("addrep assault");
             Assert.Equal(reports + 2, gm.reportList.Count);
+            var resolved = gm.reportList.Select(r => r.reportInstance).ToList();
             Assert.Equal("All reports are resolved!", Send("resolveall"));
             Assert.Empty(gm.reportList);
             Assert.Equal(reports + 2, gm.levelData.statistics.reportsDoneTotal);
@@ -119,6 +120,8 @@ namespace Game.Tests
             Assert.True(File.Exists(Path.Combine(DataPath, "FreeGames", "100001.xml")));
             Assert.Equal("Duty has been finished.", Send("finishd"));
             Assert.False(gm.dutyMode);
+            Assert.Contains("Resolved: " + (reports + 2), Host.Show("Canvas/DutySummary"));
+            Assert.DoesNotContain(gm.levelData.statistics.removedReports, resolved.Contains);
             Assert.Equal("All saves has been deleted!", Send("clearall"));
             Assert.False(File.Exists(Path.Combine(DataPath, "FreeGames", "100001.xml")));
             Host.Type(Panel + "/InputPanel/InputField", "hideconsole");

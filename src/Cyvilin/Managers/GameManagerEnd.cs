@@ -80,7 +80,8 @@ namespace Cyvilin.Managers
 				newCallButton.hideIndicator ();
 				newCallFailed (newCallButton.conversation);
 			}
-			foreach (ReportInstance ri in new List<ReportInstance> (queuedReportsList)) {
+			// Open: not located yet, or its marker on the map (resolveall takes markers off it).
+			foreach (ReportInstance ri in queuedReportsList.FindAll (r => r.eventScene == null || ReferenceEquals (r.eventScene.reportBase, null) || reportList.Exists (rb => rb.reportInstance == r))) {
 				ri.finalOpinion = ri.getIgnoreOpinion ();
 				FailReport (ri);
 			}
@@ -88,15 +89,9 @@ namespace Cyvilin.Managers
 			Singleton<TutorialManager>.instance.stop ();
 			Singleton<global::Assets.Scripts.GameLogic.ScenarioEventBehaviour>.instance.resetMusic ();
 
-			int resolved = 0;
-			foreach (ReportInstance ri in levelData.statistics.removedReports) {
-				if (ri.wayResolved == ReportInstance.ResolveType.RESOLVED) {
-					resolved++;
-				}
-			}
+			int resolved = levelData.statistics.reportsDoneTotal;
 			levelData.globalStatistics.dutiesDone++;
 			levelData.globalStatistics.reportsDoneTotal += resolved;
-			levelData.statistics.reportsDoneTotal = resolved;
 			foreach (EventLog log in levelData.eventsLog) {
 				log.dutyNo++;
 			}
@@ -112,7 +107,7 @@ namespace Cyvilin.Managers
 			if (cityEnded) {
 				endCity ();
 			}
-			showDutySummary (resolved, levelData.statistics.removedReports.Count - resolved, income);
+			showDutySummary (resolved, levelData.statistics.removedReports.FindAll (ri => ri.wayResolved != ReportInstance.ResolveType.RESOLVED).Count, income);
 			levelData.SaveXML ();
 		}
 
