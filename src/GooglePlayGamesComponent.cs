@@ -14,8 +14,8 @@ public class GooglePlayGamesComponent : MonoBehaviour
         // Activate the Google Play Games platform
         PlayGamesPlatform.Activate();
 
-        // Sign-in finishes asynchronously; the callback logs the same message on success or
-        // failure.
+        // Sign-in finishes asynchronously; the callback logs and hands the outcome to
+        // AuthenticationHelper.
         Social.localUser.Authenticate((bool success) =>
         {
             Debug.Log("Google Play Games Service: On Authenticate");
