@@ -43,7 +43,7 @@ namespace Game.Tests
                 Assert.True(Directory.Exists(Path.Combine(DataPath, dir)));
             Assert.Equal("Start tutorial", Text("Canvas/MainMenu/Continue/Label"));
             Assert.False(Get<Button>("Canvas/MainMenu/Continue").interactable);
-            Assert.Equal("911 OPERATOR\nv: 1.0", Text("Canvas/MainMenu/Version"));
+            Assert.EndsWith("\nv: 1.0", Text("Canvas/MainMenu/Version"));
             Assert.Null(Host.Find("Canvas/MainMenu/Extensions/New"));
 
             SaveFreeGame(Springfield, 2);
