@@ -156,7 +156,7 @@ namespace Example
 
             var tips = overlay.gameObject.AddComponent<TipManager>();
             tips.tip = Hidden(overlay, "Tip");
-            tips.loader = Child(tips.tip.transform, "Loader");
+            tips.loader = Hidden(overlay, "Loader");
             tips.loaderText = Child(tips.loader.transform, "Message", typeof(Text)).GetComponent<Text>();
             tips.tipText = Child(tips.tip.transform, "TipText", typeof(Text)).GetComponent<Text>();
             tips.abortButton = MakeButton(tips.tip.transform, "Abort", "popUp.button.Cancel");

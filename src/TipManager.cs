@@ -43,8 +43,8 @@ public class TipManager : Singleton<TipManager>
 	}
 
 	/// <summary>
-	/// Shows the loader with a message; with showTip a random tip is shown under it. With
-	/// noButtons the wait cannot be closed or aborted.
+	/// Shows the loader with a message; with showTip a random tip is shown under it, else the tip
+	/// window is closed. With noButtons the wait cannot be closed or aborted.
 	/// </summary>
 	public void displayLoaderWithTip(string message, bool showTip, bool noButtons = false)
 	{
@@ -61,7 +61,7 @@ public class TipManager : Singleton<TipManager>
 		closeTipButtonMobile.gameObject.SetActive(!noButtons);
 		loader.SetActive(true);
 		loaderMobile.SetActive(true);
-		showWindow(true);
+		showWindow(showTip);
 	}
 
 	/// <summary>

@@ -33,6 +33,8 @@ namespace Game.Tests
 
             Host.Click(PopUp + "/Second");
             Assert.Null(Host.Find(PopUp));
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/Tip"));      // the wait's loader had no tip and is gone
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/Loader"));
             Assert.False(AchievementManager.instance.isAuthenticationError);
             Assert.False(new Achievement("achiv_meds").getState());
         }
