@@ -1,5 +1,6 @@
 // Plain stand-in for the Unity engine API: WWW. file:// URLs (and plain file paths) are read at once; http(s) to this
 // machine (127.0.0.1, localhost) is fetched for real in the background; any other host fails: there is no network.
+// A yield on a request ends on a later frame than its making, as a download's does.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -12,6 +13,7 @@ namespace UnityEngine
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Task<byte[]> fetch;
+        readonly int frame = Time.frameCount;
 
         public WWW(string url)
         {
@@ -45,7 +47,7 @@ namespace UnityEngine
 
         public string url { get; }
         public bool isDone { get { return fetch.IsCompleted; } }
-        public override bool keepWaiting { get { return !isDone; } }
+        public override bool keepWaiting { get { return !isDone || Time.frameCount == frame; } }
         public float progress { get { return isDone ? 1f : 0f; } }
         public string error
         {

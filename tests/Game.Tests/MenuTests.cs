@@ -145,6 +145,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnOutdatedFreeGameMapIsUpdatedFromItsTagWhichStays()
+        {
+            StoreMap(Springfield);
+            string map = Path.Combine(DataPath, "Maps", Springfield + ".xml");
+            File.WriteAllText(map, File.ReadAllText(map).Replace("version=\"5.3\"", "version=\"5.2\""));
+            StartGame();
+            Host.Click("Canvas/MainMenu/FreeGame");
+            Host.Hover("Canvas/FreeGameWindow/Cities/CityTag");
+            Host.Hover("Canvas/FreeGameWindow/Cities/CityTag");
+            Host.Click("Canvas/CanvasOverlay/PopUp/OK");
+            WaitFor(() => !MapDownloader.instance.isRunning);
+            Assert.Contains("version=\"5.3\"", File.ReadAllText(map));
+            Assert.Equal("Springfield", Text("Canvas/FreeGameWindow/Cities/CityTag/Name"));
+        }
+
+        [Fact]
         public void OptionsKeepTutorialSizeAndLanguage()
         {
             StoreMap(Riverton);
