@@ -81,6 +81,7 @@ namespace Example
             Transform viewport = Child(gmm.careerWindow.transform, "Viewport").transform;
             cities.regularCareerCities = (RectTransform)Child(viewport, "RegularCities").transform;
             cities.singleCitiesContainer = (RectTransform)Hidden(viewport, "SingleCities").transform;
+            SetField(cities, "activeContainer", cities.regularCareerCities);
             cities.prevButton = MakeButton(gmm.careerWindow.transform, "Prev", "career.button.prev");
             cities.nextButton = MakeButton(gmm.careerWindow.transform, "Next", "career.button.next");
             cities.cityPrefabName = "CityCard";

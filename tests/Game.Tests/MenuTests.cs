@@ -87,6 +87,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SingleCityShowsOnlyItsOwnCards()
+        {
+            StartGame();
+            Host.Click("Canvas/MainMenu/Career");
+            Host.Click("Canvas/CareerModeWindow/SingleCity");
+            Assert.Null(Host.Find("Canvas/CareerWindow/Viewport/RegularCities"));
+            Assert.Equal(5, Host.Find("Canvas/CareerWindow/Viewport/SingleCities").transform.childCount);
+        }
+
+        [Fact]
         public void FreeGameListsTheStoredMapsAndDeletesOne()
         {
             StoreMap(Springfield);
