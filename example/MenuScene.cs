@@ -1,7 +1,8 @@
 // The Menu scene as the engine would load it: the main menu's windows, buttons, popup and loader, the
 // prefabs the menu spawns by name (city card, city tag, language button), and the game's own components.
-// This host is a tablet (landscape); the portrait copies the scripts also touch are kept, bare, in an
-// inactive "Portrait" holder, and the career carousel and options window serve both layouts.
+// This host is a tablet (landscape); the portrait menu's buttons are in an inactive "Portrait" holder that
+// the orientation button swaps in, its windows stand beside the landscape ones (with their own career
+// carousel, sharing the free game's tags and picture and the credits), and the options window serves both.
 using System;
 using System.Reflection;
 using Cyvilin.Assets;
@@ -67,27 +68,16 @@ namespace Example
             Button optionsButton = MakeButton(menu, "Options", "menu.button.options");
             gmm.versionDisplay = Child(menu, "Version", typeof(Text), typeof(VersionDisplay)).GetComponent<VersionDisplay>();
 
-            // Career: the mode choice, the city carousel, the difficulty choice.
-            gmm.careerModeWindow = Hidden(c, "CareerModeWindow");
-            Button[] modes = (Button[])GetField(gmm, "careerModeButtons");
-            modes[0] = MakeButton(gmm.careerModeWindow.transform, "Story", "menu.career.story");
-            modes[1] = MakeButton(gmm.careerModeWindow.transform, "DailyRoutine", "menu.career.daily");
-            modes[2] = MakeButton(gmm.careerModeWindow.transform, "SingleCity", "menu.career.single");
-            BackButton(gmm.careerModeWindow);
-
+            // Career: the mode choice, the city carousel (each layout has its own, kept on the same
+            // page), the difficulty choice.
+            gmm.careerModeWindow = ModeChoice(Hidden(c, "CareerModeWindow"), (Button[])GetField(gmm, "careerModeButtons"));
+            gmm.careerModeMobileWindow = ModeChoice(Hidden(c, "careerModeMobileWindow"), (Button[])GetField(gmm, "careerModeButtonsMobile"));
             gmm.careerWindow = Hidden(c, "CareerWindow", typeof(ScrollRect), typeof(CityWindow));
-            CityWindow cities = gmm.careerWindow.GetComponent<CityWindow>();
-            cities.scrollRect = gmm.careerWindow.GetComponent<ScrollRect>();
-            Transform viewport = Child(gmm.careerWindow.transform, "Viewport").transform;
-            cities.regularCareerCities = (RectTransform)Child(viewport, "RegularCities").transform;
-            cities.singleCitiesContainer = (RectTransform)Hidden(viewport, "SingleCities").transform;
-            SetField(cities, "activeContainer", cities.regularCareerCities);
-            cities.prevButton = MakeButton(gmm.careerWindow.transform, "Prev", "career.button.prev");
-            cities.nextButton = MakeButton(gmm.careerWindow.transform, "Next", "career.button.next");
-            cities.cityPrefabName = "CityCard";
-            cities.synchronizedWindow = cities;
-            gmm.cityWindow = cities;
-            gmm.cityWindowMobile = cities;
+            gmm.careerWindowMobile = Hidden(c, "careerWindowMobile", typeof(ScrollRect), typeof(CityWindow));
+            gmm.cityWindow = Carousel(gmm.careerWindow);
+            gmm.cityWindowMobile = Carousel(gmm.careerWindowMobile);
+            gmm.cityWindow.synchronizedWindow = gmm.cityWindowMobile;
+            gmm.cityWindowMobile.synchronizedWindow = gmm.cityWindow;
 
             gmm.difficultyWindow = Hidden(c, "DifficultyWindow");
             Button[] levels = (Button[])GetField(gmm, "difficultyButtons");
@@ -103,12 +93,18 @@ namespace Example
             image.dest = Child(image.transform, "Picture", typeof(Image)).GetComponent<Image>();
             gmm.citiesList = Child(gmm.freeGameWindow.transform, "Cities").transform;
             BackButton(gmm.freeGameWindow);
+            gmm.freeGameMobileWindow = Hidden(c, "freeGameMobileWindow");
+            BackButton(gmm.freeGameMobileWindow);
+            Share(gmm.freeGameWindow, gmm.freeGameMobileWindow, image.gameObject, gmm.citiesList.gameObject);
 
             // Credits and extensions.
             gmm.creditsWindow = Hidden(c, "CreditsWindow");
             gmm.creditsContainer = Child(gmm.creditsWindow.transform, "Credits", typeof(ScrollRect)).GetComponent<ScrollRect>();
             Label(Child(gmm.creditsContainer.transform, "Content").transform, "credits.text", "Text");
             BackButton(gmm.creditsWindow);
+            gmm.creditsWindowMobile = Hidden(c, "creditsWindowMobile");
+            BackButton(gmm.creditsWindowMobile);
+            Share(gmm.creditsWindow, gmm.creditsWindowMobile, gmm.creditsContainer.gameObject);
 
             gmm.extensionsWindow = Hidden(c, "ExtensionsWindow", typeof(ExtensionsWindow));
             var shop = gmm.extensionsWindow.GetComponent<ExtensionsWindow>();
@@ -177,12 +173,6 @@ namespace Example
             gmm.creditsButtonMobile = PortraitButton(p, "creditsButtonMobile");
             gmm.extensionsButtonMobile = PortraitButton(p, "extensionsButtonMobile");
             gmm.facebookButtonMobile = PortraitButton(p, "facebookButtonMobile");
-            Button[] modesMobile = (Button[])GetField(gmm, "careerModeButtonsMobile");
-            for (int i = 0; i < modesMobile.Length; i++) modesMobile[i] = PortraitButton(p, "careerModeButtonsMobile" + i);
-            gmm.careerWindowMobile = Hidden(p, "careerWindowMobile");
-            gmm.freeGameMobileWindow = Hidden(p, "freeGameMobileWindow");
-            gmm.creditsWindowMobile = Hidden(p, "creditsWindowMobile");
-            gmm.careerModeMobileWindow = Hidden(p, "careerModeMobileWindow");
             gmm.backgroundSpritesMobile = Child(p, "backgroundSpritesMobile");
             gmm.backgroundEffectsMobile = Child(p, "backgroundEffectsMobile");
             SetField(gmm, "dlcNotificationMobile", Hidden(p, "dlcNotificationMobile"));
@@ -200,12 +190,12 @@ namespace Example
             orientation.infoText = Child(c, "Orientation", typeof(Text)).GetComponent<Text>();
             MakeButton(c, "OrientationButton", null).onClick.AddListener(orientation.orientationCamera_Click);
             // The version line is one object that each half takes under itself when it shows.
-            foreach (GameObject half in new[] { menu.gameObject, portrait })
-                half.AddComponent<GameObjectSwitchComponent>().objectsList = new[] { gmm.versionDisplay.gameObject };
+            Share(menu.gameObject, portrait, gmm.versionDisplay.gameObject);
 
             // The back key closes whichever of these is open.
             mobileMenu.layoutsList = new[] { gmm.careerModeWindow, gmm.careerWindow, gmm.difficultyWindow, gmm.freeGameWindow,
-                gmm.creditsWindow, gmm.extensionsWindow, optionsWindow };
+                gmm.creditsWindow, gmm.extensionsWindow, optionsWindow, gmm.careerModeMobileWindow, gmm.careerWindowMobile,
+                gmm.freeGameMobileWindow, gmm.creditsWindowMobile };
 
             // Prefabs, kept under an inactive holder and spawned by name.
             var holder = new GameObject("Prefabs");
@@ -214,6 +204,38 @@ namespace Example
             prefabs.AddToDatabase(CityTag(holder.transform));
             prefabs.AddToDatabase(MakeButton(holder.transform, "LanguageButton", null).gameObject.AddComponent<LanguageButton>().gameObject);
             BuildConsole();
+        }
+
+        /// <summary>A career-mode window: story, daily routine, single city, back.</summary>
+        static GameObject ModeChoice(GameObject window, Button[] modes)
+        {
+            modes[0] = MakeButton(window.transform, "Story", "menu.career.story");
+            modes[1] = MakeButton(window.transform, "DailyRoutine", "menu.career.daily");
+            modes[2] = MakeButton(window.transform, "SingleCity", "menu.career.single");
+            BackButton(window);
+            return window;
+        }
+
+        /// <summary>A career carousel on its window: the story cards (shown first) and the single-city ones.</summary>
+        static CityWindow Carousel(GameObject window)
+        {
+            CityWindow cities = window.GetComponent<CityWindow>();
+            cities.scrollRect = window.GetComponent<ScrollRect>();
+            Transform viewport = Child(window.transform, "Viewport").transform;
+            cities.regularCareerCities = (RectTransform)Child(viewport, "RegularCities").transform;
+            cities.singleCitiesContainer = (RectTransform)Hidden(viewport, "SingleCities").transform;
+            SetField(cities, "activeContainer", cities.regularCareerCities);
+            cities.prevButton = MakeButton(window.transform, "Prev", "career.button.prev");
+            cities.nextButton = MakeButton(window.transform, "Next", "career.button.next");
+            cities.cityPrefabName = "CityCard";
+            return cities;
+        }
+
+        /// <summary>Objects two layouts' windows share: each takes them under itself when it shows.</summary>
+        static void Share(GameObject landscape, GameObject portrait, params GameObject[] objects)
+        {
+            foreach (GameObject half in new[] { landscape, portrait })
+                half.AddComponent<GameObjectSwitchComponent>().objectsList = objects;
         }
 
         /// <summary>The career carousel's card: name, description, picture, lock and its four buttons.</summary>

@@ -119,7 +119,8 @@ public class City : MonoBehaviour
 	{
 		bool isFileExist = false;
 
-		LELocalize localizeStartBtn = startButton.GetComponentInChildren<LELocalize>();
+		// The cards of the hidden layout's carousel are checked too, so inactive labels are looked up.
+		LELocalize localizeStartBtn = startButton.GetComponentInChildren<LELocalize>(true);
 
 		// Check if picture is downloaded
 		if(File.Exists(imagePath))
@@ -158,7 +159,7 @@ public class City : MonoBehaviour
 		
 		// The label text is refreshed by hand, because changing the key alone does not update the
 		// visible text.
-		startButton.GetComponentInChildren<Text>().text = LEManager.Get(localizeStartBtn.localized_string_key);
+		startButton.GetComponentInChildren<Text>(true).text = LEManager.Get(localizeStartBtn.localized_string_key);
 
 		return isFileExist;
 	}

@@ -97,6 +97,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PortraitCareerAndFreeGameRunAndTheBackKeyClosesThem()
+        {
+            StoreMap(Springfield);
+            StartGame();
+            Host.Click("Canvas/OrientationButton");
+            Host.Click("Canvas/Portrait/careerButtonMobile");
+            Host.Key("Escape");
+            Assert.Null(Host.Find("Canvas/careerModeMobileWindow"));
+            Host.Click("Canvas/Portrait/careerButtonMobile");
+            Host.Click("Canvas/careerModeMobileWindow/Story");
+            Assert.Equal("Download", Text("Canvas/careerWindowMobile/Viewport/RegularCities/CityCard/Start/Label"));
+            Host.Key("Escape");
+            Assert.Null(Host.Find("Canvas/careerWindowMobile"));
+
+            Host.Click("Canvas/Portrait/freeGameButtonMobile");
+            Host.Hover("Canvas/freeGameMobileWindow/Cities/CityTag");
+            Assert.Equal("Springfield", Text("Canvas/freeGameMobileWindow/CityImage/CityName"));
+            Host.Hover("Canvas/freeGameMobileWindow/Cities/CityTag");
+            Assert.NotNull(Host.Find("Canvas/DifficultyWindow"));
+            Host.Click("Canvas/OrientationButton");
+        }
+
+        [Fact]
         public void FreeGameListsTheStoredMapsAndDeletesOne()
         {
             StoreMap(Springfield);
