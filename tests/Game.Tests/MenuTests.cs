@@ -45,6 +45,7 @@ namespace Game.Tests
             Assert.False(Get<Button>("Canvas/MainMenu/Continue").interactable);
             Assert.EndsWith("\nv: 1.0", Text("Canvas/MainMenu/Version"));
             Assert.Null(Host.Find("Canvas/MainMenu/Extensions/New"));
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/RateUs/PopUp"));     // not at the first start
 
             SaveFreeGame(Springfield, 2);
             StartGame();

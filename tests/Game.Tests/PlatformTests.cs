@@ -46,12 +46,12 @@ namespace Game.Tests
             Assert.Equal(0, PlayerPrefs.GetInt("isOneSignalPostNotification", 1));
             OneSignal.RaiseIdsAvailable("player", "token");
 
-            // Nothing in the game opens the rate-us prompt; shown as its own method does.
-            typeof(RateUsComponent).GetMethod("displayPopUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(RateUsComponent.instance, null);
+            // This class's menus come after the first start's checks, as when back from a game: the
+            // rate-us prompt shows until it is answered for good.
             Host.Click("Canvas/CanvasOverlay/RateUs/PopUp/Later");
             Assert.Null(Host.Find("Canvas/CanvasOverlay/RateUs/PopUp"));
             Assert.True(PreferencesEdit.instance.isRateUsEnabled);
-            typeof(RateUsComponent).GetMethod("displayPopUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(RateUsComponent.instance, null);
+            StartGame();
             Host.Click("Canvas/CanvasOverlay/RateUs/PopUp/Never");
             Assert.Null(Host.Find("Canvas/CanvasOverlay/RateUsAlert"));
 
@@ -59,6 +59,7 @@ namespace Game.Tests
             Assert.NotNull(Host.Find("Canvas/ExtensionsWindow"));
 
             StartGame();
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/RateUs/PopUp"));
             Assert.False(PreferencesEdit.instance.isRateUsEnabled);
             Assert.False(PreferencesEdit.instance.isPromoNotification);
             Assert.False(PreferencesEdit.instance.isOneSignalPostNotification);

@@ -97,6 +97,12 @@ namespace Cyvilin.Managers
             {
                 StartCoroutine(firstRunNotifications());
             }
+            // Back from a game, once the first start's checks are done: the rate-us prompt, while
+            // the player has not rated or declined.
+            else if (Singleton<PreferencesEdit>.instance.isRateUsEnabled)
+            {
+                Singleton<RateUsComponent>.instance.displayPopUp();
+            }
 
         }
         /// <summary>
