@@ -222,8 +222,7 @@ namespace Game.Tests
             Send(report, 1, 2);
             WaitUntil(() => !timer.isActive);
             Host.Wait(1f);
-            EventElement guard = Element(report, "passerby0");
-            Assert.True(!(guard is EventCriminal) || ((EventPerson)guard).getHealthPoints() < 100f);
+            Assert.Equal("DEAD", Element(report, "passerby0").getCode());      // the guard dies in the blast
             Assert.Equal("DEAD", Element(report, "dead0").getCode());
             Assert.DoesNotContain("Victim has died.", report.reportInstance.reportEntries);
             // The first squad on site is spared; a badly hurt member of the next lies injured on site.
