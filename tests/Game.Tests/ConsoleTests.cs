@@ -105,6 +105,9 @@ namespace Game.Tests
             Assert.Equal("starting call gen10", Send("startcall gen10"));
             Assert.Equal("gen10", gm.newCallButton.conversation.id);
             Assert.Equal("Can't find event_99", Send("startevent 99"));
+            Send("look");
+            Assert.Contains(gm.reportList, r => r.searchAreaPanel != null);
+            Assert.Contains(gm.reportList, r => r.hided);
             Assert.Equal("Downloading city with id: 100002", Send("downloadcity 100002"));
             Host.Wait(1f);
             Assert.True(File.Exists(Path.Combine(DataPath, "Maps", "100002.xml")));

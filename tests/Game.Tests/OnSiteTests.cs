@@ -182,6 +182,7 @@ namespace Game.Tests
             Host.Map(found.transform.position.x, found.transform.position.y);
             WaitUntil(() => !target.hided);
             Assert.Contains("RUNAWAY", Host.Show("Canvas/ReportsTab"));
+            Assert.Contains("Found them!", Host.Show("Canvas/TopPanel/News/Latest"));
             Host.Wait(1f);
             Assert.False(marker);
         }

@@ -155,25 +155,5 @@ namespace Game.Tests
             Host.Wait(2f);
             Assert.Equal(paused, Unit(1).transform.localPosition);
         }
-
-        [Fact]
-        public void AUnitSentIntoASearchAreaFindsTheHiddenIncidentInItsSector()
-        {
-            StartDuty(level => level.reportsNullPopulatities = true);
-            const string Console = "Console/Canvas/ConsolePanel/InputPanel/";
-            Host.Key("BackQuote");
-            Host.Type(Console + "InputField", "look");
-            Host.Click(Console + "Button");
-            ReportBase marker = gm.reportList.First(r => r.searchAreaPanel != null);
-            ReportBase hidden = gm.reportList.First(r => r.hided);
-            SearchCollider sector = marker.searchAreaPanel.GetComponentsInChildren<SearchCollider>().First(c => c.containsReport);
-            Vector3 inside = sector.transform.position + new Vector3(15f, -15f, 0f);
-            Host.Click("Canvas/UnitsTab/Open");
-            Host.Click(Cards + "UnitPanel[0]");
-            Host.Map(inside.x, inside.y);
-            WaitUntil(() => !hidden.hided);
-            Assert.False(hidden.hided);
-            Assert.Contains("Found them!", Host.Show("Canvas/TopPanel/News/Latest"));
-        }
     }
 }
