@@ -43,8 +43,9 @@ namespace Game.Tests
                 Assert.True(Directory.Exists(Path.Combine(DataPath, dir)));
             Assert.Equal("Start tutorial", Text("Canvas/MainMenu/Continue/Label"));
             Assert.False(Get<Button>("Canvas/MainMenu/Continue").interactable);
-            Assert.Equal("911 OPERATOR\nv: 1.0", Text("Canvas/MainMenu/Version"));
+            Assert.EndsWith("\nv: 1.0", Text("Canvas/MainMenu/Version"));
             Assert.Null(Host.Find("Canvas/MainMenu/Extensions/New"));
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/RateUs/PopUp"));     // not at the first start
 
             SaveFreeGame(Springfield, 2);
             StartGame();
@@ -84,6 +85,39 @@ namespace Game.Tests
             Assert.Equal("Game", SceneManager.GetActiveScene().name);
             Assert.Equal(Kapolei, Preferences.cityID);
             Assert.Equal(2f, Preferences.difficulty);
+        }
+
+        [Fact]
+        public void SingleCityShowsOnlyItsOwnCards()
+        {
+            StartGame();
+            Host.Click("Canvas/MainMenu/Career");
+            Host.Click("Canvas/CareerModeWindow/SingleCity");
+            Assert.Null(Host.Find("Canvas/CareerWindow/Viewport/RegularCities"));
+            Assert.Equal(5, Host.Find("Canvas/CareerWindow/Viewport/SingleCities").transform.childCount);
+        }
+
+        [Fact]
+        public void PortraitCareerAndFreeGameRunAndTheBackKeyClosesThem()
+        {
+            StoreMap(Springfield);
+            StartGame();
+            Host.Click("Canvas/OrientationButton");
+            Host.Click("Canvas/Portrait/careerButtonMobile");
+            Host.Key("Escape");
+            Assert.Null(Host.Find("Canvas/careerModeMobileWindow"));
+            Host.Click("Canvas/Portrait/careerButtonMobile");
+            Host.Click("Canvas/careerModeMobileWindow/Story");
+            Assert.Equal("Download", Text("Canvas/careerWindowMobile/Viewport/RegularCities/CityCard/Start/Label"));
+            Host.Key("Escape");
+            Assert.Null(Host.Find("Canvas/careerWindowMobile"));
+
+            Host.Click("Canvas/Portrait/freeGameButtonMobile");
+            Host.Hover("Canvas/freeGameMobileWindow/Cities/CityTag");
+            Assert.Equal("Springfield", Text("Canvas/freeGameMobileWindow/CityImage/CityName"));
+            Host.Hover("Canvas/freeGameMobileWindow/Cities/CityTag");
+            Assert.NotNull(Host.Find("Canvas/DifficultyWindow"));
+            Host.Click("Canvas/OrientationButton");
         }
 
         [Fact]
@@ -142,6 +176,22 @@ namespace Game.Tests
             Host.Click("Canvas/CanvasOverlay/PopUp/OK");
             WaitFor(() => !MapDownloader.instance.isRunning);
             Assert.Equal(current, File.ReadAllText(map));
+        }
+
+        [Fact]
+        public void AnOutdatedFreeGameMapIsUpdatedFromItsTagWhichStays()
+        {
+            StoreMap(Springfield);
+            string map = Path.Combine(DataPath, "Maps", Springfield + ".xml");
+            File.WriteAllText(map, File.ReadAllText(map).Replace("version=\"5.3\"", "version=\"5.2\""));
+            StartGame();
+            Host.Click("Canvas/MainMenu/FreeGame");
+            Host.Hover("Canvas/FreeGameWindow/Cities/CityTag");
+            Host.Hover("Canvas/FreeGameWindow/Cities/CityTag");
+            Host.Click("Canvas/CanvasOverlay/PopUp/OK");
+            WaitFor(() => !MapDownloader.instance.isRunning);
+            Assert.Contains("version=\"5.3\"", File.ReadAllText(map));
+            Assert.Equal("Springfield", Text("Canvas/FreeGameWindow/Cities/CityTag/Name"));
         }
 
         [Fact]

@@ -182,6 +182,7 @@ namespace Game.Tests
             Host.Map(found.transform.position.x, found.transform.position.y);
             WaitUntil(() => !target.hided);
             Assert.Contains("RUNAWAY", Host.Show("Canvas/ReportsTab"));
+            Assert.Contains("Found them!", Host.Show("Canvas/TopPanel/News/Latest"));
             Host.Wait(1f);
             Assert.False(marker);
         }
@@ -222,8 +223,7 @@ namespace Game.Tests
             Send(report, 1, 2);
             WaitUntil(() => !timer.isActive);
             Host.Wait(1f);
-            EventElement guard = Element(report, "passerby0");
-            Assert.True(!(guard is EventCriminal) || ((EventPerson)guard).getHealthPoints() < 100f);
+            Assert.Equal("DEAD", Element(report, "passerby0").getCode());      // the guard dies in the blast
             Assert.Equal("DEAD", Element(report, "dead0").getCode());
             Assert.DoesNotContain("Victim has died.", report.reportInstance.reportEntries);
             // The first squad on site is spared; a badly hurt member of the next lies injured on site.

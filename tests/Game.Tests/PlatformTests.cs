@@ -33,6 +33,8 @@ namespace Game.Tests
 
             Host.Click(PopUp + "/Second");
             Assert.Null(Host.Find(PopUp));
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/Tip"));      // the wait's loader had no tip and is gone
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/Loader"));
             Assert.False(AchievementManager.instance.isAuthenticationError);
             Assert.False(new Achievement("achiv_meds").getState());
         }
@@ -44,12 +46,12 @@ namespace Game.Tests
             Assert.Equal(0, PlayerPrefs.GetInt("isOneSignalPostNotification", 1));
             OneSignal.RaiseIdsAvailable("player", "token");
 
-            // Nothing in the game opens the rate-us prompt; shown as its own method does.
-            typeof(RateUsComponent).GetMethod("displayPopUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(RateUsComponent.instance, null);
+            // This class's menus come after the first start's checks, as when back from a game: the
+            // rate-us prompt shows until it is answered for good.
             Host.Click("Canvas/CanvasOverlay/RateUs/PopUp/Later");
             Assert.Null(Host.Find("Canvas/CanvasOverlay/RateUs/PopUp"));
             Assert.True(PreferencesEdit.instance.isRateUsEnabled);
-            typeof(RateUsComponent).GetMethod("displayPopUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(RateUsComponent.instance, null);
+            StartGame();
             Host.Click("Canvas/CanvasOverlay/RateUs/PopUp/Never");
             Assert.Null(Host.Find("Canvas/CanvasOverlay/RateUsAlert"));
 
@@ -57,6 +59,7 @@ namespace Game.Tests
             Assert.NotNull(Host.Find("Canvas/ExtensionsWindow"));
 
             StartGame();
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/RateUs/PopUp"));
             Assert.False(PreferencesEdit.instance.isRateUsEnabled);
             Assert.False(PreferencesEdit.instance.isPromoNotification);
             Assert.False(PreferencesEdit.instance.isOneSignalPostNotification);
