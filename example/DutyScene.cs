@@ -71,9 +71,12 @@ namespace Example
             ReportVisual visual = report.AddComponent<ReportVisual>();
             visual.pinIndicator = Child(report.transform, "Pin", typeof(Animator));
             visual.icon = Child(report.transform, "Icon", typeof(Image)).GetComponent<Image>();
-            Child(report.transform, "Tag");
-            // ReportClicker is internal to the game's assembly: added and wired by name.
-            Component clicker = report.AddComponent(typeof(ReportBase).Assembly.GetType("Cyvilin.Report.ReportClicker"));
+            // The tag's hit box, two levels below the marker as ReportClicker finds its ReportBase,
+            // in front of the city's. ReportClicker is internal to the game's assembly: added and wired by name.
+            GameObject hit = Child(Child(report.transform, "Tag").transform, "Clicker", typeof(BoxCollider));
+            hit.transform.localPosition = new Vector3(0, 0, -1);
+            hit.GetComponent<BoxCollider>().size = new Vector3(6, 6, 1);
+            Component clicker = hit.AddComponent(typeof(ReportBase).Assembly.GetType("Cyvilin.Report.ReportClicker"));
             clicker.GetType().GetField("reportBase").SetValue(clicker, reportBase);
 
             GameObject card = Prefab(set, holder, "ReportPanel", typeof(Button), typeof(LayoutElement), typeof(Animator));

@@ -36,7 +36,10 @@ namespace Example
             var city = new GameObject("City", typeof(PressGesture), typeof(ReleaseGesture), typeof(ScaleGesture));
             city.AddComponent<SpriteRenderer>();
             city.AddComponent<CityImput>();
-            city.AddComponent<BoxCollider>().size = new Vector3(100000f, 100000f, 1f);
+            // The ground's hit box, its face at z 0, behind what is drawn on the map.
+            BoxCollider ground = city.AddComponent<BoxCollider>();
+            ground.size = new Vector3(100000f, 100000f, 1f);
+            ground.center = new Vector3(0, 0, 0.5f);
             new GameObject("EventSystem").AddComponent<EventSystem>();
             city.AddComponent<AstarPath>();
             CityData cityData = city.AddComponent<CityData>();

@@ -118,7 +118,9 @@ namespace Example
             var point = new Vector3(x, y, 0f);
             PressGesture press = UnityEngine.Object.FindObjectOfType<PressGesture>();
             if (press == null) throw new ArgumentException("no map input in this scene");
+            // The mouse's position is on the screen's plane (z 0): a ray from it meets the nearest hit box.
             Vector3 screen = Camera.main != null ? Camera.main.WorldToScreenPoint(point) : point;
+            screen.z = 0f;
             EngineHost.SetMouse(screen, true);
             press.RaisePressed(point);
             EngineHost.Frame();

@@ -200,7 +200,7 @@ namespace Game.Tests
             foreach (int no in new[] { 0, 2, 4 })
             {
                 Host.Click("Canvas/UnitsTab/Tabs/Units/Viewport/Content/UnitPanel[" + no + "]");
-                Host.Map(report.transform.position.x, report.transform.position.y);
+                DoubleTap(report.transform.position);
             }
             for (int i = 0; i < 150 && report; i++) Host.Wait(1f);
             Command("finishd");

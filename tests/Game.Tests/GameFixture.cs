@@ -41,6 +41,13 @@ namespace Game.Tests
             Host.Wait(wait);
         }
 
+        /// <summary>A double tap on the map at a world point: it sends the selected unit to the marker or the point there.</summary>
+        protected static void DoubleTap(UnityEngine.Vector3 point)
+        {
+            Host.Map(point.x, point.y);
+            Host.Map(point.x, point.y);
+        }
+
         public void Dispose()
         {
             try { Directory.Delete(DataPath, true); } catch (IOException) { }

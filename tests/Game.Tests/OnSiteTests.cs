@@ -46,7 +46,7 @@ namespace Game.Tests
             foreach (int no in squads)
             {
                 Host.Click(Cards + "[" + (no - 1) + "]");
-                Host.Map(report.transform.position.x, report.transform.position.y);
+                DoubleTap(report.transform.position);
             }
         }
 
@@ -175,11 +175,11 @@ namespace Game.Tests
             SearchCollider[] sectors = marker.searchAreaPanel.GetComponentsInChildren<SearchCollider>();
             SearchCollider empty = sectors.First(c => !c.containsReport), found = sectors.Single(c => c.containsReport);
             Host.Click(Cards + "[0]");
-            Host.Map(empty.transform.position.x, empty.transform.position.y);
+            DoubleTap(empty.transform.position);
             WaitUntil(() => !empty.transform.parent.gameObject.activeSelf);
             Assert.True(target.hided);
             Host.Click(Cards + "[0]");
-            Host.Map(found.transform.position.x, found.transform.position.y);
+            DoubleTap(found.transform.position);
             WaitUntil(() => !target.hided);
             Assert.Contains("RUNAWAY", Host.Show("Canvas/ReportsTab"));
             Host.Wait(1f);

@@ -74,17 +74,28 @@ namespace Game.Tests
             Host.Click("Canvas/UnitsTab/Open");
             Host.Click(Cards + "UnitPanel[" + (a - 1) + "]");
             Assert.Contains("Ready for orders.", Host.Show("City/Map/PoliceNode/Police[" + (a - 1) + "]/bubble"));
-            Host.Map(report.transform.position.x, report.transform.position.y);
+            DoubleTap(report.transform.position);
             Assert.Equal("GO TO REPORT", State(a));
             Assert.Contains(Unit(a), report.assignedTeams);
 
             Host.Click(Cards + "UnitPanel[" + (b - 1) + "]");
-            Host.Map(132f, 33f);
+            DoubleTap(new Vector3(132f, 33f));
             Assert.Equal("GO TO PLACE", State(b));
             WaitUntil(() => incident.wayResolved != ReportInstance.ResolveType.NONEYET && State(b) == "AT PLACE");
             Assert.Equal(ReportInstance.ResolveType.RESOLVED, incident.wayResolved);
             Assert.Same(Unit(a), report.resolvedByUnit);
             Assert.Equal(new Vector3(132f, 33f, 0f), Unit(b).transform.localPosition);
+        }
+
+        [Fact]
+        public void OneTapOnAMarkerOpensItsWindowOnceNoSecondTapFollows()
+        {
+            StartDuty();
+            ReportBase report = WaitForIncident();
+            Host.Map(report.transform.position.x, report.transform.position.y);
+            Assert.Null(Host.Find("Canvas/ReportWindows/ReportWindow"));
+            Host.Wait(0.5f);
+            Assert.Contains(report.reportInstance.ofType.name, Host.Show("Canvas/ReportWindows/ReportWindow/Title"));
         }
 
         [Fact]
@@ -96,7 +107,7 @@ namespace Game.Tests
             Vector3 station = Unit(a).transform.localPosition;
             Host.Click("Canvas/UnitsTab/Open");
             Host.Click(Cards + "UnitPanel[" + (a - 1) + "]");
-            Host.Map(report.transform.position.x, report.transform.position.y);
+            DoubleTap(report.transform.position);
             WaitUntil(() => report.resolvedByUnit);
             Assert.Equal("GO TO BASE", State(a));
             WaitUntil(() => State(a) == "READY");
@@ -143,7 +154,7 @@ namespace Game.Tests
             StartDuty();
             Host.Click("Canvas/UnitsTab/Open");
             Host.Click(Cards + "UnitPanel[0]");
-            Host.Map(66f, 66f);
+            DoubleTap(new Vector3(66f, 66f));
             for (int i = 0; i < 12; i++)
             {
                 Host.Wait(0.5f);
@@ -170,7 +181,7 @@ namespace Game.Tests
             Vector3 inside = sector.transform.position + new Vector3(15f, -15f, 0f);
             Host.Click("Canvas/UnitsTab/Open");
             Host.Click(Cards + "UnitPanel[0]");
-            Host.Map(inside.x, inside.y);
+            DoubleTap(inside);
             WaitUntil(() => !hidden.hided);
             Assert.False(hidden.hided);
             Assert.Contains("Found them!", Host.Show("Canvas/TopPanel/News/Latest"));

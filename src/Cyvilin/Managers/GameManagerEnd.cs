@@ -138,7 +138,6 @@ namespace Cyvilin.Managers
 				}
 			}
 			policeList.Clear ();
-			notInteractable.Clear ();
 			foreach (Transform card in UnitsTab.instance.tabController.container) {
 				Destroy (card.gameObject);
 			}

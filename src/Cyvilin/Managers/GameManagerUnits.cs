@@ -8,25 +8,17 @@ using Cyvilin.General;
 using Cyvilin.GameLogic;
 using Cyvilin.GUI;
 using Cyvilin.Police;
-using Cyvilin.Report;
-using TouchScript.Gestures;
-using TouchScript.Hit;
 
 namespace Cyvilin.Managers
 {
 	/// <summary>
 	/// The units on the map: on duty each squad of the level is a unit at a station of its service,
-	/// with its card in the units tab. The player selects a unit (its card, a news line, a tap on
-	/// it) and sends it with a tap on an incident or on a point of the map. Incidents also come by
+	/// with its card in the units tab. The player selects a unit (its card, a news line) and sends
+	/// it with a double tap on an incident's marker or on a point of the map. Incidents also come by
 	/// themselves during the duty, by the level's report weights and timings.
 	/// </summary>
 	public partial class GameManager
 	{
-		/// <summary>
-		/// How near (in map units) a tap must be to a unit or a marker to pick it.
-		/// </summary>
-		public const float PICK_DISTANCE = 3f;
-
 		public List<PoliceBase> policeList = new List<PoliceBase> ();
 		public GameEvents gameEvents = new GameEvents ();
 
@@ -36,25 +28,13 @@ namespace Cyvilin.Managers
 		public PoliceBase SelectedPoliceTeam { get; set; }
 
 		/// <summary>
-		/// Units that the player cannot select (support that comes by itself).
-		/// </summary>
-		private List<PoliceBase> notInteractable = new List<PoliceBase> ();
-		private PressGesture mapPress;
-
-		/// <summary>
-		/// At the duty's start: the level's report weights apply, the squads become units at their
-		/// stations, and taps on the map pick units, incidents and points.
+		/// At the duty's start: the level's report weights apply and the squads become units at
+		/// their stations.
 		/// </summary>
 		void createUnits ()
 		{
 			gameEvents.OnPoliceSelect -= selectPolice;
 			gameEvents.OnPoliceSelect += selectPolice;
-			if (mapPress == null) {
-				mapPress = cityData.GetComponent<PressGesture> ();
-				if (mapPress != null) {
-					mapPress.Pressed += mapTapped;
-				}
-			}
 			reportGenerator.setPopularities ();
 			foreach (PoliceSquad squad in levelData.squads) {
 				// A squad without a vehicle or a crew stays at the station.
@@ -66,8 +46,8 @@ namespace Cyvilin.Managers
 
 		/// <summary>
 		/// The squad's unit on the map (a "Police" prefab under the map's units node), at the speed of its
-		/// slowest vehicle, with (addPanel) its card in the units tab. A unit that is not
-		/// interactable cannot be selected.
+		/// slowest vehicle, with (addPanel) its card in the units tab, whose button is off
+		/// for a unit that is not interactable.
 		/// </summary>
 		public PoliceBase CreatePoliceBase (PoliceSquad squad, bool interactable, bool addPanel)
 		{
@@ -79,9 +59,6 @@ namespace Cyvilin.Managers
 			squad.uiElement = pb;
 			unit.GetComponent<GroundFollower> ().maxSpeed = squad.getMaxSpeed ();
 			policeList.Add (pb);
-			if (!interactable) {
-				notInteractable.Add (pb);
-			}
 			if (addPanel) {
 				GameObject card = UnitsTab.instance.tabController.addPanels ("UnitPanel", pb);
 				card.GetComponent<Button> ().interactable = interactable;
@@ -116,54 +93,6 @@ namespace Cyvilin.Managers
 				pb.selectThis ();
 				Singleton<CameraWork>.instance.follow (pb.transform, false);
 			}
-		}
-
-		/// <summary>
-		/// A tap on the map: on an incident it sends the selected unit there; on a unit it selects it;
-		/// on an incident with no unit selected it opens the incident's window; elsewhere it is a
-		/// chosen point.
-		/// </summary>
-		private void mapTapped (object sender, System.EventArgs e)
-		{
-			ITouchHit hit;
-			if (!dutyMode || !(sender as Gesture).GetTargetHitResult (out hit)) {
-				return;
-			}
-			Vector3 point = (hit as ITouchHit3D).Point;
-			PoliceBase unit = pickNearest (policeList, point) as PoliceBase;
-			ReportBase report = pickNearest (reportList, point) as ReportBase;
-			if (report != null && report.hided) {
-				report = null;
-			}
-			if (report != null && SelectedPoliceTeam != null) {
-				SelectedPoliceTeam.GoToReport (report);
-				return;
-			}
-			if (unit != null && !notInteractable.Contains (unit)) {
-				gameEvents.RaiseOnPoliceSelect (unit);
-				return;
-			}
-			if (report != null) {
-				showReportPanel (report.reportInstance);
-				return;
-			}
-			mapPointSelected (point);
-		}
-
-		private BaseLivingThing pickNearest<T> (List<T> things, Vector3 point) where T : BaseLivingThing
-		{
-			BaseLivingThing nearest = null;
-			float best = PICK_DISTANCE;
-			foreach (T thing in things) {
-				if (thing) {
-					float distance = Vector2.Distance (thing.transform.position, point);
-					if (distance < best) {
-						best = distance;
-						nearest = thing;
-					}
-				}
-			}
-			return nearest;
 		}
 
 		/// <summary>
