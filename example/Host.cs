@@ -130,6 +130,26 @@ namespace Example
             EngineHost.Frame();
         }
 
+        /// <summary>A drag on the map from one world point to another: the map's pan gesture.</summary>
+        public static void Pan(float x1, float y1, float x2, float y2)
+        {
+            PanGesture pan = UnityEngine.Object.FindObjectOfType<PanGesture>();
+            if (pan == null) throw new ArgumentException("no map input in this scene");
+            pan.RaisePanStarted(new Vector3(x1, y1, 0f));
+            pan.RaisePanned(new Vector3(x2, y2, 0f));
+            pan.RaisePanCompleted(new Vector3(x2, y2, 0f));
+            EngineHost.Frame();
+        }
+
+        /// <summary>A pinch on the map: its scale gesture by the factor (above 1 spreads, below 1 pinches).</summary>
+        public static void Zoom(float factor)
+        {
+            ScaleGesture scale = UnityEngine.Object.FindObjectOfType<ScaleGesture>();
+            if (scale == null) throw new ArgumentException("no map input in this scene");
+            scale.RaiseScaled(factor);
+            EngineHost.Frame();
+        }
+
         public static void Type(string path, string text)
         {
             InputField field = Require(path).GetComponent<InputField>();
@@ -181,8 +201,8 @@ namespace Example
         static void Show(Transform t, int depth, StringBuilder sb)
         {
             sb.Append(' ', depth * 2).Append(t.name);
-            // Things drawn on the map (units, incidents) show where they are, for the map command.
-            if (t.GetComponent<SpriteRenderer>() != null && t.parent != null)
+            // Things drawn on the map (units, incidents) and the camera show where they are, for the map command.
+            if ((t.GetComponent<SpriteRenderer>() != null || t.GetComponent<Camera>() != null) && t.parent != null)
                 sb.Append(" @ ").Append(Coordinate(t.position.x)).Append(' ').Append(Coordinate(t.position.y));
             Text text = t.GetComponent<Text>();
             if (text != null && !string.IsNullOrEmpty(text.text)) sb.Append(": \"").Append(text.text).Append('"');
@@ -198,6 +218,11 @@ namespace Example
             return (Math.Abs(v) < 0.05f ? 0f : v).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        static float[] Numbers(string words)
+        {
+            return words.Split(' ').Select(w => float.Parse(w, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+        }
+
         /// <summary>Runs one typed command; false on quit.</summary>
         public static bool Command(string line, TextWriter output)
         {
@@ -209,11 +234,11 @@ namespace Example
                 case "quit": return false;
                 case "click": Click(rest); break;
                 case "hover": Hover(rest); break;
-                case "map":
-                    string[] xy = rest.Split(' ');
-                    Map(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+                case "map": float[] xy = Numbers(rest); Map(xy[0], xy[1]); break;
+                case "pan": float[] p = Numbers(rest); Pan(p[0], p[1], p[2], p[3]); break;
+                case "zoom": Zoom(Numbers(rest)[0]); break;
                 case "key": Key(rest); break;
-                case "wait": Wait(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
+                case "wait": Wait(Numbers(rest)[0]); break;
                 case "show": output.Write(Show(rest)); break;
                 case "type":
                     string[] pt = rest.Split(new[] { ' ' }, 2);

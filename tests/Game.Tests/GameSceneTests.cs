@@ -64,12 +64,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheCameraZoomsAndGoesToAChosenPoint()
+        public void TheCameraZoomsPansAndGoesToAChosenPoint()
         {
             OpenCity(City);
-            Camera camera = Camera.main;
-            camera.GetComponent<CameraZoomComponent>().ZoomIncrease();
-            Assert.Equal(55f, camera.orthographicSize);
+            Host.Zoom(0.5f);
+            Assert.Equal(55f, Camera.main.orthographicSize);
 
             Host.Map(40f, 30f);
             Host.Wait(1f);
@@ -78,6 +77,8 @@ namespace Game.Tests
             Host.Map(40f, 30f);
             Host.Wait(3f);
             Assert.Equal(new Vector3(40f, 30f, 0f), CameraWork.instance.transform.position);
+            Host.Pan(0f, 0f, 5f, 5f);
+            Assert.Contains("Main Camera @ 35 25", Host.Show("CameraRig"));
         }
 
         [Fact]
