@@ -24,6 +24,11 @@ namespace Example
                 {
                     Console.WriteLine(e.Message);
                 }
+                catch (Exception e)
+                {
+                    // As the engine does with a handler's exception: logged, and the game goes on.
+                    UnityEngine.Debug.LogException(e);
+                }
             }
             return 0;
         }
