@@ -52,6 +52,7 @@ namespace Example
             GUIGameManager gui = canvas.AddComponent<GUIGameManager>();
             GameObject topPanel = Child(canvas.transform, "TopPanel");
             Child(topPanel.transform, "Clock", typeof(Text), typeof(TimeLeft));
+            Child(topPanel.transform, "Menu", typeof(Button)).GetComponent<Button>().onClick.AddListener(cityData.quit);
             GameObject infoPanel = Child(canvas.transform, "InfoPanel", typeof(Text), typeof(InfoPanel));
             gui.gameHUD = new[] { topPanel, infoPanel };
             GameObject statistics = Child(canvas.transform, "StatisticsPanel");

@@ -82,6 +82,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMenuButtonSavesTheLevelAndGoesBackToTheMenu()
+        {
+            OpenCity(City);
+            string save = Path.Combine(DataPath, "FreeGames", City + ".xml");
+            Host.Click("UIRoot (Management)/Canvas/EquipmentShop/ShopLabel[0]/Buy");
+            string cash = "<cash>" + GameManager.instance.levelData.cash + "</cash>";
+            Assert.DoesNotContain(cash, File.ReadAllText(save));
+            Host.Click("Canvas/TopPanel/Menu");
+            Host.Wait(0.5f);
+            Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+            Assert.Contains(cash, File.ReadAllText(save));
+        }
+
+        [Fact]
         public void TheHudIsHiddenBehindTheLoaderUntilTheLevelIsLoaded()
         {
             OpenCity(City, wait: 0.05f);
