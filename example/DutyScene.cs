@@ -42,8 +42,16 @@ namespace Example
             // Pause, play and fast forward.
             GameObject time = Child(canvas, "TimeControl", typeof(Animator));
             time.AddComponent<TimeControlPanelComponent>().timeControlPanelAnimator = time.GetComponent<Animator>();
-            foreach (var (name, speed) in new[] { ("Pause", 0f), ("Play", 1f), ("Fast", 3f) })
-                Child(time.transform, name, typeof(Image), typeof(TimeButton)).GetComponent<Button>().onClick.AddListener(() => gm.SetTimeSpeedMx(speed, false));
+            gm.timeSpeeds = new[] { 0f, 1f, 3f };
+            gm.timeButtons = new TimeButton[gm.timeSpeeds.Length];
+            string[] names = { "Pause", "Play", "Fast" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                float speed = gm.timeSpeeds[i];
+                TimeButton button = gm.timeButtons[i] = Child(time.transform, names[i], typeof(Image), typeof(TimeButton)).GetComponent<TimeButton>();
+                button.targetGraphic = button.GetComponent<Image>();
+                button.onClick.AddListener(() => gm.SetTimeSpeed(speed));
+            }
 
             // The reports tab: a header that slides the list of incident cards up.
             GameObject reports = Child(canvas, "ReportsTab");

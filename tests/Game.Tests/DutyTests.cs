@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Cyvilin.GameLogic;
 using Cyvilin.Managers;
 using Example;
@@ -68,7 +69,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDutyStartsAndItsClockRunsAtTheChosenSpeed()
+        public void TheDutyStartsAndItsClockRunsAtTheChosenSpeedWhoseButtonIsLit()
         {
             StartDuty();
             Assert.True(gm.dutyMode);
@@ -79,12 +80,19 @@ namespace Game.Tests
             Assert.True(gm.IsGamePaused());
             Assert.Equal(start, gm.timeLeft);
             Host.Click("Canvas/TimeControl/Fast");
+            Assert.Equal(new[] { false, false, true }, new[] { "Pause", "Play", "Fast" }.Select(Lit));
             Host.Wait(2f);
             Assert.InRange(gm.timeLeft, start - 6.2f, start - 5.8f);
             Host.Click("Canvas/TimeControl/Play");
             Host.Wait(1f);
             Assert.InRange(gm.timeLeft, start - 7.2f, start - 6.8f);
             Assert.Contains("07:52", Host.Show("Canvas/TopPanel/Clock"));
+        }
+
+        static bool Lit(string button)
+        {
+            TimeButton time = Host.Find("Canvas/TimeControl/" + button).GetComponent<TimeButton>();
+            return time.targetGraphic.color == time.colors.highlightedColor;
         }
 
         [Fact]

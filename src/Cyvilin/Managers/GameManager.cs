@@ -45,6 +45,11 @@ namespace Cyvilin.Managers
 		/// </summary>
 		public float lastTimeSpeed = 1f;
 		private float timeMultiplexer = 1f;
+		/// <summary>
+		/// The time panel's buttons and the speed each sets.
+		/// </summary>
+		public TimeButton[] timeButtons;
+		public float[] timeSpeeds;
 
 		void Start ()
 		{
@@ -181,6 +186,18 @@ namespace Cyvilin.Managers
 				lastTimeSpeed = timeMultiplexer;
 			}
 			timeMultiplexer = mx;
+		}
+
+		/// <summary>
+		/// A time button: the game runs at its speed, and of the time panel's buttons it alone is
+		/// lit.
+		/// </summary>
+		public void SetTimeSpeed (float mx)
+		{
+			SetTimeSpeedMx (mx, false);
+			for (int i = 0; i < timeButtons.Length; i++) {
+				timeButtons [i].setHightlight (timeSpeeds [i] == mx);
+			}
 		}
 
 		public bool IsGamePaused ()
