@@ -59,6 +59,7 @@ namespace Example
             tabs.headerPanel = Child(reports.transform, "Header").GetComponent<RectTransform>();
             tabs.headerPanel.sizeDelta = new Vector2(200, 30);
             tabs.clicker = Child(reports.transform, "Open", typeof(Button)).GetComponent<Button>();
+            tabs.clicker.onClick.AddListener(tabs.showHide);
             tabs.headerButtonsPanel = Child(reports.transform, "HeaderButtons").GetComponent<RectTransform>();
             tabs.tabsPanel = Child(reports.transform, "Tabs");
             GameObject view = Child(tabs.tabsPanel.transform, "View", typeof(ScrollRect));
@@ -66,7 +67,7 @@ namespace Example
             tabs.container = Child(view.transform, "Container").GetComponent<RectTransform>();
             tabs.scrollbar = Child(tabs.tabsPanel.transform, "Scrollbar");
             ReportsTab reportsTab = reports.AddComponent<ReportsTab>();
-            reportsTab.reportTab = new TabUI { tab = tabs.tabsPanel, headerButton = tabs.clicker };
+            reportsTab.reportTab = new TabUI { tab = tabs.tabsPanel, headerButton = Child(tabs.headerButtonsPanel, "Reports", typeof(Button)).GetComponent<Button>() };
 
             gm.reportWindows = Child(canvas, "ReportWindows").GetComponent<RectTransform>();
         }

@@ -182,7 +182,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheReportsTabListsTheIncidentsInOrderAndOpensTheirWindows()
+        public void TheReportsTabListsTheIncidentsInOrderOpensTheirWindowsAndCloses()
         {
             StartDuty("gen10", "53");
             AnswerAndLocate();
@@ -202,6 +202,10 @@ namespace Game.Tests
             Assert.Contains("No: \"" + gm.reportList.Count + "\"", cards);
             Host.Click(Cards + "/ReportPanel[" + gm.reportList.IndexOf(first.eventScene.reportBase) + "]");
             Assert.Contains("MEDICAL EMERGENCY", Host.Show(Window + "/Title"));
+            Host.Click("Canvas/ReportsTab/HeaderButtons/Reports");
+            Host.Wait(0.5f);
+            Assert.Null(Host.Find(Cards));
+            Assert.NotNull(Host.Find("Canvas/ReportsTab/Open"));
         }
     }
 }
