@@ -190,7 +190,7 @@ namespace Game.Tests
             SceneManager.LoadScene("Game");
             Host.Wait(1f);
             Assert.Equal(station.lat, level.infrastructure.Single().lat);
-            Assert.Equal(new Vector3(5, 5, 0), Object.FindObjectOfType<ObjectBase>().transform.position);
+            Assert.Contains("ObjectBase @ 5 5\n", Host.Show("City/Map"));
             Assert.Contains("Fire Station", Host.Show(UI + "Buildings/Owned"));
         }
 

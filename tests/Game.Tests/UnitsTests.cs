@@ -36,7 +36,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OnDutyEachSquadStandsAtAStationOfItsServiceAndHasACard()
+        public void OnDutyEachSquadStandsAtTheIconOfAStationOfItsServiceAndHasACard()
         {
             StartDuty();
             Host.Click("Canvas/UnitsTab/Open");
@@ -50,6 +50,7 @@ namespace Game.Tests
                 string home = unit.squad.vehicles[0].ofType.type == "police" ? "police" : unit.squad.vehicles[0].ofType.type == "medical" ? "hospital" : "fire_station";
                 MapPoint station = gm.cityData.POIs[home][0];
                 Assert.Equal(gm.latLonToVect(station.lat, station.lon), unit.transform.localPosition);
+                Assert.Contains(Object.FindObjectsOfType<ObjectBase>(), icon => icon.transform.position == unit.transform.position);
             }
             string tooltip = Host.Find(Cards + "UnitPanel[0]").GetComponent<TooltipTrigger>().tooltip;
             Assert.StartsWith(Unit(1).squad.vehicles[0].ofType.name + "\nSpeed: 1\n\nStaff:\n-" + Unit(1).squad.members[0].getName().ToUpper(), tooltip);

@@ -463,13 +463,14 @@ namespace Cyvilin.Managers
 		}
 
 		/// <summary>
-		/// A placed building's icon on the map.
+		/// A placed building's icon on the map, at its lat/lon as the units are.
 		/// </summary>
 		private void showBuilding (InfrastructureInst infra)
 		{
 			ObjectBase building = Singleton<PrefabsDatabase>.instance.Spawn ("ObjectBase").GetComponent<ObjectBase> ();
 			building.infrastructure = infra;
-			building.transform.position = infra.position;
+			building.transform.SetParent (Singleton<GameManager>.instance.cityData.map.transform, false);
+			building.transform.localPosition = Singleton<GameManager>.instance.latLonToVect (infra.lat, infra.lon);
 			building.setSprite ();
 		}
 
