@@ -74,6 +74,7 @@ namespace Game.Tests
             StartDuty();
             Assert.True(gm.dutyMode);
             Assert.Null(Host.Find("Canvas/TopPanel/StartDuty"));
+            Assert.Null(Host.Find("UIRoot (Management)"));
             float start = gm.timeLeft;
             Host.Click("Canvas/TimeControl/Pause");
             Host.Wait(2f);

@@ -46,8 +46,9 @@ namespace Cyvilin.Managers
 		public bool allDisplayed;
 
 		/// <summary>
-		/// The top panel's start button: the duty's calls are loaded behind the loader, then the
-		/// clock starts at the duty's length and the first call is due after half a call gap.
+		/// The top panel's start button: the management screen goes, the duty's calls are loaded
+		/// behind the loader, then the clock starts at the duty's length and the first call is due
+		/// after half a call gap.
 		/// </summary>
 		public void startDuty ()
 		{
@@ -58,6 +59,7 @@ namespace Cyvilin.Managers
 		{
 			Singleton<TipManager>.instance.displayLoaderWithTip (LEManager.Get ("popup.loader.loading"), true);
 			topPanel.startDutyButton.gameObject.SetActive (false);
+			Singleton<ManagmentManager>.instance.Hide ();
 			deploymentMode = false;
 			yield return StartCoroutine (levelData.scenarioConversations.loadConversationsList ());
 			levelData.scenarioConversations.prepare ();
