@@ -42,8 +42,16 @@ namespace Example
             // Pause, play and fast forward.
             GameObject time = Child(canvas, "TimeControl", typeof(Animator));
             time.AddComponent<TimeControlPanelComponent>().timeControlPanelAnimator = time.GetComponent<Animator>();
-            foreach (var (name, speed) in new[] { ("Pause", 0f), ("Play", 1f), ("Fast", 3f) })
-                Child(time.transform, name, typeof(Image), typeof(TimeButton)).GetComponent<Button>().onClick.AddListener(() => gm.SetTimeSpeedMx(speed, false));
+            gm.timeSpeeds = new[] { 0f, 1f, 3f };
+            gm.timeButtons = new TimeButton[gm.timeSpeeds.Length];
+            string[] names = { "Pause", "Play", "Fast" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                float speed = gm.timeSpeeds[i];
+                TimeButton button = gm.timeButtons[i] = Child(time.transform, names[i], typeof(Image), typeof(TimeButton)).GetComponent<TimeButton>();
+                button.targetGraphic = button.GetComponent<Image>();
+                button.onClick.AddListener(() => gm.SetTimeSpeed(speed));
+            }
 
             // The reports tab: a header that slides the list of incident cards up.
             GameObject reports = Child(canvas, "ReportsTab");
@@ -51,6 +59,7 @@ namespace Example
             tabs.headerPanel = Child(reports.transform, "Header").GetComponent<RectTransform>();
             tabs.headerPanel.sizeDelta = new Vector2(200, 30);
             tabs.clicker = Child(reports.transform, "Open", typeof(Button)).GetComponent<Button>();
+            tabs.clicker.onClick.AddListener(tabs.showHide);
             tabs.headerButtonsPanel = Child(reports.transform, "HeaderButtons").GetComponent<RectTransform>();
             tabs.tabsPanel = Child(reports.transform, "Tabs");
             GameObject view = Child(tabs.tabsPanel.transform, "View", typeof(ScrollRect));
@@ -58,7 +67,7 @@ namespace Example
             tabs.container = Child(view.transform, "Container").GetComponent<RectTransform>();
             tabs.scrollbar = Child(tabs.tabsPanel.transform, "Scrollbar");
             ReportsTab reportsTab = reports.AddComponent<ReportsTab>();
-            reportsTab.reportTab = new TabUI { tab = tabs.tabsPanel, headerButton = tabs.clicker };
+            reportsTab.reportTab = new TabUI { tab = tabs.tabsPanel, headerButton = Child(tabs.headerButtonsPanel, "Reports", typeof(Button)).GetComponent<Button>() };
 
             gm.reportWindows = Child(canvas, "ReportWindows").GetComponent<RectTransform>();
         }
@@ -71,9 +80,12 @@ namespace Example
             ReportVisual visual = report.AddComponent<ReportVisual>();
             visual.pinIndicator = Child(report.transform, "Pin", typeof(Animator));
             visual.icon = Child(report.transform, "Icon", typeof(Image)).GetComponent<Image>();
-            Child(report.transform, "Tag");
-            // ReportClicker is internal to the game's assembly: added and wired by name.
-            Component clicker = report.AddComponent(typeof(ReportBase).Assembly.GetType("Cyvilin.Report.ReportClicker"));
+            // The tag's hit box, two levels below the marker as ReportClicker finds its ReportBase,
+            // in front of the city's. ReportClicker is internal to the game's assembly: added and wired by name.
+            GameObject hit = Child(Child(report.transform, "Tag").transform, "Clicker", typeof(BoxCollider));
+            hit.transform.localPosition = new Vector3(0, 0, -1);
+            hit.GetComponent<BoxCollider>().size = new Vector3(6, 6, 1);
+            Component clicker = hit.AddComponent(typeof(ReportBase).Assembly.GetType("Cyvilin.Report.ReportClicker"));
             clicker.GetType().GetField("reportBase").SetValue(clicker, reportBase);
 
             GameObject card = Prefab(set, holder, "ReportPanel", typeof(Button), typeof(LayoutElement), typeof(Animator));

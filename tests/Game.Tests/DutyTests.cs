@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Cyvilin.GameLogic;
 using Cyvilin.Managers;
 using Example;
@@ -68,23 +69,31 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDutyStartsAndItsClockRunsAtTheChosenSpeed()
+        public void TheDutyStartsAndItsClockRunsAtTheChosenSpeedWhoseButtonIsLit()
         {
             StartDuty();
             Assert.True(gm.dutyMode);
             Assert.Null(Host.Find("Canvas/TopPanel/StartDuty"));
+            Assert.Null(Host.Find("UIRoot (Management)"));
             float start = gm.timeLeft;
             Host.Click("Canvas/TimeControl/Pause");
             Host.Wait(2f);
             Assert.True(gm.IsGamePaused());
             Assert.Equal(start, gm.timeLeft);
             Host.Click("Canvas/TimeControl/Fast");
+            Assert.Equal(new[] { false, false, true }, new[] { "Pause", "Play", "Fast" }.Select(Lit));
             Host.Wait(2f);
             Assert.InRange(gm.timeLeft, start - 6.2f, start - 5.8f);
             Host.Click("Canvas/TimeControl/Play");
             Host.Wait(1f);
             Assert.InRange(gm.timeLeft, start - 7.2f, start - 6.8f);
             Assert.Contains("07:52", Host.Show("Canvas/TopPanel/Clock"));
+        }
+
+        static bool Lit(string button)
+        {
+            TimeButton time = Host.Find("Canvas/TimeControl/" + button).GetComponent<TimeButton>();
+            return time.targetGraphic.color == time.colors.highlightedColor;
         }
 
         [Fact]
@@ -174,7 +183,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheReportsTabListsTheIncidentsInOrderAndOpensTheirWindows()
+        public void TheReportsTabListsTheIncidentsInOrderOpensTheirWindowsAndCloses()
         {
             StartDuty("gen10", "53");
             AnswerAndLocate();
@@ -194,6 +203,10 @@ namespace Game.Tests
             Assert.Contains("No: \"" + gm.reportList.Count + "\"", cards);
             Host.Click(Cards + "/ReportPanel[" + gm.reportList.IndexOf(first.eventScene.reportBase) + "]");
             Assert.Contains("MEDICAL EMERGENCY", Host.Show(Window + "/Title"));
+            Host.Click("Canvas/ReportsTab/HeaderButtons/Reports");
+            Host.Wait(0.5f);
+            Assert.Null(Host.Find(Cards));
+            Assert.NotNull(Host.Find("Canvas/ReportsTab/Open"));
         }
     }
 }

@@ -193,7 +193,7 @@ namespace Game.Tests
             Vector3 call = System.Linq.Enumerable.First(gm.reportList, r => r.reportInstance.conversation != null).transform.position;
             Host.Click("Canvas/UnitsTab/Open");
             Host.Click(units + "[0]");
-            Host.Map(call.x, call.y);
+            DoubleTap(call);
             for (int i = 0; i < 60 && TutorialManager.instance.state == TutorialManager.TUTORIAL_PHASE.SEND_UNIT_TO_MARKER; i++)
                 Host.Wait(1f);
             Assert.Contains("send it into the search area", Host.Show("Canvas/Tutorial"));
@@ -201,7 +201,7 @@ namespace Game.Tests
             foreach (int no in new[] { 0, 8 })
             {
                 Host.Click(units + "[1]");
-                Host.Map(sectors[no].transform.position.x + 10f, sectors[no].transform.position.y - 10f);
+                DoubleTap(sectors[no].transform.position + new Vector3(10f, -10f, 0f));
                 for (int i = 0; i < 90 && TutorialManager.instance.state != (no == 0 ? TutorialManager.TUTORIAL_PHASE.NOTFOUND : TutorialManager.TUTORIAL_PHASE.OFF); i++)
                     Host.Wait(1f);
             }
@@ -233,7 +233,7 @@ namespace Game.Tests
             foreach (int no in new[] { 0, 2, 4 })
             {
                 Host.Click("Canvas/UnitsTab/Tabs/Units/Viewport/Content/UnitPanel[" + no + "]");
-                Host.Map(report.transform.position.x, report.transform.position.y);
+                DoubleTap(report.transform.position);
             }
             for (int i = 0; i < 150 && report; i++) Host.Wait(1f);
             Command("finishd");

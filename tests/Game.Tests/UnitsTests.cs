@@ -36,7 +36,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void OnDutyEachSquadStandsAtAStationOfItsServiceAndHasACard()
+        public void OnDutyEachSquadStandsAtTheIconOfAStationOfItsServiceAndHasACard()
         {
             StartDuty();
             Host.Click("Canvas/UnitsTab/Open");
@@ -50,6 +50,7 @@ namespace Game.Tests
                 string home = unit.squad.vehicles[0].ofType.type == "police" ? "police" : unit.squad.vehicles[0].ofType.type == "medical" ? "hospital" : "fire_station";
                 MapPoint station = gm.cityData.POIs[home][0];
                 Assert.Equal(gm.latLonToVect(station.lat, station.lon), unit.transform.localPosition);
+                Assert.Contains(Object.FindObjectsOfType<ObjectBase>(), icon => icon.transform.position == unit.transform.position);
             }
             string tooltip = Host.Find(Cards + "UnitPanel[0]").GetComponent<TooltipTrigger>().tooltip;
             Assert.StartsWith(Unit(1).squad.vehicles[0].ofType.name + "\nSpeed: 1\n\nStaff:\n-" + Unit(1).squad.members[0].getName().ToUpper(), tooltip);
@@ -74,17 +75,28 @@ namespace Game.Tests
             Host.Click("Canvas/UnitsTab/Open");
             Host.Click(Cards + "UnitPanel[" + (a - 1) + "]");
             Assert.Contains("Ready for orders.", Host.Show("City/Map/PoliceNode/Police[" + (a - 1) + "]/bubble"));
-            Host.Map(report.transform.position.x, report.transform.position.y);
+            DoubleTap(report.transform.position);
             Assert.Equal("GO TO REPORT", State(a));
             Assert.Contains(Unit(a), report.assignedTeams);
 
             Host.Click(Cards + "UnitPanel[" + (b - 1) + "]");
-            Host.Map(132f, 33f);
+            DoubleTap(new Vector3(132f, 33f));
             Assert.Equal("GO TO PLACE", State(b));
             WaitUntil(() => incident.wayResolved != ReportInstance.ResolveType.NONEYET && State(b) == "AT PLACE");
             Assert.Equal(ReportInstance.ResolveType.RESOLVED, incident.wayResolved);
             Assert.Same(Unit(a), report.resolvedByUnit);
             Assert.Equal(new Vector3(132f, 33f, 0f), Unit(b).transform.localPosition);
+        }
+
+        [Fact]
+        public void OneTapOnAMarkerOpensItsWindowOnceNoSecondTapFollows()
+        {
+            StartDuty();
+            ReportBase report = WaitForIncident();
+            Host.Map(report.transform.position.x, report.transform.position.y);
+            Assert.Null(Host.Find("Canvas/ReportWindows/ReportWindow"));
+            Host.Wait(0.5f);
+            Assert.Contains(report.reportInstance.ofType.name, Host.Show("Canvas/ReportWindows/ReportWindow/Title"));
         }
 
         [Fact]
@@ -96,7 +108,7 @@ namespace Game.Tests
             Vector3 station = Unit(a).transform.localPosition;
             Host.Click("Canvas/UnitsTab/Open");
             Host.Click(Cards + "UnitPanel[" + (a - 1) + "]");
-            Host.Map(report.transform.position.x, report.transform.position.y);
+            DoubleTap(report.transform.position);
             WaitUntil(() => report.resolvedByUnit);
             Assert.Equal("GO TO BASE", State(a));
             WaitUntil(() => State(a) == "READY");
@@ -143,7 +155,7 @@ namespace Game.Tests
             StartDuty();
             Host.Click("Canvas/UnitsTab/Open");
             Host.Click(Cards + "UnitPanel[0]");
-            Host.Map(66f, 66f);
+            DoubleTap(new Vector3(66f, 66f));
             for (int i = 0; i < 12; i++)
             {
                 Host.Wait(0.5f);
