@@ -158,6 +158,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnOwnedAddOnsRiotFromTheConsoleBringsItsProtestAndItsCallsRing()
+        {
+            UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters");
+            try
+            {
+                StartGame();
+                Host.Click("Canvas/MainMenu/Extensions");    // the store, asked once, answers owned
+                StartDuty(100f);
+                Command("startevent riot");
+                Host.Wait(11f);
+                Assert.Contains(gm.reportList, r => r.reportInstance.ofType.id == "protest");
+                Assert.Equal("bos3polbeat", gm.newCallButton.conversation?.id);
+            }
+            finally
+            {
+                UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters", false);
+            }
+        }
+
+        [Fact]
         public void ANewPlayersTutorialFollowsTheCallAndItsOwnSearchToItsEnd()
         {
             Preferences.cityID = "150921582";    // a fresh run's city: the tutorial's

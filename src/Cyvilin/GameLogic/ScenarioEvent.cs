@@ -300,9 +300,7 @@ namespace Cyvilin.GameLogic
 
         public void setEventWindow(ReportInstance eventReport, bool polNeeded = true, bool medNeeded = true, bool fireNeeded = true)
         {
-            // The window is built hidden and shown later.
             eventReport.reportWindow = ReportWindow.makeMainFrame(eventReport);
-            eventReport.reportWindow.gameObject.SetActive(false);
 
             // Keeps only the text before ':' of each localized label.
             if (polNeeded) { eventReport.reportWindow.reportDetailsPanel.polField.GetComponentInChildren<UnityEngine.UI.Text>().text = LEManager.Get("reportDetailsPanel.policeIntervention").Split(':')[0]; }
@@ -322,6 +320,8 @@ namespace Cyvilin.GameLogic
                 var tagPoliceman = o.icon.GetComponentInChildren<DragableTagPoliceman>();
                 if (tagPoliceman != null) { tagPoliceman.personType.gameObject.SetActive(false); }
             }
+            // The window is filled while shown (its parts are found only then), then hidden until shown later.
+            eventReport.reportWindow.gameObject.SetActive(false);
         }
     }
 }
