@@ -178,9 +178,11 @@ namespace Cyvilin.GameLogic
                 }
             }
             EventScene onSite = scene;
-            if (target.resolve(this))
+            // Kept first: resolving can already release the element (the unit taking the last
+            // injured person leaves the scene).
+            EventElement done = target;
+            if (done.resolve(this))
             {
-                EventElement done = target;
                 release();
                 done.executeActionsOnEnd();
                 // Taking an injured person away can already have sent the unit off the scene.
