@@ -18,6 +18,11 @@ public class AchievementManager : Singleton<AchievementManager>
 	/// Set while a sign-in is under way.
 	/// </summary>
 	public bool isOnAuthenticate;
+	/// <summary>
+	/// The count an achievement won by counting is unlocked at (achiv_meds: injured people
+	/// brought to hospital).
+	/// </summary>
+	static readonly Dictionary<string, int> valueConditions = new Dictionary<string, int> { { "achiv_meds", 20 } };
 
 	protected override void InitializeSingleton()
 	{
@@ -26,7 +31,7 @@ public class AchievementManager : Singleton<AchievementManager>
 
 	/// <summary>
 	/// Fills allAchievements with one entry per known key, taking the state the player profile
-	/// holds for it when there is one.
+	/// holds for it when there is one, and its count.
 	/// </summary>
 	public void loadAchievements()
 	{
@@ -50,6 +55,7 @@ public class AchievementManager : Singleton<AchievementManager>
 			{
 				achievement = new Achievement() { id = key };
 			}
+			valueConditions.TryGetValue(key, out achievement.valueCondition);
 			allAchievements[key] = achievement;
 		}
 	}
