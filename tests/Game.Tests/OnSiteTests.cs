@@ -98,14 +98,20 @@ namespace Game.Tests
         {
             ReportBase report = Incident("onsite2");
             ReportInstance ri = report.reportInstance;
+            Achievement meds = AchievementManager.instance.allAchievements["achiv_meds"];
+            meds.currentValue = 19;
             Send(report, 3);
             WaitUntil(() => Element(report, "injured0") == null);
             Assert.Contains("First aid was given to Driver.", ri.reportEntries);
             Assert.Contains("Driver was taken to hospital.", ri.reportEntries);
+            // The element's own end action (achiv=lifesaving) runs though the unit left with it.
+            Assert.True(AchievementManager.instance.allAchievements["achiv_lifesaving"].unlocked);
             Assert.Equal("GO TO BASE", State(3));
             Assert.Equal(ReportInstance.ResolveType.NONEYET, ri.wayResolved);
+            Assert.False(meds.unlocked);
             WaitUntil(() => State(3) == "READY");
             Assert.Equal(1, gm.levelData.statistics.injuriedInHospital);
+            Assert.True(meds.unlocked);
 
             Send(report, 1);
             WaitUntil(() => !report, 150);
