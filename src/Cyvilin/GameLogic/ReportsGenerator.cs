@@ -307,9 +307,10 @@ namespace Cyvilin.GameLogic
                     image.enabled = false;
                 }
             }
-            // The target is hidden and its tag turned off until it is found.
+            // The target is hidden, its tag turned off and its card taken away until it is found.
             pb.hided = true;
             pb.transform.Find("Tag").gameObject.SetActive(false);
+            Singleton<ReportsTab>.instance.tabController.removeReport(pb);
 
             return rb;
         }
