@@ -158,19 +158,25 @@ namespace Game.Tests
             Assert.True(AchievementManager.instance.allAchievements["achiv_tactical"].unlocked);
         }
 
+        int ReportCards(string name) => Host.Show("Canvas/ReportsTab").Split('\n').Count(l => l.Trim() == "Name: \"" + name + "\"");
+
         [Fact]
-        public void AUnitOnSiteWorksTheSearchAndRevealsTheHiddenIncident()
+        public void AUnitOnSiteWorksTheSearchRevealsTheHiddenIncidentAndDrivesThere()
         {
             ReportBase marker = Incident("onsite5");
             ReportBase target = gm.reportList.First(r => r.hided);
             Assert.NotNull(marker.searchAreaPanel);
+            Assert.Equal(1, ReportCards("RUNAWAY"));
             Send(marker, 1);
             WaitUntil(() => !target.hided);
             Assert.True(target.transform.Find("Tag").gameObject.activeSelf);
-            Assert.Contains("RUNAWAY", Host.Show("Canvas/ReportsTab"));
             Assert.NotNull(Element(target, "criminal0"));
             Host.Wait(1f);
             Assert.False(marker);
+            Assert.Equal(1, ReportCards("RUNAWAY"));
+            Assert.Equal("GO TO REPORT", State(1));
+            WaitUntil(() => !target);
+            Assert.Same(Unit(1), target.resolvedByUnit);
         }
 
         [Fact]

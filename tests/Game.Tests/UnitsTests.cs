@@ -88,19 +88,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AUnitWithNothingLeftToDoDrivesBackToItsStationAndIsReady()
+        public void AUnitThatResolvedAnIncidentCarryingNothingGoesOnPatrol()
         {
             StartDuty();
             ReportBase report = WaitForIncident();
             int a = Farthest(report);
-            Vector3 station = Unit(a).transform.localPosition;
             Host.Click("Canvas/UnitsTab/Open");
             Host.Click(Cards + "UnitPanel[" + (a - 1) + "]");
             Host.Map(report.transform.position.x, report.transform.position.y);
             WaitUntil(() => report.resolvedByUnit);
-            Assert.Equal("GO TO BASE", State(a));
-            WaitUntil(() => State(a) == "READY");
-            Assert.Equal(station, Unit(a).transform.localPosition);
+            Assert.Equal("PATROL", State(a));
+            Vector3 at = Unit(a).transform.localPosition;
+            Host.Wait(3f);
+            Assert.NotEqual(at, Unit(a).transform.localPosition);
         }
 
         [Fact]

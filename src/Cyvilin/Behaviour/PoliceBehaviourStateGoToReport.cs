@@ -36,8 +36,16 @@ namespace Cyvilin.Behaviour
 		public override void behave ()
 		{
 			if (!controller.targetReport) {
-				goToBase ();
+				base.goToBase ();
 			}
+		}
+
+		/// <summary>
+		/// The end of the incident the unit left for this one (a found search target) does not call
+		/// it back.
+		/// </summary>
+		public override void goToBase ()
+		{
 		}
 
 		public override void onNext ()

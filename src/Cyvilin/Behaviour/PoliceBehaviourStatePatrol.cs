@@ -55,6 +55,13 @@ namespace Cyvilin.Behaviour
 			goToReport (report);
 		}
 
+		/// <summary>
+		/// The end of the incident that sent the unit on patrol does not call it back.
+		/// </summary>
+		public override void goToBase ()
+		{
+		}
+
 		public override string getName ()
 		{
 			return "PATROL";
