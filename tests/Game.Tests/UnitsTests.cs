@@ -118,6 +118,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARandomIncidentOfASearchTypeHidesInASearchArea()
+        {
+            StartDuty(level =>
+            {
+                level.reportsNullPopulatities = true;
+                level.setReportPopularity("rep_hiddencriminal", 10);
+            });
+            WaitForIncident();
+            Assert.NotNull(gm.reportList.Single(r => !r.hided).searchAreaPanel);
+            Assert.Equal("rep_hiddencriminal", gm.reportList.Single(r => r.hided).reportInstance.ofType.id);
+        }
+
+        [Fact]
         public void ARadioLineShowsInTheBubbleAndTheNewsAndTheNewsSelectsItsUnit()
         {
             StartDuty();

@@ -198,7 +198,8 @@ namespace Cyvilin.Managers
 
 		/// <summary>
 		/// During the duty a random incident comes when the generator's time is up: placed at a POI
-		/// its type names (or somewhere in the city), with its marker and its card.
+		/// its type names (or somewhere in the city), with its marker and its card; one of a
+		/// search type is hidden in its search area.
 		/// </summary>
 		void checkRandomReports ()
 		{
@@ -214,6 +215,9 @@ namespace Cyvilin.Managers
 				ReportInstance ri = reportGenerator.getNewRandomReport ();
 				ri.randomizeLocation ();
 				addReport (ri);
+				if (ri.ofType.searchArea > 0) {
+					reportGenerator.createSearch (ri);
+				}
 			}
 		}
 	}
