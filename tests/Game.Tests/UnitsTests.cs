@@ -118,6 +118,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnIncidentLeftWithoutHelpFailsWhenItsTimeToReactRunsOut()
+        {
+            StartDuty(level =>
+            {
+                level.reportsNullPopulatities = true;
+                level.setReportPopularity("rep_drug_usage", 10);
+                gm.reportGenerator.reportTypes["rep_drug_usage"].timeToReact = 20f;
+            });
+            ReportBase report = WaitForIncident();
+            ReportInstance incident = report.reportInstance;
+            Host.Wait(15f);
+            Assert.True(report);
+            Host.Wait(6f);
+            Assert.False(report);
+            Assert.Equal(ReportInstance.ResolveType.UNHANDLED, incident.wayResolved);
+            Assert.Contains(incident, gm.levelData.statistics.removedReports);
+        }
+
+        [Fact]
         public void ARandomIncidentOfASearchTypeHidesInASearchArea()
         {
             StartDuty(level =>

@@ -88,6 +88,14 @@ namespace Cyvilin.Managers
 					call.reportInstance.reportWindow.talkDetailsPanel.actionSetLocation ();
 				}
 			}
+			// An incident waits for help only its time to react (units and searches add to it);
+			// then it fails as one ignored. Not while its caller is still on the line.
+			foreach (ReportInstance ri in new List<ReportInstance> (queuedReportsList)) {
+				if (!ri.isRollingConversation () && (ri.timeLeftToReact -= delta) <= 0f) {
+					ri.finalOpinion = ri.getIgnoreOpinion ();
+					FailReport (ri);
+				}
+			}
 		}
 
 		/// <summary>
