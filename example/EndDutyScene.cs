@@ -11,7 +11,7 @@ namespace Example
     {
         static partial void BuildEndDuty(GameManager gm, Transform canvas)
         {
-            foreach (string field in new[] { "Resolved", "Failed", "Reputation", "Cash", "Income", "Efficiency", "Outcome" })
+            foreach (string field in new[] { "Resolved", "Failed", "Reputation", "Cash", "Income", "Efficiency", "Outcome", "Report" })
                 Child(gm.dutySummary.transform, field, typeof(Text));
             Child(gm.dutySummary.transform, "Next", typeof(Button)).GetComponent<Button>().onClick.AddListener(gm.closeDutySummary);
 

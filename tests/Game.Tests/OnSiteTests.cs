@@ -91,6 +91,11 @@ namespace Game.Tests
             Assert.Equal("1 / 1", Unit(1).vehicleSeatsStatus());
             WaitUntil(() => State(1) == "READY");
             Assert.Equal(1, gm.levelData.statistics.criminalsCatched);
+            // The duty's summary lists the incident's report under its name.
+            Host.Key("BackQuote");
+            Host.Type("Console/Canvas/ConsolePanel/InputPanel/InputField", "finishd");
+            Host.Key("Return");
+            Assert.Contains("FIRE AND ASSAULT\n" + string.Join("\n", ri.reportEntries) + "\n", Host.Find("Canvas/DutySummary/Report").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]

@@ -166,7 +166,8 @@ namespace Cyvilin.Managers
 
 		/// <summary>
 		/// Writes the duty's figures into the summary's texts ("Resolved", "Failed", "Reputation",
-		/// "Cash", "Income", "Efficiency", and "Outcome" after the city's last duty) and shows it.
+		/// "Cash", "Income", "Efficiency", "Outcome" after the city's last duty, and "Report": each
+		/// incident's after-action lines under its name) and shows it.
 		/// </summary>
 		void showDutySummary (int resolved, int failed, int income)
 		{
@@ -182,6 +183,13 @@ namespace Cyvilin.Managers
 				outcome = LEManager.Get (cityWon ? "game.city.won" : "game.city.lost");
 			}
 			setSummaryText ("Outcome", outcome);
+			string report = string.Empty;
+			foreach (ReportInstance ri in levelData.statistics.removedReports) {
+				if (ri.reportEntries.Count > 0) {
+					report += ri.ofType.name + "\n" + string.Join ("\n", ri.reportEntries) + "\n";
+				}
+			}
+			setSummaryText ("Report", report);
 			dutySummary.SetActive (true);
 		}
 
