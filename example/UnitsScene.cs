@@ -108,6 +108,7 @@ namespace Example
                 GameObject card = Prefab(set, holder, name, typeof(Button), typeof(LayoutElement), typeof(TooltipTrigger));
                 card.GetComponent<LayoutElement>().preferredHeight = 40;
                 Fill(card.AddComponent<UnitPanel>());
+                card.GetComponent<UnitPanel>().inactiveImage.SetActive(false);
             }
 
             GameObject newsLine = Prefab(set, holder, "NewsButtonDown", typeof(Button));

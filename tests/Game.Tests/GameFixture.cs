@@ -35,8 +35,9 @@ namespace Game.Tests
             LevelData.careerMode = career ?? CareerModes.DAILYROUTINE;
             Preferences.cityID = cityId;
             Preferences.difficulty = difficulty;
-            // What the menu stores before it loads the Game scene.
+            // What the menu stores before it loads the Game scene; its city button opens the store.
             UnityEngine.PlayerPrefs.SetString("cityID", cityId);
+            InAppPurchaseComponent.instance.InitializePurchasing();
             SceneManager.LoadScene("Game");
             Host.Wait(wait);
         }

@@ -170,6 +170,51 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WithTheAddOnTheDutyOffersReinforcementsTheCashAffordsAndCallsOneToAPoint()
+        {
+            const string Reinforcements = "Canvas/UnitsTab/Tabs/Reinforcements/Viewport/Content/ReinforcementPanel";
+            const string Console = "Console/Canvas/ConsolePanel/InputPanel/InputField";
+            UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters");
+            try
+            {
+                StartDuty(level => level.cash = 0);
+                Host.Click("Canvas/UnitsTab/Open");
+                Host.Click("Canvas/UnitsTab/HeaderButtons/Reinforcements");
+                Assert.Equal(8, Host.Show("Canvas/UnitsTab").Split('\n').Count(l => l.Trim() == "ReinforcementPanel"));
+                Assert.False(Host.Find(Reinforcements).GetComponent<UnityEngine.UI.Button>().interactable);
+                Host.Key("BackQuote");
+                Host.Type(Console, "givemethemoney");
+                Host.Key("Return");
+                Host.Key("BackQuote");
+                Assert.True(Host.Find(Reinforcements).GetComponent<UnityEngine.UI.Button>().interactable);
+
+                // The first card, the medical helicopter, comes to a double-tapped point.
+                Host.Click(Reinforcements);
+                Host.Map(100f, 100f);
+                Host.Map(100f, 100f);
+                Host.Wait(4f);
+                Assert.Contains(gm.policeList, p => p.squad.vehicles[0].ofType.id == "ve_medheli");
+                Assert.Equal(1000000 - 1800, gm.levelData.cash);
+
+                // The next duty offers them afresh.
+                Host.Key("BackQuote");
+                Host.Type(Console, "finishd");
+                Host.Key("Return");
+                Host.Key("BackQuote");
+                Host.Click("Canvas/DutySummary/Next");
+                Host.Click("Canvas/TopPanel/StartDuty");
+                Host.Wait(0.5f);
+                Host.Click("Canvas/UnitsTab/Open");
+                Host.Click("Canvas/UnitsTab/HeaderButtons/Reinforcements");
+                Assert.Equal(8, Host.Show("Canvas/UnitsTab").Split('\n').Count(l => l.Trim() == "ReinforcementPanel"));
+            }
+            finally
+            {
+                UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters", false);
+            }
+        }
+
+        [Fact]
         public void UnitsKeepToTheRoadsAndStandStillWhileTheGameIsPaused()
         {
             StartDuty();

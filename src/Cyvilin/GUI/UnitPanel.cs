@@ -47,7 +47,6 @@ namespace Cyvilin.GUI
             {
                 seats.text = seatsNo + " / " + limit;
             }
-            inactiveImage.SetActive(false);
         }
 
         void Update()

@@ -4,6 +4,7 @@ using UnityEngine;
 using Cyvilin.Assets;
 using Cyvilin.General;
 using Cyvilin.GameLogic;
+using Cyvilin.GUI;
 using Cyvilin.Report;
 using LocalizationEditor;
 
@@ -67,6 +68,7 @@ namespace Cyvilin.Managers
 			SetTimeSpeedMx (1f, false);
 			dutyMode = true;
 			createUnits ();
+			UnitsTab.instance.addReinforcementPanels ();
 			Singleton<TipManager>.instance.loader.SetActive (false);
 			Singleton<TipManager>.instance.loaderMobile.SetActive (false);
 		}

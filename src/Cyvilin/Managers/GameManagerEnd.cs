@@ -127,7 +127,8 @@ namespace Cyvilin.Managers
 		}
 
 		/// <summary>
-		/// The duty's units and their cards go; the squads stay in the level.
+		/// The duty's units and their cards go, and the reinforcements' cards; the squads stay in
+		/// the level.
 		/// </summary>
 		void removeUnits ()
 		{
@@ -139,6 +140,7 @@ namespace Cyvilin.Managers
 			}
 			policeList.Clear ();
 			notInteractable.Clear ();
+			UnitsTab.instance.clearReinforcements ();
 			foreach (Transform card in UnitsTab.instance.tabController.container) {
 				Destroy (card.gameObject);
 			}

@@ -137,6 +137,7 @@ namespace Cyvilin.Managers
 		public void setCashButton (int cash)
 		{
 			cashButton.text = "$" + cash;
+			Cyvilin.GUI.UnitsTab.instance.canAffordForReinforcements ();
 		}
 
 		public bool canBuy (GameLogicObject glo)
