@@ -90,12 +90,13 @@ namespace Cyvilin.Managers
 					call.reportInstance.reportWindow.talkDetailsPanel.actionSetLocation ();
 				}
 			}
-			// An incident waits for help only its time to react (units and searches add to it);
-			// then it fails as one ignored. Not while its caller is still on the line.
-			foreach (ReportInstance ri in new List<ReportInstance> (queuedReportsList)) {
-				if (!ri.isRollingConversation () && (ri.timeLeftToReact -= delta) <= 0f) {
-					ri.finalOpinion = ri.getIgnoreOpinion ();
-					FailReport (ri);
+			// An incident on the map waits for help only its time to react (arriving units and
+			// searches add to it, to a search's marker and target alike); then it fails as one
+			// ignored.
+			foreach (ReportBase rb in new List<ReportBase> (reportList)) {
+				if ((rb.reportInstance.timeLeftToReact -= delta) <= 0f) {
+					rb.reportInstance.finalOpinion = rb.reportInstance.getIgnoreOpinion ();
+					FailReport (rb.reportInstance);
 				}
 			}
 		}
