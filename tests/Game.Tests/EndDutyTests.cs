@@ -163,8 +163,6 @@ namespace Game.Tests
             UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters");
             try
             {
-                StartGame();
-                Host.Click("Canvas/MainMenu/Extensions");    // the store, asked once, answers owned
                 StartDuty(100f);
                 Command("startevent riot");
                 Host.Wait(11f);

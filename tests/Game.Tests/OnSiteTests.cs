@@ -91,6 +91,11 @@ namespace Game.Tests
             Assert.Equal("1 / 1", Unit(1).vehicleSeatsStatus());
             WaitUntil(() => State(1) == "READY");
             Assert.Equal(1, gm.levelData.statistics.criminalsCatched);
+            // The duty's summary lists the incident's report under its name.
+            Host.Key("BackQuote");
+            Host.Type("Console/Canvas/ConsolePanel/InputPanel/InputField", "finishd");
+            Host.Key("Return");
+            Assert.Contains("FIRE AND ASSAULT\n" + string.Join("\n", ri.reportEntries) + "\n", Host.Find("Canvas/DutySummary/Report").GetComponent<UnityEngine.UI.Text>().text);
         }
 
         [Fact]
@@ -98,14 +103,20 @@ namespace Game.Tests
         {
             ReportBase report = Incident("onsite2");
             ReportInstance ri = report.reportInstance;
+            Achievement meds = AchievementManager.instance.allAchievements["achiv_meds"];
+            meds.currentValue = 19;
             Send(report, 3);
             WaitUntil(() => Element(report, "injured0") == null);
             Assert.Contains("First aid was given to Driver.", ri.reportEntries);
             Assert.Contains("Driver was taken to hospital.", ri.reportEntries);
+            // The element's own end action (achiv=lifesaving) runs though the unit left with it.
+            Assert.True(AchievementManager.instance.allAchievements["achiv_lifesaving"].unlocked);
             Assert.Equal("GO TO BASE", State(3));
             Assert.Equal(ReportInstance.ResolveType.NONEYET, ri.wayResolved);
+            Assert.False(meds.unlocked);
             WaitUntil(() => State(3) == "READY");
             Assert.Equal(1, gm.levelData.statistics.injuriedInHospital);
+            Assert.True(meds.unlocked);
 
             Send(report, 1);
             WaitUntil(() => !report, 150);
@@ -152,19 +163,25 @@ namespace Game.Tests
             Assert.True(AchievementManager.instance.allAchievements["achiv_tactical"].unlocked);
         }
 
+        int ReportCards(string name) => Host.Show("Canvas/ReportsTab").Split('\n').Count(l => l.Trim() == "Name: \"" + name + "\"");
+
         [Fact]
-        public void AUnitOnSiteWorksTheSearchAndRevealsTheHiddenIncident()
+        public void AUnitOnSiteWorksTheSearchRevealsTheHiddenIncidentAndDrivesThere()
         {
             ReportBase marker = Incident("onsite5");
             ReportBase target = gm.reportList.First(r => r.hided);
             Assert.NotNull(marker.searchAreaPanel);
+            Assert.Equal(1, ReportCards("RUNAWAY"));
             Send(marker, 1);
             WaitUntil(() => !target.hided);
             Assert.True(target.transform.Find("Tag").gameObject.activeSelf);
-            Assert.Contains("RUNAWAY", Host.Show("Canvas/ReportsTab"));
             Assert.NotNull(Element(target, "criminal0"));
             Host.Wait(1f);
             Assert.False(marker);
+            Assert.Equal(1, ReportCards("RUNAWAY"));
+            Assert.Equal("GO TO REPORT", State(1));
+            WaitUntil(() => !target);
+            Assert.Same(Unit(1), target.resolvedByUnit);
         }
 
         [Fact]

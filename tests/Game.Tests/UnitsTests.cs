@@ -100,19 +100,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AUnitWithNothingLeftToDoDrivesBackToItsStationAndIsReady()
+        public void AUnitThatResolvedAnIncidentCarryingNothingGoesOnPatrol()
         {
             StartDuty();
             ReportBase report = WaitForIncident();
             int a = Farthest(report);
-            Vector3 station = Unit(a).transform.localPosition;
             Host.Click("Canvas/UnitsTab/Open");
             Host.Click(Cards + "UnitPanel[" + (a - 1) + "]");
             DoubleTap(report.transform.position);
             WaitUntil(() => report.resolvedByUnit);
-            Assert.Equal("GO TO BASE", State(a));
-            WaitUntil(() => State(a) == "READY");
-            Assert.Equal(station, Unit(a).transform.localPosition);
+            Assert.Equal("PATROL", State(a));
+            Vector3 at = Unit(a).transform.localPosition;
+            Host.Wait(3f);
+            Assert.NotEqual(at, Unit(a).transform.localPosition);
         }
 
         [Fact]
@@ -127,6 +127,38 @@ namespace Game.Tests
             ReportBase report = WaitForIncident();
             Assert.Equal("rep_drug_usage", report.reportInstance.ofType.id);
             Assert.NotNull(Host.Find("Canvas/ReportsTab/Tabs/View/Container/ReportPanel"));
+        }
+
+        [Fact]
+        public void AnIncidentLeftWithoutHelpFailsWhenItsTimeToReactRunsOut()
+        {
+            StartDuty(level =>
+            {
+                level.reportsNullPopulatities = true;
+                level.setReportPopularity("rep_drug_usage", 10);
+                gm.reportGenerator.reportTypes["rep_drug_usage"].timeToReact = 20f;
+            });
+            ReportBase report = WaitForIncident();
+            ReportInstance incident = report.reportInstance;
+            Host.Wait(15f);
+            Assert.True(report);
+            Host.Wait(6f);
+            Assert.False(report);
+            Assert.Equal(ReportInstance.ResolveType.UNHANDLED, incident.wayResolved);
+            Assert.Contains(incident, gm.levelData.statistics.removedReports);
+        }
+
+        [Fact]
+        public void ARandomIncidentOfASearchTypeHidesInASearchArea()
+        {
+            StartDuty(level =>
+            {
+                level.reportsNullPopulatities = true;
+                level.setReportPopularity("rep_hiddencriminal", 10);
+            });
+            WaitForIncident();
+            Assert.NotNull(gm.reportList.Single(r => !r.hided).searchAreaPanel);
+            Assert.Equal("rep_hiddencriminal", gm.reportList.Single(r => r.hided).reportInstance.ofType.id);
         }
 
         [Fact]
@@ -147,6 +179,50 @@ namespace Game.Tests
             StartDuty();
             Assert.NotNull(Host.Find("Canvas/UnitsTab/HeaderButtons/Units"));
             Assert.Null(Host.Find("Canvas/UnitsTab/HeaderButtons/Reinforcements"));
+        }
+
+        [Fact]
+        public void WithTheAddOnTheDutyOffersReinforcementsTheCashAffordsAndCallsOneToAPoint()
+        {
+            const string Reinforcements = "Canvas/UnitsTab/Tabs/Reinforcements/Viewport/Content/ReinforcementPanel";
+            const string Console = "Console/Canvas/ConsolePanel/InputPanel/InputField";
+            UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters");
+            try
+            {
+                StartDuty(level => level.cash = 0);
+                Host.Click("Canvas/UnitsTab/Open");
+                Host.Click("Canvas/UnitsTab/HeaderButtons/Reinforcements");
+                Assert.Equal(8, Host.Show("Canvas/UnitsTab").Split('\n').Count(l => l.Trim() == "ReinforcementPanel"));
+                Assert.False(Host.Find(Reinforcements).GetComponent<UnityEngine.UI.Button>().interactable);
+                Host.Key("BackQuote");
+                Host.Type(Console, "givemethemoney");
+                Host.Key("Return");
+                Host.Key("BackQuote");
+                Assert.True(Host.Find(Reinforcements).GetComponent<UnityEngine.UI.Button>().interactable);
+
+                // The first card, the medical helicopter, comes to a double-tapped point.
+                Host.Click(Reinforcements);
+                DoubleTap(new Vector3(100f, 100f));
+                Host.Wait(4f);
+                Assert.Contains(gm.policeList, p => p.squad.vehicles[0].ofType.id == "ve_medheli");
+                Assert.Equal(1000000 - 1800, gm.levelData.cash);
+
+                // The next duty offers them afresh.
+                Host.Key("BackQuote");
+                Host.Type(Console, "finishd");
+                Host.Key("Return");
+                Host.Key("BackQuote");
+                Host.Click("Canvas/DutySummary/Next");
+                Host.Click("Canvas/TopPanel/StartDuty");
+                Host.Wait(0.5f);
+                Host.Click("Canvas/UnitsTab/Open");
+                Host.Click("Canvas/UnitsTab/HeaderButtons/Reinforcements");
+                Assert.Equal(8, Host.Show("Canvas/UnitsTab").Split('\n').Count(l => l.Trim() == "ReinforcementPanel"));
+            }
+            finally
+            {
+                UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters", false);
+            }
         }
 
         [Fact]

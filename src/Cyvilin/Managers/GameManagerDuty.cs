@@ -4,6 +4,7 @@ using UnityEngine;
 using Cyvilin.Assets;
 using Cyvilin.General;
 using Cyvilin.GameLogic;
+using Cyvilin.GUI;
 using Cyvilin.Report;
 using LocalizationEditor;
 
@@ -69,6 +70,7 @@ namespace Cyvilin.Managers
 			SetTimeSpeedMx (1f, false);
 			dutyMode = true;
 			createUnits ();
+			UnitsTab.instance.addReinforcementPanels ();
 			Singleton<TipManager>.instance.loader.SetActive (false);
 			Singleton<TipManager>.instance.loaderMobile.SetActive (false);
 		}
@@ -88,6 +90,15 @@ namespace Cyvilin.Managers
 				call.timeLeftToLocalize -= delta;
 				if (call.timeLeftToLocalize <= 0 && call.reportInstance.reportWindow) {
 					call.reportInstance.reportWindow.talkDetailsPanel.actionSetLocation ();
+				}
+			}
+			// An incident on the map waits for help only its time to react (arriving units and
+			// searches add to it, to a search's marker and target alike); then it fails as one
+			// ignored.
+			foreach (ReportBase rb in new List<ReportBase> (reportList)) {
+				if ((rb.reportInstance.timeLeftToReact -= delta) <= 0f) {
+					rb.reportInstance.finalOpinion = rb.reportInstance.getIgnoreOpinion ();
+					FailReport (rb.reportInstance);
 				}
 			}
 		}
