@@ -116,7 +116,10 @@ public class CityWindow : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDr
 
 	private void LerpToPage(int aPageIndex)
 	{
-		// Button presses past either end stay on the first or last page.
+		// Button presses past either end stay on the first or last page; with no page there is
+		// nothing to move to.
+		if (pageCount == 0)
+			return;
 		aPageIndex = Mathf.Clamp(aPageIndex, 0, pageCount - 1);
 		lerpTo = pagePositions[aPageIndex];
 		lerp = true;
@@ -170,6 +173,8 @@ public class CityWindow : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDr
 	
 	public void SetPage(int aPageIndex)
 	{
+		if (pageCount == 0)
+			return;
 		aPageIndex = Mathf.Clamp(aPageIndex, 0, pageCount - 1);
 		activeContainer.anchoredPosition = pagePositions[aPageIndex];
 		currentPage = aPageIndex;
@@ -245,8 +250,9 @@ public class CityWindow : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDr
 
 	public void startCampaign()
 	{
-		// Fills only once. Spawned cities stay until clearCampaignScreen runs.
-		if (activeContainer.childCount == 0) {
+		// Fills both containers only once; the regular one holds every level, so it marks the
+		// fill. Spawned cities stay until clearCampaignScreen runs.
+		if (regularCareerCities.childCount == 0) {
 			fillCampaignScreen();
 		}
 	}

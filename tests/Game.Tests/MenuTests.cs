@@ -95,6 +95,18 @@ namespace Game.Tests
             Host.Click("Canvas/CareerModeWindow/SingleCity");
             Assert.Null(Host.Find("Canvas/CareerWindow/Viewport/RegularCities"));
             Assert.Equal(5, Host.Find("Canvas/CareerWindow/Viewport/SingleCities").transform.childCount);
+
+            // A campaign with no city for single runs: its story cards are not spawned again.
+            PlayerProfileManager.profileInstance.campaign.levelList.RemoveRange(1, 5);
+            PlayerProfileManager.profileInstance.Save();
+            StartGame();
+            foreach (string mode in new[] { "Story", "SingleCity", "Story" })
+            {
+                Host.Key("Escape");
+                Host.Click("Canvas/MainMenu/Career");
+                Host.Click("Canvas/CareerModeWindow/" + mode);
+            }
+            Assert.Equal(1, Host.Find("Canvas/CareerWindow/Viewport/RegularCities").transform.childCount);
         }
 
         [Fact]
