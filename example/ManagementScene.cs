@@ -56,6 +56,9 @@ namespace Example
             var pages = sliding.AddComponent<BasicSlidingPanelComponent>();
             pages.container = Child(sliding.transform, "Container");
             pages.pages = new[] { Child(pages.container.transform, "Page0"), Child(pages.container.transform, "Page1") };
+            // One page wide, the pages side by side.
+            ((RectTransform)sliding.transform).sizeDelta = new Vector2(800f, 600f);
+            ((RectTransform)pages.pages[1].transform).anchoredPosition = new Vector2(800f, 0f);
             pages.nextButton = Child(sliding.transform, "Next", typeof(Button)).GetComponent<Button>();
             pages.prevButton = Child(sliding.transform, "Prev", typeof(Button)).GetComponent<Button>();
             var orientation = root.AddComponent<ScreenOrientationComponent>();

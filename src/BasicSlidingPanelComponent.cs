@@ -31,7 +31,7 @@ public class BasicSlidingPanelComponent : MonoBehaviour, IEventSystemHandler, ID
     Vector2 _startPosition; // used for fast swipe
 
     /// <summary>
-    /// Never assigned, so it stays 0 and the upper-bound check in OnEndDrag never passes.
+    /// One page (the panel's width), set in Start; a longer swipe snaps to the nearest page.
     /// </summary>
     int _fastSwipeThresholdMaxLimit; // largest allowed fast swipe
 
@@ -40,6 +40,7 @@ public class BasicSlidingPanelComponent : MonoBehaviour, IEventSystemHandler, ID
     {
         nextButton.onClick.AddListener(nextPage);
         prevButton.onClick.AddListener(previousPage);
+        _fastSwipeThresholdMaxLimit = (int)GetComponent<RectTransform>().rect.width;
 
         foreach (GameObject page in pages)
         {

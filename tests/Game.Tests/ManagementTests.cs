@@ -150,6 +150,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AFastSwipeOnThePagedPanelStepsOnePage()
+        {
+            OpenManagement();
+            var orientation = Object.FindObjectOfType<ScreenOrientationComponent>();
+            orientation.orientationCamera_Click();                // the portrait layout pages its panel
+            var panel = Host.Find(UI + "Sliding").GetComponent<BasicSlidingPanelComponent>();
+            var content = (RectTransform)panel.container.transform;
+            var ev = new UnityEngine.EventSystems.PointerEventData(null);
+            panel.OnBeginDrag(ev);
+            panel.OnDrag(ev);
+            content.anchoredPosition = new Vector2(-300f, 0f);   // the finger takes the page 300 to the left
+            panel.OnEndDrag(ev);
+            Host.Wait(1f);
+            Assert.Equal(1, panel.currentID);
+            Assert.Equal(-800f, content.anchoredPosition.x);
+            orientation.orientationCamera_Click();
+        }
+
+        [Fact]
         public void TheTypeTogglesHideAndShowTheRowsOfTheirUnits()
         {
             OpenManagement();
