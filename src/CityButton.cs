@@ -40,7 +40,7 @@ public class CityButton : MonoBehaviour,IPointerEnterHandler
 	/// not stop with this object.
 	/// </summary>
 	void updateThisCity(){
-		StartCoroutine (GUIMenuManager.instance.updateMap (cityId));
+		GUIMenuManager.instance.StartCoroutine (GUIMenuManager.instance.updateMap (cityId));
 		Destroy (gameObject);
 	}
 	public void chooseCity(){

@@ -230,7 +230,7 @@ namespace Cyvilin.Managers
         /// </summary>
         public string getFromFirstNode(string path, string attribute)
         {
-            XmlReader xmlReader = readXML(path);
+            using XmlReader xmlReader = readXML(path);
 
             // Moves the reader to the first "node" element, where the attribute is read.
             xmlReader.ReadToFollowing("node");
@@ -713,6 +713,8 @@ namespace Cyvilin.Managers
         {
             options.showTutorial.isOn = Preferences.showTutorial;
             options.showTutorial.onValueChanged.AddListener(ShowTutorial);
+            optionsMobile.showTutorial.isOn = Preferences.showTutorial;
+            optionsMobile.showTutorial.onValueChanged.AddListener(ShowTutorial);
         }
 
         void ShowTutorial(bool arg0)
@@ -726,9 +728,9 @@ namespace Cyvilin.Managers
                 && (Directory.GetFiles(Application.persistentDataPath + "/Career", "*.xml")).Count() == 0
                 && (Directory.GetFiles(Application.persistentDataPath + "/FreeGames", "*.xml")).Count() == 0
                 && (Directory.GetFiles(Application.persistentDataPath + "/Stories", "*.xml")).Count() == 0)
-                continueButton.interactable = false;
+                continueButton.interactable = continueButtonMobile.interactable = false;
             else
-                continueButton.interactable = true;
+                continueButton.interactable = continueButtonMobile.interactable = true;
         }
 
         public bool isAllCityFilesStored(string path, string cityId)
@@ -1009,10 +1011,9 @@ namespace Cyvilin.Managers
                 creditsContainer.verticalNormalizedPosition = Mathf.MoveTowards(creditsContainer.verticalNormalizedPosition, 0, 0.05f * Time.deltaTime);
                 if (creditsContainer.verticalNormalizedPosition == 0)
                 {
-                    // StopAllCoroutines stops every coroutine on this component, including this
-                    // one. Any other coroutine running here, such as updateMap or
-                    // showUnlockedCity, is stopped at the same moment.
-                    StopAllCoroutines();
+                    // Only this scroll ends; a map update or showUnlockedCity running on this
+                    // component goes on.
+                    yield break;
                 }
                 yield return null;
             }
@@ -1039,11 +1040,10 @@ namespace Cyvilin.Managers
 
 
 
-            // Waits until exactly four files beginning with the city id exist in Maps. That is the
-            // same set isAllCityFilesStored checks: the xml plus the BCG, BCGbig and BCGsmall
-            // images. There is no timeout, so a download that never finishes leaves this coroutine
-            // waiting.
-            while (Directory.GetFiles(Application.persistentDataPath + "/Maps/", cityId + "*").Length != 4)
+            // Waits until the city's four files exist in Maps, the set isAllCityFilesStored checks:
+            // the xml plus the BCG, BCGbig and BCGsmall images. There is no timeout, so a download
+            // that never finishes leaves this coroutine waiting.
+            while (!isAllCityFilesStored(Application.persistentDataPath + "/Maps", cityId))
             {
                 yield return null;
             }
@@ -1054,7 +1054,10 @@ namespace Cyvilin.Managers
             string[] files = Directory.GetFiles(Application.persistentDataPath + "/Maps/", cityId + "*");
             foreach (var item in files)
             {
-                File.Delete(item);
+                // Only this city's map and images; another city's id may begin with this one.
+                string name = Path.GetFileName(item);
+                if (name == cityId + ".xml" || name.StartsWith(cityId + "BCG"))
+                    File.Delete(item);
             }
             // The free-game save for the city is removed together with its map files.
             File.Delete(Application.persistentDataPath + "/FreeGames/" + cityId + ".xml");
