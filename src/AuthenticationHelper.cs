@@ -26,6 +26,11 @@ public class AuthenticationHelper {
                 // false.
                 Singleton<AchievementManager>.instance.waitForAuthentication();
                 Social.localUser.Authenticate((System.Action<bool>) delegate (bool success) {
+                        // A retry that fails again is handled as the first failure: the error popup.
+                        if (!success) {
+                                onAuthenticate(success);
+                                return;
+                        }
                         Singleton<TipManager>.instance.loader.SetActive(false);
                         Singleton<TipManager>.instance.loaderMobile.SetActive(false);
                         Singleton<AchievementManager>.instance.isOnAuthenticate = false;
@@ -88,8 +93,8 @@ public class AuthenticationHelper {
                         if (SceneManager.GetActiveScene().name.Equals("Menu")) {
                                 if (Singleton<TipManager>.instance) {
                                         if (Singleton<TipManager>.instance.tip || Singleton<TipManager>.instance.tipMobile) {
-                                                Singleton<TipManager>.instance.tip.SetActive(false);
-                                                Singleton<TipManager>.instance.tipMobile.SetActive(false);
+                                                if (Singleton<TipManager>.instance.tip) Singleton<TipManager>.instance.tip.SetActive(false);
+                                                if (Singleton<TipManager>.instance.tipMobile) Singleton<TipManager>.instance.tipMobile.SetActive(false);
                                                 Singleton<TipManager>.instance.loader.SetActive(false);
                                                 Singleton<TipManager>.instance.loaderMobile.SetActive(false);
                                                 Singleton<TipManager>.instance.abortButton.gameObject.SetActive(false);

@@ -1,5 +1,6 @@
 // Stand-in for the Google Play Games plug-in (GooglePlayGames, GooglePlayGames.BasicApi): the user is never
-// signed in; sign-in and stats calls fail through their callbacks, achievements read as locked.
+// signed in; sign-in and stats calls fail through their callbacks, achievements read as locked. Only a test's
+// own call to PlayGamesLocalUser.SetSignedIn lets sign-in succeed.
 using System;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
@@ -20,8 +21,11 @@ namespace GooglePlayGames
 
 	public class PlayGamesLocalUser : ILocalUser
 	{
-		public bool authenticated => false;
-		public void Authenticate(Action<bool> callback) => callback?.Invoke(false);
+		static bool signedIn;
+		public bool authenticated => signedIn;
+		public void Authenticate(Action<bool> callback) => callback?.Invoke(signedIn);
+		/// <summary>For tests only: lets sign-in succeed (or fail again) in this process.</summary>
+		public static void SetSignedIn(bool isSignedIn) => signedIn = isSignedIn;
 		public void GetStats(Action<CommonStatusCodes, PlayerStats> callback) => callback?.Invoke(CommonStatusCodes.SignInRequired, new PlayerStats());
 	}
 }

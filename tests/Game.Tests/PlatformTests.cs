@@ -21,7 +21,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFailedSignInShowsItsPopupAndTryAgainSignsInAgain()
+        public void AFailedSignInShowsItsPopupAndAFailedTryAgainShowsItAgain()
         {
             StartGame();
             Assert.Equal(LEManager.Get("mobile.playgamesservice.authenticationerror2"), Host.Find(PopUp + "/Message").GetComponent<Text>().text);
@@ -31,12 +31,20 @@ namespace Game.Tests
             Assert.True(AchievementManager.instance.isAuthenticationError);
             Assert.False(Social.localUser.authenticated);
 
+            // The retry fails too (never signed in here): the same popup again, its wait's loader gone.
             Host.Click(PopUp + "/Second");
-            Assert.Null(Host.Find(PopUp));
-            Assert.Null(Host.Find("Canvas/CanvasOverlay/Tip"));      // the wait's loader had no tip and is gone
+            Assert.Equal(LEManager.Get("mobile.playgamesservice.authenticationerror2"), Host.Find(PopUp + "/Message").GetComponent<Text>().text);
+            Assert.Null(Host.Find(PopUp + "/Cancel"));
+            Assert.Null(Host.Find("Canvas/CanvasOverlay/Tip"));
             Assert.Null(Host.Find("Canvas/CanvasOverlay/Loader"));
-            Assert.False(AchievementManager.instance.isAuthenticationError);
+            Assert.True(AchievementManager.instance.isAuthenticationError);
             Assert.False(new Achievement("achiv_meds").getState());
+
+            // A menu with the landscape tip only: a failed sign-in still shows its popup.
+            Host.Click(PopUp + "/OK");
+            TipManager.instance.tipMobile = null;
+            AuthenticationHelper.Authenticated(false);
+            Assert.NotNull(Host.Find(PopUp + "/Second"));
         }
     
         [Fact]
@@ -69,7 +77,16 @@ namespace Game.Tests
         public void OnlyAnOwnedAddOnsBundleIsLookedForAndDownloaded()
         {
             StartGame();
-            Host.Click(PopUp + "/Second");
+            // A retry of the sign-in that succeeds loads the add-ons.
+            GooglePlayGames.PlayGamesLocalUser.SetSignedIn(true);
+            try
+            {
+                Host.Click(PopUp + "/Second");
+            }
+            finally
+            {
+                GooglePlayGames.PlayGamesLocalUser.SetSignedIn(false);
+            }
             Host.Wait(1f);
             Assert.True(AssetDLCManager.instance.isLoaded);
             Assert.Empty(AssetDLCManager.instance.bundles);
