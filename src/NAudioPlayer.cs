@@ -15,8 +15,8 @@ public static class NAudioPlayer
          MemoryStream mp3stream = new MemoryStream(data);
           
          // Convert the data in the stream to WAV format
-         Mp3FileReader mp3audio = new Mp3FileReader(mp3stream);
-         WaveStream waveStream = WaveFormatConversionStream.CreatePcmStream(mp3audio);
+         using Mp3FileReader mp3audio = new Mp3FileReader(mp3stream);
+         using WaveStream waveStream = WaveFormatConversionStream.CreatePcmStream(mp3audio);
           
          // Convert to WAV data
          WAV wav = new WAV(AudioMemStream(waveStream).ToArray());

@@ -86,7 +86,8 @@ namespace Assets.Scripts.Utils
                 sfilePath = filePath + ".ogg";
                 if (File.Exists(sfilePath))
                 {
-                    WWW w = new WWW(sfilePath);
+                    // A file is asked for by its file:// address; the request is released when the clip is taken.
+                    using WWW w = new WWW("file://" + sfilePath);
                     // Waits until the file is read, so the clip is ready when this method returns.
                     while (!w.isDone) { }
                     sound = w.audioClip;
