@@ -55,11 +55,12 @@ public class GameOrientationHelper
 
 		using(AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
-			AndroidJavaClass settingsClass = new AndroidJavaClass("android.provider.Settings$System");
+			using AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+			using AndroidJavaClass settingsClass = new AndroidJavaClass("android.provider.Settings$System");
+			using AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
 			// Reads the Android system setting "accelerometer_rotation", where 1 means auto-rotate
 			// is on and any other value counts as off.
-			int isAutoRotateInSettings= settingsClass.CallStatic<int>("getInt", currentActivity.Call<AndroidJavaObject>("getContentResolver"), "accelerometer_rotation");
+			int isAutoRotateInSettings= settingsClass.CallStatic<int>("getInt", contentResolver, "accelerometer_rotation");
 			bool isAutorotateEnabled = isAutoRotateInSettings == 1 ? true : false;
 			return isAutorotateEnabled;
 		}
@@ -67,12 +68,13 @@ public class GameOrientationHelper
 
 	/// <summary>
 	/// Anything over 6.75 inches counts as a tablet. For example, a 1080x1920 screen at 400 dpi is
-	/// 2.7 by 4.8 inches, about 5.5 inches diagonal, so it is a phone.
+	/// 2.7 by 4.8 inches, about 5.5 inches diagonal, so it is a phone. A screen whose dpi the
+	/// platform does not know (0) counts as a phone.
 	/// </summary>
 	public static bool IsTablet()
 	{
 		bool tablet = false;
-		tablet = DeviceDiagonalSizeInInches() > 6.75f;
+		tablet = Screen.dpi > 0 && DeviceDiagonalSizeInInches() > 6.75f;
 		return tablet;
 	}	
 
