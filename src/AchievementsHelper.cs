@@ -36,12 +36,13 @@ public abstract class AchievementsHelper
 	};
 
 	/// <summary>
-	/// Returns percentCompleted of the achievement whose id equals ID. It stays 0 when the loaded
-	/// list is empty or nothing matches.
+	/// Returns percentCompleted of the achievement whose id equals ID. The load below may answer
+	/// after this returns, so the value starts from the list GameCenterHelper last loaded (0 when
+	/// none is loaded or nothing matches).
 	/// </summary>
 	public static double getGameCenterAchievementProgress(string ID)
 	{
-		double progress = 0;
+		double progress = GameCenterHelper.AchievementProgress(ID);
 		Social.LoadAchievements(delegate (IAchievement[] achievements)
         {
             if (achievements.Length > 0)

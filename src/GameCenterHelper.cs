@@ -19,9 +19,10 @@ public class GameCenterHelper
         double percentCompleted = Singleton<AchievementManager>.instance.allAchievements[ID].percentCompleted;
         double stepProgress = ((double)value / (double)Singleton<AchievementManager>.instance.allAchievements[ID].valueCondition) * 100.0;
         double fullProgress = percentCompleted + stepProgress;
-        // The sum can exceed 100 when it is reported. Local progress changes only when the
-        // platform reports success, so calls made before that callback arrives all start from the
-        // same stored percent.
+        // The sum can exceed 100 when it is reported. It is stored at once (capped at 100), so a
+        // call made before the platform answers this one adds to it; a success also marks it
+        // unlocked below.
+        Singleton<AchievementManager>.instance.allAchievements[ID].percentCompleted = Math.Min(fullProgress, 100.0);
         Social.ReportProgress(AchievementsHelper.toMobileAchievementID[ID], fullProgress, delegate (bool success) {
             if (success)
             {
