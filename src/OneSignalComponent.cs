@@ -25,7 +25,7 @@ public class OneSignalComponent : MonoBehaviour
                 { "de", "Eine neue Erweiterung ist jetzt erhältlich!" },
                 { "es", "¡Hay una nueva expansión disponible!" },
                 { "fr", "Nouvelle expansion disponible !" },
-                { "jp", "新しい拡張が入手可能です！" },
+                { "ja", "新しい拡張が入手可能です！" },
                 { "ko", "새로운 확장팩을 이용할 수 있습니다!" },
                 { "pl", "Nowe rozszerzenie jest dostępne!" },
                 { "pt", "Há uma nova expansão já disponível!" },
@@ -37,7 +37,7 @@ public class OneSignalComponent : MonoBehaviour
                 { "de", "Die neue Erweiterung namens Search And Rescue bietet neue Herausforderungen, Funktionen, Fahrzeuge und Ausrüstung." },
                 { "es", "La nueva expansión, Search And Rescue, trae nuevos desafíos, nuevas características y nuevos vehículos y equipamiento." },
                 { "fr", "Une nouvelle expansion intitulée Search And Rescue vous propose de nouveaux défis, fonctionnalités, véhicules et équipements." },
-                { "jp", "Search And Rescueという新しいチャレンジ、機能、車両、そして機器を含む拡張が登場しました。" },
+                { "ja", "Search And Rescueという新しいチャレンジ、機能、車両、そして機器を含む拡張が登場しました。" },
                 { "ko", "새로운 확장팩 Search And Rescue 에는 새로운 도전 과제, 기능, 차량, 장비가 포함되어 있습니다." },
                 { "pl", "Search And Rescue przynosi nowe wyzwania, funkcjonalności, pojazdy i ekwipunek." },
                 { "pt", "Uma nova expansão, chamada Search And Rescue traz novos desafios, recursos, veículos e equipamentos." },
@@ -46,9 +46,9 @@ public class OneSignalComponent : MonoBehaviour
 
             // Targets only this player's own device.
             notification["include_player_ids"] = new List<string>() { userId };
-            // Asks OneSignal to deliver 30 seconds after now. "U" formats a universal full
-            // date/time, and the value is already converted to UTC first.
-            notification["send_after"] = System.DateTime.Now.ToUniversalTime().AddSeconds(30).ToString("U");
+            // Asks OneSignal to deliver 30 seconds after now. "u" formats the UTC time the same in
+            // every culture, with its zone marker Z.
+            notification["send_after"] = System.DateTime.Now.ToUniversalTime().AddSeconds(30).ToString("u");
 
             Debug.Log("Posting post notification now.");
             OneSignal.PostNotification(notification,
