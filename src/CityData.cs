@@ -92,13 +92,15 @@ public class CityData : MonoBehaviour {
 		Singleton<TipManager>.instance.displayLoaderWithTip (LocalizationEditor.LEManager.Get ("popup.loader.loading.map.data"), true);
 		yield return null;
 		this.tdebug = Time.realtimeSinceStartup;
-		{
+		try {
 			LoadMapOptWrapped (reader);
 			
 			Debug.LogWarning ("City loading time total: " + (Time.realtimeSinceStartup - t00));
 			
 			// The map object stays hidden after loading, and only other code shows it again.
 			map.gameObject.SetActive (false);
+		} finally {
+			reader.Close ();
 		}
 	}
 	
@@ -233,8 +235,8 @@ public class CityData : MonoBehaviour {
 					int toIdx = int.Parse (reader.Value);
 					if (toIdx >= wayNodes.Length) {
 						Debug.LogError ("Wrong conn from " + id + "to: " + toIdx);
-						// A skipped connection leaves a null entry in neighbours, and
-						// getThickestRoad then fails on conn.to.
+						// A skipped connection leaves a null entry in neighbours, which
+						// getThickestRoad and RoadGraph pass over.
 						continue;
 					}
 					conn.to = wayNodes [toIdx];
@@ -357,9 +359,11 @@ public class CityData : MonoBehaviour {
 					}
 				}
  
-				// Each end of the line gets its width from the widest road meeting that end node.
-				// Four lanes give 0.4. An empty way throws here.
-				script.line.SetWidth (getThickestRoad (way.nodes [0]) * 0.1f, getThickestRoad (way.nodes [sizeOfLine - 1]) * 0.1f);
+				// Each end of the line gets its width from the widest road meeting the first and last
+				// node read. Four lanes give 0.4. A way without any node read keeps the default width.
+				WayNode first = Array.Find (way.nodes, wn => wn != null);
+				if (first != null)
+					script.line.SetWidth (getThickestRoad (first) * 0.1f, getThickestRoad (Array.FindLast (way.nodes, wn => wn != null)) * 0.1f);
 			}
 		}
 		
@@ -513,9 +517,9 @@ public class CityData : MonoBehaviour {
 	{
 		int rect = wn.lanesHere;
 		
-		// The node's neighbours must all be set, because a null connection throws here.
+		// Null entries (connections skipped while loading) are passed over.
 		foreach (WayConnection conn in wn.neighbours)
-			if (conn.to.lanesHere > rect) {
+			if (conn != null && conn.to.lanesHere > rect) {
 				rect = conn.to.lanesHere;
 			}
 		return rect;

@@ -25,7 +25,7 @@ public class CityHeaderData
 			if( inner.Name == string.Empty )
 				continue;
 			
-			if( inner.Name == "node" )
+			if( inner.Name == "node" && inner.NodeType == XmlNodeType.Element )
 			{
 				id = inner.GetAttribute("id");
 			}

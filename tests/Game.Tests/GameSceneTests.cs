@@ -24,6 +24,23 @@ namespace Game.Tests
             var graph = Assert.IsType<RoadGraph>(Assert.Single(AstarPath.active.data.graphs));
             Assert.Equal(16, graph.nodes.Count);
             Assert.NotNull(Host.Find("City/Map"));
+            Assert.Equal(City, gm.cityData.cityHeaderData.id);
+        }
+
+        [Fact]
+        public void AMapWithAnEmptyWayAndAWrongLinkStillLoads()
+        {
+            // A way without nodes, and node 0's second link to a node the map does not have.
+            string map = File.ReadAllText(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps", City + ".xml"))
+                .Replace("<ways n=\"8\">", "<ways n=\"9\"><way lanes=\"1\" name=\"Lane\" n=\"0\"></way>")
+                .Replace("n=\"2\"><conn cost=\"100\" to=\"1\"/><conn cost=\"100\" to=\"4\"/>", "n=\"2\"><conn cost=\"100\" to=\"1\"/><conn cost=\"100\" to=\"16\"/>");
+            Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
+            File.WriteAllText(Path.Combine(DataPath, "Maps", City + ".xml"), map);
+            OpenCity(City, withMap: false);
+            GameManager gm = GameManager.instance;
+            Assert.True(gm.isLoaded);
+            Assert.Equal(9, gm.cityData.map.OtherNode.childCount);
+            Assert.Single(gm.cityData.POIs["police"]);
         }
 
         [Fact]
