@@ -10,10 +10,11 @@ public class TextureLoader
 	static public Sprite LoadSpriteFromTexture(string filePath)
 	{
 		Texture2D spriteTexture = LoadJPG(filePath);
-		// Only logged; a null texture still fails on the next line.
+		// Logged, and no sprite is made without a texture.
 		if (spriteTexture == null) 
 		{
 			Debug.LogError("LoadJPG " + filePath);
+			return null;
 		}
 		Rect spriteRect = new Rect(0, 0, spriteTexture.width, spriteTexture.height);
 		
@@ -50,10 +51,11 @@ public class TextureLoader
 		if (tex != null)
 		{
 			// Always 1024x1024, so the aspect ratio is not kept; the result is saved as PNG under
-			// the BCGsmall name.
+			// the BCGsmall name, as <id>BCGsmall.png when there is none yet.
 			TextureScale.Bilinear( tex, 1024, 1024 );
 			byte[] pngBytes = tex.EncodeToPNG();
-			File.WriteAllBytes(getTexturePath(filename, TextureType.BCGsmall), pngBytes);
+			string smallPath = getTexturePath(filename, TextureType.BCGsmall);
+			File.WriteAllBytes(smallPath != string.Empty ? smallPath : Application.persistentDataPath + "/Maps/" + filename + TextureType.BCGsmall + ".png", pngBytes);
 			Debug.Log("saved");
 			Object.Destroy(tex); // cleanup tex memory
 		}

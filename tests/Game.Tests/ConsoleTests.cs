@@ -83,6 +83,9 @@ namespace Game.Tests
 
             Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
             File.WriteAllText(Path.Combine(DataPath, "Maps", "100001.xml"), "<map/>");
+            File.Copy(Path.Combine(Host.SourceFolder(), "..", "stubs", "MapServer", "maps", "100001BCG.png"), Path.Combine(DataPath, "Maps", "100001BCG.png"));
+            Assert.Equal("preloading...", Send("preload"));
+            Assert.True(File.Exists(Path.Combine(DataPath, "Maps", "100001BCGsmall.png")));
             Assert.Equal("All saves has been deleted!", Send("clearall"));
             Assert.Empty(Directory.GetFiles(Path.Combine(DataPath, "Maps")));
         }

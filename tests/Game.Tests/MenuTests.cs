@@ -125,6 +125,7 @@ namespace Game.Tests
         {
             StoreMap(Springfield);
             StoreMap(Riverton);
+            File.Delete(Path.Combine(DataPath, "Maps", Springfield + "BCGsmall.png"));   // its small image not made yet
             SaveFreeGame(Riverton, 3);
             StartGame();
             Host.Click("Canvas/MainMenu/FreeGame");
