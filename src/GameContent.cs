@@ -659,7 +659,7 @@ public class GameContent : Singleton<GameContent>
         XmlReaderSettings settings = new XmlReaderSettings();
         settings.IgnoreWhitespace = true;
         settings.XmlResolver = null;
-        XmlReader xmlReader = XmlReader.Create(xmlPath, settings);
+        using XmlReader xmlReader = XmlReader.Create(xmlPath, settings);
         xmlReader.ReadToFollowing("city");
         XmlReader reader = xmlReader.ReadSubtree();
         

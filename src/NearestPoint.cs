@@ -34,6 +34,8 @@ public class NearestPoint
 
                 if (mapPoints[i].wayidx > -1)
                     way = GameManager.instance.cityData.ways[mapPoints[i].wayidx];
+                else
+                    way = null;
             }
         }
     }
