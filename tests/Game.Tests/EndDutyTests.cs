@@ -147,6 +147,17 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void TheBigFiresSupportCallComesAMinuteAfterTheFireworksWhileTheMegafireBurns()
+        {
+            StartDuty(300f, "event_bigfire");
+            Host.Wait(25f);
+            Assert.Equal("det1fireworks", gm.newCallButton.conversation.id);
+            // The tipster's two calls ring out unanswered, the fireworks start the megafire.
+            Host.Wait(100f);
+            Assert.Contains(gm.unlocalizedCalls, call => call.id == "det6support");
+        }
+
+        [Fact]
         public void TheConsoleStartsAnEventTheLevelDoesNotLogAndItsCallsRingButNotAnUnownedAddOnsEvent()
         {
             StartDuty(100f);

@@ -161,7 +161,8 @@ namespace Cyvilin.GameLogic
             yield return null;
             yield return waitByGameplayTime(55f);
             // Add more fires
-            (fireRepInstance.eventScene.elements["megafire"] as FireJob).workChange = 10f;
+            if (isFireNOTResolved())
+                (fireRepInstance.eventScene.elements["megafire"] as FireJob).workChange = 10f;
             yield return waitByGameplayTime(5f);
             while (GameManager.instance.isRollingConversation())
             {
@@ -169,9 +170,10 @@ namespace Cyvilin.GameLogic
             }
 
             // After 55 + 5 s and no rolling conversation, the support call is answered if the
-            // megafire is still present.
+            // megafire is still present; waitForSupport has taken its own copy out of
+            // dutyConversations, so this one is loaded anew.
             if (isFireNOTResolved())
-                GameManager.instance.newCallAnswered(dutyConversations.Find(x => x.id == "det6support"));
+                GameManager.instance.newCallAnswered(GameManager.instance.levelData.scenarioConversations.loadConversationByID("det6support"));
         }
 
         // Spawn more fires corountine
