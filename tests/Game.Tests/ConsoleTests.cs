@@ -104,6 +104,8 @@ namespace Game.Tests
             Host.Wait(0.5f);
             Assert.Equal("starting call gen10", Send("startcall gen10"));
             Assert.Equal("gen10", gm.newCallButton.conversation.id);
+            Send("startcall nosuchcall");    // no such call: nothing more rings
+            Assert.Equal("gen10", gm.newCallButton.conversation?.id);
             Assert.Equal("Can't find event_99", Send("startevent 99"));
             Send("look");
             Assert.Contains(gm.reportList, r => r.searchAreaPanel != null);

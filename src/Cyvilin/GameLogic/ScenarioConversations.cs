@@ -656,7 +656,7 @@ namespace Cyvilin.GameLogic
         }
 
         /// <summary>
-        /// Both the Calls folder and, when present, DLC assets are tried; only the DLC result
+        /// Both the Calls folder and, when present, DLC assets are tried; the last result tried
         /// decides failure, and a call already loaded makes both attempts return early.
         /// </summary>
         internal Conversation loadConversationByID(string id, List<string> deactivatedIDs = null, bool forcereload = false)
@@ -666,7 +666,7 @@ namespace Cyvilin.GameLogic
 
             string answ = string.Empty;
 
-            tryToLoadConv(id, getConversationPath(id, "Calls"));
+            answ = tryToLoadConv(id, getConversationPath(id, "Calls"));
 
             if(AssetDLCManager.instance)
             {
@@ -678,9 +678,7 @@ namespace Cyvilin.GameLogic
 
             if(answ == string.Empty)
             {
-                // Throws on a missing key when neither source held the ID, since an empty result
-                // is also returned when nothing was found.
-                var conv = loadConversationNew(allConversationsXML[id], deactivatedIDs);
+                var conv = loadConversationNew(allConversationsXML[id.ToLower()], deactivatedIDs);
                 Debug.Log("Loading conversation id: " + id + " t: " + (Time.realtimeSinceStartup - time));
                 return conv;
             }
@@ -695,7 +693,7 @@ namespace Cyvilin.GameLogic
             try
             {
                 string txt = string.Empty;
-                if (allConversationsXML.ContainsKey(id) && !force)
+                if (allConversationsXML.ContainsKey(id.ToLower()) && !force)
                 {
                     Debug.Log("already loaded?");
                     return string.Empty;
@@ -713,9 +711,8 @@ namespace Cyvilin.GameLogic
                         txt = www.text;
                     }
 
-                    // A missing file is not reported as an error; the caller then fails when it
-                    // looks the ID up.
-                    if (string.IsNullOrEmpty(txt)) return string.Empty;
+                    // A missing file is reported as an error, as nothing was loaded.
+                    if (string.IsNullOrEmpty(txt)) return "ERROR";
                 }
                 else
                 {
@@ -732,7 +729,7 @@ namespace Cyvilin.GameLogic
                     doc1.LoadXml(txt);
                     loadAllFromXML(doc1);
 
-                    allConversationsPaths[id] = path;
+                    allConversationsPaths[id.ToLower()] = path;
                 }
 
                 // For DLC the path is "dlc", so this relative lang path is usually absent.

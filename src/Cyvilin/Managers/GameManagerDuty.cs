@@ -125,6 +125,9 @@ namespace Cyvilin.Managers
 		public void startCall (string id, bool answered)
 		{
 			Conversation call = levelData.scenarioConversations.loadConversationByID (id);
+			if (call == null) {
+				return;
+			}
 			if (answered) {
 				newCallAnswered (call);
 			} else {
