@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using Cyvilin.GameLogic;
 using Cyvilin.Managers;
 using UnityEngine.SceneManagement;
@@ -19,6 +21,15 @@ namespace Game.Tests
             Assert.Equal("ve_techtruck", Assert.Single(kapolei.unassignedVehicle).ofTypeId);
             Assert.Equal(3, kapolei.infrastructure.Count);
             Assert.Equal(5, kapolei.scenarioConversations.conversationsSpec.FindAll(spec => spec.dutyDay == 1).Count);
+
+            // Washington's campaign, on a sample map stored under its id: no two calls share a duty's slot.
+            Preferences.currentScenario = new Scenario("Washington", "158368533");
+            Directory.CreateDirectory(Path.Combine(DataPath, "Maps"));
+            File.Copy(Path.Combine(Example.Host.SourceFolder(), "..", "stubs", "MapServer", "maps", "100001.xml"), Path.Combine(DataPath, "Maps", "158368533.xml"));
+            OpenCity("158368533", withMap: false, career: CareerModes.STORY);
+            Preferences.currentScenario = null;
+            var specs = GameManager.instance.levelData.scenarioConversations.conversationsSpec;
+            Assert.Equal(specs.Count, specs.Select(spec => (spec.dutyDay, spec.order)).Distinct().Count());
 
             OpenCity("100001");
             LevelData other = GameManager.instance.levelData;

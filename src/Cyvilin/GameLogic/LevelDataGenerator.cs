@@ -1125,7 +1125,7 @@ namespace Cyvilin.GameLogic
 					"injured2"
 				}));
 				ld.scenarioConversations.conversationsSpec.Add(new ConversationSpec("wa2", 2, 3));
-				ld.scenarioConversations.conversationsSpec.Add(new ConversationSpec("gen22", 1, 3, new List<string>()
+				ld.scenarioConversations.conversationsSpec.Add(new ConversationSpec("gen22", 2, 4, new List<string>()
 				{
 					"2",
 					"2b",
