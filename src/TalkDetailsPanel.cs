@@ -455,8 +455,8 @@ public class TalkDetailsPanel : DetailsPanel {
 		}
 
 		while (nextLetterIndex < strComplete.Length) {
-			// This wait runs before every character in addition to the paced wait below.
-			yield return new WaitForSeconds(timeDelta * 7f);
+			// This wait gives every character its share of the time before the paced wait below.
+			yield return new WaitForSeconds(timeDelta);
 			while (Cyvilin.General.Singleton<GameManager>.instance.IsGamePaused()) {
 				yield return null;
 			}

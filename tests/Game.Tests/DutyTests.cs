@@ -114,7 +114,7 @@ namespace Game.Tests
             StartDuty("gen10");
             WaitForCall();
             Host.Click("Canvas/NewCall");
-            WaitForAnswers();
+            Host.Wait(6f);    // both lines typed out at their letters' pace
             string window = Host.Show(Window);
             Assert.Contains("MEDICAL EMERGENCY", window);
             Assert.Contains("- Someone is hurt here and needs a doctor.", window);

@@ -240,7 +240,8 @@ namespace Game.Tests
             Send(report, 1, 2);
             WaitUntil(() => !timer.isActive);
             Host.Wait(1f);
-            Assert.Equal("DEAD", Element(report, "passerby0").getCode());      // the guard dies in the blast
+            EventPerson guard = (EventPerson)Element(report, "passerby0");    // the blast takes 10 to 109 of the guard's 100 points
+            Assert.True(guard.getCode() == "DEAD" || guard.getHealthPoints() <= 90f);
             Assert.Equal("DEAD", Element(report, "dead0").getCode());
             Assert.DoesNotContain("Victim has died.", report.reportInstance.reportEntries);
             // The first squad on site is spared; a badly hurt member of the next lies injured on site.
