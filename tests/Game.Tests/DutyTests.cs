@@ -139,6 +139,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnAnswerOverAHundredLettersIsCutAtTheFirstWordEndPastSeventy()
+        {
+            StartDuty("gen10");
+            string question = "Is anyone else hurt, is there any danger to you, and can you see who did this to the man, sir?";
+            gm.levelData.scenarioConversations.conversations[0].lce["what"].text = "{" + question + " Please tell me.}" + question;
+            WaitForCall();
+            Host.Click("Canvas/NewCall");
+            WaitForAnswers();
+            Assert.Contains("\"[Is anyone else hurt, is there any danger to you, and can you see who did [...]\"", Host.Show(Window));
+        }
+
+        [Fact]
         public void TheLocationPutsTheMarkerOnTheMapAndTheCardInTheReportsTab()
         {
             StartDuty("gen10");

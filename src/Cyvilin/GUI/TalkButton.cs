@@ -20,9 +20,9 @@ namespace Cyvilin.GUI
 
             if (replyText.Length > 100)
             {
-                // Replies over 100 characters are cut at the last space, comma, period or newline
+                // Replies over 100 characters are cut at the first space, comma, period or newline
                 // found from position 70, then marked with " [...]".
-                replyText = ce.getButtonText().Substring(0, ce.getButtonText().Substring(70).LastIndexOfAny(delims) + 70) + " [...]";
+                replyText = ce.getButtonText().Substring(0, ce.getButtonText().Substring(70).IndexOfAny(delims) + 70) + " [...]";
             }
 
             text.text = replyText;
