@@ -66,16 +66,18 @@ public class RandomPersonDatabase
             Load();
         }
 
-        // Picks from this object's list, not from instance; an empty list returns null.
-        if (randomizablePeople.Count == 0)
+        // Picks from the loaded instance's list (this object's when none loaded); an empty list
+        // returns null.
+        List<RandomPerson> people = (instance ?? this).randomizablePeople;
+        if (people.Count == 0)
         {
             return null;
         }
 
-        RandomPerson thePerson = randomizablePeople[UnityEngine.Random.Range(0, randomizablePeople.Count)];
+        RandomPerson thePerson = people[UnityEngine.Random.Range(0, people.Count)];
         // Taking the person out of the list means no identity repeats until the database is
         // reloaded.
-        randomizablePeople.Remove(thePerson);
+        people.Remove(thePerson);
         return thePerson;
     }
 
