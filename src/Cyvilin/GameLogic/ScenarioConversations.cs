@@ -311,14 +311,12 @@ namespace Cyvilin.GameLogic
                         File.WriteAllText(Application.persistentDataPath + "/regenConv.xml", str);
                         parseAndSave(str, "CustomCalls");
                         File.Delete(Application.persistentDataPath + "/rawConversations.xml");
-                        // The stream from File.Create is not disposed here, so the file stays open
-                        // until the stream is collected.
-                        File.Create(Application.persistentDataPath + "/rawConversations.xml");
+                        File.Create(Application.persistentDataPath + "/rawConversations.xml").Dispose();
                     }
                 }
                 else
                 {
-                    File.Create(Application.persistentDataPath + "/rawConversations.xml");
+                    File.Create(Application.persistentDataPath + "/rawConversations.xml").Dispose();
                     Debug.LogWarning("RawConversations created at " + Application.persistentDataPath + "/rawConversations.xml");
                 }
             }
@@ -363,8 +361,8 @@ namespace Cyvilin.GameLogic
 
                 if (append) mode = FileMode.Append;
 
-                var writerFile = new FileStream(topath, mode, FileAccess.Write);
-                var writer = new StreamWriter(writerFile);
+                using var writerFile = new FileStream(topath, mode, FileAccess.Write);
+                using var writer = new StreamWriter(writerFile);
                 if(!append) writer.WriteLine("{");
                 bool pretty = false;
                 string name = "texten";
@@ -372,9 +370,8 @@ namespace Cyvilin.GameLogic
                 {
                     string cid = conversationXML.GetAttribute("id");
                     string txt = conversationXML.GetAttribute(name);
-                    // Text is written as-is, so a quote or backslash in it yields an invalid
-                    // entry.
-                    string val = "  \"call." + cid + ".title\": \"" + txt + "\",";
+                    // A backslash or quote in the text is escaped, so the entry stays valid.
+                    string val = "  \"call." + cid + ".title\": \"" + txt.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",";
 
                     if (pretty) val = "call." + cid + ".title\t" + txt + System.String.Empty;
                     writer.WriteLine(val);
@@ -388,7 +385,7 @@ namespace Cyvilin.GameLogic
                             string id = el.GetAttribute("id");
                             string txt1 = el.GetAttribute(name);
 
-                            string val1 = "  \"call." + cid + "." + name1 + "." + id + "\": \"" + txt1 + "\",";
+                            string val1 = "  \"call." + cid + "." + name1 + "." + id + "\": \"" + txt1.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",";
 
                             if (pretty) val1 = "call." + cid + "." + name1 + "." + id + "\t" + txt1 + System.String.Empty;
                             writer.WriteLine(val1);
