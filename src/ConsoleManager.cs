@@ -177,7 +177,8 @@ public class ConsoleManager : Singleton<ConsoleManager>
 			MapDownloader.instance.StartCoroutine (GUIMenuManager.instance.preloadAll ());
 			addComand ("preloading...");	
 		} else if (cmd.Contains ("startcall") && Application.loadedLevelName == "Game") {
-			string ida = cmd.Substring (10);
+			// Index 10 skips "startcall " with its space; with no id the id is empty.
+			string ida = cmd.Substring (Math.Min (10, cmd.Length));
 			addComand ("starting call " + ida);
 			PreferencesEdit.instance.testConversation = ida;
 			GameManager.instance.startCall (ida, false);
