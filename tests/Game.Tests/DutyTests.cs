@@ -114,7 +114,7 @@ namespace Game.Tests
             StartDuty("gen10");
             WaitForCall();
             Host.Click("Canvas/NewCall");
-            WaitForAnswers();
+            Host.Wait(6f);    // both lines typed out at their letters' pace
             string window = Host.Show(Window);
             Assert.Contains("MEDICAL EMERGENCY", window);
             Assert.Contains("- Someone is hurt here and needs a doctor.", window);
@@ -136,6 +136,18 @@ namespace Game.Tests
             Assert.False(gm.isRollingConversation());
             Assert.Equal(1f, gm.getTimeMultiplexer());
             Assert.Equal(5f, gm.newCallButton.conversation.reportInstance.finalOpinion);
+        }
+
+        [Fact]
+        public void AnAnswerOverAHundredLettersIsCutAtTheFirstWordEndPastSeventy()
+        {
+            StartDuty("gen10");
+            string question = "Is anyone else hurt, is there any danger to you, and can you see who did this to the man, sir?";
+            gm.levelData.scenarioConversations.conversations[0].lce["what"].text = "{" + question + " Please tell me.}" + question;
+            WaitForCall();
+            Host.Click("Canvas/NewCall");
+            WaitForAnswers();
+            Assert.Contains("\"[Is anyone else hurt, is there any danger to you, and can you see who did [...]\"", Host.Show(Window));
         }
 
         [Fact]

@@ -311,14 +311,12 @@ namespace Cyvilin.GameLogic
                         File.WriteAllText(Application.persistentDataPath + "/regenConv.xml", str);
                         parseAndSave(str, "CustomCalls");
                         File.Delete(Application.persistentDataPath + "/rawConversations.xml");
-                        // The stream from File.Create is not disposed here, so the file stays open
-                        // until the stream is collected.
-                        File.Create(Application.persistentDataPath + "/rawConversations.xml");
+                        File.Create(Application.persistentDataPath + "/rawConversations.xml").Dispose();
                     }
                 }
                 else
                 {
-                    File.Create(Application.persistentDataPath + "/rawConversations.xml");
+                    File.Create(Application.persistentDataPath + "/rawConversations.xml").Dispose();
                     Debug.LogWarning("RawConversations created at " + Application.persistentDataPath + "/rawConversations.xml");
                 }
             }
@@ -363,8 +361,8 @@ namespace Cyvilin.GameLogic
 
                 if (append) mode = FileMode.Append;
 
-                var writerFile = new FileStream(topath, mode, FileAccess.Write);
-                var writer = new StreamWriter(writerFile);
+                using var writerFile = new FileStream(topath, mode, FileAccess.Write);
+                using var writer = new StreamWriter(writerFile);
                 if(!append) writer.WriteLine("{");
                 bool pretty = false;
                 string name = "texten";
@@ -372,9 +370,8 @@ namespace Cyvilin.GameLogic
                 {
                     string cid = conversationXML.GetAttribute("id");
                     string txt = conversationXML.GetAttribute(name);
-                    // Text is written as-is, so a quote or backslash in it yields an invalid
-                    // entry.
-                    string val = "  \"call." + cid + ".title\": \"" + txt + "\",";
+                    // A backslash or quote in the text is escaped, so the entry stays valid.
+                    string val = "  \"call." + cid + ".title\": \"" + txt.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",";
 
                     if (pretty) val = "call." + cid + ".title\t" + txt + System.String.Empty;
                     writer.WriteLine(val);
@@ -388,7 +385,7 @@ namespace Cyvilin.GameLogic
                             string id = el.GetAttribute("id");
                             string txt1 = el.GetAttribute(name);
 
-                            string val1 = "  \"call." + cid + "." + name1 + "." + id + "\": \"" + txt1 + "\",";
+                            string val1 = "  \"call." + cid + "." + name1 + "." + id + "\": \"" + txt1.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",";
 
                             if (pretty) val1 = "call." + cid + "." + name1 + "." + id + "\t" + txt1 + System.String.Empty;
                             writer.WriteLine(val1);
@@ -656,7 +653,7 @@ namespace Cyvilin.GameLogic
         }
 
         /// <summary>
-        /// Both the Calls folder and, when present, DLC assets are tried; only the DLC result
+        /// Both the Calls folder and, when present, DLC assets are tried; the last result tried
         /// decides failure, and a call already loaded makes both attempts return early.
         /// </summary>
         internal Conversation loadConversationByID(string id, List<string> deactivatedIDs = null, bool forcereload = false)
@@ -666,7 +663,7 @@ namespace Cyvilin.GameLogic
 
             string answ = string.Empty;
 
-            tryToLoadConv(id, getConversationPath(id, "Calls"));
+            answ = tryToLoadConv(id, getConversationPath(id, "Calls"));
 
             if(AssetDLCManager.instance)
             {
@@ -678,9 +675,7 @@ namespace Cyvilin.GameLogic
 
             if(answ == string.Empty)
             {
-                // Throws on a missing key when neither source held the ID, since an empty result
-                // is also returned when nothing was found.
-                var conv = loadConversationNew(allConversationsXML[id], deactivatedIDs);
+                var conv = loadConversationNew(allConversationsXML[id.ToLower()], deactivatedIDs);
                 Debug.Log("Loading conversation id: " + id + " t: " + (Time.realtimeSinceStartup - time));
                 return conv;
             }
@@ -695,7 +690,7 @@ namespace Cyvilin.GameLogic
             try
             {
                 string txt = string.Empty;
-                if (allConversationsXML.ContainsKey(id) && !force)
+                if (allConversationsXML.ContainsKey(id.ToLower()) && !force)
                 {
                     Debug.Log("already loaded?");
                     return string.Empty;
@@ -713,9 +708,8 @@ namespace Cyvilin.GameLogic
                         txt = www.text;
                     }
 
-                    // A missing file is not reported as an error; the caller then fails when it
-                    // looks the ID up.
-                    if (string.IsNullOrEmpty(txt)) return string.Empty;
+                    // A missing file is reported as an error, as nothing was loaded.
+                    if (string.IsNullOrEmpty(txt)) return "ERROR";
                 }
                 else
                 {
@@ -732,7 +726,7 @@ namespace Cyvilin.GameLogic
                     doc1.LoadXml(txt);
                     loadAllFromXML(doc1);
 
-                    allConversationsPaths[id] = path;
+                    allConversationsPaths[id.ToLower()] = path;
                 }
 
                 // For DLC the path is "dlc", so this relative lang path is usually absent.
