@@ -181,10 +181,11 @@ namespace Game.Tests
             Assert.Null(Host.Find("Canvas/UnitsTab/HeaderButtons/Reinforcements"));
         }
 
+        const string Reinforcements = "Canvas/UnitsTab/Tabs/Reinforcements/Viewport/Content/ReinforcementPanel";
+
         [Fact]
         public void WithTheAddOnTheDutyOffersReinforcementsTheCashAffordsAndCallsOneToAPoint()
         {
-            const string Reinforcements = "Canvas/UnitsTab/Tabs/Reinforcements/Viewport/Content/ReinforcementPanel";
             const string Console = "Console/Canvas/ConsolePanel/InputPanel/InputField";
             UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters");
             try
@@ -218,6 +219,34 @@ namespace Game.Tests
                 Host.Click("Canvas/UnitsTab/Open");
                 Host.Click("Canvas/UnitsTab/HeaderButtons/Reinforcements");
                 Assert.Equal(8, Host.Show("Canvas/UnitsTab").Split('\n').Count(l => l.Trim() == "ReinforcementPanel"));
+            }
+            finally
+            {
+                UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters", false);
+            }
+        }
+
+        [Fact]
+        public void TheArmyReinforcementIsPaidInReputationWhateverTheCash()
+        {
+            UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters");
+            try
+            {
+                StartDuty(level => { level.cash = 1800; GameContent.instance.allTypeVehicle["ve_armyvan"].upkeep = 20; });
+                float reputation = gm.levelData.statistics.reputation;
+                Host.Click("Canvas/UnitsTab/Open");
+                Host.Click("Canvas/UnitsTab/HeaderButtons/Reinforcements");
+                // The medical helicopter takes the last cash; then the army van (the last card) comes.
+                Host.Click(Reinforcements);
+                DoubleTap(new Vector3(100f, 100f));
+                Host.Wait(4f);
+                Assert.Equal(0, gm.levelData.cash);
+                Host.Click("Canvas/UnitsTab/Open");
+                Host.Click(Reinforcements + "[7]");
+                DoubleTap(new Vector3(100f, 100f));
+                Host.Wait(4f);
+                Assert.Contains(gm.policeList, p => p.squad.vehicles[0].ofType.id == "ve_armyvan");
+                Assert.Equal(reputation - 20, gm.levelData.statistics.reputation);
             }
             finally
             {

@@ -331,13 +331,13 @@ namespace Cyvilin.GUI
         {
             if (veh.type == "army")
             {
-                // Army reinforcements change reputation by their upkeep instead of costing cash.
-                GameManager.instance.addReputation(veh.upkeep);
+                // Army reinforcements cost their upkeep in reputation instead of cash.
+                GameManager.instance.addReputation(- veh.upkeep);
             }
             else
             {
                 GameManager.instance.levelData.addCash(- veh.upkeep);
-                // After a cash payment every reinforcement panel's buy state is checked again
+                // After a cash payment every cash-paid reinforcement panel's buy state is checked again
                 // against the new balance.
                 this.canAffordForReinforcements();
             }
@@ -354,7 +354,11 @@ namespace Cyvilin.GUI
         {
             for(int i = 0; i < activeReinforcements.Count; i++)
             {
-                canBuyReinforcement(activeReinforcements[i], this.reinforcementContainer.GetChild(i));
+                // Army vehicles are paid in reputation, so the cash check skips them.
+                if (activeReinforcements[i].type != "army")
+                {
+                    canBuyReinforcement(activeReinforcements[i], this.reinforcementContainer.GetChild(i));
+                }
             }
         }
 
