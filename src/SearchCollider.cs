@@ -65,6 +65,11 @@ public class SearchCollider : MonoBehaviour {
 		// Animator is enabled every call in normal play, not only when the search starts.
 		transform.parent.GetComponent<Animator>().enabled = true;
 
+		//a sector whose search has finished is not finished again
+		if (remainedSearchTime < 0f) {
+			return;
+		}
+
 		//update remaining time
 		if ((remainedSearchTime -= GameManager.instance.getGameTimeDelta() * controller.policeBase.squad.getVehBuff( patrolling )) < 0f) {
 			if (containsReport) {

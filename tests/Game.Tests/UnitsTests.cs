@@ -158,7 +158,29 @@ namespace Game.Tests
             });
             WaitForIncident();
             Assert.NotNull(gm.reportList.Single(r => !r.hided).searchAreaPanel);
-            Assert.Equal("rep_hiddencriminal", gm.reportList.Single(r => r.hided).reportInstance.ofType.id);
+            ReportBase target = gm.reportList.Single(r => r.hided);
+            Assert.Equal("rep_hiddencriminal", target.reportInstance.ofType.id);
+
+            // Two units sweep the target's sector together: it is found once.
+            SearchCollider found = gm.reportList.Single(r => !r.hided).searchAreaPanel.GetComponentsInChildren<SearchCollider>().Single(c => c.containsReport);
+            var log = new System.IO.StringWriter();
+            System.IO.TextWriter console = System.Console.Out;
+            System.Console.SetOut(log);
+            try
+            {
+                Host.Click("Canvas/UnitsTab/Open");
+                for (int i = 0; i < 2; i++)
+                {
+                    Host.Click(Cards + "UnitPanel[" + i + "]");
+                    DoubleTap(found.transform.position);
+                    Host.Wait(0.1f);
+                }
+                WaitUntil(() => !target.hided);
+                Host.Wait(0.5f);
+            }
+            finally { System.Console.SetOut(console); }
+            Assert.False(target.hided);
+            Assert.DoesNotContain("Exception", log.ToString());
         }
 
         [Fact]
