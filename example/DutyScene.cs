@@ -65,6 +65,7 @@ namespace Example
             GameObject view = Child(tabs.tabsPanel.transform, "View", typeof(ScrollRect));
             view.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 400);
             tabs.container = Child(view.transform, "Container").GetComponent<RectTransform>();
+            tabs.container.sizeDelta = new Vector2(200, 0);
             tabs.scrollbar = Child(tabs.tabsPanel.transform, "Scrollbar");
             ReportsTab reportsTab = reports.AddComponent<ReportsTab>();
             reportsTab.reportTab = new TabUI { tab = tabs.tabsPanel, headerButton = Child(tabs.headerButtonsPanel, "Reports", typeof(Button)).GetComponent<Button>() };
@@ -90,6 +91,8 @@ namespace Example
 
             GameObject card = Prefab(set, holder, "ReportPanel", typeof(Button), typeof(LayoutElement), typeof(Animator));
             card.GetComponent<LayoutElement>().preferredHeight = 40;
+            // The height the list's layout gives a card.
+            card.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 40);
             ReportPanel panel = card.AddComponent<ReportPanel>();
             panel.reportNo = Child(card.transform, "No", typeof(Text)).GetComponent<Text>();
             panel.reportIcon = Child(card.transform, "Icon", typeof(Image)).GetComponent<Image>();

@@ -319,11 +319,13 @@ public class TabScrollController : MonoBehaviour
 				if(container.rect.height != 550)
 				{
 					// The last card is gone, so the panel drops by the card plus the header and is
-					// marked closed.
+					// closed: the tab buttons hide and the clicker shows again.
 					if(container.rect.height == 0)
 					{
 						currPosYCoord.y -= (value + headerPanel.rect.height);
 						transform.localPosition = currPosYCoord;
+						headerButtonsPanel.gameObject.SetActive(false);
+						clicker.gameObject.SetActive(true);
 						hidden = true;
 					}
 					else
@@ -352,7 +354,7 @@ public class TabScrollController : MonoBehaviour
 		else
 		{
 			if( (Vector2)transform.localPosition != startPos ) {
-				moveTo( thisWindow.anchoredPosition, turnOnButton );
+				moveTo( startPos, turnOnButton );
 			}
 		}
 	}

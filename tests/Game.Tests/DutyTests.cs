@@ -207,6 +207,14 @@ namespace Game.Tests
             Host.Wait(0.5f);
             Assert.Null(Host.Find(Cards));
             Assert.NotNull(Host.Find("Canvas/ReportsTab/Open"));
+
+            // An incident taken off while the tab slides shut: the tab still comes to rest.
+            Host.Click("Canvas/ReportsTab/Open");
+            Host.Wait(0.5f);
+            Host.Click("Canvas/ReportsTab/HeaderButtons/Reports");
+            gm.DestroyReportBase(first.eventScene.reportBase);
+            Host.Wait(0.5f);
+            Assert.Equal(Vector3.zero, Host.Find("Canvas/ReportsTab").transform.localPosition);
         }
     }
 }

@@ -140,10 +140,14 @@ namespace Game.Tests
             });
             ReportBase report = WaitForIncident();
             ReportInstance incident = report.reportInstance;
+            Host.Click("Canvas/ReportsTab/Open");
             Host.Wait(15f);
             Assert.True(report);
             Host.Wait(6f);
             Assert.False(report);
+            // Its card was the last: the reports tab closes, its Open button back.
+            Assert.Null(Host.Find("Canvas/ReportsTab/HeaderButtons"));
+            Assert.NotNull(Host.Find("Canvas/ReportsTab/Open"));
             Assert.Equal(ReportInstance.ResolveType.UNHANDLED, incident.wayResolved);
             Assert.Contains(incident, gm.levelData.statistics.removedReports);
         }
