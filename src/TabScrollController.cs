@@ -171,7 +171,15 @@ public class TabScrollController : MonoBehaviour
 		{
 			Destroy(child.gameObject);
 		}
+		// The list is empty again, so its height goes back to 0.
+		SetSize(container, new Vector2(container.rect.width, 0));
 
+		// A slide still running would move the window off startPos again, so it is stopped.
+		if( null != currentCoroutine )
+		{
+			StopCoroutine(currentCoroutine);
+			turnOnButton();
+		}
 		thisWindow.anchoredPosition = startPos;
 		headerButtonsPanel.gameObject.SetActive(false);
 		clicker.gameObject.SetActive(true);
