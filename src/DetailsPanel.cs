@@ -9,8 +9,9 @@ public class DetailsPanel : Cyvilin.GUI.BaseWindow {
 	{
 		GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
 
-		// Reparenting keeps the world transform, so the local scale is reset to one afterwards.
-		gameObject.transform.SetParent(dp.transform, true);
+		// Reparenting keeps the local position, so the panel stays centred in the window; the
+		// local scale is reset to one afterwards.
+		gameObject.transform.SetParent(dp.transform, false);
 		gameObject.SetActive(true);
 		// Index 1 places the panel second among the window's children.
 		transform.SetSiblingIndex(1);
