@@ -13,10 +13,9 @@ public class BcgControll : MonoBehaviour {
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		if (Physics.Raycast(ray, out hit))
 		{
-			
+			// Only a hit moves the destination; with no hit it stays where it was.
+			MainCamera.instance.dest = new Vector3(hit.point.x,hit.point.y,MainCamera.instance.gameObject.transform.position.z);
 		}
-		// When the ray hits nothing, hit stays default, so dest becomes (0, 0, camera z).
-		MainCamera.instance.dest = new Vector3(hit.point.x,hit.point.y,MainCamera.instance.gameObject.transform.position.z);
 		
 	}
 }

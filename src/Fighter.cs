@@ -49,7 +49,7 @@ public class Fighter{
 	public void changeHPBy(float value){
 		healthPoints+=value;
 		
-		if (healthPoints<0){
+		if (healthPoints<=0){
 			fighter.notifyDead();
 		}else if (healthPoints<50){
 			fighter.notifyInjuried();

@@ -18,7 +18,7 @@ public class PolicemanSlotResources : MonoBehaviour, IEventSystemHandler, IDropH
     }
     public void OnDrop(PointerEventData eventData)
     {
-        if (!item)
+        if (!item && Singleton<DragHandeler>.instance.tagBeingDragged != null)
         {
             Singleton<DragHandeler>.instance.tagBeingDragged.transform.SetParent(this.transform);
         }
