@@ -50,7 +50,7 @@ namespace Cyvilin.GameLogic
 
         /// <summary>
         /// Restores ofType after deserialization. The icon is reloaded from Resources on every call
-        /// and written onto the shared type.
+        /// and, when found, written onto the shared type.
         /// </summary>
         public override Sprite getSprite()
         {
@@ -59,7 +59,7 @@ namespace Cyvilin.GameLogic
                 ofType = GameContent.instance.getEquipmentTypeById(ofTypeId);
             }
 
-            ofType.icon = Resources.Load<Sprite>("Icons/Equipment/" + ofType.id);
+            ofType.icon = Resources.Load<Sprite>("Icons/Equipment/" + ofType.id) ?? ofType.icon;
 
             return ofType.icon;
         }

@@ -56,7 +56,8 @@ public class EquipmentType : GameLogicObject	{
     }
 
 	override public Sprite getSprite() {
-        this.icon = Resources.Load<Sprite>("Icons/Equipment/" + id);
+        // Without a sprite named after the id the icon it has (the default) stays.
+        this.icon = Resources.Load<Sprite>("Icons/Equipment/" + id) ?? this.icon;
         return this.icon;
     }
 	override public string getName() {

@@ -24,15 +24,15 @@ namespace Cyvilin.GameLogic
 
 		/// <summary>
 		/// ofType is looked up lazily by ofTypeId when the object has no type yet, such as after
-		/// deserialisation. The icon is reloaded from Resources on every call and is null if no
-		/// sprite has that id.
+		/// deserialisation. The icon is reloaded from Resources on every call; with no sprite of
+		/// that id the type's icon stays.
 		/// </summary>
 		public override Sprite getSprite ()
 		{
 			if (ofType == null)
 				ofType = Singleton<GameContent>.instance.getInfastructureTypeById (ofTypeId);
 
-			ofType.icon = Resources.Load<Sprite> ("Icons/Objects/" + ofTypeId);
+			ofType.icon = Resources.Load<Sprite> ("Icons/Objects/" + ofTypeId) ?? ofType.icon;
 
 			return ofType.icon;			
 		}

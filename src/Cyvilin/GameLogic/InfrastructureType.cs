@@ -35,7 +35,7 @@ namespace Cyvilin.GameLogic{
             this.description = description;
             this.price = price;
             this.homeFor=homeFor;
-            icon = (Sprite)Resources.Load<Sprite>("Icons/Objects/"+name);
+            icon = (Sprite)Resources.Load<Sprite>("Icons/Objects/"+id);
             if(icon==null) icon = (Sprite)Resources.Load<Sprite>("Icons/Objects/default");
         }
 
@@ -68,7 +68,7 @@ namespace Cyvilin.GameLogic{
         }
 
         public override Sprite getSprite(){
-            icon = (Sprite)Resources.Load<Sprite>("Icons/Objects/"+ofTypeId);
+            icon = (Sprite)Resources.Load<Sprite>("Icons/Objects/"+ofTypeId) ?? icon;
             return icon;
         }
 
