@@ -40,10 +40,10 @@ public class CameraZoomComponent : MonoBehaviour {
 		
 	public void ZoomIncrease() {
 		if (Camera.main.orthographicSize < MAX_ZOOM[GameOrientation.current]) {
-			Camera.main.orthographicSize += ZOOM_DELTA;				
+			// A step stops at the limit, for example 78+5 gives 80, before the objects are rescaled.
+			Camera.main.orthographicSize = Mathf.Min(Camera.main.orthographicSize + ZOOM_DELTA, MAX_ZOOM[GameOrientation.current]);				
 			CameraWork.instance.changeAllObjectsScale();
 		}
-		// A step can pass the limit, for example 78+5 = 83, so the size is clamped back to 80.
 		if (Camera.main.orthographicSize > MAX_ZOOM[GameOrientation.current]) {
 			Camera.main.orthographicSize = MAX_ZOOM[GameOrientation.current];
 		}
@@ -53,7 +53,7 @@ public class CameraZoomComponent : MonoBehaviour {
 	
 	public void ZoomDecrease() {
 		if (Camera.main.orthographicSize > MIN_ZOOM[GameOrientation.current]) {
-			Camera.main.orthographicSize -= ZOOM_DELTA;
+			Camera.main.orthographicSize = Mathf.Max(Camera.main.orthographicSize - ZOOM_DELTA, MIN_ZOOM[GameOrientation.current]);
 			CameraWork.instance.changeAllObjectsScale();
 		}
 		if (Camera.main.orthographicSize < MIN_ZOOM[GameOrientation.current]) {
