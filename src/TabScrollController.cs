@@ -327,11 +327,12 @@ public class TabScrollController : MonoBehaviour
 				if(container.rect.height != 550)
 				{
 					// The last card is gone, so the panel drops by the card plus the header and is
-					// closed: the tab buttons hide and the clicker shows again.
+					// closed: the list and the tab buttons hide and the clicker shows again.
 					if(container.rect.height == 0)
 					{
 						currPosYCoord.y -= (value + headerPanel.rect.height);
 						transform.localPosition = currPosYCoord;
+						tabsPanel.SetActive(false);
 						headerButtonsPanel.gameObject.SetActive(false);
 						clicker.gameObject.SetActive(true);
 						hidden = true;

@@ -146,6 +146,7 @@ namespace Game.Tests
             Host.Wait(6f);
             Assert.False(report);
             // Its card was the last: the reports tab closes, its Open button back.
+            Assert.Null(Host.Find("Canvas/ReportsTab/Tabs"));
             Assert.Null(Host.Find("Canvas/ReportsTab/HeaderButtons"));
             Assert.NotNull(Host.Find("Canvas/ReportsTab/Open"));
             Assert.Equal(ReportInstance.ResolveType.UNHANDLED, incident.wayResolved);
