@@ -166,7 +166,8 @@ namespace Game.Tests
             ReportBase target = gm.reportList.Single(r => r.hided);
             Assert.Equal("rep_hiddencriminal", target.reportInstance.ofType.id);
 
-            // Two units sweep the target's sector together: it is found once.
+            // Two units sweep the target's sector together (the second a moment behind, still
+            // searching in the frame the first ends it): it is found once, without an error.
             SearchCollider found = gm.reportList.Single(r => !r.hided).searchAreaPanel.GetComponentsInChildren<SearchCollider>().Single(c => c.containsReport);
             var log = new System.IO.StringWriter();
             System.IO.TextWriter console = System.Console.Out;
