@@ -171,7 +171,15 @@ public class TabScrollController : MonoBehaviour
 		{
 			Destroy(child.gameObject);
 		}
+		// The list is empty again, so its height goes back to 0.
+		SetSize(container, new Vector2(container.rect.width, 0));
 
+		// A slide still running would move the window off startPos again, so it is stopped.
+		if( null != currentCoroutine )
+		{
+			StopCoroutine(currentCoroutine);
+			turnOnButton();
+		}
 		thisWindow.anchoredPosition = startPos;
 		headerButtonsPanel.gameObject.SetActive(false);
 		clicker.gameObject.SetActive(true);
@@ -319,11 +327,14 @@ public class TabScrollController : MonoBehaviour
 				if(container.rect.height != 550)
 				{
 					// The last card is gone, so the panel drops by the card plus the header and is
-					// marked closed.
+					// closed: the list and the tab buttons hide and the clicker shows again.
 					if(container.rect.height == 0)
 					{
 						currPosYCoord.y -= (value + headerPanel.rect.height);
 						transform.localPosition = currPosYCoord;
+						tabsPanel.SetActive(false);
+						headerButtonsPanel.gameObject.SetActive(false);
+						clicker.gameObject.SetActive(true);
 						hidden = true;
 					}
 					else
@@ -352,7 +363,7 @@ public class TabScrollController : MonoBehaviour
 		else
 		{
 			if( (Vector2)transform.localPosition != startPos ) {
-				moveTo( thisWindow.anchoredPosition, turnOnButton );
+				moveTo( startPos, turnOnButton );
 			}
 		}
 	}

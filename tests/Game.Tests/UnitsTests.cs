@@ -140,10 +140,15 @@ namespace Game.Tests
             });
             ReportBase report = WaitForIncident();
             ReportInstance incident = report.reportInstance;
+            Host.Click("Canvas/ReportsTab/Open");
             Host.Wait(15f);
             Assert.True(report);
             Host.Wait(6f);
             Assert.False(report);
+            // Its card was the last: the reports tab closes, its Open button back.
+            Assert.Null(Host.Find("Canvas/ReportsTab/Tabs"));
+            Assert.Null(Host.Find("Canvas/ReportsTab/HeaderButtons"));
+            Assert.NotNull(Host.Find("Canvas/ReportsTab/Open"));
             Assert.Equal(ReportInstance.ResolveType.UNHANDLED, incident.wayResolved);
             Assert.Contains(incident, gm.levelData.statistics.removedReports);
         }
@@ -158,7 +163,30 @@ namespace Game.Tests
             });
             WaitForIncident();
             Assert.NotNull(gm.reportList.Single(r => !r.hided).searchAreaPanel);
-            Assert.Equal("rep_hiddencriminal", gm.reportList.Single(r => r.hided).reportInstance.ofType.id);
+            ReportBase target = gm.reportList.Single(r => r.hided);
+            Assert.Equal("rep_hiddencriminal", target.reportInstance.ofType.id);
+
+            // Two units sweep the target's sector together (the second a moment behind, still
+            // searching in the frame the first ends it): it is found once, without an error.
+            SearchCollider found = gm.reportList.Single(r => !r.hided).searchAreaPanel.GetComponentsInChildren<SearchCollider>().Single(c => c.containsReport);
+            var log = new System.IO.StringWriter();
+            System.IO.TextWriter console = System.Console.Out;
+            System.Console.SetOut(log);
+            try
+            {
+                Host.Click("Canvas/UnitsTab/Open");
+                for (int i = 0; i < 2; i++)
+                {
+                    Host.Click(Cards + "UnitPanel[" + i + "]");
+                    DoubleTap(found.transform.position);
+                    Host.Wait(0.1f);
+                }
+                WaitUntil(() => !target.hided);
+                Host.Wait(0.5f);
+            }
+            finally { System.Console.SetOut(console); }
+            Assert.False(target.hided);
+            Assert.DoesNotContain("Exception", log.ToString());
         }
 
         [Fact]
@@ -181,10 +209,11 @@ namespace Game.Tests
             Assert.Null(Host.Find("Canvas/UnitsTab/HeaderButtons/Reinforcements"));
         }
 
+        const string Reinforcements = "Canvas/UnitsTab/Tabs/Reinforcements/Viewport/Content/ReinforcementPanel";
+
         [Fact]
         public void WithTheAddOnTheDutyOffersReinforcementsTheCashAffordsAndCallsOneToAPoint()
         {
-            const string Reinforcements = "Canvas/UnitsTab/Tabs/Reinforcements/Viewport/Content/ReinforcementPanel";
             const string Console = "Console/Canvas/ConsolePanel/InputPanel/InputField";
             UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters");
             try
@@ -218,6 +247,34 @@ namespace Game.Tests
                 Host.Click("Canvas/UnitsTab/Open");
                 Host.Click("Canvas/UnitsTab/HeaderButtons/Reinforcements");
                 Assert.Equal(8, Host.Show("Canvas/UnitsTab").Split('\n').Count(l => l.Trim() == "ReinforcementPanel"));
+            }
+            finally
+            {
+                UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters", false);
+            }
+        }
+
+        [Fact]
+        public void TheArmyReinforcementIsPaidInReputationWhateverTheCash()
+        {
+            UnityEngine.Purchasing.UnityPurchasing.SetOwned("dlc_everylifematters");
+            try
+            {
+                StartDuty(level => { level.cash = 1800; GameContent.instance.allTypeVehicle["ve_armyvan"].upkeep = 20; });
+                float reputation = gm.levelData.statistics.reputation;
+                Host.Click("Canvas/UnitsTab/Open");
+                Host.Click("Canvas/UnitsTab/HeaderButtons/Reinforcements");
+                // The medical helicopter takes the last cash; then the army van (the last card) comes.
+                Host.Click(Reinforcements);
+                DoubleTap(new Vector3(100f, 100f));
+                Host.Wait(4f);
+                Assert.Equal(0, gm.levelData.cash);
+                Host.Click("Canvas/UnitsTab/Open");
+                Host.Click(Reinforcements + "[7]");
+                DoubleTap(new Vector3(100f, 100f));
+                Host.Wait(4f);
+                Assert.Contains(gm.policeList, p => p.squad.vehicles[0].ofType.id == "ve_armyvan");
+                Assert.Equal(reputation - 20, gm.levelData.statistics.reputation);
             }
             finally
             {
