@@ -196,7 +196,7 @@ namespace Cyvilin.Assets
 
 			if ( result == null )
 			{
-				result			= (GameObject)UnityEngine.Object.Instantiate( prefabItem.Prefab );
+				result			= UnityEngine.Object.Instantiate( prefabItem.Prefab );
 				// Instantiate adds a "(Clone)" suffix; restoring the name lets Despawn and the
 				// pool find the entry.
 				result.name		= prefabItem.Prefab.name;

@@ -65,7 +65,7 @@ namespace Cyvilin.Assets
 				{
 					for ( var i = 0; i < amount - objectsCount; i++ )
 					{
-						var newObj = (GameObject)UnityEngine.Object.Instantiate( obj );
+						var newObj = UnityEngine.Object.Instantiate( obj );
 
                         newObj.name = obj.name;
 						newObj.SetActive( false );

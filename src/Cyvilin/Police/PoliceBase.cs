@@ -178,7 +178,7 @@ namespace Cyvilin.Police
             // longitude.
             if (squad.assignedToPlace != Vector2.zero)
             {
-                transform.localPosition = Singleton<GameManager>.instance.latLonToVect((double)squad.assignedToPlace.y, (double)squad.assignedToPlace.x);
+                transform.localPosition = Singleton<GameManager>.instance.latLonToVect(squad.assignedToPlace.y, squad.assignedToPlace.x);
             }
             else
             {

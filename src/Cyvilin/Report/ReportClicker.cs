@@ -83,7 +83,7 @@ namespace Cyvilin.Report
         {
             foreach (RectTransform panel in Singleton<ReportsTab>.instance.tabController.container)
             {
-                if ((object)panel.GetComponent<ReportPanel>().related.reportInstance == (object)reportBase.reportInstance)
+                if (panel.GetComponent<ReportPanel>().related.reportInstance == reportBase.reportInstance)
                 {
                     if (!Singleton<ReportsTab>.instance.tabController.hidden)
                     {
