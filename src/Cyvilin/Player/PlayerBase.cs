@@ -11,10 +11,7 @@ namespace Cyvilin.Player
         public PlayerExpirience Expirience { get { return this.gameObject.GetReference(ref this.expirience); } }
 
         private PlayerAchievements achievements;
-        /// <summary>
-        /// The property name differs from its type but returns the achievements component.
-        /// </summary>
-        public PlayerAchievements Equipment { get { return this.gameObject.GetReference(ref this.achievements); } }
+        public PlayerAchievements Achievements { get { return this.gameObject.GetReference(ref this.achievements); } }
 
         private PlayerResources resources;
         public PlayerResources Resources { get { return this.gameObject.GetReference(ref this.resources); } }
