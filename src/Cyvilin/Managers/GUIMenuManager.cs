@@ -675,8 +675,7 @@ namespace Cyvilin.Managers
         {
             XmlReaderSettings Settings = new XmlReaderSettings();
             Settings.IgnoreWhitespace = true;
-            XmlReader mapReader = XmlReader.Create(xmlPath, Settings);
-            return mapReader;
+            return XmlReader.Create(xmlPath, Settings);
         }
         void GetCitiesFrom(string path)
         {

@@ -47,8 +47,7 @@ namespace Assets.Scripts.Utils
             // null.
             if (Singleton<PreferencesEdit>.instance.soundVolume == -80 && Singleton<PreferencesEdit>.instance.musicVolume == -80)
             {
-                String errDebug = "Conversation sounds won't be loaded!";
-                Debug.LogWarning(errDebug);
+                Debug.LogWarning("Conversation sounds won't be loaded!");
                 return null;
             }
             
