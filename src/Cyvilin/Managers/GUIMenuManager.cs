@@ -716,9 +716,9 @@ namespace Cyvilin.Managers
             optionsMobile.showTutorial.onValueChanged.AddListener(ShowTutorial);
         }
 
-        void ShowTutorial(bool arg0)
+        void ShowTutorial(bool show)
         {
-            Preferences.showTutorial = arg0;
+            Preferences.showTutorial = show;
             PlayerPrefs.SetInt("showTutorial", (Preferences.showTutorial == true) ? 1 : 0);
 
             // Continue stays enabled unless the tutorial is off and no career, free-game or story

@@ -23,12 +23,12 @@ namespace Jallator.UIWidgets
 		private float timeToHide;
 		private Tooltip instance;
 
-		internal void setTooltip (string v)
+		internal void setTooltip (string tooltipText)
 		{
-			this.tooltip = v;
+			this.tooltip = tooltipText;
 			// A tooltip already on screen is refreshed in place.
 			if (displayed) {
-				instance.text.text = v;
+				instance.text.text = tooltipText;
 			}
 		}
 
