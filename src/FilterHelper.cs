@@ -9,9 +9,9 @@ public class FilterHelper
 	/// Holds one sample fewer than the window. angle() appends the new sample before averaging and
 	/// drops the oldest afterwards.
 	/// </summary>
-	private List<float> angleArchivedList = new List<float>(new float[24]);
+	private List<float> angleArchivedList = new List<float>(new float[NUMBER_OF_SAMPLES - 1]);
 
-	private int numberOfSamples = 25;
+	private int numberOfSamples = NUMBER_OF_SAMPLES;
 
 	public FilterHelper()
 	{
@@ -29,31 +29,31 @@ public class FilterHelper
 	public float angle(float currentAngle)
 	{
 		angleArchivedList.Add(currentAngle);
-		float num = 360f;
-		float num2 = 0f;
-		float num3 = 0f;
-		float num4 = 0f;
+		float minAngle = 360f;
+		float maxAngle = 0f;
+		float average = 0f;
+		float signedAverage = 0f;
 		foreach (float item in angleArchivedList)
 		{
-			num = ((item < num) ? item : num);
-			num2 = ((item > num2) ? item : num2);
-			num3 += item;
-			num4 += ((item <= 180f) ? item : (item - 360f));
+			minAngle = (item < minAngle) ? item : minAngle;
+			maxAngle = (item > maxAngle) ? item : maxAngle;
+			average += item;
+			signedAverage += (item <= 180f) ? item : (item - 360f);
 		}
-		num3 /= (float)numberOfSamples;
-		num4 /= (float)numberOfSamples;
+		average /= numberOfSamples;
+		signedAverage /= numberOfSamples;
 		angleArchivedList.RemoveAt(0);
 		// A spread over 300 means the samples straddle 0/360. For example, 350 and 10 become -10
 		// and 10 and average to 0, not 180.
-		if (num2 - num > 300f)
+		if (maxAngle - minAngle > 300f)
 		{
-			if (num4 < 0f)
+			if (signedAverage < 0f)
 			{
-				num4 = num4 + 360f;
+				signedAverage = signedAverage + 360f;
 			}
-			return num4;
+			return signedAverage;
 		}
-		return num3;
+		return average;
 	}
 
 	public void init(float angle)
