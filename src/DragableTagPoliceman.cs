@@ -59,18 +59,18 @@ public class DragableTagPoliceman : DragableTag, IDragHandler, IBeginDragHandler
 
 	}
 	/// <summary>
-	/// Finds child v1 and loads sprite v2; a sprite that fails to load hides that child, and colord
-	/// is only applied when setc is true.
+	/// Finds child childName and loads sprite spritePath; a sprite that fails to load hides that
+	/// child, and color is only applied when setColor is true.
 	/// </summary>
-	void setImage(string v1, string v2, Color colord, bool setc = false)
+	void setImage(string childName, string spritePath, Color color, bool setColor = false)
 	{
-		Sprite s = Resources.Load<Sprite>(v2);
-		Image im = transform.Find (v1).GetComponent<Image> ();
+		Sprite s = Resources.Load<Sprite>(spritePath);
+		Image im = transform.Find (childName).GetComponent<Image> ();
 		if (s && im) {
 			im.sprite = s;
-			if(setc)
+			if(setColor)
 			{
-				im.color = colord;
+				im.color = color;
 			}
 		} else if (im)
 			im.gameObject.SetActive (false);
