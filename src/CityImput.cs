@@ -155,13 +155,11 @@ public class CityImput : MonoBehaviour, IInitializable
         // Sender must be a Gesture; the result is null when the hit is not 3D.
         Gesture g = sender as Gesture;
 
-        ITouchHit ittouchhit;
+        ITouchHit hit;
 
-        g.GetTargetHitResult(out ittouchhit);
+        g.GetTargetHitResult(out hit);
 
-        ITouchHit3D ittouch = ittouchhit as ITouchHit3D;
-
-        return ittouch;
+        return hit as ITouchHit3D;
     }
 
     public void Released(object sender, System.EventArgs eventArgs)

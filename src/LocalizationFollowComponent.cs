@@ -22,8 +22,7 @@ public class LocalizationFollowComponent : Singleton<LocalizationFollowComponent
 	{
 		// Shows the pointer on the first fix, since it is hidden whenever tracking stops.
 		if(!pointer.activeSelf) pointer.SetActive(true);
-		var lol = pointer.GetComponent<RectTransform>();
-		lol.anchoredPosition = new Vector2(point.x, point.y);
+		pointer.GetComponent<RectTransform>().anchoredPosition = new Vector2(point.x, point.y);
 	}
 	
 	/// <summary>
