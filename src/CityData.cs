@@ -69,7 +69,7 @@ public class CityData : MonoBehaviour {
 	{
 		yield return null;
 		this.tdebug = Time.realtimeSinceStartup;
-		float t00 = Time.realtimeSinceStartup;
+		float loadStart = Time.realtimeSinceStartup;
 		
 		Debug.Log ("Loading map data...\n ");
 		
@@ -95,7 +95,7 @@ public class CityData : MonoBehaviour {
 		try {
 			LoadMapOptWrapped (reader);
 			
-			Debug.LogWarning ("City loading time total: " + (Time.realtimeSinceStartup - t00));
+			Debug.LogWarning ("City loading time total: " + (Time.realtimeSinceStartup - loadStart));
 			
 			// The map object stays hidden after loading, and only other code shows it again.
 			map.gameObject.SetActive (false);
@@ -183,8 +183,7 @@ public class CityData : MonoBehaviour {
 			// Every node is created first so that connections can point to nodes that are read
 			// later.
 			for (int i = 0; i < n; i++) {
-				WayNode wn = new WayNode (); 
-				wayNodes [i] = wn;
+				wayNodes [i] = new WayNode (); 
 			}
 			int count = 0;
 			while (count < n) {
@@ -261,16 +260,16 @@ public class CityData : MonoBehaviour {
 		reader.ReadToFollowing ("ways");
 		reader.MoveToFirstAttribute (); 
 		
-		int i2 = 0;
-		int l = int.Parse (reader.Value);
+		int wayIndex = 0;
+		int wayCount = int.Parse (reader.Value);
 		
-		ways = new Way[l];
+		ways = new Way[wayCount];
 		
-		Debug.Log ("Loading ways...\n " + l);
+		Debug.Log ("Loading ways...\n " + wayCount);
 
-		for (; i2 < l; i2++) {
+		for (; wayIndex < wayCount; wayIndex++) {
 			Way way = new Way ();
-			ways [i2] = way;
+			ways [wayIndex] = way;
 			reader.ReadToFollowing ("way");
 					
 			reader.MoveToFirstAttribute ();			
@@ -331,10 +330,10 @@ public class CityData : MonoBehaviour {
 		this.tdebug = Time.realtimeSinceStartup;
 		
 		if (Preferences.drawRoads) {
-			i2 = 0;
-			for (; i2 < l; i2++) {
+			wayIndex = 0;
+			for (; wayIndex < wayCount; wayIndex++) {
 				
-				Way way = ways [i2];
+				Way way = ways [wayIndex];
 				   
 				int sizeOfLine = way.nodes.Length;
 				
@@ -398,11 +397,11 @@ public class CityData : MonoBehaviour {
 
 			String groupName = reader.Value;
 			
-			List<MapPoint> lm = new List<MapPoint> ();
+			List<MapPoint> groupMembers = new List<MapPoint> ();
 
 			// A duplicate group name throws ArgumentException, and that exception is not caught
 			// here.
-			POIs.Add (groupName, lm);
+			POIs.Add (groupName, groupMembers);
 
 			for (int inm = 0; inm < nmember; inm++) {
 				reader.ReadToFollowing ("poi");
@@ -428,7 +427,7 @@ public class CityData : MonoBehaviour {
 					member.wayidx = -1;
 				}
  
-				lm.Add (member);
+				groupMembers.Add (member);
 			}
 		}
 
@@ -503,7 +502,7 @@ public class CityData : MonoBehaviour {
 	internal void report (Exception e)
 	{
 		Debug.LogError ("Error while loading map:" + e + "\n" + e.StackTrace);
-		Singleton<PopUpManager>.instance.displayPopUp (LocalizationEditor.LEManager.Get ("popup.message.error_map"), new UnityAction (quit), true);
+		Singleton<PopUpManager>.instance.displayPopUp (LocalizationEditor.LEManager.Get ("popup.message.error_map"), quit, true);
 		GoogleAnalyticsV3.getInstance ().LogEvent ("MAPERROR", Preferences.cityID, e + "\n" + e.StackTrace, 0);
 	}
 
@@ -515,14 +514,14 @@ public class CityData : MonoBehaviour {
 	
 	private int getThickestRoad (WayNode wn)
 	{
-		int rect = wn.lanesHere;
+		int maxLanes = wn.lanesHere;
 		
 		// Null entries (connections skipped while loading) are passed over.
 		foreach (WayConnection conn in wn.neighbours)
-			if (conn != null && conn.to.lanesHere > rect) {
-				rect = conn.to.lanesHere;
+			if (conn != null && conn.to.lanesHere > maxLanes) {
+				maxLanes = conn.to.lanesHere;
 			}
-		return rect;
+		return maxLanes;
 	}
 	 
 	public RoadScript GetNewRoadLine (int size)
@@ -537,14 +536,14 @@ public class CityData : MonoBehaviour {
 	
 	public RoadScript GetNewNewPathLine (int size)
 	{
-		GameObject vugo = Singleton<PrefabsDatabase>.instance.Spawn ("PathLineNew");
+		GameObject lineObject = Singleton<PrefabsDatabase>.instance.Spawn ("PathLineNew");
 
-		PathLineNew vo = vugo.GetComponent<PathLineNew> ();
+		PathLineNew pathLine = lineObject.GetComponent<PathLineNew> ();
 
-		vo.newline = vugo.GetComponent< VectorObject2D> ();
-		vugo.transform.SetParent (map.PathsNode);
-		vo.setRoadSize (size);
- 		return vo;
+		pathLine.newline = lineObject.GetComponent< VectorObject2D> ();
+		lineObject.transform.SetParent (map.PathsNode);
+		pathLine.setRoadSize (size);
+ 		return pathLine;
 	}
 
 	public RoadScript GetNewLine (int size, String prefabName)
