@@ -178,16 +178,16 @@ public class ConsoleManager : Singleton<ConsoleManager>
 			addComand ("preloading...");	
 		} else if (cmd.Contains ("startcall") && Application.loadedLevelName == "Game") {
 			// Index 10 skips "startcall " with its space; with no id the id is empty.
-			string ida = cmd.Substring (Math.Min (10, cmd.Length));
-			addComand ("starting call " + ida);
-			PreferencesEdit.instance.testConversation = ida;
-			GameManager.instance.startCall (ida, false);
+			string callId = cmd.Substring (Math.Min (10, cmd.Length));
+			addComand ("starting call " + callId);
+			PreferencesEdit.instance.testConversation = callId;
+			GameManager.instance.startCall (callId, false);
 		} else if (cmd.Contains ("addrep") && Application.loadedLevelName == "Game") {
 			// Index 7 skips "addrep " including the space, so "addrep 12" requests report
 			// "rep_12".
-			string ida = cmd.Substring (7);
-			addComand ("starting report " + ida);
-			GameManager.instance.addReportByID ("rep_" + ida);
+			string reportNumber = cmd.Substring (7);
+			addComand ("starting report " + reportNumber);
+			GameManager.instance.addReportByID ("rep_" + reportNumber);
 		} else if (cmd.Contains ("retestc")) {
 			GameManager.instance.levelData.scenarioConversations.loadLocal();
 			GameManager.instance.startCall (PreferencesEdit.instance.testConversation, false);
@@ -251,13 +251,13 @@ public class ConsoleManager : Singleton<ConsoleManager>
 			// Index 13 skips "changelangto " with its space; the language is only switched when a
 			// matching file exists under StreamingAssets/Languages. The code keeps its typed case,
 			// as the file names have it.
-			string ida = inputField.text.Substring (13);
-			if (File.Exists (Application.streamingAssetsPath + "/Languages/" + ida + ".txt")) {
-				PlayerPrefs.SetString ("language", ida);
-				LEManager.CurrentLocSet = ida;
+			string languageCode = inputField.text.Substring (13);
+			if (File.Exists (Application.streamingAssetsPath + "/Languages/" + languageCode + ".txt")) {
+				PlayerPrefs.SetString ("language", languageCode);
+				LEManager.CurrentLocSet = languageCode;
 				addComand ("Language: " + LEManager.CurrentLocSet);
 			} else {
-				addComand (ida + " language is not exists!");
+				addComand (languageCode + " language is not exists!");
 			}
 		} else if (cmd.Contains ("refreshscene")) {
 			Scene scene = SceneManager.GetActiveScene ();
@@ -290,23 +290,23 @@ public class ConsoleManager : Singleton<ConsoleManager>
 		} else if (cmd.Contains ("downloadcity") && SceneManager.GetActiveScene().name == "Game") {
 			// Index 13 skips "downloadcity " with its space; an existing map XML under Maps blocks
 			// the download.
-			string str = cmd.Substring (13);
-			if (!File.Exists (Application.persistentDataPath + "/Maps/" + str + ".xml")) {
+			string cityId = cmd.Substring (13);
+			if (!File.Exists (Application.persistentDataPath + "/Maps/" + cityId + ".xml")) {
 				MapDownloader.instance.quietDownloading = true;
 				if (MapDownloader.instance.checkNetworkReachability ()) {
-					MapDownloader.instance.downloadCity (str, "");
-					addComand ("Downloading city with id: " + str);
+					MapDownloader.instance.downloadCity (cityId, "");
+					addComand ("Downloading city with id: " + cityId);
 				} else {
 					addComand ("Check network connection!");
 				}
 			} else {
-				addComand ("City with id: " + str + " exists!");
+				addComand ("City with id: " + cityId + " exists!");
 			}
 		} else if (cmd.Contains ("look") && GameManager.instance.dutyMode) {
 			// Only report types with a positive search area qualify; if none do, Random.Range(0,
 			// 0) returns 0 and indexing the empty list throws.
-			List<ReportType> ddd = GameManager.instance.reportGenerator.reportTypes.Values.ToList().FindAll(x => x.searchArea > 0);
-			ReportType reportType = ddd[UnityEngine.Random.Range(0, ddd.Count)];
+			List<ReportType> searchTypes = GameManager.instance.reportGenerator.reportTypes.Values.ToList().FindAll(x => x.searchArea > 0);
+			ReportType reportType = searchTypes[UnityEngine.Random.Range(0, searchTypes.Count)];
 			GameManager.instance.reportGenerator.createSearch(GameManager.instance.addReportByID(reportType.id));
         } else {
 			addComand ("Unknow command");
@@ -342,8 +342,7 @@ public class ConsoleManager : Singleton<ConsoleManager>
 	public void resetCamp(){
 		deleteFiles(Application.persistentDataPath + "/Career");
 		deleteFiles(Application.persistentDataPath + "/Stories");
-		List<Achievement> achievements = null;
-		achievements = PlayerProfileManager.profileInstance.achievementList;
+		List<Achievement> achievements = PlayerProfileManager.profileInstance.achievementList;
 		File.Delete (Application.persistentDataPath + "/PlayerProfile.xml");
 		PlayerProfileManager.instance.createNewPlayerProfile (achievements);
 	}
