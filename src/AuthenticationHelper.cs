@@ -25,7 +25,7 @@ public class AuthenticationHelper {
                 // Called before Authenticate; the callback later sets isOnAuthenticate back to
                 // false.
                 Singleton<AchievementManager>.instance.waitForAuthentication();
-                Social.localUser.Authenticate((System.Action<bool>) delegate (bool success) {
+                Social.localUser.Authenticate(delegate (bool success) {
                         // A retry that fails again is handled as the first failure: the error popup.
                         if (!success) {
                                 onAuthenticate(success);
@@ -36,10 +36,10 @@ public class AuthenticationHelper {
                         Singleton<AchievementManager>.instance.isOnAuthenticate = false;
                         Singleton<AchievementManager>.instance.loadAchievements();
                         Singleton<AchievementManager>.instance.isAuthenticationError = false;
-                        ((PlayGamesLocalUser) Social.localUser).GetStats((System.Action<CommonStatusCodes, PlayerStats>) delegate (CommonStatusCodes rc, PlayerStats stats) {
+                        ((PlayGamesLocalUser) Social.localUser).GetStats(delegate (CommonStatusCodes rc, PlayerStats stats) {
                                 // Status codes at or below zero count as success (plain and
                                 // cached); the day count is logged only when the stats carry it.
-                                if (rc <= 0 && stats.HasDaysSinceLastPlayed()) {
+                                if (rc <= CommonStatusCodes.Success && stats.HasDaysSinceLastPlayed()) {
                                         Debug.Log("It has been " + stats.DaysSinceLastPlayed + " days");
                                 } else {
                                         Debug.LogWarning("Cannot get stats!");
@@ -75,8 +75,8 @@ public class AuthenticationHelper {
                 if (success) {
                         Singleton<AchievementManager>.instance.loadAchievements();
                         Singleton<AchievementManager>.instance.isAuthenticationError = false;
-                        ((PlayGamesLocalUser) Social.localUser).GetStats((System.Action<CommonStatusCodes, PlayerStats>) delegate (CommonStatusCodes rc, PlayerStats stats) {
-                                if (rc <= 0 && stats.HasDaysSinceLastPlayed()) {
+                        ((PlayGamesLocalUser) Social.localUser).GetStats(delegate (CommonStatusCodes rc, PlayerStats stats) {
+                                if (rc <= CommonStatusCodes.Success && stats.HasDaysSinceLastPlayed()) {
                                         Debug.Log("It has been " + stats.DaysSinceLastPlayed + " days");
                                 } else {
                                         Debug.LogWarning("Cannot get stats!");

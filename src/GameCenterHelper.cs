@@ -17,7 +17,7 @@ public class GameCenterHelper
     public static void IncrementAchievementBy(string ID, int value)
     {
         double percentCompleted = Singleton<AchievementManager>.instance.allAchievements[ID].percentCompleted;
-        double stepProgress = ((double)value / (double)Singleton<AchievementManager>.instance.allAchievements[ID].valueCondition) * 100.0;
+        double stepProgress = ((double)value / Singleton<AchievementManager>.instance.allAchievements[ID].valueCondition) * 100.0;
         double fullProgress = percentCompleted + stepProgress;
         // The sum can exceed 100 when it is reported. It is stored at once (capped at 100), so a
         // call made before the platform answers this one adds to it; a success also marks it

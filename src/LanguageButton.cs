@@ -33,8 +33,8 @@ public class LanguageButton : MonoBehaviour {
 		}
 		PlayerPrefs.SetString("language", key);
 		
-		((RectTransform)GUIMenuManager.instance.options.languageList.transform.parent).gameObject.SetActive(false);
-		((RectTransform)GUIMenuManager.instance.optionsMobile.languageList.transform.parent).gameObject.SetActive(false);
+		GUIMenuManager.instance.options.languageList.transform.parent.gameObject.SetActive(false);
+		GUIMenuManager.instance.optionsMobile.languageList.transform.parent.gameObject.SetActive(false);
 		
 		foreach (Transform childT in GUIMenuManager.instance.citiesList)
 		{
