@@ -137,18 +137,17 @@ public class CityWindow : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDr
 		float actualPosition = Math.Abs(activeContainer.offsetMin.x);
 		// Clamping inside the range keeps the result between 0 and pageCount - 1.
 		actualPosition = Mathf.Clamp( actualPosition, 1, containerPoz-1 );
-		float calc = (float)actualPosition/(float)containerPoz * pageCount;
-		return (int)(calc);
+		return (int)(actualPosition/containerPoz * pageCount);
 	}
 
 	public void setPagePostions()
 	{
-		int itemCount = 0;
+		int halfWidth = 0;
 		int pagesSize = 0;
 		// With width 800 and 3 pages: pagesSize is 2400, children sit at -800, 0 and 800, and page
 		// positions are their negations.
 		width = (int)activeContainer.rect.width;
-		itemCount = width/2;
+		halfWidth = width/2;
 		
 		pagesSize = width * pageCount;
 
@@ -165,7 +164,7 @@ public class CityWindow : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDr
 		for (int i = 0; i < pageCount; i++)
 		{
 			RectTransform child = activeContainer.transform.GetChild(i).GetComponent<RectTransform>();
-			Vector2 childPosition = new Vector2(i * width  - pagesSize/2 + itemCount, 0);
+			Vector2 childPosition = new Vector2(i * width  - pagesSize/2 + halfWidth, 0);
 			child.anchoredPosition = childPosition;
 			pagePositions.Add( -childPosition );
 		}
