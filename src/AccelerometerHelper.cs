@@ -17,9 +17,8 @@ public abstract class AccelerometerHelper
 	/// </summary>
 	static AccelerometerHelper ()
 	{
-		Vector3 btest = Input.acceleration;
 		// Both axes are inverted. X is scaled by 1.5 and Y by 1.
-		filterRotX = new FilterHelper(btest.x * MAX_ACCELEROMETER_ROTATION_X * -1);
+		filterRotX = new FilterHelper(Input.acceleration.x * MAX_ACCELEROMETER_ROTATION_X * -1);
 		filterRotY = new FilterHelper(Input.acceleration.y * MAX_ACCELEROMETER_ROTATION_Y * -1);
 	}
 	

@@ -193,8 +193,7 @@ public class City : MonoBehaviour
 	// Shows city background form mapDownloder
 	public void loadImage(string imagePath)
 	{
-		Sprite tempSprite = TextureLoader.LoadSpriteFromTexture(imagePath);
-		background.sprite = tempSprite;
+		background.sprite = TextureLoader.LoadSpriteFromTexture(imagePath);
 	}
 
 	public void lockImg(bool isEnabled)

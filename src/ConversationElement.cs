@@ -52,8 +52,7 @@ public class ConversationElement : Cyvilin.GameLogic.ComplexEditorElement
         // This alphabet has no letter I; Range(0, 25) covers all 25 indexes.
         string alphabet = "ABCDEFGHJKLMNOPQRSTUVWXYZ";
         // Three letters followed by a number from 100 to 99999.
-        string plate = string.Empty+alphabet[UnityEngine.Random.Range(0, 25)] + alphabet[UnityEngine.Random.Range(0, 25)] + alphabet[UnityEngine.Random.Range(0, 25)]+UnityEngine.Random.Range(100,100000);
-        return plate;
+        return string.Empty+alphabet[UnityEngine.Random.Range(0, 25)] + alphabet[UnityEngine.Random.Range(0, 25)] + alphabet[UnityEngine.Random.Range(0, 25)]+UnityEngine.Random.Range(100,100000);
     }
 
     //Pull text out of textbox for a button

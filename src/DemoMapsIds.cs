@@ -10,14 +10,13 @@ public class DemoMapsIds
 	/// </summary>
 	static DemoMapsIds()
 	{
-		Dictionary<DEMO_MAPS, string> dictionary = new Dictionary<DEMO_MAPS, string>();
-		dictionary.Add(DEMO_MAPS.KAPOLEI, "150921582");
-		dictionary.Add(DEMO_MAPS.WARSAW, "428339515");
-		dictionary.Add(DEMO_MAPS.NEW_YORK, "61785451");
-		dictionary.Add(DEMO_MAPS.LONDON, "107775");
-		dictionary.Add(DEMO_MAPS.BERLIN, "240109189");
-		dictionary.Add(DEMO_MAPS.PARIS, "17807753");
-		toMapId = dictionary;
+		toMapId = new Dictionary<DEMO_MAPS, string>();
+		toMapId.Add(DEMO_MAPS.KAPOLEI, "150921582");
+		toMapId.Add(DEMO_MAPS.WARSAW, "428339515");
+		toMapId.Add(DEMO_MAPS.NEW_YORK, "61785451");
+		toMapId.Add(DEMO_MAPS.LONDON, "107775");
+		toMapId.Add(DEMO_MAPS.BERLIN, "240109189");
+		toMapId.Add(DEMO_MAPS.PARIS, "17807753");
 	}
 
 	public enum DEMO_MAPS

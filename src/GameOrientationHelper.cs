@@ -53,16 +53,15 @@ public class GameOrientationHelper
 		if (Preferences.lockOrientation)
 			return false;
 
-		using(AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using(AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+			using AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			using AndroidJavaClass settingsClass = new AndroidJavaClass("android.provider.Settings$System");
 			using AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
 			// Reads the Android system setting "accelerometer_rotation", where 1 means auto-rotate
 			// is on and any other value counts as off.
 			int isAutoRotateInSettings= settingsClass.CallStatic<int>("getInt", contentResolver, "accelerometer_rotation");
-			bool isAutorotateEnabled = isAutoRotateInSettings == 1 ? true : false;
-			return isAutorotateEnabled;
+			return isAutoRotateInSettings == 1;
 		}
 	}
 
@@ -73,9 +72,7 @@ public class GameOrientationHelper
 	/// </summary>
 	public static bool IsTablet()
 	{
-		bool tablet = false;
-		tablet = Screen.dpi > 0 && DeviceDiagonalSizeInInches() > 6.75f;
-		return tablet;
+		return Screen.dpi > 0 && DeviceDiagonalSizeInInches() > 6.75f;
 	}	
 
 	/// <summary>
