@@ -13,37 +13,37 @@ public class Filter : MonoBehaviour {
 	/// <summary>
 	/// Each child must have a second child holding either a vehicle tag or a personnel tag.
 	/// </summary>
-	public void filterAll(Transform collection, string type, bool boolean)
+	public void filterAll(Transform collection, string type, bool visible)
 	{
 		foreach (Transform child in collection.transform) {
 			Transform icon = child.GetChild (1).transform.FindChild ("DragableTag");
-			Transform icon1 = child.GetChild (1).transform.FindChild ("DragableTagPoliceman");
+			Transform policemanIcon = child.GetChild (1).transform.FindChild ("DragableTagPoliceman");
 			// GetType() matches the exact class only, so subclasses of these types are never
 			// filtered.
 			if (icon && icon.GetComponent<DragableTag> ().gameLogicObject.GetType () == typeof(PoliceVehicleInstance)) {
 				PoliceVehicleType tempType = (icon.GetComponent<DragableTag> ().gameLogicObject as PoliceVehicleInstance).ofType;
 				if (tempType.type == type) {
-					child.gameObject.SetActive (boolean);
+					child.gameObject.SetActive (visible);
 				}
 			}
 			else if (icon && icon.GetComponent<DragableTag> ().gameLogicObject.GetType () == typeof(PoliceVehicleType))
 			{
 				PoliceVehicleType tempType = (icon.GetComponent<DragableTag> ().gameLogicObject as PoliceVehicleType);
 				if (tempType.type == type) {
-					child.gameObject.SetActive (boolean);
+					child.gameObject.SetActive (visible);
 				}
 			}
-			else if (type == "police" && icon1 && icon1.GetComponent<DragableTagPoliceman> ().gameLogicObject.GetType () == typeof(Policeman))
+			else if (type == "police" && policemanIcon && policemanIcon.GetComponent<DragableTagPoliceman> ().gameLogicObject.GetType () == typeof(Policeman))
 			{
-				child.gameObject.SetActive (boolean);
+				child.gameObject.SetActive (visible);
 			}
-			else if (type == "medical" && icon1 && icon1.GetComponent<DragableTagPoliceman> ().gameLogicObject.GetType () == typeof(Medic))
+			else if (type == "medical" && policemanIcon && policemanIcon.GetComponent<DragableTagPoliceman> ().gameLogicObject.GetType () == typeof(Medic))
 			{
-					child.gameObject.SetActive (boolean);
+					child.gameObject.SetActive (visible);
 			}
-			else if (type == "fire" && icon1 && icon1.GetComponent<DragableTagPoliceman> ().gameLogicObject.GetType () == typeof(Fireman))
+			else if (type == "fire" && policemanIcon && policemanIcon.GetComponent<DragableTagPoliceman> ().gameLogicObject.GetType () == typeof(Fireman))
 			{
-				child.gameObject.SetActive (boolean);
+				child.gameObject.SetActive (visible);
 			}
 		}
 	}
