@@ -339,22 +339,22 @@ public class CityData : MonoBehaviour {
 				
 				RoadScript script = GetNewRoadLine (sizeOfLine);
 				
-				int idx2 = 0;
+				int positionIndex = 0;
 				// Null nodes (from ids that failed to read) are skipped, so the trailing line
 				// positions keep their defaults.
-				foreach (WayNode n2 in way.nodes) {
-					if (n2 != null) {
+				foreach (WayNode node in way.nodes) {
+					if (node != null) {
 					
-						double lon = n2.lon;
+						double lon = node.lon;
 						lon -= xmin;
 						lon *= lonFactor;
 					
-						double lat = n2.lat;
+						double lat = node.lat;
 						lat -= ymin;
 						lat *= (latFactor);
 					
-						script.line.SetPosition (idx2, new Vector3 ((float)(lon), (float)(lat), 0));
-						idx2++;
+						script.line.SetPosition (positionIndex, new Vector3 ((float)(lon), (float)(lat), 0));
+						positionIndex++;
 					}
 				}
  

@@ -40,16 +40,16 @@ public class CityHeaderData
 				{
 					try
 					{
-						StringBuilder b = new StringBuilder();
+						StringBuilder digits = new StringBuilder();
 						foreach(var c in inner.GetAttribute("v").ToCharArray()) 
 						{
 							if ( char.IsDigit(c) )
-								b.Append(c);
+								digits.Append(c);
 						}
 						// Only digits are kept, so "12,500 (est.)" gives 12500. An empty result, a
 						// missing v, or a value beyond int range throws, and the catch leaves
 						// population unchanged.
-						population = Convert.ToInt32(b.ToString());
+						population = Convert.ToInt32(digits.ToString());
 					}
 					catch(Exception) { }
 				}
