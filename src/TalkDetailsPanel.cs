@@ -287,19 +287,19 @@ public class TalkDetailsPanel : DetailsPanel {
 					// operator line that led here. It throws if that chain is shorter.
 					setOptions(element.cameHereFrom.cameHereFrom);
 				} else {
-					bool flag = false;
-					foreach (Transform transform in options) {
+					bool hasButton = false;
+					foreach (Transform option in options) {
 						// Skips answers that already have a button, so recursion through "back"
 						// adds no duplicates.
-						if (transform.GetComponent<Cyvilin.GUI.TalkButton>().getElement() == conversationElement) {
-							flag = true;
+						if (option.GetComponent<Cyvilin.GUI.TalkButton>().getElement() == conversationElement) {
+							hasButton = true;
 						}
 					}
-					if (!flag) {
-						GameObject gameObject = Cyvilin.General.Singleton<PrefabsDatabase>.instance.Spawn("TalkButton");
-						gameObject.GetComponent<Cyvilin.GUI.TalkButton>().setOption(conversationElement, this);
-						gameObject.transform.SetParent(options);
-						gameObject.transform.localScale = Vector3.one;
+					if (!hasButton) {
+						GameObject button = Cyvilin.General.Singleton<PrefabsDatabase>.instance.Spawn("TalkButton");
+						button.GetComponent<Cyvilin.GUI.TalkButton>().setOption(conversationElement, this);
+						button.transform.SetParent(options);
+						button.transform.localScale = Vector3.one;
 					}
 				}
 			}
@@ -319,8 +319,8 @@ public class TalkDetailsPanel : DetailsPanel {
 	}
 
 	private void clearOptions() {
-		foreach (Transform transform in options) {
-			Cyvilin.General.Singleton<PrefabsDatabase>.instance.Despawn(transform.gameObject);
+		foreach (Transform option in options) {
+			Cyvilin.General.Singleton<PrefabsDatabase>.instance.Despawn(option.gameObject);
 		}
 	}
 
@@ -361,22 +361,22 @@ public class TalkDetailsPanel : DetailsPanel {
 		// chanceToPlay over the answers not yet clicked. For example weights 1 and 3 with a roll
 		// of 2.5 pick the second answer. If every weight is zero, nothing prints.
 		if (currentElement.isOperator && currentElement.answers.Count > 0 && !Preferences.selfTalk) {
-			List<ConversationElement> list = new List<ConversationElement>(currentElement.answers);
-			float num = 0f;
-			foreach (ConversationElement conversationElement in currentElement.answers) {
-				if (!conversationElement.wasClicked) {
-					num += conversationElement.chanceToPlay;
+			List<ConversationElement> unclicked = new List<ConversationElement>(currentElement.answers);
+			float chanceSum = 0f;
+			foreach (ConversationElement answer in currentElement.answers) {
+				if (!answer.wasClicked) {
+					chanceSum += answer.chanceToPlay;
 				} else {
-					list.Remove(conversationElement);
+					unclicked.Remove(answer);
 				}
 			}
-			float num2 = UnityEngine.Random.Range(0f, num);
-			Debug.Log("Randomized answer : " + num2 + " of " + num);
-			num = 0f;
-			foreach (ConversationElement conversationElement2 in list) {
-				num += conversationElement2.chanceToPlay;
-				if (num > num2) {
-					printCaller(conversationElement2);
+			float roll = UnityEngine.Random.Range(0f, chanceSum);
+			Debug.Log("Randomized answer : " + roll + " of " + chanceSum);
+			chanceSum = 0f;
+			foreach (ConversationElement answer in unclicked) {
+				chanceSum += answer.chanceToPlay;
+				if (chanceSum > roll) {
+					printCaller(answer);
 					break;
 				}
 			}
@@ -540,10 +540,10 @@ public class TalkDetailsPanel : DetailsPanel {
 
 	internal void remind()
 	{
-		foreach (Transform transform in options)
+		foreach (Transform option in options)
 		{
-			if (transform.GetComponent<Animator>())
-				transform.GetComponent<Animator>().Play("FlashingTalkButton");
+			if (option.GetComponent<Animator>())
+				option.GetComponent<Animator>().Play("FlashingTalkButton");
 		}
 		reminderText.GetComponentInChildren<Animator>().Play("ConvReminder");
 	}
