@@ -55,7 +55,6 @@ public class RandomPersonDatabase
         // is written to Resources and loading is tried again.
         if (instance == null || instance.randomizablePeople == null)
         {
-            RandomPersonDatabase temp = new RandomPersonDatabase();
             Load();
         }
 

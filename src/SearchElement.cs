@@ -48,7 +48,7 @@ public class SearchElement : EventElement
             return false;
         }
 
-        work -= member.getEfficiencyFor((EventElement)this) * Singleton<GameManager>.instance.getGameTimeDelta();
+        work -= member.getEfficiencyFor(this) * Singleton<GameManager>.instance.getGameTimeDelta();
         // Mirrors the remaining work into timeToResolve; it can go negative on the last tick.
         timeToResolve = work;
         if (work <= 0)

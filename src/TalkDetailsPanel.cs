@@ -210,8 +210,7 @@ public class TalkDetailsPanel : DetailsPanel {
 			CurrentBcgAudioSource = BcgAudioSource2;
 		}
 		CurrentBcgAudioSource.volume = startvol;
-		AudioClip audioClip = ResourcesLoader.getAudioClip(filename, conversation.loadedFromPath);
-		CurrentBcgAudioSource.clip = audioClip;
+		CurrentBcgAudioSource.clip = ResourcesLoader.getAudioClip(filename, conversation.loadedFromPath);
 		CurrentBcgAudioSource.loop = true;
 		CurrentBcgAudioSource.Play();
 		CurrentBcgAudioSource.playOnAwake = false;
@@ -387,8 +386,7 @@ public class TalkDetailsPanel : DetailsPanel {
 			if (options.childCount == 1 && Preferences.autoOneAnswer) {
 				options.GetComponentInChildren<Cyvilin.GUI.TalkButton>().optionChosen();
 			} else if (options.childCount == 0) {
-				ConversationElement element = conversation.lce["end"];
-				printOperator(element);
+				printOperator(conversation.lce["end"]);
 			} else {
 				startCounting();
 				Cyvilin.General.Singleton<TutorialManager>.instance.notifyAction(TutorialManager.TUTORIALACTION.FIRSTOPTION);

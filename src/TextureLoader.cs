@@ -18,8 +18,7 @@ public class TextureLoader
 		}
 		Rect spriteRect = new Rect(0, 0, spriteTexture.width, spriteTexture.height);
 		
-		Sprite newSprite = Sprite.Create(spriteTexture, spriteRect, new Vector2(0,0));
-		return newSprite;
+		return Sprite.Create(spriteTexture, spriteRect, new Vector2(0,0));
 	}
 	
 	///<summary>

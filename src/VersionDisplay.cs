@@ -12,8 +12,7 @@ public class VersionDisplay : MonoBehaviour {
 	
 	public void setVersionInfo()
 	{
-		string gVersionParam = string.Empty ;
-		GetComponent<Text>().text = "911 OPERATOR" + gVersionParam + "\nv: " + PreferencesEdit.instance.gameVersion;
+		GetComponent<Text>().text = "911 OPERATOR\nv: " + PreferencesEdit.instance.gameVersion;
 		// Each owned add-on appends its tag in this fixed order, so owning only the first and last
 		// gives " +FR +SAR".
 		if(GameContent.instance.hasDLCFirstResponse())

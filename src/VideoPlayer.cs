@@ -84,9 +84,7 @@ public class VideoPlayer : MonoBehaviour {
             AndroidJavaObject activity = unity_player.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaClass settings = new AndroidJavaClass("android.provider.Settings$System");
             // This Android system setting is 1 when auto-rotate is on.
-            int result = settings.CallStatic<int>("getInt", activity.Call<AndroidJavaObject>("getContentResolver"), "accelerometer_rotation");
-            bool isEnabled = result == 1;
-            return isEnabled;
+            return settings.CallStatic<int>("getInt", activity.Call<AndroidJavaObject>("getContentResolver"), "accelerometer_rotation") == 1;
         }
     }
 }
