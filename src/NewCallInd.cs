@@ -79,10 +79,10 @@ public class NewCallInd : BaseWindow {
 
 		}
 	}
-	public void newCall(Conversation ri)
+	public void newCall(Conversation call)
 	{
 
-		conversation = ri;
+		conversation = call;
 		// A new call sets the time speed multiplier back to 1.
 		GameManager.instance.SetTimeSpeedMx(1f,false);
 		this.Enqued();

@@ -124,9 +124,9 @@ class OnEndParser
         }
         else if (prop.Contains("det6support"))
         {
-            ScenarioEventBigfire sgod = Cyvilin.General.Singleton<Cyvilin.Managers.GameManager>.instance.levelData.scenarioEvent as ScenarioEventBigfire;
+            ScenarioEventBigfire bigFire = Cyvilin.General.Singleton<Cyvilin.Managers.GameManager>.instance.levelData.scenarioEvent as ScenarioEventBigfire;
             Cyvilin.General.Singleton<Cyvilin.Managers.GameManager>.instance.StartCoroutine(
-                Cyvilin.General.Singleton<Cyvilin.Managers.GameManager>.instance.levelData.scenarioEvent.callSupport(4, "ve_firetruck", true, sgod.fireRepInstance.eventScene.reportBase));
+                Cyvilin.General.Singleton<Cyvilin.Managers.GameManager>.instance.levelData.scenarioEvent.callSupport(4, "ve_firetruck", true, bigFire.fireRepInstance.eventScene.reportBase));
         }
         else if (prop.Contains(".") && (!prop.Contains("=") || prop.IndexOf(".") < prop.IndexOf("="))) { 
             executeSceneAction(prop,ri.eventScene);
