@@ -125,7 +125,7 @@ public class TabScrollController : MonoBehaviour
 		}
 	}
 
-	internal void moveTo(Vector2 currpos, System.Action onEnd) //chowanie i pokazywanie panelu
+	internal void moveTo(Vector2 target, System.Action onEnd) //chowanie i pokazywanie panelu
 	{
 		// Stops the previous animation first so two coroutines never move anchoredPosition at the
 		// same time.
@@ -135,23 +135,23 @@ public class TabScrollController : MonoBehaviour
 			currentCoroutine = null;//ustaw na nulla
 		}
 
-		currentCoroutine = StartCoroutine(animateTo(currpos, onEnd)); //uruchom korutynę animateTo
+		currentCoroutine = StartCoroutine(animateTo(target, onEnd)); //uruchom korutynę animateTo
 	}
 
-	internal IEnumerator animateTo(Vector2 currpos, System.Action onEnd) //korutyna animowanie
+	internal IEnumerator animateTo(Vector2 target, System.Action onEnd) //korutyna animowanie
 	{
 		// The clicker stays disabled until onEnd runs. Both callbacks passed here call
 		// turnOnButton, which enables it again.
 		clicker.interactable = false; //wyłączenie możliwości kliknięcia podczas animacji
 		coroutineRunning = true; //flaga zajętości korutyną
 		yield return new WaitForSeconds (0.1f);
-		while(thisWindow.anchoredPosition != currpos) //jeżeli pozcyja startowa jest nierówna pozycji na którą celujemy, przesuwamy o 100 na raz
+		while(thisWindow.anchoredPosition != target) //jeżeli pozcyja startowa jest nierówna pozycji na którą celujemy, przesuwamy o 100 na raz
 		{
 			// Moves at most 100 units per frame, so speed follows the frame rate. A distance of
 			// 340 takes four frames: 100, 100, 100, 40. MoveTowards lands exactly on the target,
 			// so the equality test ends the loop.
-			thisWindow.anchoredPosition = Vector3.MoveTowards(thisWindow.anchoredPosition, currpos, 100);
-			if(thisWindow.anchoredPosition == currpos)
+			thisWindow.anchoredPosition = Vector3.MoveTowards(thisWindow.anchoredPosition, target, 100);
+			if(thisWindow.anchoredPosition == target)
 			{
 				break;
 			}
@@ -196,18 +196,18 @@ public class TabScrollController : MonoBehaviour
 		{
 			Squad squad = (blt as PoliceBase).squad;
 
-			UnitPanel up = newPanel.GetComponent<UnitPanel>();
+			UnitPanel unitPanel = newPanel.GetComponent<UnitPanel>();
 			// The squad needs at least one vehicle, because vehicles[0] supplies the type, icon
 			// and tooltip.
-			up.setForunit(squad.squadNo, squad.vehicles[0].ofType.type, squad.vehicles[0].ofType.iconSprite, squad.code, (PoliceBase)blt);
+			unitPanel.setForunit(squad.squadNo, squad.vehicles[0].ofType.type, squad.vehicles[0].ofType.iconSprite, squad.code, (PoliceBase)blt);
 
-			up.GetComponent<Button> ().onClick.AddListener (up.clicked);
-			up.GetComponent<TooltipTrigger> ().setTooltip (squad.vehicles [0].ofType.getName () + "\n" + LEManager.Get("management.vehiclelabel.speed").Replace("{1}", squad.vehicles [0].ofType.maxSpeed.ToString()) + getSquadList(squad));
+			unitPanel.GetComponent<Button> ().onClick.AddListener (unitPanel.clicked);
+			unitPanel.GetComponent<TooltipTrigger> ().setTooltip (squad.vehicles [0].ofType.getName () + "\n" + LEManager.Get("management.vehiclelabel.speed").Replace("{1}", squad.vehicles [0].ofType.maxSpeed.ToString()) + getSquadList(squad));
 		}
 		else if(blt.GetType() == typeof(ReportBase))
 		{
-			ReportPanel rp = newPanel.GetComponent<ReportPanel>();
-			rp.setForReport((ReportBase)blt);
+			ReportPanel reportPanel = newPanel.GetComponent<ReportPanel>();
+			reportPanel.setForReport((ReportBase)blt);
 			UpdateIndex();
 		}
 
@@ -292,11 +292,11 @@ public class TabScrollController : MonoBehaviour
 		}
 	}
 
-	internal void removeReport ( ReportBase rp )
+	internal void removeReport ( ReportBase report )
 	{
 		foreach( RectTransform child in container ) {
 			// Every child of container must carry a ReportPanel, or this throws.
-			if( child.GetComponent<ReportPanel>().related == rp ) {
+			if( child.GetComponent<ReportPanel>().related == report ) {
 				// Detaching right away matters because Destroy is deferred. Without it,
 				// UpdateIndex would still count the removed card among the siblings.
 				child.SetParent( null, false );
