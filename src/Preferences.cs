@@ -14,11 +14,11 @@ public static class Preferences
 	/// The city being started or played. Before any game it is the tutorial city, the first of the
 	/// campaign.
 	/// </summary>
-	public static string cityID = "150921582";
+	public static string cityID = PreferencesEdit.DEFAULT_CITY;
 	/// <summary>
 	/// The city of the last game played, which Continue starts again.
 	/// </summary>
-	public static string lastCityID = "150921582";
+	public static string lastCityID = PreferencesEdit.DEFAULT_CITY;
 	/// <summary>
 	/// Whether the last game played was a career game; Continue restores it.
 	/// </summary>
