@@ -15,8 +15,7 @@ public class Market : MonoBehaviour, IEventSystemHandler, IDropHandler// require
         if (Singleton<DragHandeler>.instance.tagBeingDragged != null && Singleton<DragHandeler>.instance.tagBeingDragged.gameLogicObject.canSell() && Singleton<DragHandeler>.instance.tagBeingDragged.Origin != Singleton<ManagmentManager>.instance.PolicemanRec)
         {
             //update dragableTag and gameLogicObject account for buy or sell
-            GameLogicObject sellingObject = Singleton<DragHandeler>.instance.tagBeingDragged.gameLogicObject;
-            sell(sellingObject);
+            sell(Singleton<DragHandeler>.instance.tagBeingDragged.gameLogicObject);
 
         }
     }

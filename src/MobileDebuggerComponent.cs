@@ -13,10 +13,10 @@ public class MobileDebuggerComponent : Singleton<MobileDebuggerComponent> {
     {
         if (debugger != null)
         {
-            foreach (GameObject obj in debugger)
+            foreach (GameObject part in debugger)
             {
                 // Skips unassigned or destroyed entries.
-                if (obj) obj.SetActive(showDebugger);
+                if (part) part.SetActive(showDebugger);
             }
             // Saves only on a change, so the Start call with the stored value writes nothing.
             if (Preferences.showDebugger != showDebugger)

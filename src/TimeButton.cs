@@ -28,10 +28,10 @@ public class TimeButton : Button {
 	/// While highlighted, the highlighted colour also serves as the normal colour. The graphic is
 	/// recoloured directly so the change shows at once.
 	/// </summary>
-	public void setHightlight(bool v)
+	public void setHightlight(bool highlighted)
     {
-		isHighlighted = v;
-		if(v)
+		isHighlighted = highlighted;
+		if(highlighted)
         {
 			ColorBlock newColor = colors;
 			newColor.normalColor = colors.highlightedColor;
