@@ -83,20 +83,20 @@ public class TabScrollController : MonoBehaviour
 			Vector2 currpos = thisWindow.anchoredPosition; //pobranie pozycji przycisku
 
 
-			float heighterTMP;//zmienna tymczasowa, do pobierania wysokości panela
-			heighterTMP = container.parent.GetComponent<RectTransform>().rect.height; //import wysokości panela dodającego zakładki
+			float viewportHeight;//zmienna tymczasowa, do pobierania wysokości panela
+			viewportHeight = container.parent.GetComponent<RectTransform>().rect.height; //import wysokości panela dodającego zakładki
 
 			float moveY; //zmienna do przesunięcia którą wrzucamy do animate
 			// Example: viewport 550, header 40. A container of 300 opens by 340 with no scrollbar,
 			// while 800 opens by 590 with a scrollbar.
-			if (container.rect.height < heighterTMP)//jeżeli wysokość wszystkich paneli jest mniejsza niż dopuszczalna
+			if (container.rect.height < viewportHeight)//jeżeli wysokość wszystkich paneli jest mniejsza niż dopuszczalna
 			{
 				moveY = container.rect.height + headerPanel.rect.height;
 				scrollbar.SetActive(false);//wyłączamy scrollera
 			}
 			else
 			{
-				moveY = heighterTMP + headerPanel.rect.height;
+				moveY = viewportHeight + headerPanel.rect.height;
 				scrollbar.SetActive(true);//włączamy scrollera
 			}
 
@@ -269,14 +269,14 @@ public class TabScrollController : MonoBehaviour
 	{
 		Vector3 currPosYCoord = transform.localPosition; //bierzemy obecną pozycję panelu
 
-		float heighter;//jw
+		float viewportHeight;//jw
 
-		heighter = container.parent.GetComponent<RectTransform>().rect.height;//jw
+		viewportHeight = container.parent.GetComponent<RectTransform>().rect.height;//jw
 
 		// Only an open panel moves. A closed one just keeps the new container size.
 		if(!hidden) //jeżeli panel jest otwarty
 		{
-			if(container.rect.height < heighter) //jeżeli wysokość wszystkich paneli jest mniejsza niż dopuszczalna
+			if(container.rect.height < viewportHeight) //jeżeli wysokość wszystkich paneli jest mniejsza niż dopuszczalna
 			{
 				scrollbar.SetActive(false); //wylaczamy scrollbara
 				// The panel rises by the added card's height while everything still fits the
@@ -311,8 +311,8 @@ public class TabScrollController : MonoBehaviour
 	public void Hide(float value)
 	{
 		Vector3 currPosYCoord = transform.localPosition;
-		float heighter;
-		heighter = container.parent.GetComponent<RectTransform>().rect.height;
+		float viewportHeight;
+		viewportHeight = container.parent.GetComponent<RectTransform>().rect.height;
 
 		// Shrinks the container by the removed card's height before the fit check below.
 		Vector2 newSize = new Vector2(container.rect.width, container.rect.height - value);
@@ -320,7 +320,7 @@ public class TabScrollController : MonoBehaviour
 
 		if(!hidden)
 		{
-			if(container.rect.height < heighter)
+			if(container.rect.height < viewportHeight)
 			{
 				scrollbar.SetActive(false);
 
@@ -345,14 +345,14 @@ public class TabScrollController : MonoBehaviour
 				}
 				else
 				{
-					currPosYCoord.y -= (heighter - container.rect.height);
+					currPosYCoord.y -= (viewportHeight - container.rect.height);
 					transform.localPosition = currPosYCoord;
 				}
 			}
 			else
 			{
-				Vector2 test = GetComponent<RectTransform>().anchoredPosition;
-				if(test.y != 0)
+				Vector2 anchoredPos = GetComponent<RectTransform>().anchoredPosition;
+				if(anchoredPos.y != 0)
 				{
 					currPosYCoord.y += GetComponent<RectTransform>().anchoredPosition.y;
 					transform.localPosition = currPosYCoord;
