@@ -23,14 +23,14 @@ public class SpownHalf : MonoBehaviour {
 
 		cwiart = 2.56f / (cTileMap.zoom - 11f) / 4f;
 		// Width of one child tile in local units, e.g. zoom 12 gives 2.56 / 2 = 1.28.
-		var przes = 2.56f / Mathf.Pow(2f, cTileMap.zoom - 11f);
+		var childWidth = 2.56f / Mathf.Pow(2f, cTileMap.zoom - 11f);
 		
 		TileManager.instance.spownTile (new Vector3 (this.transform.localPosition.x, this.transform.localPosition.y, 0), cTileMap.x * 2, cTileMap.y * 2, halftScale, null, null, true);
-		TileManager.instance.spownTile (new Vector3 (this.transform.localPosition.x + przes, this.transform.localPosition.y, 0), cTileMap.x * 2 + 1, cTileMap.y * 2, halftScale, null, null, true);
+		TileManager.instance.spownTile (new Vector3 (this.transform.localPosition.x + childWidth, this.transform.localPosition.y, 0), cTileMap.x * 2 + 1, cTileMap.y * 2, halftScale, null, null, true);
 		
 		// Row y*2+1 lies below, so its offset is subtracted.
-		TileManager.instance.spownTile (new Vector3(this.transform.localPosition.x, this.transform.localPosition.y - przes, 0), cTileMap.x * 2, cTileMap.y * 2 + 1, halftScale, null, null, true);
-		TileManager.instance.spownTile (new Vector3(this.transform.localPosition.x + przes , this.transform.localPosition.y - przes, 0), cTileMap.x * 2 + 1, cTileMap.y * 2 + 1, halftScale, null, null, true);
+		TileManager.instance.spownTile (new Vector3(this.transform.localPosition.x, this.transform.localPosition.y - childWidth, 0), cTileMap.x * 2, cTileMap.y * 2 + 1, halftScale, null, null, true);
+		TileManager.instance.spownTile (new Vector3(this.transform.localPosition.x + childWidth , this.transform.localPosition.y - childWidth, 0), cTileMap.x * 2 + 1, cTileMap.y * 2 + 1, halftScale, null, null, true);
 	}
 
 }
