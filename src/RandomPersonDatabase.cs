@@ -27,12 +27,12 @@ public class RandomPerson
 
     }
 
-    public  RandomPerson(string v1, string v2, string v3, string v4)
+    public  RandomPerson(string name, string surename, string sex, string photoName)
     {
-        this.name = v1;
-        this.surename = v2;
-        this.sex = v3;
-        this.photoName = v4;
+        this.name = name;
+        this.surename = surename;
+        this.sex = sex;
+        this.photoName = photoName;
     }
 }
 
@@ -55,7 +55,6 @@ public class RandomPersonDatabase
         // is written to Resources and loading is tried again.
         if (instance == null || instance.randomizablePeople == null)
         {
-            RandomPersonDatabase temp = new RandomPersonDatabase();
             Load();
         }
 
