@@ -160,10 +160,8 @@ namespace Cyvilin.GameLogic {
 					ScenarioEventBehaviour.instance.playBackgroundMusic("Audio/bg_protest",true);
 					protestRaports[i] = createProtestRep(true,isRiot);
 				} else {
-					float rnd;
-					// rnd is assigned but has no use other than passing 80 seconds, the gap
-					// between protests.
-					yield return waitByGameplayTime(rnd = 80f);
+					// 80 seconds is the gap between protests.
+					yield return waitByGameplayTime(80f);
 					protestRaports[i] = createProtestRep(false,isRiot);
 				}
 			}
@@ -177,9 +175,9 @@ namespace Cyvilin.GameLogic {
 		}
 		private IEnumerator mainEventProtest() {
 			UnityEngine.Debug.LogWarning("PROTEST START!");
-            EventLog temp = GameManager.instance.levelData.eventsLog.Find(x => x.id == "event_riot");
+            EventLog eventLog = GameManager.instance.levelData.eventsLog.Find(x => x.id == "event_riot");
             if (LevelData.isCareer) {
-                if (temp.dutyNo == 0) {
+                if (eventLog.dutyNo == 0) {
                     Conversation conv = dutyConversations.Find(x => x.id == "bos1incident");
                     dutyConversations.Remove(conv);
                     yield return playConversations(null, 10f);
@@ -189,43 +187,43 @@ namespace Cyvilin.GameLogic {
                     GameManager.instance.levelData.scenarioConversations.timeToNextCall = 1000f;
                     yield return waitByGameplayTime(timerToLastCall - 5f);
                     GameManager.instance.newCallAnswered(conv);
-                }else if (temp.dutyNo == 1) {
+                }else if (eventLog.dutyNo == 1) {
                     GameManager.instance.StartCoroutine(generateProtests(false));
                     // Needs protestRaports[0], which generateProtests fills before its first
                     // yield.
                     yield return playConversations(protestRaports[0].eventScene.reportBase, 10f);
-                }else if (temp.dutyNo == 2) {
+                }else if (eventLog.dutyNo == 2) {
                     GameManager.instance.StartCoroutine(riotEvent());
                     
                 }
             }else {
-                if (temp.dutyNo == 0) {
+                if (eventLog.dutyNo == 0) {
                     GameManager.instance.StartCoroutine(generateProtests(false));
                     yield return playConversations(protestRaports[0].eventScene.reportBase, 10f);
-                }else if (temp.dutyNo == 1) {
+                }else if (eventLog.dutyNo == 1) {
                     GameManager.instance.StartCoroutine(riotEvent());
                 }
             }
 		}
 		public override void loadEventConversations() {
-            EventLog temp = GameManager.instance.levelData.eventsLog.Find(x => x.id == "event_riot");
+            EventLog eventLog = GameManager.instance.levelData.eventsLog.Find(x => x.id == "event_riot");
             if (LevelData.isCareer) {
-                if (temp.dutyNo == 0) {
+                if (eventLog.dutyNo == 0) {
                     dutyConversations.Add(GameManager.instance.levelData.scenarioConversations.loadConversationByID("genbreath", new List<string> { "2gym","2house",
                         "2street", "3gym", "3street", "heartattackgym", "heartattackstreet"}));
                     dutyConversations.Add(GameManager.instance.levelData.scenarioConversations.loadConversationByID("mia4water", new List<string> { "introb","introc",
 						"sureno", "men", "swimyes", "swimrescue", "rescueryes"}));
                     dutyConversations.Add(GameManager.instance.levelData.scenarioConversations.loadConversationByID("bos1incident"));
                 }
-				else if(temp.dutyNo == 1) {
+				else if(eventLog.dutyNo == 1) {
 					loadProtestCalls();
-				}else if(temp.dutyNo == 2) {
+				}else if(eventLog.dutyNo == 2) {
                     loadRiotCalls(true);
 				}
             }else {
-                if(temp.dutyNo == 0) {
+                if(eventLog.dutyNo == 0) {
                     loadProtestCalls();
-                }else if(temp.dutyNo == 1) {
+                }else if(eventLog.dutyNo == 1) {
                     loadRiotCalls(false);
                 }
             }
@@ -301,7 +299,7 @@ namespace Cyvilin.GameLogic {
 				while (reachedReports.Count < protestRaports.Length) {
 					for (int s = 0; s < supportSquads.Count; ++s)
 						for (int r = 0; r < protestRaports.Length; ++r)
-							if (protestRaports[r].eventScene.getSquads().Contains((Squad)supportSquads[s]) && !reachedReports.Contains(protestRaports[r]))
+							if (protestRaports[r].eventScene.getSquads().Contains(supportSquads[s]) && !reachedReports.Contains(protestRaports[r]))
 								reachedReports.Add(protestRaports[r]);
 					yield return null;
 				}
@@ -335,8 +333,8 @@ namespace Cyvilin.GameLogic {
 				GameManager.instance.timeLeft = 0f;
 			}
 		}
-		private Conversation getCall(string v, bool callAnswered,Cyvilin.Report.ReportBase reportBase=null) {
-			Conversation conversation = dutyConversations.Find(x => x.id == v);
+		private Conversation getCall(string callId, bool callAnswered,Cyvilin.Report.ReportBase reportBase=null) {
+			Conversation conversation = dutyConversations.Find(x => x.id == callId);
 			// Any non-null reportBase places the call next to the first protest report, not next
 			// to the one passed in.
 			if (reportBase) conversation.reportInstance.setCallNextToReport(
