@@ -81,8 +81,8 @@ namespace Cyvilin.GameLogic
         /// </summary>
         public static IEnumerator waitByGameplayTime(float sec)
         {
-            var reaminingTime = sec;
-            while ((reaminingTime -= GameManager.instance.getGameTimeDelta()) > 0 && GameManager.instance.dutyMode)
+            var remainingTime = sec;
+            while ((remainingTime -= GameManager.instance.getGameTimeDelta()) > 0 && GameManager.instance.dutyMode)
             {
                 yield return null;
             }
@@ -102,8 +102,8 @@ namespace Cyvilin.GameLogic
                 // Places the new report about 0.008 map units from the host, then snaps it to the
                 // nearest valid spot within radius.
                 report.randomizeLocationNearSimple(hostingEvent, hostingEvent.eventScene.reportBase, 0.008f);
-                var addReport = GameManager.instance.addReport(report);
-                addReport.setNearestPossiblePosition(addReport.transform.position, radius);
+                var reportBase = GameManager.instance.addReport(report);
+                reportBase.setNearestPossiblePosition(reportBase.transform.position, radius);
             }
         }
 
@@ -202,9 +202,9 @@ namespace Cyvilin.GameLogic
 
                 if (hostingEvent != null)
                 {
-                    var vect2 = GameManager.instance.VectToLatLon(hostingEvent.transform.position.x, hostingEvent.transform.position.y);
-                    hostingEvent.reportInstance.lon = vect2.x;
-                    hostingEvent.reportInstance.lat = vect2.y;
+                    var latLon = GameManager.instance.VectToLatLon(hostingEvent.transform.position.x, hostingEvent.transform.position.y);
+                    hostingEvent.reportInstance.lon = latLon.x;
+                    hostingEvent.reportInstance.lat = latLon.y;
                 }
 
                 checkEventSpawn(hostingEvent.reportInstance, radius);
@@ -310,14 +310,14 @@ namespace Cyvilin.GameLogic
             ReportWindow.makeOnSiteDetailsPanel(eventReport.reportWindow);
 
             // Hides the hit marker and person-type tag on every on-site element.
-            var spawns = eventReport.reportWindow.onSiteDetailsPanel.criminalsPanel.GetComponentsInChildren<OnSiteElementUI>();
+            var onSiteElements = eventReport.reportWindow.onSiteDetailsPanel.criminalsPanel.GetComponentsInChildren<OnSiteElementUI>();
 
-            foreach (var o in spawns)
+            foreach (var element in onSiteElements)
             {
-                o.hit.gameObject.SetActive(false);
+                element.hit.gameObject.SetActive(false);
 
                 // remove tag color
-                var tagPoliceman = o.icon.GetComponentInChildren<DragableTagPoliceman>();
+                var tagPoliceman = element.icon.GetComponentInChildren<DragableTagPoliceman>();
                 if (tagPoliceman != null) { tagPoliceman.personType.gameObject.SetActive(false); }
             }
             // The window is filled while shown (its parts are found only then), then hidden until shown later.
