@@ -124,15 +124,15 @@ namespace Cyvilin.GameLogic
                 yield return null;
             }
 
-            FireJob fBase = fireRepInstance.eventScene.elements["megafire"] as FireJob;
+            FireJob megafire = fireRepInstance.eventScene.elements["megafire"] as FireJob;
             // The megafire starts at 1000 work and grows by 40; spawnMoreFires and waitForSupport
             // later lower the growth to 10.
-            fBase.work = 1000f;
-            fBase.workChange = 40f;
+            megafire.work = 1000f;
+            megafire.workChange = 40f;
 
             callConversation.timeLeftToLocalize = 0f;
 
-            if ((bool)fireRepInstance.reportWindow)
+            if (fireRepInstance.reportWindow)
                 fireRepInstance.reportWindow.talkDetailsPanel.checkCloseButtons();
             // making it unignorable
             fireRepInstance.ignorable = false;
@@ -181,9 +181,9 @@ namespace Cyvilin.GameLogic
         {
             // The support conversation is taken out of the duty list so only this event plays it;
             // a huge localize time keeps it from expiring.
-            Conversation temp = dutyConversations.Find(x => x.id == "det6support");
-            dutyConversations.Remove(temp);
-            temp.timeLeftToLocalize = 1000000f;
+            Conversation supportCall = dutyConversations.Find(x => x.id == "det6support");
+            dutyConversations.Remove(supportCall);
+            supportCall.timeLeftToLocalize = 1000000f;
             if (isFireNOTResolved())
             {
                 // Fire is checked again after 240 s, then after 55 s, once no conversation rolls,
@@ -200,7 +200,7 @@ namespace Cyvilin.GameLogic
 
                     yield return waitByGameplayTime(5);
                     if (isFireNOTResolved())
-                        GameManager.instance.newCallAnswered(temp);
+                        GameManager.instance.newCallAnswered(supportCall);
                 }
             }
         }
@@ -211,19 +211,19 @@ namespace Cyvilin.GameLogic
         /// </summary>
         public override float spawnChance(ReportInstance reportInstance, Squad[] squadsOnSite)
         {
-            int eqAmount = GameManager.getSpecificTeamCount("fire", squadsOnSite);
+            int fireCount = GameManager.getSpecificTeamCount("fire", squadsOnSite);
             if (reportInstance.ofType.id == fireRepInstance.ofType.id)
             {
-                if (eqAmount >= 3) return 0.05f;
-                else if (eqAmount == 2) return 0.3f;
-                else if (eqAmount == 1) return 0.6f;
+                if (fireCount >= 3) return 0.05f;
+                else if (fireCount == 2) return 0.3f;
+                else if (fireCount == 1) return 0.6f;
                 else return 0.9f;
             }
             else if (reportInstance.ofType.type == "fire")
             {
                 // Other fire reports spawn at 0.9 with no fire crew, otherwise 0.05; non-fire
                 // reports never spawn.
-                if (eqAmount > 0)
+                if (fireCount > 0)
                     return 0.05f;
                 else
                     return 0.9f;
