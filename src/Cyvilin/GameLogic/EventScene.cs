@@ -137,9 +137,8 @@ namespace Cyvilin.GameLogic
             // A squad already sent off (resolution releases every squad) is not removed twice.
             if (!squadsOnSite.Remove(s)) return;
 
-           // The bool cast uses Unity's liveness check, so a destroyed or missing badge is not
-           // despawned.
-           if ((bool)s.onSiteUi) Singleton<Assets.PrefabsDatabase>.instance.Despawn(s.onSiteUi.gameObject);
+           // Unity's liveness check: a destroyed or missing badge is not despawned.
+           if (s.onSiteUi) Singleton<Assets.PrefabsDatabase>.instance.Despawn(s.onSiteUi.gameObject);
 
              
             foreach (TeamMember m in s.members)
@@ -236,16 +235,16 @@ namespace Cyvilin.GameLogic
 
         public List<FireJob> getFirejobs()
         {
-            List<FireJob> crims = new List<FireJob>();
+            List<FireJob> fireJobs = new List<FireJob>();
 
             foreach (EventElement el in this.elements.Values)
             {
                 if (el.GetType() == typeof(FireJob) && el.isActive)
                 {
-                    crims.Add(el as FireJob);
+                    fireJobs.Add(el as FireJob);
                 }
             }
-            return crims;
+            return fireJobs;
         }
 
         internal int countType<T>()
@@ -282,16 +281,16 @@ namespace Cyvilin.GameLogic
 
         public List<Fightable> getMembers()
         {
-            List<Fightable> crims = new List<Fightable>();
+            List<Fightable> members = new List<Fightable>();
 
             foreach (Squad s in this.squadsOnSite)
             {
                 foreach (TeamMember tm in s.members)
                 {
-                    crims.Add(tm);
+                    members.Add(tm);
                 }
             }
-            return crims;
+            return members;
         }
 
         public void notifyFightStartsBy(EventCriminal eventCriminal)
@@ -364,9 +363,9 @@ namespace Cyvilin.GameLogic
             {
                 SearchElement se = this.elements["SEARCH"] as SearchElement;
                 // Copied before removing the search element and re-routing squads.
-                List<Squad> ss = new List<Squad>(this.squadsOnSite);
+                List<Squad> squads = new List<Squad>(this.squadsOnSite);
                 this.removeElement(se);
-                foreach (Squad sr in ss)
+                foreach (Squad sr in squads)
                 {
                     sr.uiElement.GoToReport(se.searchedReport);
                 }
