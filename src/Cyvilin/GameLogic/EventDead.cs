@@ -44,7 +44,7 @@ namespace Cyvilin.GameLogic
 
         public override bool resolve(MemberBehavior resolver)
         {
-            timeToResolve -= resolver.getEfficiencyFor((EventElement)this) * Singleton<GameManager>.instance.getGameTimeDelta();
+            timeToResolve -= resolver.getEfficiencyFor(this) * Singleton<GameManager>.instance.getGameTimeDelta();
             // This check passes on every call once the time reaches zero, so each later call adds
             // the entry again.
             if (timeToResolve <= 0)

@@ -7,7 +7,7 @@ namespace Cyvilin.GameLogic
 public class EventTimer : EventElement {
 
     public float timeLeft;
-    int rem = 0;
+    int loggedSecond = 0;
 	public EventTimer(EventScene eventScene)
     {
         scene = eventScene;
@@ -21,9 +21,9 @@ public class EventTimer : EventElement {
             this.timeLeft -= virtualTime;
             // Logs only when the whole-second part changes, so going from 10.9 to 10.2 logs
             // nothing and 9.8 logs.
-            if (rem != (int)(timeLeft))
+            if (loggedSecond != (int)timeLeft)
             {
-                rem = (int)timeLeft;
+                loggedSecond = (int)timeLeft;
                 Debug.Log("Timer " + id + " TTL: " + this.timeLeft);
             }
             // Fires once when strictly below zero, then turns inactive so the end actions don't

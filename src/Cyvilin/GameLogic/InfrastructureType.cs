@@ -35,8 +35,8 @@ namespace Cyvilin.GameLogic{
             this.description = description;
             this.price = price;
             this.homeFor=homeFor;
-            icon = (Sprite)Resources.Load<Sprite>("Icons/Objects/"+id);
-            if(icon==null) icon = (Sprite)Resources.Load<Sprite>("Icons/Objects/default");
+            icon = Resources.Load<Sprite>("Icons/Objects/"+id);
+            if(icon==null) icon = Resources.Load<Sprite>("Icons/Objects/default");
         }
 
         public void changeUI(){
@@ -68,7 +68,7 @@ namespace Cyvilin.GameLogic{
         }
 
         public override Sprite getSprite(){
-            icon = (Sprite)Resources.Load<Sprite>("Icons/Objects/"+ofTypeId) ?? icon;
+            icon = Resources.Load<Sprite>("Icons/Objects/"+ofTypeId) ?? icon;
             return icon;
         }
 

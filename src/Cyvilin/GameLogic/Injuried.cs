@@ -17,7 +17,7 @@ namespace Cyvilin.GameLogic
         /// <summary>
         /// Countdown to the next damage popup; reset to one unit after each popup.
         /// </summary>
-        private float ttshow = 1f;
+        private float timeToShowDamage = 1f;
 
         public Injuried()
         {
@@ -107,11 +107,11 @@ namespace Cyvilin.GameLogic
         {
             if (isActive)
             {
-                ttshow -= virtualTime;
+                timeToShowDamage -= virtualTime;
                 // At most one popup per unit of virtual time, and only while health is dropping.
-                if (iconObject != null && ttshow < 0 && hpChange < 0)
+                if (iconObject != null && timeToShowDamage < 0 && hpChange < 0)
                 {
-                    ttshow = 1f;
+                    timeToShowDamage = 1f;
                     iconObject.showDamage((int)hpChange);
                 }
                 // Health drains only while nobody is treating.
