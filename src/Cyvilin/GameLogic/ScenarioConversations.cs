@@ -409,17 +409,17 @@ namespace Cyvilin.GameLogic
         /// </summary>
         string getUngeneratedID()
         {
-            bool succ = false;
+            bool found = false;
             string id = string.Empty;
 
-            while (!succ)
+            while (!found)
             {
                 id = getNewGenerableCallID();
 
                 //already generated calls not to spam  
                 if (conversations.Find(x => x!=null && x.id == id) == null && !generatedOnceCalls.Contains(id))
                 {
-                    succ = true;
+                    found = true;
                 }
                 else
                 {
@@ -458,7 +458,7 @@ namespace Cyvilin.GameLogic
 
             // The clip returned here is not used; the call only loads the first audio line ahead
             // of time.
-            var preload = ResourcesLoader.getAudioClip("c" + conv.id + "_0", conv.loadedFromPath);
+            ResourcesLoader.getAudioClip("c" + conv.id + "_0", conv.loadedFromPath);
 
             if(deactivatedIDs != null)
             foreach(var op in deactivatedIDs)
@@ -661,19 +661,19 @@ namespace Cyvilin.GameLogic
             Debug.Log("Loading conversation id: " + id);
             float time = Time.realtimeSinceStartup;
 
-            string answ = string.Empty;
+            string error = string.Empty;
 
-            answ = tryToLoadConv(id, getConversationPath(id, "Calls"));
+            error = tryToLoadConv(id, getConversationPath(id, "Calls"));
 
             if(AssetDLCManager.instance)
             {
-                answ = tryToLoadConv(id, "dlc");
+                error = tryToLoadConv(id, "dlc");
             }
             
-            Debug.LogWarning("Error code - " +answ);
+            Debug.LogWarning("Error code - " +error);
 
 
-            if(answ == string.Empty)
+            if(error == string.Empty)
             {
                 var conv = loadConversationNew(allConversationsXML[id.ToLower()], deactivatedIDs);
                 Debug.Log("Loading conversation id: " + id + " t: " + (Time.realtimeSinceStartup - time));
@@ -816,8 +816,7 @@ namespace Cyvilin.GameLogic
             if (destDirectory == "Calls")
             {
                 File.Delete(Application.dataPath + "/langRegen.txt");
-                var nf = File.Create(Application.dataPath + "/langRegen.txt");
-                nf.Dispose();
+                File.Create(Application.dataPath + "/langRegen.txt").Dispose();
             }
 
             while (reader.ReadToFollowing("conversation"))
