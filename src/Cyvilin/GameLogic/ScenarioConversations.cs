@@ -263,8 +263,8 @@ namespace Cyvilin.GameLogic
         {
             float time = Time.realtimeSinceStartup;
 
-            XmlDocument doc1 = new XmlDocument();
-            doc1.XmlResolver = null;
+            XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
             Debug.Log("Loading report conversations... \n ");
 
             if (Application.isEditor)
@@ -274,7 +274,7 @@ namespace Cyvilin.GameLogic
                 {
                     var str = formatRawXml(txt.text);
                     parseAndSave(str, "Calls");
-                    doc1.LoadXml(str);
+                    doc.LoadXml(str);
                 }
                 else
                 {
@@ -330,12 +330,12 @@ namespace Cyvilin.GameLogic
         /// Expects the data/conversations/conversation layout produced by formatRawXml and
         /// parseAndSave; a later file with the same lower-cased ID replaces an earlier one.
         /// </summary>
-        public void loadAllFromXML(XmlDocument doc1)
+        public void loadAllFromXML(XmlDocument doc)
         {
-            XmlElement root1 = doc1.DocumentElement;
+            XmlElement root = doc.DocumentElement;
 
             //the conversations node
-            XmlNode conversationsNode = root1.FirstChild;
+            XmlNode conversationsNode = root.FirstChild;
 
             foreach (XmlElement conversationXML in conversationsNode.ChildNodes)
             {
@@ -349,11 +349,11 @@ namespace Cyvilin.GameLogic
         /// title key, in a JSON-like form; in append mode the braces are left out so several calls
         /// can share one file.
         /// </summary>
-        public static void generateLocKeys(XmlDocument doc1, string topath, bool append = false)
+        public static void generateLocKeys(XmlDocument doc, string topath, bool append = false)
         {
-            XmlElement root1 = doc1.DocumentElement;
+            XmlElement root = doc.DocumentElement;
 
-            XmlNode conversationsNode = root1.FirstChild;
+            XmlNode conversationsNode = root.FirstChild;
 
             try
             {
@@ -378,17 +378,17 @@ namespace Cyvilin.GameLogic
                     foreach (XmlElement node in conversationXML.ChildNodes)
                     {
                         //dziecko
-                        string name1 = node.Name;
+                        string childName = node.Name;
 
                         foreach (XmlElement el in node.ChildNodes)
                         {
                             string id = el.GetAttribute("id");
-                            string txt1 = el.GetAttribute(name);
+                            string elementText = el.GetAttribute(name);
 
-                            string val1 = "  \"call." + cid + "." + name1 + "." + id + "\": \"" + txt1.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",";
+                            string elementEntry = "  \"call." + cid + "." + childName + "." + id + "\": \"" + elementText.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",";
 
-                            if (pretty) val1 = "call." + cid + "." + name1 + "." + id + "\t" + txt1 + System.String.Empty;
-                            writer.WriteLine(val1);
+                            if (pretty) elementEntry = "call." + cid + "." + childName + "." + id + "\t" + elementText + System.String.Empty;
+                            writer.WriteLine(elementEntry);
                         }
                     }
                 }
@@ -536,49 +536,49 @@ namespace Cyvilin.GameLogic
                     Debug.LogWarning("unset element ID " + eid);
                 }
 
-                string type1 = elementXML.Name;
+                string tag = elementXML.Name;
                 EventElement element = null;
-                if (type1 == "criminal" || type1 == "suspect")
+                if (tag == "criminal" || tag == "suspect")
                 {
                     element = new EventCriminal(scene);
                 }
-                else if (type1 == "injuried" || type1 == "injured")
+                else if (tag == "injuried" || tag == "injured")
                 {
                     element = new Injuried(scene);
                 }
-                else if (type1 == "fire" || type1 == "firework")
+                else if (tag == "fire" || tag == "firework")
                 {
                     element = new FireJob(scene, false);
                 }
-                else if (type1 == "tech" || type1 == "work")
+                else if (tag == "tech" || tag == "work")
                 {
                     element = new FireJob(scene, true);
                 }
-                else if (type1 == "deco")
+                else if (tag == "deco")
                 {
                     var fj = new FireJob(scene, true);
                     // Decoration uses the tech job but needs no work to finish.
                     fj.work = 0f;
                     element = fj;
                 }
-                else if (type1 == "witness")
+                else if (tag == "witness")
                 {
                     var ec = new EventCriminal(scene); //hardcork
                     ec.typeName = LEManager.Get("ee.witness");
                     element = ec;
                 }
-                else if (type1 == "passerby")
+                else if (tag == "passerby")
                 {
                     var ec = new EventCriminal(scene); //hardcork
                     ec.typeName = LEManager.Get("ee.passerby");
                     ec.timeToResolve = 0;
                     element = ec;
                 }
-                else if (type1 == "dead")
+                else if (tag == "dead")
                 {
                     element = new EventDead(scene, null);
                 }
-                else if (type1 == "timer")
+                else if (tag == "timer")
                 {
                     element = new EventTimer(scene);
                 }
@@ -586,7 +586,7 @@ namespace Cyvilin.GameLogic
                 {
                     // Unknown tags still become a criminal element, so the scene keeps its element
                     // count.
-                    Debug.LogError("unknown type in XML: " + type1);
+                    Debug.LogError("unknown type in XML: " + tag);
                     element = new EventCriminal(scene);
                 }
 
@@ -721,10 +721,10 @@ namespace Cyvilin.GameLogic
 
                 if (txt != null)
                 {
-                    XmlDocument doc1 = new XmlDocument();
-                    doc1.XmlResolver = null;
-                    doc1.LoadXml(txt);
-                    loadAllFromXML(doc1);
+                    XmlDocument doc = new XmlDocument();
+                    doc.XmlResolver = null;
+                    doc.LoadXml(txt);
+                    loadAllFromXML(doc);
 
                     allConversationsPaths[id.ToLower()] = path;
                 }
@@ -853,22 +853,22 @@ namespace Cyvilin.GameLogic
 
                 output.AppendLine("</conversations></data>");
                 // Restores line breaks that the XML writer escaped as character references.
-                var txt1 = output.ToString().Replace("&#xD;", "\r").Replace("&#xA;", "\n");
+                var callXml = output.ToString().Replace("&#xD;", "\r").Replace("&#xA;", "\n");
 
                 // Existing files are overwritten, so a re-export replaces each call completely.
-                File.WriteAllText(directory + "/" + id + ".xml", txt1, Encoding.UTF8);
+                File.WriteAllText(directory + "/" + id + ".xml", callXml, Encoding.UTF8);
 
-                XmlDocument doc2 = new XmlDocument();
-                doc2.XmlResolver = null;
-                doc2.LoadXml(txt1);
+                XmlDocument callDoc = new XmlDocument();
+                callDoc.XmlResolver = null;
+                callDoc.LoadXml(callXml);
 
                 if (destDirectory == "CustomCalls")
                 {
-                    ScenarioConversations.generateLocKeys(doc2, directory + "/lang/" + "default.txt");
+                    ScenarioConversations.generateLocKeys(callDoc, directory + "/lang/" + "default.txt");
                 }
                 else if(destDirectory == "Calls")
                 {
-                    ScenarioConversations.generateLocKeys(doc2, Application.dataPath + "/langRegen.txt", true);
+                    ScenarioConversations.generateLocKeys(callDoc, Application.dataPath + "/langRegen.txt", true);
                 }
 
                 conversations.Add(id);
