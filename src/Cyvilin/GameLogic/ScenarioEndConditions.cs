@@ -43,9 +43,9 @@ namespace Cyvilin.GameLogic
         //czy babole
         public bool checkCallsFailed()
         {
-            int desired = 0;
+            int resolvedCount = 0;
 
-            int all = 0;
+            int necessaryCount = 0;
 
             foreach (var report in GameManager.instance.levelData.statistics.removedReports)
             {
@@ -55,11 +55,11 @@ namespace Cyvilin.GameLogic
                     {
                         if (report.conversation.id == neccessary)  //wskazana konwersacja
                         {
-                            all++;
+                            necessaryCount++;
 
                             if (report.wayResolved == ReportInstance.ResolveType.RESOLVED)
                             {
-                                desired++;
+                                resolvedCount++;
                             }
                         }
 
@@ -68,7 +68,7 @@ namespace Cyvilin.GameLogic
                 }
             }
 
-            return (desired < requiredCallsNumber && all > 0);
+            return (resolvedCount < requiredCallsNumber && necessaryCount > 0);
         }
     }
 }

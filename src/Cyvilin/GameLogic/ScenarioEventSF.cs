@@ -9,7 +9,7 @@ namespace Cyvilin.GameLogic
     {
 
         private bool init = true;
-        private int spawnevent = 5;
+        private int reportsToSpawn = 5;
 
         public ScenarioEventSF()
         {
@@ -71,12 +71,12 @@ namespace Cyvilin.GameLogic
             {
                 // Five reports in all, each chosen at random from the four IDs; Range upper bound
                 // 4 is exclusive.
-                if ((toStart -= GameManager.instance.getGameTimeDelta()) < 0 && spawnevent > 0)
+                if ((toStart -= GameManager.instance.getGameTimeDelta()) < 0 && reportsToSpawn > 0)
                 {
                     toStart = 1f;
-                    spawnevent -= 1;
-                    string[] ss = new string[] { "rep_collhouse", "rep_water", "rep_trapped", "rep_roaddamage" };
-                    GameManager.instance.addReportByID(ss[UnityEngine.Random.Range(0, 4)]);
+                    reportsToSpawn -= 1;
+                    string[] damageReports = new string[] { "rep_collhouse", "rep_water", "rep_trapped", "rep_roaddamage" };
+                    GameManager.instance.addReportByID(damageReports[UnityEngine.Random.Range(0, 4)]);
 
                 }
                 // Runs every iteration after the quake, moving normal generation on with game
