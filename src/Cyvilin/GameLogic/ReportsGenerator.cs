@@ -53,8 +53,8 @@ namespace Cyvilin.GameLogic
             TextAsset xmldata = Resources.Load(Preferences.reportsDB) as TextAsset;
             xmlFile.LoadXml(xmldata.text);
 
-            XmlElement Root = xmlFile.DocumentElement;
-            XmlNode typesNode = Root.SelectSingleNode("reportTypes");
+            XmlElement root = xmlFile.DocumentElement;
+            XmlNode typesNode = root.SelectSingleNode("reportTypes");
             foreach (XmlElement typeNode in typesNode.ChildNodes)
             {
                 ReportType report = new ReportType(typeNode);
@@ -215,20 +215,19 @@ namespace Cyvilin.GameLogic
         }
 
         /// <summary>
-        /// Splits a report into a visible marker (rb) and a hidden target (pb) that the player must
-        /// find.
+        /// Splits a report into a visible marker and a hidden target that the player must find.
         /// </summary>
         public ReportBase createSearch(ReportInstance searchRep)
         {
             ReportInstance ri  =   createReportBasedOn(searchRep);
 
-            ReportBase rb;
-            ReportBase pb;
+            ReportBase markerBase;
+            ReportBase targetBase;
             if (searchRep.conversation != null) // search For CHARACTER
             {
                 ri.ofType.type = "search";
 
-                pb = Singleton<Cyvilin.Managers.GameManager>.instance.createReportBase(ri);
+                targetBase = Singleton<Cyvilin.Managers.GameManager>.instance.createReportBase(ri);
 
                 searchRep.ofType.type = "marker";
                 // Elements are copied out before the scene is cleared. Those marked "toSearch"
@@ -237,7 +236,7 @@ namespace Cyvilin.GameLogic
 
                 searchRep.eventScene = null;
 
-                rb = Singleton<Cyvilin.Managers.GameManager>.instance.createReportBase(searchRep);
+                markerBase = Singleton<Cyvilin.Managers.GameManager>.instance.createReportBase(searchRep);
                 foreach (EventElement elem in list)
                 {
                     if (elem.elementProperties.Contains("toSearch"))
@@ -252,7 +251,7 @@ namespace Cyvilin.GameLogic
 
                 ri.ofType.iconSprite = ri.refreshIcon();
 
-                searchRep.eventScene.addElement("SEARCH", new SearchElement(searchRep.ofType.searchWork, pb, searchRep.eventScene));
+                searchRep.eventScene.addElement("SEARCH", new SearchElement(searchRep.ofType.searchWork, targetBase, searchRep.eventScene));
                 ScenarioEvent.setEventIcon(searchRep, ScenarioEvent.iconType.search);
             }
             else  // search for MARKER
@@ -263,10 +262,10 @@ namespace Cyvilin.GameLogic
                 // becomes the hidden target.
                 ri.ofType.type = "marker";
 
-                rb = Singleton<Cyvilin.Managers.GameManager>.instance.createReportBase(ri);
+                markerBase = Singleton<Cyvilin.Managers.GameManager>.instance.createReportBase(ri);
 
-                pb = searchRep.eventScene.reportBase;
-                ri.eventScene.addElement("SEARCH", new SearchElement(searchRep.ofType.searchWork, pb, ri.eventScene));
+                targetBase = searchRep.eventScene.reportBase;
+                ri.eventScene.addElement("SEARCH", new SearchElement(searchRep.ofType.searchWork, targetBase, ri.eventScene));
 
                 ScenarioEvent.setEventIcon(ri, ScenarioEvent.iconType.search);
 
@@ -281,38 +280,38 @@ namespace Cyvilin.GameLogic
             }
 
 
-            rb.spawnSearchArea();
+            markerBase.spawnSearchArea();
 
-            BoxCollider2D[] searchNodes = rb.searchAreaPanel.GetComponentsInChildren<BoxCollider2D>(false);
+            BoxCollider2D[] searchNodes = markerBase.searchAreaPanel.GetComponentsInChildren<BoxCollider2D>(false);
             // Integer Random.Range excludes the maximum, so any node can be chosen; the area needs
             // at least one node.
             BoxCollider2D searchNode = searchNodes[Random.Range(0, searchNodes.Length)];
 
             // Offsets half the node's width right and half its height down from its position.
-            Vector2 poss = new Vector2(searchNode.transform.position.x + searchNode.GetComponent<RectTransform>().rect.width / 2, searchNode.transform.position.y - searchNode.GetComponent<RectTransform>().rect.height / 2);
+            Vector2 targetPosition = new Vector2(searchNode.transform.position.x + searchNode.GetComponent<RectTransform>().rect.width / 2, searchNode.transform.position.y - searchNode.GetComponent<RectTransform>().rect.height / 2);
 
             // During the START_SEARCH tutorial step, the target is not placed and the area images
             // stay visible.
             if (Singleton<TutorialManager>.instance.state != TutorialManager.TUTORIAL_PHASE.START_SEARCH)
             {
-                pb.setNearestPossiblePosition(poss, 3);
+                targetBase.setNearestPossiblePosition(targetPosition, 3);
                 searchNode.GetComponentInChildren<SearchCollider>().containsReport = true;
             }
 
             if (Singleton<TutorialManager>.instance.state != TutorialManager.TUTORIAL_PHASE.START_SEARCH)
             {
-                Image[] images = rb.searchAreaPanel.GetComponentsInChildren<Image>();
+                Image[] images = markerBase.searchAreaPanel.GetComponentsInChildren<Image>();
                 foreach (Image image in images)
                 {
                     image.enabled = false;
                 }
             }
             // The target is hidden, its tag turned off and its card taken away until it is found.
-            pb.hided = true;
-            pb.transform.Find("Tag").gameObject.SetActive(false);
-            Singleton<ReportsTab>.instance.tabController.removeReport(pb);
+            targetBase.hided = true;
+            targetBase.transform.Find("Tag").gameObject.SetActive(false);
+            Singleton<ReportsTab>.instance.tabController.removeReport(targetBase);
 
-            return rb;
+            return markerBase;
         }
 
         /// <summary>
@@ -328,10 +327,10 @@ namespace Cyvilin.GameLogic
                 {
                   
 
-                    PersonDetails d =(elem as EventPerson ).appearance;
-                    d.type = type;
-                    d.setFaceroot();
-                    d.randomizeRest();
+                    PersonDetails appearance =(elem as EventPerson ).appearance;
+                    appearance.type = type;
+                    appearance.setFaceroot();
+                    appearance.randomizeRest();
                 }
             }
         }
