@@ -499,29 +499,29 @@ namespace Cyvilin.GameLogic
             type.description = LEManager.Get("call." + cid + ".desc").ToUpper();
 
             //parsing properties
-            string s = ((XmlElement)sceneNode).GetAttribute("elementProperties");
+            string sceneProperties = ((XmlElement)sceneNode).GetAttribute("elementProperties");
             // All whitespace is removed first, so "poi = x" and "poi=x" parse the same way.
-            s = Regex.Replace(s, @"\s+", "");
-            string[] ss = s.Split(';');
+            sceneProperties = Regex.Replace(sceneProperties, @"\s+", "");
+            string[] properties = sceneProperties.Split(';');
 
-            for (int j = 0; j < ss.Length; j++)
+            for (int j = 0; j < properties.Length; j++)
             {
-                if (ss[j].Contains("poi="))
+                if (properties[j].Contains("poi="))
                 {
-                    type.poi = ss[j].Split('=')[1];
+                    type.poi = properties[j].Split('=')[1];
                 }
                 else
-                if (ss[j] == "setInCentre")
+                if (properties[j] == "setInCentre")
                 {
                     conv.reportInstance.inCentre = true;
-                } else if (ss[j].Contains("searchArea="))
+                } else if (properties[j].Contains("searchArea="))
                 {
                     // Convert.ToInt32 throws on a non-numeric value, and that aborts loading the
                     // whole call.
-                    conv.reportInstance.ofType.searchArea = Convert.ToInt32(ss[j].Split('=')[1]);
-                } else if (ss[j].Contains("searchWork="))
+                    conv.reportInstance.ofType.searchArea = Convert.ToInt32(properties[j].Split('=')[1]);
+                } else if (properties[j].Contains("searchWork="))
                 {
-                    conv.reportInstance.ofType.searchWork = Convert.ToInt32(ss[j].Split('=')[1]);
+                    conv.reportInstance.ofType.searchWork = Convert.ToInt32(properties[j].Split('=')[1]);
                 }
             }
 
@@ -759,43 +759,43 @@ namespace Cyvilin.GameLogic
         //convert from xml to a format readable for calls lib
         public static string formatRawXml(string txt, bool save = true)
         {
-            string b = txt;
+            string xml = txt;
 
             //add conversations
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<data>", "<data><conversations>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<data>", "<data><conversations>");
 
-            b = System.Text.RegularExpressions.Regex.Replace(b, "</data>", "</conversations></data>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "</data>", "</conversations></data>");
 
             //ends
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<_", "</");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<_", "</");
 
             //remove empties
-            b = System.Text.RegularExpressions.Regex.Replace(b, "[a-zA-Z0-9]*=\"\"", string.Empty);
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "[a-zA-Z0-9]*=\"\"", string.Empty);
 
             //remove bad xmlelems
-            b = System.Text.RegularExpressions.Regex.Replace(b, "XMLelement=\"[/A-z]*\"", string.Empty);
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "XMLelement=\"[/A-z]*\"", string.Empty);
 
             //remove bad texts
-            b = System.Text.RegularExpressions.Regex.Replace(b, "textauto=\"#VALUE!\"", string.Empty);
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "textauto=\"#VALUE!\"", string.Empty);
 
             //bring other endings
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<(conversation .*)/>", "<$1>");
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<(dialog ).*/>", "<$1>");
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<(scene .*)/>", "<$1>");
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<(aar ).*/>", "<$1>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<(conversation .*)/>", "<$1>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<(dialog ).*/>", "<$1>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<(scene .*)/>", "<$1>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<(aar ).*/>", "<$1>");
 
             //one space
-            b = System.Text.RegularExpressions.Regex.Replace(b, "</([a-z]*)[ ]*/>", "</$1>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "</([a-z]*)[ ]*/>", "</$1>");
             // Runs of spaces collapse to one, including inside text values.
-            b = System.Text.RegularExpressions.Regex.Replace(b, "[ ]{1,}", " ");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "[ ]{1,}", " ");
 
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<_", "</");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<_", "</");
 
-            if (save) File.WriteAllText(Application.dataPath + "/Resources/" + Preferences.conversationsDB + ".xml", b);
+            if (save) File.WriteAllText(Application.dataPath + "/Resources/" + Preferences.conversationsDB + ".xml", xml);
 
             Debug.Log("Importing... finished? ");
 
-            return b;
+            return xml;
         }
 
 
