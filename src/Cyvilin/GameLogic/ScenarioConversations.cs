@@ -263,8 +263,8 @@ namespace Cyvilin.GameLogic
         {
             float time = Time.realtimeSinceStartup;
 
-            XmlDocument doc1 = new XmlDocument();
-            doc1.XmlResolver = null;
+            XmlDocument doc = new XmlDocument();
+            doc.XmlResolver = null;
             Debug.Log("Loading report conversations... \n ");
 
             if (Application.isEditor)
@@ -274,7 +274,7 @@ namespace Cyvilin.GameLogic
                 {
                     var str = formatRawXml(txt.text);
                     parseAndSave(str, "Calls");
-                    doc1.LoadXml(str);
+                    doc.LoadXml(str);
                 }
                 else
                 {
@@ -330,12 +330,12 @@ namespace Cyvilin.GameLogic
         /// Expects the data/conversations/conversation layout produced by formatRawXml and
         /// parseAndSave; a later file with the same lower-cased ID replaces an earlier one.
         /// </summary>
-        public void loadAllFromXML(XmlDocument doc1)
+        public void loadAllFromXML(XmlDocument doc)
         {
-            XmlElement root1 = doc1.DocumentElement;
+            XmlElement root = doc.DocumentElement;
 
             //the conversations node
-            XmlNode conversationsNode = root1.FirstChild;
+            XmlNode conversationsNode = root.FirstChild;
 
             foreach (XmlElement conversationXML in conversationsNode.ChildNodes)
             {
@@ -349,11 +349,11 @@ namespace Cyvilin.GameLogic
         /// title key, in a JSON-like form; in append mode the braces are left out so several calls
         /// can share one file.
         /// </summary>
-        public static void generateLocKeys(XmlDocument doc1, string topath, bool append = false)
+        public static void generateLocKeys(XmlDocument doc, string topath, bool append = false)
         {
-            XmlElement root1 = doc1.DocumentElement;
+            XmlElement root = doc.DocumentElement;
 
-            XmlNode conversationsNode = root1.FirstChild;
+            XmlNode conversationsNode = root.FirstChild;
 
             try
             {
@@ -378,17 +378,17 @@ namespace Cyvilin.GameLogic
                     foreach (XmlElement node in conversationXML.ChildNodes)
                     {
                         //dziecko
-                        string name1 = node.Name;
+                        string childName = node.Name;
 
                         foreach (XmlElement el in node.ChildNodes)
                         {
                             string id = el.GetAttribute("id");
-                            string txt1 = el.GetAttribute(name);
+                            string elementText = el.GetAttribute(name);
 
-                            string val1 = "  \"call." + cid + "." + name1 + "." + id + "\": \"" + txt1.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",";
+                            string elementEntry = "  \"call." + cid + "." + childName + "." + id + "\": \"" + elementText.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\",";
 
-                            if (pretty) val1 = "call." + cid + "." + name1 + "." + id + "\t" + txt1 + System.String.Empty;
-                            writer.WriteLine(val1);
+                            if (pretty) elementEntry = "call." + cid + "." + childName + "." + id + "\t" + elementText + System.String.Empty;
+                            writer.WriteLine(elementEntry);
                         }
                     }
                 }
@@ -409,17 +409,17 @@ namespace Cyvilin.GameLogic
         /// </summary>
         string getUngeneratedID()
         {
-            bool succ = false;
+            bool found = false;
             string id = string.Empty;
 
-            while (!succ)
+            while (!found)
             {
                 id = getNewGenerableCallID();
 
                 //already generated calls not to spam  
                 if (conversations.Find(x => x!=null && x.id == id) == null && !generatedOnceCalls.Contains(id))
                 {
-                    succ = true;
+                    found = true;
                 }
                 else
                 {
@@ -458,7 +458,7 @@ namespace Cyvilin.GameLogic
 
             // The clip returned here is not used; the call only loads the first audio line ahead
             // of time.
-            var preload = ResourcesLoader.getAudioClip("c" + conv.id + "_0", conv.loadedFromPath);
+            ResourcesLoader.getAudioClip("c" + conv.id + "_0", conv.loadedFromPath);
 
             if(deactivatedIDs != null)
             foreach(var op in deactivatedIDs)
@@ -499,29 +499,29 @@ namespace Cyvilin.GameLogic
             type.description = LEManager.Get("call." + cid + ".desc").ToUpper();
 
             //parsing properties
-            string s = ((XmlElement)sceneNode).GetAttribute("elementProperties");
+            string sceneProperties = ((XmlElement)sceneNode).GetAttribute("elementProperties");
             // All whitespace is removed first, so "poi = x" and "poi=x" parse the same way.
-            s = Regex.Replace(s, @"\s+", "");
-            string[] ss = s.Split(';');
+            sceneProperties = Regex.Replace(sceneProperties, @"\s+", "");
+            string[] properties = sceneProperties.Split(';');
 
-            for (int j = 0; j < ss.Length; j++)
+            for (int j = 0; j < properties.Length; j++)
             {
-                if (ss[j].Contains("poi="))
+                if (properties[j].Contains("poi="))
                 {
-                    type.poi = ss[j].Split('=')[1];
+                    type.poi = properties[j].Split('=')[1];
                 }
                 else
-                if (ss[j] == "setInCentre")
+                if (properties[j] == "setInCentre")
                 {
                     conv.reportInstance.inCentre = true;
-                } else if (ss[j].Contains("searchArea="))
+                } else if (properties[j].Contains("searchArea="))
                 {
                     // Convert.ToInt32 throws on a non-numeric value, and that aborts loading the
                     // whole call.
-                    conv.reportInstance.ofType.searchArea = Convert.ToInt32(ss[j].Split('=')[1]);
-                } else if (ss[j].Contains("searchWork="))
+                    conv.reportInstance.ofType.searchArea = Convert.ToInt32(properties[j].Split('=')[1]);
+                } else if (properties[j].Contains("searchWork="))
                 {
-                    conv.reportInstance.ofType.searchWork = Convert.ToInt32(ss[j].Split('=')[1]);
+                    conv.reportInstance.ofType.searchWork = Convert.ToInt32(properties[j].Split('=')[1]);
                 }
             }
 
@@ -536,49 +536,49 @@ namespace Cyvilin.GameLogic
                     Debug.LogWarning("unset element ID " + eid);
                 }
 
-                string type1 = elementXML.Name;
+                string tag = elementXML.Name;
                 EventElement element = null;
-                if (type1 == "criminal" || type1 == "suspect")
+                if (tag == "criminal" || tag == "suspect")
                 {
                     element = new EventCriminal(scene);
                 }
-                else if (type1 == "injuried" || type1 == "injured")
+                else if (tag == "injuried" || tag == "injured")
                 {
                     element = new Injuried(scene);
                 }
-                else if (type1 == "fire" || type1 == "firework")
+                else if (tag == "fire" || tag == "firework")
                 {
                     element = new FireJob(scene, false);
                 }
-                else if (type1 == "tech" || type1 == "work")
+                else if (tag == "tech" || tag == "work")
                 {
                     element = new FireJob(scene, true);
                 }
-                else if (type1 == "deco")
+                else if (tag == "deco")
                 {
                     var fj = new FireJob(scene, true);
                     // Decoration uses the tech job but needs no work to finish.
                     fj.work = 0f;
                     element = fj;
                 }
-                else if (type1 == "witness")
+                else if (tag == "witness")
                 {
                     var ec = new EventCriminal(scene); //hardcork
                     ec.typeName = LEManager.Get("ee.witness");
                     element = ec;
                 }
-                else if (type1 == "passerby")
+                else if (tag == "passerby")
                 {
                     var ec = new EventCriminal(scene); //hardcork
                     ec.typeName = LEManager.Get("ee.passerby");
                     ec.timeToResolve = 0;
                     element = ec;
                 }
-                else if (type1 == "dead")
+                else if (tag == "dead")
                 {
                     element = new EventDead(scene, null);
                 }
-                else if (type1 == "timer")
+                else if (tag == "timer")
                 {
                     element = new EventTimer(scene);
                 }
@@ -586,7 +586,7 @@ namespace Cyvilin.GameLogic
                 {
                     // Unknown tags still become a criminal element, so the scene keeps its element
                     // count.
-                    Debug.LogError("unknown type in XML: " + type1);
+                    Debug.LogError("unknown type in XML: " + tag);
                     element = new EventCriminal(scene);
                 }
 
@@ -661,19 +661,19 @@ namespace Cyvilin.GameLogic
             Debug.Log("Loading conversation id: " + id);
             float time = Time.realtimeSinceStartup;
 
-            string answ = string.Empty;
+            string error = string.Empty;
 
-            answ = tryToLoadConv(id, getConversationPath(id, "Calls"));
+            error = tryToLoadConv(id, getConversationPath(id, "Calls"));
 
             if(AssetDLCManager.instance)
             {
-                answ = tryToLoadConv(id, "dlc");
+                error = tryToLoadConv(id, "dlc");
             }
             
-            Debug.LogWarning("Error code - " +answ);
+            Debug.LogWarning("Error code - " +error);
 
 
-            if(answ == string.Empty)
+            if(error == string.Empty)
             {
                 var conv = loadConversationNew(allConversationsXML[id.ToLower()], deactivatedIDs);
                 Debug.Log("Loading conversation id: " + id + " t: " + (Time.realtimeSinceStartup - time));
@@ -721,10 +721,10 @@ namespace Cyvilin.GameLogic
 
                 if (txt != null)
                 {
-                    XmlDocument doc1 = new XmlDocument();
-                    doc1.XmlResolver = null;
-                    doc1.LoadXml(txt);
-                    loadAllFromXML(doc1);
+                    XmlDocument doc = new XmlDocument();
+                    doc.XmlResolver = null;
+                    doc.LoadXml(txt);
+                    loadAllFromXML(doc);
 
                     allConversationsPaths[id.ToLower()] = path;
                 }
@@ -759,43 +759,43 @@ namespace Cyvilin.GameLogic
         //convert from xml to a format readable for calls lib
         public static string formatRawXml(string txt, bool save = true)
         {
-            string b = txt;
+            string xml = txt;
 
             //add conversations
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<data>", "<data><conversations>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<data>", "<data><conversations>");
 
-            b = System.Text.RegularExpressions.Regex.Replace(b, "</data>", "</conversations></data>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "</data>", "</conversations></data>");
 
             //ends
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<_", "</");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<_", "</");
 
             //remove empties
-            b = System.Text.RegularExpressions.Regex.Replace(b, "[a-zA-Z0-9]*=\"\"", string.Empty);
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "[a-zA-Z0-9]*=\"\"", string.Empty);
 
             //remove bad xmlelems
-            b = System.Text.RegularExpressions.Regex.Replace(b, "XMLelement=\"[/A-z]*\"", string.Empty);
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "XMLelement=\"[/A-z]*\"", string.Empty);
 
             //remove bad texts
-            b = System.Text.RegularExpressions.Regex.Replace(b, "textauto=\"#VALUE!\"", string.Empty);
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "textauto=\"#VALUE!\"", string.Empty);
 
             //bring other endings
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<(conversation .*)/>", "<$1>");
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<(dialog ).*/>", "<$1>");
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<(scene .*)/>", "<$1>");
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<(aar ).*/>", "<$1>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<(conversation .*)/>", "<$1>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<(dialog ).*/>", "<$1>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<(scene .*)/>", "<$1>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<(aar ).*/>", "<$1>");
 
             //one space
-            b = System.Text.RegularExpressions.Regex.Replace(b, "</([a-z]*)[ ]*/>", "</$1>");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "</([a-z]*)[ ]*/>", "</$1>");
             // Runs of spaces collapse to one, including inside text values.
-            b = System.Text.RegularExpressions.Regex.Replace(b, "[ ]{1,}", " ");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "[ ]{1,}", " ");
 
-            b = System.Text.RegularExpressions.Regex.Replace(b, "<_", "</");
+            xml = System.Text.RegularExpressions.Regex.Replace(xml, "<_", "</");
 
-            if (save) File.WriteAllText(Application.dataPath + "/Resources/" + Preferences.conversationsDB + ".xml", b);
+            if (save) File.WriteAllText(Application.dataPath + "/Resources/" + Preferences.conversationsDB + ".xml", xml);
 
             Debug.Log("Importing... finished? ");
 
-            return b;
+            return xml;
         }
 
 
@@ -816,8 +816,7 @@ namespace Cyvilin.GameLogic
             if (destDirectory == "Calls")
             {
                 File.Delete(Application.dataPath + "/langRegen.txt");
-                var nf = File.Create(Application.dataPath + "/langRegen.txt");
-                nf.Dispose();
+                File.Create(Application.dataPath + "/langRegen.txt").Dispose();
             }
 
             while (reader.ReadToFollowing("conversation"))
@@ -854,22 +853,22 @@ namespace Cyvilin.GameLogic
 
                 output.AppendLine("</conversations></data>");
                 // Restores line breaks that the XML writer escaped as character references.
-                var txt1 = output.ToString().Replace("&#xD;", "\r").Replace("&#xA;", "\n");
+                var callXml = output.ToString().Replace("&#xD;", "\r").Replace("&#xA;", "\n");
 
                 // Existing files are overwritten, so a re-export replaces each call completely.
-                File.WriteAllText(directory + "/" + id + ".xml", txt1, Encoding.UTF8);
+                File.WriteAllText(directory + "/" + id + ".xml", callXml, Encoding.UTF8);
 
-                XmlDocument doc2 = new XmlDocument();
-                doc2.XmlResolver = null;
-                doc2.LoadXml(txt1);
+                XmlDocument callDoc = new XmlDocument();
+                callDoc.XmlResolver = null;
+                callDoc.LoadXml(callXml);
 
                 if (destDirectory == "CustomCalls")
                 {
-                    ScenarioConversations.generateLocKeys(doc2, directory + "/lang/" + "default.txt");
+                    ScenarioConversations.generateLocKeys(callDoc, directory + "/lang/" + "default.txt");
                 }
                 else if(destDirectory == "Calls")
                 {
-                    ScenarioConversations.generateLocKeys(doc2, Application.dataPath + "/langRegen.txt", true);
+                    ScenarioConversations.generateLocKeys(callDoc, Application.dataPath + "/langRegen.txt", true);
                 }
 
                 conversations.Add(id);
