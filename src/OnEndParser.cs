@@ -211,12 +211,12 @@ class OnEndParser
             {
                 float value = float.Parse(prop.Substring(idx));
 
-                ri.ofType.maxSpeed = value / Cyvilin.Managers.GameManager.SPEED_DIVIDOR;
+                ri.ofType.maxSpeed = value / Cyvilin.Managers.GameManager.SPEED_DIVISOR;
                 // 1 when the value is positive, otherwise 0.
                 ri.ofType.onRunAlready = value > 0 ? 1 : 0;
                 if (ri.eventScene.reportBase)
                 {
-                    ri.eventScene.reportBase.Follower.maxSpeed = value / Cyvilin.Managers.GameManager.SPEED_DIVIDOR;
+                    ri.eventScene.reportBase.Follower.maxSpeed = value / Cyvilin.Managers.GameManager.SPEED_DIVISOR;
                     ri.eventScene.reportBase.startMove();
                 }
             }

@@ -85,7 +85,7 @@ public class SearchCollider : MonoBehaviour {
 			}
 		}
 		//if search area not exspired, add time to react
-		else if (GameManager.instance.getTimeMultiplexer() > 0f) {
+		else if (GameManager.instance.getTimeMultiplier() > 0f) {
 			addTimeToReact();
 		}
 	}

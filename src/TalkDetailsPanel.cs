@@ -494,7 +494,7 @@ public class TalkDetailsPanel : DetailsPanel {
 		}
 		conversation.wholeText = convText.text;
 		printFinish(register);
-		if (conversation.rolling && Cyvilin.General.Singleton<GameManager>.instance.getTimeMultiplexer() != .2f && Cyvilin.General.Singleton<TutorialManager>.instance.state != TutorialManager.TUTORIAL_PHASE.CALL && Cyvilin.General.Singleton<TutorialManager>.instance.state != TutorialManager.TUTORIAL_PHASE.CONVERSATION) {
+		if (conversation.rolling && Cyvilin.General.Singleton<GameManager>.instance.getTimeMultiplier() != .2f && Cyvilin.General.Singleton<TutorialManager>.instance.state != TutorialManager.TUTORIAL_PHASE.CALL && Cyvilin.General.Singleton<TutorialManager>.instance.state != TutorialManager.TUTORIAL_PHASE.CONVERSATION) {
 			Cyvilin.General.Singleton<GameManager>.instance.SetTimeSpeedMx(.2f, true);
 		}
 		yield break;

@@ -134,7 +134,7 @@ namespace Game.Tests
             Assert.Contains("- Call ended -", Host.Show(Window));
             Assert.NotNull(Host.Find(Window + "/Close"));
             Assert.False(gm.isRollingConversation());
-            Assert.Equal(1f, gm.getTimeMultiplexer());
+            Assert.Equal(1f, gm.getTimeMultiplier());
             Assert.Equal(5f, gm.newCallButton.conversation.reportInstance.finalOpinion);
         }
 

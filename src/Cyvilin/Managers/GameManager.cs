@@ -44,7 +44,7 @@ namespace Cyvilin.Managers
 		/// The speed set before the last remembered change, which a call restores when it ends.
 		/// </summary>
 		public float lastTimeSpeed = 1f;
-		private float timeMultiplexer = 1f;
+		private float timeMultiplier = 1f;
 		/// <summary>
 		/// The time panel's buttons and the speed each sets.
 		/// </summary>
@@ -166,12 +166,12 @@ namespace Cyvilin.Managers
 		/// </summary>
 		public float getGameTimeDelta ()
 		{
-			return Time.deltaTime * timeMultiplexer;
+			return Time.deltaTime * timeMultiplier;
 		}
 
-		public float getTimeMultiplexer ()
+		public float getTimeMultiplier ()
 		{
-			return timeMultiplexer;
+			return timeMultiplier;
 		}
 
 		/// <summary>
@@ -182,10 +182,10 @@ namespace Cyvilin.Managers
 		/// </summary>
 		public void SetTimeSpeedMx (float mx, bool remember)
 		{
-			if (remember && mx != timeMultiplexer) {
-				lastTimeSpeed = timeMultiplexer;
+			if (remember && mx != timeMultiplier) {
+				lastTimeSpeed = timeMultiplier;
 			}
-			timeMultiplexer = mx;
+			timeMultiplier = mx;
 		}
 
 		/// <summary>
@@ -202,7 +202,7 @@ namespace Cyvilin.Managers
 
 		public bool IsGamePaused ()
 		{
-			return timeMultiplexer == 0f;
+			return timeMultiplier == 0f;
 		}
 
 		/// <summary>

@@ -20,7 +20,7 @@ namespace Cyvilin.Managers
 		/// <summary>
 		/// Map units a unit moves per unit of a call's "speed=" value.
 		/// </summary>
-		public const float SPEED_DIVIDOR = 100f;
+		public const float SPEED_DIVISOR = 100f;
 
 		public NewCallInd newCallButton;
 		public TopPanel topPanel;
