@@ -22,7 +22,7 @@ public class Conversation
     /// </summary>
     public string loadedFromPath;
     public ReportInstance reportInstance;
-    public Dictionary<string, ConversationElement> lce;
+    public Dictionary<string, ConversationElement> elements;
     public ConversationElement start;
     public bool rolling;
     public float timeLeftToLocalize = TIME_TO_LOCALIZE;
@@ -35,7 +35,7 @@ public class Conversation
     public Conversation(string id, int capacity)
     {
         this.id = id;
-        lce = new Dictionary<string, ConversationElement>(capacity);
+        elements = new Dictionary<string, ConversationElement>(capacity);
     }
 
     /// <summary>
@@ -69,13 +69,13 @@ public class Conversation
                 element.chanceToPlay = float.Parse(xml.GetAttribute("chanceToPlay"), System.Globalization.CultureInfo.InvariantCulture);
             }
             element.voice = ResourcesLoader.LoadDialogOptionFrom(loadedFromPath, id, eid);
-            lce[eid] = element;
+            elements[eid] = element;
             lines.Add(xml);
         }
         // Links after all lines exist, so a line may name one written below it.
         foreach (XmlElement xml in lines)
         {
-            ConversationElement element = lce[xml.GetAttribute("id")];
+            ConversationElement element = elements[xml.GetAttribute("id")];
             foreach (XmlAttribute attribute in xml.Attributes)
             {
                 if (attribute.Name.StartsWith("answer"))
@@ -90,7 +90,7 @@ public class Conversation
     public ConversationElement getElementByID(string elementId)
     {
         ConversationElement element;
-        lce.TryGetValue(elementId, out element);
+        elements.TryGetValue(elementId, out element);
         return element;
     }
 

@@ -138,10 +138,10 @@ class OnEndParser
             string elementId = prop.Substring(0, prop.IndexOf("->"));
 
 
-            if (talkDetailsPanel.conversation.lce.ContainsKey(elementId))
+            if (talkDetailsPanel.conversation.elements.ContainsKey(elementId))
             {
                 bool isVisualization = bool.Parse(prop.Substring(prop.IndexOf("=") + 1));
-                talkDetailsPanel.conversation.lce[elementId].wasClicked =!isVisualization;
+                talkDetailsPanel.conversation.elements[elementId].wasClicked =!isVisualization;
 
             }
             else

@@ -386,7 +386,7 @@ public class TalkDetailsPanel : DetailsPanel {
 			if (options.childCount == 1 && Preferences.autoOneAnswer) {
 				options.GetComponentInChildren<Cyvilin.GUI.TalkButton>().optionChosen();
 			} else if (options.childCount == 0) {
-				printOperator(conversation.lce["end"]);
+				printOperator(conversation.elements["end"]);
 			} else {
 				startCounting();
 				Cyvilin.General.Singleton<TutorialManager>.instance.notifyAction(TutorialManager.TUTORIALACTION.FIRSTOPTION);

@@ -143,7 +143,7 @@ namespace Game.Tests
         {
             StartDuty("gen10");
             string question = "Is anyone else hurt, is there any danger to you, and can you see who did this to the man, sir?";
-            gm.levelData.scenarioConversations.conversations[0].lce["what"].text = "{" + question + " Please tell me.}" + question;
+            gm.levelData.scenarioConversations.conversations[0].elements["what"].text = "{" + question + " Please tell me.}" + question;
             WaitForCall();
             Host.Click("Canvas/NewCall");
             WaitForAnswers();

@@ -102,7 +102,7 @@ namespace Cyvilin.GameLogic
                         // Element "1" decides the flow: when it is the operator's line the call
                         // waits on the new-call button, otherwise it is treated as already
                         // answered.
-                        if (call.lce["1"].isOperator)
+                        if (call.elements["1"].isOperator)
                         {
                             GameManager.instance.newCallButton.newCall(call);
                         }
