@@ -6,7 +6,6 @@ using System.Xml;
 using System.IO;
 using System.Collections.Generic;
 using Vectrosity;
-using UnityEngine.Events;
 using Cyvilin.Managers;
 using Cyvilin.General;
 using Cyvilin.Assets;
